@@ -1,0 +1,1196 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+internal partial class Module1
+{
+	/// <summary>
+	/// Compares up to _Count bytes as unsigned values and returns -1, 0 or 1 at the first
+	/// difference. A zero _Count returns 0 without reading either buffer. It does not stop at a
+	/// terminator, so both buffers must hold _Count readable bytes.
+	/// </summary>
+	internal static unsafe int die(sbyte* _First1, sbyte* _First2, uint _Count)
+	{
+		sbyte* ptr = _First2;
+		int result = 0;
+		if (_Count != 0)
+		{
+			int left = (int)(*(byte*)_First1);
+			// The distance between the two buffers lets a single advancing pointer address both of
+			// them.
+			int offset = (int)(_First1 - _First2);
+			int right = (int)(*(byte*)ptr);
+			if (left < right)
+			{
+				result = -1;
+			}
+			else
+			{
+				while (left == right)
+				{
+					// Once the last of _Count bytes has matched, the buffers are equal and 0 is
+					// returned.
+					uint remaining = _Count - 1u;
+					if (remaining == 0u)
+					{
+						return 0;
+					}
+					_Count = remaining;
+					ptr += 1;
+					left = (int)(*(byte*)(ptr + offset));
+					right = (int)(*(byte*)ptr);
+				}
+				result = (left < right) ? -1 : 1;
+			}
+		}
+		return result;
+	}
+
+	internal static unsafe sbyte* dif(sbyte* _First, uint _Count, sbyte* _Ch)
+	{
+		return (sbyte*)memchr((void*)_First, *_Ch, _Count);
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool dig(char* _Left, char* _Right)
+	{
+		return *(short*)_Left == *(short*)_Right;
+	}
+
+	[SpecialName]
+	internal static unsafe std.locale* dih(std.locale* self, std.locale* _Right)
+	{
+		int value = *(int*)_Right;
+		*(int*)self = value;
+		fya(value);
+		return self;
+	}
+
+	internal static unsafe void dii(std.ios_base.failure* self)
+	{
+		fyg((std.exception*)self);
+	}
+
+	internal static unsafe void dil(std.system_error* self)
+	{
+		fyg((std.exception*)self);
+	}
+
+	internal static unsafe void dio(std.runtime_error* self)
+	{
+		fyg((std.exception*)self);
+	}
+
+	internal static unsafe std.ck* dir(std.ck* self)
+	{
+		return self;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool dis(std.bt* self, sbyte* _Ptr)
+	{
+		// True only when _Ptr falls inside the current contents [data, data + size), so a null
+		// pointer or a pointer into spare capacity returns false.
+		if (_Ptr != null)
+		{
+			uint capacity = (uint)(*(int*)((byte*)self + 20));
+			// Capacity at offset 20 selects the storage: 16 or more means the data sits on the
+			// heap behind the first word, otherwise inside the object's own inline buffer.
+			sbyte* ptr = (16u <= capacity) ? (sbyte*)(*(int*)self) : (sbyte*)self;
+			if ((nuint)_Ptr >= (nuint)ptr)
+			{
+				if (16u <= capacity)
+				{
+					ptr = (sbyte*)(*(int*)self);
+				}
+				else
+				{
+					ptr = (sbyte*)self;
+				}
+				if ((nuint)(ptr + *(int*)((byte*)self + 16)) > (nuint)_Ptr)
+				{
+					return true;
+				}
+			}
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// Counts the bytes before the first zero byte. The input must be terminated, because nothing
+	/// bounds the scan.
+	/// </summary>
+	internal static unsafe uint diu(sbyte* _First)
+	{
+		sbyte* ptr = _First;
+		while (*ptr != 0)
+		{
+			ptr += 1;
+		}
+		return (uint)((int)(ptr - _First));
+	}
+
+	internal static unsafe std.bt* dit(std.bt* self, sbyte* _Ptr)
+	{
+		sbyte* ptr = _Ptr;
+		while (*ptr != 0)
+		{
+			ptr += 1;
+		}
+		int length = (int)(ptr - _Ptr);
+		return dit(self, _Ptr, (uint)length);
+	}
+
+	/// <summary>
+	/// Sets up an empty narrow string first (capacity 15, size 0, a zero first byte), so the assign
+	/// that follows never frees storage this object does not own.
+	/// </summary>
+	internal static unsafe std.bt* div(std.bt* self, sbyte* _Ptr)
+	{
+		*(int*)((byte*)self + 20) = 15;
+		*(int*)((byte*)self + 16) = 0;
+		*(sbyte*)self = 0;
+		int length = (int)diu(_Ptr);
+		dit(self, _Ptr, (uint)length);
+		return self;
+	}
+
+	internal static unsafe int DeleteFile(char* lpFileName)
+	{
+		return DeleteFileW(lpFileName);
+	}
+
+	internal static unsafe tm* diw(long* _Time)
+	{
+		return _localtime64(_Time);
+	}
+
+	/// <summary>
+	/// Builds an end iterator: data start plus the size at offset 16, counted in chars.
+	/// </summary>
+	internal static unsafe std.bn* dix(std.bs* self, std.bn* iterator)
+	{
+		uint capacity = (uint)(*(int*)((byte*)self + 20));
+		// Wide strings switch to heap storage at capacity 8, not 16, because the same inline space
+		// holds 8 two-byte chars.
+		char* ptr = (8u <= capacity) ? (char*)(*(int*)self) : (char*)self;
+		ptr += *(int*)((byte*)self + 16);
+		*(int*)iterator = (int)ptr;
+		return iterator;
+	}
+
+	internal static unsafe void diy(std._Iterator_base0* self, void* parent)
+	{
+	}
+
+	internal static unsafe std.bg* diz(std.bg* self, char* _Parg, std._Container_base0* _Pstring)
+	{
+		*(int*)self = (int)_Parg;
+		return self;
+	}
+
+	internal static unsafe std.bn* dja(std.bn* self, char* _Parg, std._Container_base0* _Pstring)
+	{
+		*(int*)self = (int)_Parg;
+		return self;
+	}
+
+	internal static unsafe std.bn* djb(std.bs* self, std.bn* iterator)
+	{
+		if (8u <= (uint)(*(int*)((byte*)self + 20)))
+		{
+			*(int*)iterator = *(int*)self;
+		}
+		else
+		{
+			*(int*)iterator = (int)self;
+		}
+		return iterator;
+	}
+
+	internal static unsafe std.bs* dep(std.bs* self, std.bs* _Right)
+	{
+		return dep(self, _Right, 0u, uint.MaxValue);
+	}
+
+	internal static unsafe std.bs* ddi(std.bs* self, std.bs* _Right)
+	{
+		return dep(self, _Right, 0u, uint.MaxValue);
+	}
+
+	/// <summary>
+	/// Resets a wide string to the empty inline state (capacity 7, size 0) without freeing
+	/// anything, so it is only right on uninitialised memory.
+	/// </summary>
+	internal static unsafe std.bs* deo(std.bs* self)
+	{
+		*(int*)((byte*)self + 20) = 7;
+		*(int*)((byte*)self + 16) = 0;
+		*(short*)self = 0;
+		return self;
+	}
+
+	internal static unsafe int CreateDirectory(char* lpPathName, _SECURITY_ATTRIBUTES* lpSecurityAttributes)
+	{
+		return CreateDirectoryW(lpPathName, lpSecurityAttributes);
+	}
+
+	[SpecialName]
+	internal static unsafe std.bs* deo(std.bs* self, std.bs* _Right)
+	{
+		*(int*)((byte*)self + 20) = 7;
+		*(int*)((byte*)self + 16) = 0;
+		*(short*)self = 0;
+		djf(self, _Right, 0u, uint.MaxValue);
+		return self;
+	}
+
+	internal static unsafe std.cd* djd(std.cd* self)
+	{
+		return self;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool dje(std.bs* self, char* _Ptr)
+	{
+		if (_Ptr != null)
+		{
+			uint capacity = (uint)(*(int*)((byte*)self + 20));
+			// Same range test as the narrow version, with the threshold at 8 for two-byte chars.
+			if ((nuint)_Ptr >= (nuint)((8u <= capacity) ? (char*)(*(int*)self) : (char*)self))
+			{
+				char* ptr = (8u <= capacity) ? (char*)(*(int*)self) : (char*)self;
+				if ((nuint)(ptr + *(int*)((byte*)self + 16)) > (nuint)_Ptr)
+				{
+					return true;
+				}
+			}
+		}
+		return false;
+	}
+
+	internal static unsafe uint djg(char* _First)
+	{
+		char* ptr = _First;
+		while (*(short*)ptr != 0)
+		{
+			ptr += 1;
+		}
+		return (uint)((int)(ptr - _First));
+	}
+
+	internal static unsafe std.bs* djf(std.bs* self, char* _Ptr)
+	{
+		char* ptr = _Ptr;
+		while (*(short*)ptr != 0)
+		{
+			ptr += 1;
+		}
+		uint length = (uint)((int)(ptr - _Ptr));
+		return djf(self, _Ptr, length);
+	}
+
+	internal static unsafe std.bs* deo(std.bs* self, char* _Ptr)
+	{
+		*(int*)((byte*)self + 20) = 7;
+		*(int*)((byte*)self + 16) = 0;
+		*(short*)self = 0;
+		char* ptr = _Ptr;
+		while (*(short*)ptr != 0)
+		{
+			ptr += 1;
+		}
+		uint length = (uint)((int)(ptr - _Ptr));
+		djf(self, _Ptr, length);
+		return self;
+	}
+
+	internal static unsafe std.bs* ddh(std.bs* self, std.bs* _Right)
+	{
+		return gjb(self, _Right);
+	}
+
+	internal static unsafe std.fq* djh(std.fq* self, std.ck* _Al)
+	{
+		return self;
+	}
+
+	internal static unsafe std.ck* dji(std.ck* _Arg)
+	{
+		return _Arg;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool djj(std.ck* self, std.ck* other)
+	{
+		return true;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool djk(std.ck* _Left, std.ck* _Right)
+	{
+		return false;
+	}
+
+	[SpecialName]
+	internal static unsafe std.ck* dir(std.ck* self, std.ck* other)
+	{
+		return self;
+	}
+
+	internal static unsafe std.ck* djl(std.bt* self, std.ck* allocator)
+	{
+		return allocator;
+	}
+
+	internal static unsafe uint djm(std.bt* self)
+	{
+		return *(uint*)((byte*)self + 16);
+	}
+
+	internal static unsafe uint djq(std.ck* self)
+	{
+		return uint.MaxValue;
+	}
+
+	/// <summary>
+	/// One less than the largest uint, presumably so a length plus its terminator still fits in 32
+	/// bits.
+	/// </summary>
+	internal static unsafe uint djr(std.bt* self)
+	{
+		return 4294967294u;
+	}
+
+	internal static unsafe std.bt* dit(std.bt* self, std.bt* _Right)
+	{
+		return dit(self, _Right, 0u, uint.MaxValue);
+	}
+
+	internal static unsafe std.bt* djx(std.bt* self, std.bt* _Right)
+	{
+		return dit(self, _Right, 0u, uint.MaxValue);
+	}
+
+	internal static unsafe sbyte* djy(sbyte* _First1, sbyte* _First2, uint _Count)
+	{
+		return (sbyte*)memmove((void*)_First1, (void*)_First2, _Count);
+	}
+
+	/// <summary>
+	/// Move-assignment. Self-assignment is skipped, because freeing self would also free _Right's
+	/// buffer.
+	/// </summary>
+	internal static unsafe std.bt* giy(std.bt* self, std.bt* _Right)
+	{
+		if (self != _Right)
+		{
+			if (16u <= (uint)(*(int*)((byte*)self + 20)))
+			{
+				delete((void*)(*(int*)self));
+			}
+			*(int*)((byte*)self + 20) = 15;
+			*(int*)((byte*)self + 16) = 0;
+			*(sbyte*)self = 0;
+			// A short source is copied inline, size + 1 bytes to take the terminator. A long
+			// source has its heap pointer taken over and its own pointer zeroed, so the buffer has
+			// a single owner.
+			if ((uint)(*(int*)((byte*)_Right + 20)) < 16u)
+			{
+				memmove((void*)self, (void*)_Right, (uint)(*(int*)((byte*)_Right + 16) + 1));
+			}
+			else
+			{
+				*(int*)self = *(int*)_Right;
+				*(int*)_Right = 0;
+			}
+			*(int*)((byte*)self + 16) = *(int*)((byte*)_Right + 16);
+			*(int*)((byte*)self + 20) = *(int*)((byte*)_Right + 20);
+			*(int*)((byte*)_Right + 20) = 15;
+			*(int*)((byte*)_Right + 16) = 0;
+			*(sbyte*)_Right = 0;
+		}
+		return self;
+	}
+
+	internal static unsafe std.bt* djz(std.bt* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static unsafe std.bt* giz(std.bt* self, std.bt* _Right)
+	{
+		*(int*)((byte*)self + 20) = 15;
+		*(int*)((byte*)self + 16) = 0;
+		*(sbyte*)self = 0;
+		giy(self, _Right);
+		return self;
+	}
+
+	internal static unsafe void dka(std.fq* self)
+	{
+	}
+
+	internal static unsafe void dkc(std.ck* self, sbyte* _Ptr, uint __unnamed001)
+	{
+		delete(_Ptr);
+	}
+
+	internal static unsafe void dkd(sbyte* _Left, sbyte* _Right)
+	{
+		*_Left = *_Right;
+	}
+
+	/// <summary>
+	/// Frees the heap buffer only in heap mode, then resets to empty. The object stays usable after
+	/// this call.
+	/// </summary>
+	internal static unsafe void dkg(std.bt* self)
+	{
+		if (16u <= (uint)(*(int*)((byte*)self + 20)))
+		{
+			delete((void*)(*(int*)self));
+		}
+		*(int*)((byte*)self + 20) = 15;
+		*(int*)((byte*)self + 16) = 0;
+		*(sbyte*)self = 0;
+	}
+
+	internal static unsafe std.fr* dkh(std.fr* self, std.cd* _Al)
+	{
+		return self;
+	}
+
+	internal static unsafe std.cd* dki(std.cd* _Arg)
+	{
+		return _Arg;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool dkj(std.cd* self, std.cd* other)
+	{
+		return true;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool dkk(std.cd* _Left, std.cd* _Right)
+	{
+		return false;
+	}
+
+	[SpecialName]
+	internal static unsafe std.cd* djd(std.cd* self, std.cd* other)
+	{
+		return self;
+	}
+
+	internal static unsafe std.cd* dkl(std.bs* self, std.cd* allocator)
+	{
+		return allocator;
+	}
+
+	internal static unsafe uint dkm(std.bs* self)
+	{
+		return *(uint*)((byte*)self + 16);
+	}
+
+	internal static unsafe uint dkq(std.cd* self)
+	{
+		// Largest count of two-byte chars whose byte size still fits in 32 bits.
+		return 2147483647u;
+	}
+
+	internal static unsafe uint dkr(std.bs* self)
+	{
+		return 2147483646u;
+	}
+
+	internal static unsafe char* dkw(std.cd* self, uint _Count)
+	{
+		return dkv(_Count, 0);
+	}
+
+	internal static unsafe std.bs* djf(std.bs* self, std.bs* _Right)
+	{
+		return djf(self, _Right, 0u, uint.MaxValue);
+	}
+
+	internal static unsafe std.bs* giw(std.bs* self, std.bs* _Right)
+	{
+		return djf(self, _Right, 0u, uint.MaxValue);
+	}
+
+	internal unsafe static char* wmemmove(char* _S1, char* _S2, uint _N)
+	{
+		// The count is in chars and is doubled to bytes, so 10 chars move 20 bytes.
+		return (char*)memmove(_S1, _S2, _N << 1);
+	}
+
+	internal static unsafe char* dla(char* _First1, char* _First2, uint _Count)
+	{
+		return (char*)memmove((void*)_First1, (void*)_First2, _Count << 1);
+	}
+
+	internal static unsafe std.bs* gjb(std.bs* self, std.bs* _Right)
+	{
+		if (self != _Right)
+		{
+			if (8u <= (uint)(*(int*)((byte*)self + 20)))
+			{
+				delete((void*)(*(int*)self));
+			}
+			*(int*)((byte*)self + 20) = 7;
+			*(int*)((byte*)self + 16) = 0;
+			*(short*)self = 0;
+			if ((uint)(*(int*)((byte*)_Right + 20)) < 8u)
+			{
+				// Copies (size * 2 + 2) bytes, the chars plus the wide terminator. A size of 3
+				// moves 8 bytes.
+				memmove((void*)self, (void*)_Right, ((uint)((*(int*)((byte*)_Right + 16) << 1) + 2)));
+			}
+			else
+			{
+				*(int*)self = *(int*)_Right;
+				*(int*)_Right = 0;
+			}
+			*(int*)((byte*)self + 16) = *(int*)((byte*)_Right + 16);
+			*(int*)((byte*)self + 20) = *(int*)((byte*)_Right + 20);
+			*(int*)((byte*)_Right + 20) = 7;
+			*(int*)((byte*)_Right + 16) = 0;
+			*(short*)_Right = 0;
+		}
+		return self;
+	}
+
+	internal static unsafe std.bs* dlb(std.bs* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static unsafe std.bs* giv(std.bs* self, std.bs* _Right)
+	{
+		*(int*)((byte*)self + 20) = 7;
+		*(int*)((byte*)self + 16) = 0;
+		*(short*)self = 0;
+		gjb(self, _Right);
+		return self;
+	}
+
+	internal static unsafe void dlc(std.fr* self)
+	{
+	}
+
+	internal static unsafe void dle(std.cd* self, char* _Ptr, uint __unnamed001)
+	{
+		delete(_Ptr);
+	}
+
+	internal static unsafe void dlf(char* _Left, char* _Right)
+	{
+		*(short*)_Left = *(short*)_Right;
+	}
+
+	/// <summary>
+	/// Sets the size without reallocating and writes a terminator at the new end. _Newsize must not
+	/// exceed the capacity.
+	/// </summary>
+	internal static unsafe void dlg(std.bs* self, uint _Newsize)
+	{
+		*(int*)((byte*)self + 16) = (int)_Newsize;
+		char* value = (8u <= (uint)(*(int*)((byte*)self + 20))) ? (char*)(*(int*)self) : (char*)self;
+		*(short*)(value + _Newsize) = 0;
+	}
+
+	internal static unsafe void dli(std.bs* self)
+	{
+		if (8u <= (uint)(*(int*)((byte*)self + 20)))
+		{
+			delete((void*)(*(int*)self));
+		}
+		*(int*)((byte*)self + 20) = 7;
+		*(int*)((byte*)self + 16) = 0;
+		*(short*)self = 0;
+	}
+
+	internal static unsafe LogUtil* dlk(LogUtil* self)
+	{
+		return self;
+	}
+
+	internal static unsafe void dll(LogUtil* self)
+	{
+	}
+
+	internal static void ShutdownLog4cplus()
+	{
+		fzb();
+	}
+
+	internal static unsafe std.fv* dln(std.fv* self, log4cplus.Layout* _Ptr)
+	{
+		*(int*)self = (int)_Ptr;
+		return self;
+	}
+
+	[SpecialName]
+	internal static unsafe std.fv* dln(std.fv* self, std.fv* _Right)
+	{
+		// Transfers ownership of the layout pointer: the source is cleared, so only one holder
+		// deletes it.
+		log4cplus.Layout* layout = (log4cplus.Layout*)(*(int*)_Right);
+		*(int*)_Right = 0;
+		*(int*)self = (int)layout;
+		return self;
+	}
+
+	internal static unsafe log4cplus.FileAppender* dlr(log4cplus.helpers.gb* self)
+	{
+		return (log4cplus.FileAppender*)(*(int*)self);
+	}
+
+	internal static unsafe log4cplus.FileAppender* dls(log4cplus.helpers.gb* self)
+	{
+		return (log4cplus.FileAppender*)(*(int*)self);
+	}
+
+	/// <summary>
+	/// Hands the pointer to the caller and clears the holder, so the holder no longer frees it.
+	/// </summary>
+	internal static unsafe log4cplus.Layout* dlw(std.fv* self)
+	{
+		int layout = *(int*)self;
+		*(int*)self = 0;
+		return (log4cplus.Layout*)layout;
+	}
+
+	internal static unsafe log4cplus.Logger* dlz(log4cplus.Logger* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static unsafe void dmc(std.locale.facet* self)
+	{
+		fwr(self);
+	}
+
+	internal static unsafe void dme(std._Bool_struct* self)
+	{
+	}
+
+	internal static ushort dmk()
+	{
+		return ushort.MaxValue;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool dml(ushort* _Left, ushort* _Right)
+	{
+		return *_Left == *_Right;
+	}
+
+	[SpecialName]
+	internal static unsafe std.bt* div(std.bt* self, std.bt* _Right)
+	{
+		*(int*)((byte*)self + 20) = 15;
+		*(int*)((byte*)self + 16) = 0;
+		*(sbyte*)self = 0;
+		dit(self, _Right, 0u, uint.MaxValue);
+		return self;
+	}
+
+	internal static unsafe DuiLib.CPaintManagerUI* dmr(CAboutDlgUI* self)
+	{
+		return (DuiLib.CPaintManagerUI*)((byte*)self + 24);
+	}
+
+	internal static unsafe void dmt(CAboutDlgUI* self)
+	{
+	}
+
+	internal static unsafe uint dnc(CBaseDlgUI* self)
+	{
+		return 8u;
+	}
+
+	/// <summary>
+	/// Minimised windows leave the message unhandled so default processing still runs. The result
+	/// is 1 only when wParam is zero.
+	/// </summary>
+	internal static unsafe int dnd(CBaseDlgUI* self, uint uMsg, uint wParam, int lParam, int* bHandled)
+	{
+		if (IsIconic(gau((DuiLib.CWindowWnd*)self)) != 0)
+		{
+			*bHandled = 0;
+		}
+		return (int)((wParam == 0) ? 1 : 0);
+	}
+
+	internal static unsafe uint dnj(CBaseDlgUI* self)
+	{
+		// The scale is applied to the paint manager before the window call, so the layout that
+		// follows uses it.
+		gao((DuiLib.CPaintManagerUI*)(*(int*)((byte*)self + 16)), gan());
+		gam((DuiLib.CWindowWnd*)self);
+		return gal((DuiLib.CWindowWnd*)self);
+	}
+
+	internal static unsafe CRect* dnl(CRect* self, tagRECT* srcRect)
+	{
+		CopyRect((tagRECT*)self, srcRect);
+		return self;
+	}
+
+	internal static unsafe DuiLib.CPaintManagerUI* dnp(CEvalutionDlgUI* self)
+	{
+		return (DuiLib.CPaintManagerUI*)((byte*)self + 24);
+	}
+
+	internal static unsafe void dnr(CEvalutionDlgUI* self)
+	{
+	}
+
+	/// <summary>
+	/// Reads the decimal digits that start at iBegin and stops at the first non-digit. A missing
+	/// number, or a value of 0, gives -1, so 0 cannot be told apart from "none". "42x" gives 42.
+	/// Long digit runs overflow int without being checked.
+	/// </summary>
+	internal static unsafe int GetInt(ATL.gq* sTemp, int iBegin)
+	{
+		int value = 0;
+		int i;
+		for (i = iBegin; i < fzt((ATL.gr*)sTemp); i++)
+		{
+			int isDigit = isdigit((int)gax((ATL.gr*)sTemp, i));
+			if (isDigit == 0)
+			{
+				break;
+			}
+			// 48 is the code of '0', so this turns the digit character into its value.
+			value = value * 10 + gax((ATL.gr*)sTemp, i) - 48;
+		}
+		return (value > 0) ? value : (-1);
+	}
+
+	internal static unsafe void dnz(CMyRedir* self, sbyte* pszError)
+	{
+	}
+
+	/// <summary>
+	/// Tear-down order: the reader thread is signalled and joined before its handles are closed,
+	/// then the child process is ended, then the pipe handles are closed.
+	/// </summary>
+	internal static unsafe void doe(CRedirector* self)
+	{
+		CRedirector* ptr = (CRedirector*)((byte*)self + 4);
+		if (*(int*)(ptr) != 0)
+		{
+			// The wait is skipped when called from the reader thread itself, which would otherwise
+			// wait on its own handle.
+			if ((int)GetCurrentThreadId() != *(int*)((byte*)self + 12))
+			{
+				SetEvent((void*)(*(int*)((byte*)self + 8)));
+				// 258 is WAIT_TIMEOUT. A thread still running after 5 seconds is forcibly
+				// terminated so shutdown cannot hang.
+				if (WaitForSingleObject((void*)(*(int*)ptr), 5000u) == 258u)
+				{
+					TerminateThread((void*)(*(int*)ptr), 4294967294u);
+				}
+			}
+			doh(self, (void**)(ptr));
+		}
+		doh(self, (void**)((byte*)self + 8));
+		uint process = (uint)(*(int*)((byte*)self + 32));
+		if (process != 0)
+		{
+			// The child is terminated before its handle is closed. Once closed, the handle could
+			// no longer be used to end it.
+			TerminateProcess((void*)process, 0);
+		}
+		if (*(int*)((byte*)self + 32) != 0)
+		{
+			doh(self, (void**)((byte*)self + 32));
+		}
+		ptr = (CRedirector*)((byte*)self + 24);
+		if (*(int*)ptr != 0)
+		{
+			doh(self, (void**)ptr);
+		}
+		ptr = (CRedirector*)((byte*)self + 28);
+		if (*(int*)ptr != 0)
+		{
+			doh(self, (void**)ptr);
+		}
+		*(int*)((byte*)self + 12) = 0;
+	}
+
+	/// <summary>
+	/// Closes the handle and zeroes the slot, so repeated calls on the same slot are harmless.
+	/// </summary>
+	internal static unsafe void doh(CRedirector* self, void** rhObject)
+	{
+		uint handle = (uint)(*(int*)rhObject);
+		if (handle != 0)
+		{
+			CloseHandle((void*)handle);
+			*(int*)rhObject = 0;
+		}
+	}
+
+	internal static unsafe int doj(CRedirector* self, uint dwTimwout)
+	{
+		return (int)WaitForSingleObject((void*)(*(int*)((byte*)self + 4)), dwTimwout);
+	}
+
+	internal static uint dok()
+	{
+		return 3u;
+	}
+
+	internal static unsafe CRuntimeClass* doo()
+	{
+		return gbr();
+	}
+
+	internal static unsafe AFX_MSGMAP* dor(CHoverButton* self)
+	{
+		return dos();
+	}
+
+	internal static unsafe int dou(CHoverButton* self, tagMSG* pMsg)
+	{
+		// The mouse message is relayed to the tooltip window (1031) before normal translation,
+		// which lets the tooltip track hovering.
+		dow(self);
+		SendMessageW((HWND__*)(*(int*)((byte*)self + 208)), 1031u, 0u, (int)pMsg);
+		return (int)gbx((CWnd*)self, pMsg);
+	}
+
+	internal static unsafe void dox(CHoverButton* self, int bActivate)
+	{
+		// Activation (1025) is sent only when the tooltip reports a tool count (1037) that is not
+		// zero.
+		if (SendMessageW((HWND__*)(*(int*)((byte*)self + 208)), 1037u, 0u, 0) != 0)
+		{
+			SendMessageW((HWND__*)(*(int*)((byte*)self + 208)), 1025u, (uint)bActivate, 0);
+		}
+	}
+
+	/// <summary>
+	/// Sets the state flags before repainting, because painting reads them. Background erase is off
+	/// to avoid flicker.
+	/// </summary>
+	internal static unsafe int dpa(CHoverButton* self, uint wparam, int lparam)
+	{
+		*(int*)((byte*)self + 172) = 0;
+		*(int*)((byte*)self + 148) = 1;
+		InvalidateRect((HWND__*)(*(int*)((byte*)self + 32)), null, 0);
+		return 0;
+	}
+
+	internal static unsafe int dpb(CHoverButton* self, uint wparam, int lparam)
+	{
+		// Returns early when the check on the window gives zero, so the hover state is kept.
+		if (gbf((CWnd*)self) == 0)
+		{
+			return 0;
+		}
+		*(int*)((byte*)self + 168) = 0;
+		*(int*)((byte*)self + 172) = 0;
+		*(int*)((byte*)self + 148) = 0;
+		InvalidateRect((HWND__*)(*(int*)((byte*)self + 32)), null, 0);
+		return 0;
+	}
+
+	internal static unsafe int dpc(CHoverButton* self)
+	{
+		*(int*)((byte*)self + 172) = 1;
+		*(int*)((byte*)self + 148) = 0;
+		gbe((CWnd*)self, 0);
+		InvalidateRect((HWND__*)(*(int*)((byte*)self + 32)), null, 0);
+		return 0;
+	}
+
+	internal static unsafe int dpd(CHoverButton* self)
+	{
+		*(int*)((byte*)self + 168) = 0;
+		*(int*)((byte*)self + 172) = 0;
+		*(int*)((byte*)self + 148) = 0;
+		gbe((CWnd*)self, 1);
+		InvalidateRect((HWND__*)(*(int*)((byte*)self + 32)), null, 0);
+		return 0;
+	}
+
+	internal static unsafe void dpe(CWnd* self, int bErase)
+	{
+		InvalidateRect((HWND__*)(*(int*)((byte*)self + 32)), null, bErase);
+	}
+
+	internal static unsafe int GetObject(void* h, int c, void* pv)
+	{
+		return GetObjectW(h, c, pv);
+	}
+
+	internal static unsafe int dpf(CBitmap* self, tagBITMAP* pBitMap)
+	{
+		// 24 is the byte size of a BITMAP structure on 32-bit builds.
+		return GetObjectW((void*)(*(int*)((byte*)self + 4)), 24, pBitMap);
+	}
+
+	internal static unsafe HINSTANCE__* AfxGetInstanceHandle()
+	{
+		return (HINSTANCE__*)(*(int*)((byte*)AfxGetModuleState() + 8));
+	}
+
+	internal static unsafe int dpg(CDC* self, int x, int y, int nWidth, int nHeight, CDC* pSrcDC, int xSrc, int ySrc, uint dwRop)
+	{
+		// A null source DC becomes a null HDC, which is valid for raster operations that do not
+		// read a source.
+		HDC__* value = (pSrcDC == null) ? null : (HDC__*)(*(int*)((byte*)pSrcDC + 4));
+		return BitBlt((HDC__*)(*(int*)((byte*)self + 4)), x, y, nWidth, nHeight, value, xSrc, ySrc, dwRop);
+	}
+
+	internal static unsafe CPoint* dph(CPoint* self, int initX, int initY)
+	{
+		*(int*)self = initX;
+		*(int*)((byte*)self + 4) = initY;
+		return self;
+	}
+
+	internal static unsafe void* dpi(CGdiObject* self)
+	{
+		return (self == null) ? null : (void*)(*(int*)((byte*)self + 4));
+	}
+
+	internal static unsafe CBitmap* dpj(CDC* self, CBitmap* pBitmap)
+	{
+		return (CBitmap*)gbj((HDC__*)(*(int*)((byte*)self + 4)), (pBitmap == null) ? null : (void*)(*(int*)((byte*)pBitmap + 4)));
+	}
+
+	internal static unsafe HDC__* dpk(CDC* self)
+	{
+		return (self == null) ? null : (HDC__*)(*(int*)((byte*)self + 4));
+	}
+
+	internal static unsafe int dpl(CDC* self, CDC* pDC)
+	{
+		return gbk(self, CreateCompatibleDC((pDC == null) ? null : (HDC__*)(*(int*)((byte*)pDC + 4))));
+	}
+
+	internal static unsafe void* dpm(uint nSize)
+	{
+		return @new(nSize);
+	}
+
+	internal static unsafe void dpn(CToolTipCtrl* self, int bActivate)
+	{
+		SendMessageW((HWND__*)(*(int*)((byte*)self + 32)), 1025u, (uint)bActivate, 0);
+	}
+
+	internal static unsafe tagRECT* dpo(CRect* self)
+	{
+		return (tagRECT*)self;
+	}
+
+	internal static unsafe void dpp(CWnd* self, tagRECT* lpRect)
+	{
+		GetClientRect((HWND__*)(*(int*)((byte*)self + 32)), lpRect);
+	}
+
+	internal static unsafe CRect* dnl(CRect* self)
+	{
+		*(int*)self = 0;
+		*(int*)((byte*)self + 4) = 0;
+		*(int*)((byte*)self + 8) = 0;
+		*(int*)((byte*)self + 12) = 0;
+		return self;
+	}
+
+	internal static unsafe int dpq(CToolTipCtrl* self)
+	{
+		return SendMessageW((HWND__*)(*(int*)((byte*)self + 32)), 1037u, 0u, 0);
+	}
+
+	internal static unsafe int SendMessage(HWND__* hWnd, uint Msg, uint wParam, int lParam)
+	{
+		return SendMessageW(hWnd, Msg, wParam, lParam);
+	}
+
+	internal static unsafe void dpr(CToolTipCtrl* self, tagMSG* lpMsg)
+	{
+		SendMessageW((HWND__*)(*(int*)((byte*)self + 32)), 1031u, 0u, (int)lpMsg);
+	}
+
+	internal static unsafe void dps(CWnd* self, uint nFlags, CPoint point)
+	{
+		gbq(self);
+	}
+
+	internal static unsafe CSize* dpt(CSize* self)
+	{
+		*(int*)self = 0;
+		*(int*)((byte*)self + 4) = 0;
+		return self;
+	}
+
+	internal static unsafe void dpy(CWnd* self, CDataExchange* pDX)
+	{
+	}
+
+	internal static unsafe void dpz(CWnd* self)
+	{
+		EnableWindow((HWND__*)(*(int*)((byte*)self + 32)), 0);
+	}
+
+	internal static unsafe void dqa(CWnd* self)
+	{
+		EnableWindow((HWND__*)(*(int*)((byte*)self + 32)), 1);
+	}
+
+	internal static unsafe CObject* dqb(CObject* self)
+	{
+		return self;
+	}
+
+	internal static unsafe void dqg(CObject* self, CArchive* ar)
+	{
+	}
+
+	internal static unsafe void dqh(CObject* self)
+	{
+	}
+
+	internal static unsafe void dqi(CObject* self, CDumpContext* dc)
+	{
+	}
+
+	internal static unsafe void dqj(CObject* self)
+	{
+	}
+
+	internal static unsafe void dqk(void* p)
+	{
+		delete(p);
+	}
+
+	internal static unsafe void dqr(CBaseDlgUI* self, DuiLib.CPaintManagerUI* pPaintMgr)
+	{
+		*(int*)((byte*)self + 16) = (int)pPaintMgr;
+	}
+
+	/// <summary>
+	/// Deleting destructor: bit 0 of flags also frees the object itself after its string member has
+	/// been released.
+	/// </summary>
+	internal static unsafe void* dqv(SrcFileInfo* self, uint flags)
+	{
+		int capacity = *(int*)((byte*)self + 24);
+		if (8u <= (uint)capacity)
+		{
+			delete((void*)(*(int*)((byte*)self + 4)));
+		}
+		*(int*)((byte*)self + 24) = 7;
+		*(int*)((byte*)self + 20) = 0;
+		*(short*)((byte*)self + 4) = 0;
+		if ((flags & 1u) != 0)
+		{
+			delete(self);
+		}
+		return self;
+	}
+
+	internal static unsafe void* dqw(TempInfo* self, uint flags)
+	{
+		int capacity = *(int*)((byte*)self + 24);
+		if (8u <= (uint)capacity)
+		{
+			delete((void*)(*(int*)((byte*)self + 4)));
+		}
+		*(int*)((byte*)self + 24) = 7;
+		*(int*)((byte*)self + 20) = 0;
+		*(short*)((byte*)self + 4) = 0;
+		if ((flags & 1u) != 0)
+		{
+			delete(self);
+		}
+		return self;
+	}
+
+	internal static unsafe void dqx(SrcFileInfo* self)
+	{
+		int capacity = *(int*)((byte*)self + 24);
+		if (8u <= (uint)capacity)
+		{
+			delete((void*)(*(int*)((byte*)self + 4)));
+		}
+		*(int*)((byte*)self + 24) = 7;
+		*(int*)((byte*)self + 20) = 0;
+		*(short*)((byte*)self + 4) = 0;
+	}
+
+	internal static unsafe void dqy(TempInfo* self)
+	{
+		int capacity = *(int*)((byte*)self + 24);
+		if (8u <= (uint)capacity)
+		{
+			delete((void*)(*(int*)((byte*)self + 4)));
+		}
+		*(int*)((byte*)self + 24) = 7;
+		*(int*)((byte*)self + 20) = 0;
+		*(short*)((byte*)self + 4) = 0;
+	}
+
+	internal static unsafe void drb(CMainDlgUI* self)
+	{
+		gam((DuiLib.CWindowWnd*)self);
+	}
+
+	internal static unsafe void drf(CMainDlgUI* self, int DPI)
+	{
+		gao((DuiLib.CPaintManagerUI*)((byte*)self + 48), DPI);
+	}
+
+	/// <summary>
+	/// The flag at 1888 is cleared before the 600 ms timer with id 1002 is started on the main
+	/// window.
+	/// </summary>
+	internal static unsafe void dro(CMainDlgUI* self)
+	{
+		*(int*)((byte*)self + 1888) = 0;
+		SetTimer(gcl((DuiLib.CWindowWnd*)g_pMainDlgUI), 1002u, 600u, null);
+	}
+
+	/// <summary>
+	/// The timer is killed before the result is handled, so no further ticks arrive during
+	/// handling.
+	/// </summary>
+	internal unsafe static void drp(CMainDlgUI* self, int wm_res)
+	{
+		KillTimer(gcl((DuiLib.CWindowWnd*)g_pMainDlgUI), 1002u);
+		drr(self, wm_res);
+		*(int*)((byte*)self + 1888) = 0;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool dsx(ATL.gq* str1, ATL.gq* str2)
+	{
+		return gca(str1, fzv((ATL.gr*)str2)) == 0;
+	}
+
+	/// <summary>
+	/// Compares all of self against all of _Right. The data pointer is picked by capacity, as
+	/// elsewhere.
+	/// </summary>
+	internal static unsafe int ddq(std.bs* self, std.bs* _Right)
+	{
+		uint count = (uint)(*(int*)((byte*)_Right + 16));
+		char* data = (8u <= (uint)(*(int*)((byte*)_Right + 20))) ? (char*)(*(int*)_Right) : (char*)_Right;
+		return ddq(self, 0u, (uint)(*(int*)((byte*)self + 16)), data, count);
+	}
+
+	internal static unsafe std.ij* dsy(std.ij* self)
+	{
+		*(int*)self = 0;
+		*(int*)((byte*)self + 4) = 0;
+		*(int*)((byte*)self + 8) = 0;
+		return self;
+	}
+}
