@@ -1,5 +1,4 @@
 using System.Runtime.InteropServices;
-using Microsoft.VisualC;
 
 internal partial class Module1
 {

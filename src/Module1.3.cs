@@ -1,4 +1,4 @@
-internal class Module1
+internal partial class Module1
 {
 	/// <summary>
 	/// Mouse-move handler. The hover flag at +128 is set before any work, so later moves while
