@@ -453,10 +453,10 @@ internal partial class Module1
 	{
 		// The four bitmap ids are loaded here and also saved at +3016..+3028, so eui can reload
 		// the same resources later.
-		euv((CBitmap*)((nint)a + 2932), (uint)(*nBitmapID));
-		euv((CBitmap*)((nint)a + 2924), (uint)(*(int*)((nint)nBitmapID + 4)));
-		euv((CBitmap*)((nint)a + 2940), (uint)(*(int*)((nint)nBitmapID + 8)));
-		euv((CBitmap*)((nint)a + 2948), (uint)(*(int*)((nint)nBitmapID + 12)));
+		LoadBitmap((CBitmap*)((nint)a + 2932), (uint)(*nBitmapID));
+		LoadBitmap((CBitmap*)((nint)a + 2924), (uint)(*(int*)((nint)nBitmapID + 4)));
+		LoadBitmap((CBitmap*)((nint)a + 2940), (uint)(*(int*)((nint)nBitmapID + 8)));
+		LoadBitmap((CBitmap*)((nint)a + 2948), (uint)(*(int*)((nint)nBitmapID + 12)));
 		*(int*)((nint)a + 3016) = *nBitmapID;
 		*(int*)((nint)a + 3020) = *(int*)((nint)nBitmapID + 4);
 		*(int*)((nint)a + 3024) = *(int*)((nint)nBitmapID + 8);
@@ -604,10 +604,10 @@ internal partial class Module1
 		gbi((CGdiObject*)a3);
 		CCoolButtonBar* a4 = (CCoolButtonBar*)((nint)a + 2948);
 		gbi((CGdiObject*)a4);
-		euv((CBitmap*)((nint)a + 2932), (uint)(*(int*)((nint)a + 3016)));
-		euv((CBitmap*)a2, (uint)(*(int*)((nint)a + 3020)));
-		euv((CBitmap*)a3, (uint)(*(int*)((nint)a + 3024)));
-		euv((CBitmap*)a4, (uint)(*(int*)((nint)a + 3028)));
+		LoadBitmap((CBitmap*)((nint)a + 2932), (uint)(*(int*)((nint)a + 3016)));
+		LoadBitmap((CBitmap*)a2, (uint)(*(int*)((nint)a + 3020)));
+		LoadBitmap((CBitmap*)a3, (uint)(*(int*)((nint)a + 3024)));
+		LoadBitmap((CBitmap*)a4, (uint)(*(int*)((nint)a + 3028)));
 		*(int*)((nint)a + 3032) = 1;
 		GetObjectW(*(int*)((nint)a + 2936), 24, (void*)((nint)a + 2956));
 		if (*(int*)((nint)a + 3000) != 0)

@@ -209,12 +209,12 @@ internal partial class Module1
 
 	internal static unsafe std.bs* dep(std.bs* self, std.bs* _Right)
 	{
-		return dep(self, _Right, 0u, uint.MaxValue);
+		return djf(self, _Right, 0u, uint.MaxValue);
 	}
 
 	internal static unsafe std.bs* ddi(std.bs* self, std.bs* _Right)
 	{
-		return dep(self, _Right, 0u, uint.MaxValue);
+		return djf(self, _Right, 0u, uint.MaxValue);
 	}
 
 	/// <summary>

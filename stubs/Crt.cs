@@ -1,6 +1,7 @@
 // Stand-in for the C runtime and the C++ standard library members that the inlined pieces in src/ call.
 using System;
 using System.Runtime.InteropServices;
+using System.Threading;
 
 namespace std
 {
@@ -36,6 +37,8 @@ namespace std
 	internal struct _Container_base0 { }
 	internal struct _Iterator_base0 { }
 	internal struct _Scalar_ptr_iterator_tag { }
+	internal sealed class out_of_range : Exception { }
+	internal sealed class length_error : Exception { }
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 36)] internal struct tm { }
@@ -51,12 +54,277 @@ internal partial class Module1
 		internal static readonly nint[] Free = new nint[32];
 	}
 
+	[DllImport("libc")]
+	internal static extern unsafe void* memmove(void* _Dst, void* _Src, nuint _Size);
+
+	[DllImport("libc")]
+	internal static extern unsafe void* memchr(void* _Buf, int _Val, nuint _MaxCount);
+
+	[DllImport("libc")]
+	internal static extern int isdigit(int _C);
+
+	[DllImport("libc")]
+	internal static extern int isspace(int _C);
+
+	internal static unsafe char* gjc(char* _Str, char* _SubStr)
+	{
+		for (; ; _Str++)
+		{
+			int i = 0;
+			while (_SubStr[i] != 0 && _Str[i] == _SubStr[i])
+			{
+				i++;
+			}
+			if (_SubStr[i] == 0)
+			{
+				return _Str;
+			}
+			if (*_Str == 0)
+			{
+				return null;
+			}
+		}
+	}
+
+	internal static unsafe long _time64(long* _Time)
+	{
+		long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		if (_Time != null)
+		{
+			*_Time = now;
+		}
+		return now;
+	}
+
+	[ThreadStatic] static nint s_tm;
+
+	// tm: tm_sec +0, tm_min +4, tm_hour +8, tm_mday +12, tm_mon +16 (0-11), tm_year +20 (since 1900), tm_wday +24,
+	// tm_yday +28, tm_isdst +32; one per thread, as the C runtime keeps it.
+	internal static unsafe tm* _localtime64(long* _Time)
+	{
+		if (*_Time < 0)
+		{
+			return null;
+		}
+		DateTime d = DateTimeOffset.FromUnixTimeSeconds(*_Time).LocalDateTime;
+		if (s_tm == 0)
+		{
+			s_tm = (nint)@new(36);
+		}
+		nint t = s_tm;
+		*(int*)t = d.Second;
+		*(int*)(t + 4) = d.Minute;
+		*(int*)(t + 8) = d.Hour;
+		*(int*)(t + 12) = d.Day;
+		*(int*)(t + 16) = d.Month - 1;
+		*(int*)(t + 20) = d.Year - 1900;
+		*(int*)(t + 24) = (int)d.DayOfWeek;
+		*(int*)(t + 28) = d.DayOfYear - 1;
+		*(int*)(t + 32) = TimeZoneInfo.Local.IsDaylightSavingTime(d) ? 1 : 0;
+		return (tm*)t;
+	}
+
+	internal static unsafe void _atexit_m(delegate*<void> _Func)
+	{
+		nint f = (nint)_Func;
+		AppDomain.CurrentDomain.ProcessExit += (sender, e) => ((delegate*<void>)f)();
+	}
+
+	internal static unsafe void ___CxxCallUnwindDelDtor(delegate*<void*, void> _Dtor, void* _Obj)
+	{
+		_Dtor(_Obj);
+	}
+
+	// Assign for both string kinds (unit 1 narrow, 2 wide): data at +0 or inline, size +16, capacity +20; inline while the
+	// capacity is below 16 bytes' worth. A source inside the string is clipped to its end, and never needs new storage.
+	static unsafe void StrAssign(void* self, byte* src, uint count, uint unit)
+	{
+		uint inl = 16u / unit, size = *(uint*)((nint)self + 16), cap = *(uint*)((nint)self + 20);
+		byte* data = cap < inl ? (byte*)self : (byte*)(*(int*)self);
+		if (src >= data && src < data + size * unit)
+		{
+			count = Math.Min(count, size - (uint)(src - data) / unit);
+		}
+		if (count > (unit == 1 ? 4294967294u : 2147483646u))
+		{
+			throw new std.length_error();
+		}
+		if (cap < count)
+		{
+			cap = Math.Max(count | (inl - 1), cap + cap / 2);
+			byte* p = (byte*)@new((cap + 1) * unit);
+			if (data != self)
+			{
+				delete(data);
+			}
+			data = p;
+			*(int*)self = (int)p;
+			*(int*)((nint)self + 20) = (int)cap;
+		}
+		memmove(data, src, count * unit);
+		*(int*)((nint)self + 16) = (int)count;
+		data[count * unit] = 0;
+		data[count * unit + unit - 1] = 0;
+	}
+
+	static unsafe byte* StrPart(void* s, uint off, uint* count, uint unit)
+	{
+		uint size = *(uint*)((nint)s + 16);
+		if (off > size)
+		{
+			throw new std.out_of_range();
+		}
+		*count = Math.Min(*count, size - off);
+		return (*(uint*)((nint)s + 20) < 16u / unit ? (byte*)s : (byte*)(*(int*)s)) + off * unit;
+	}
+
+	internal static unsafe std.bt* dit(std.bt* self, sbyte* _Ptr, uint _Count)
+	{
+		StrAssign(self, (byte*)_Ptr, _Count, 1u);
+		return self;
+	}
+
+	internal static unsafe std.bt* dit(std.bt* self, std.bt* _Right, uint _Roff, uint _Count)
+	{
+		byte* p = StrPart(_Right, _Roff, &_Count, 1u);
+		StrAssign(self, p, _Count, 1u);
+		return self;
+	}
+
+	internal static unsafe std.bs* djf(std.bs* self, char* _Ptr, uint _Count)
+	{
+		StrAssign(self, (byte*)_Ptr, _Count, 2u);
+		return self;
+	}
+
+	internal static unsafe std.bs* djf(std.bs* self, std.bs* _Right, uint _Roff, uint _Count)
+	{
+		byte* p = StrPart(_Right, _Roff, &_Count, 2u);
+		StrAssign(self, p, _Count, 2u);
+		return self;
+	}
+
+	internal static unsafe int ddq(std.bs* self, uint _Off, uint _N0, char* _Ptr, uint _Count)
+	{
+		char* p = (char*)StrPart(self, _Off, &_N0, 2u);
+		for (uint i = 0; i < _N0 && i < _Count; i++)
+		{
+			if (p[i] != _Ptr[i])
+			{
+				return p[i] < _Ptr[i] ? -1 : 1;
+			}
+		}
+		return _N0 < _Count ? -1 : (_N0 == _Count ? 0 : 1);
+	}
+
+	internal static unsafe char* dkv(uint _Count, int _Hint)
+	{
+		return (char*)@new(_Count * 2);
+	}
+
+	internal static unsafe tagCONTROL** fjb(uint _Count, int _Hint)
+	{
+		return (tagCONTROL**)@new(_Count * 4);
+	}
+
+	internal static unsafe void fib(std.su* self, uint _Count)
+	{
+		uint size = ControlVector_Size(self);
+		uint cap = ControlVector_GrowTo(self, size + _Count);
+		std.sw* al = (std.sw*)((nint)self + 12);
+		tagCONTROL** p = ControlAllocator_Allocate(al, cap);
+		ControlVector_UMove(self, (tagCONTROL**)(*(int*)self), (tagCONTROL**)(*(int*)((nint)self + 4)), p);
+		ControlAllocator_Deallocate(al, (tagCONTROL**)(*(int*)self), ControlVector_Capacity(self));
+		*(int*)self = (int)p;
+		*(int*)((nint)self + 4) = (int)p + (int)size * 4;
+		*(int*)((nint)self + 8) = (int)p + (int)cap * 4;
+	}
+
+	internal static unsafe void fxs(std._Container_base0* self)
+	{
+	}
+
+	// The string buffer (68 bytes) as used here: the get area's first +8, next +24 and count left +40; the put area's
+	// +12, +28, +44; the end of the copy +60; the mode +64 (1 allocated, 2 constant, 4 no read, 16 at end). The copy's
+	// start stays at +8 in every mode, so the tidy can free it.
+	static unsafe void BufArea(std.bz* self, int at, char* first, char* next, int count)
+	{
+		*(int*)((nint)self + at) = (int)first;
+		*(int*)((nint)self + at + 16) = (int)next;
+		*(int*)((nint)self + at + 32) = count;
+	}
+
+	internal static unsafe void det(std.bz* self)
+	{
+		if ((*(int*)((nint)self + 64) & 1) != 0)
+		{
+			delete((void*)(*(int*)((nint)self + 8)));
+		}
+		BufArea(self, 8, null, null, 0);
+		BufArea(self, 12, null, null, 0);
+		*(int*)((nint)self + 60) = 0;
+		*(int*)((nint)self + 64) &= ~1;
+	}
+
+	internal static unsafe void dfo(std.bz* self, char* _Ptr, uint _Count, int _State)
+	{
+		*(int*)((nint)self + 60) = 0;
+		*(int*)((nint)self + 64) = _State;
+		if (_Count == 0 || (_State & 6) == 6)
+		{
+			return;
+		}
+		char* p = (char*)@new(_Count * 2);
+		memmove(p, _Ptr, _Count * 2);
+		*(int*)((nint)self + 60) = (int)(p + _Count);
+		*(int*)((nint)self + 8) = (int)p;
+		if ((_State & 4) == 0)
+		{
+			BufArea(self, 8, p, p, (int)_Count);
+		}
+		if ((_State & 2) == 0)
+		{
+			bool end = (_State & 16) != 0;
+			BufArea(self, 12, p, end ? p + _Count : p, end ? 0 : (int)_Count);
+		}
+		*(int*)((nint)self + 64) = _State | 1;
+	}
+
+	internal static unsafe void fya(int _Ptr)
+	{
+		if (_Ptr != 0)
+		{
+			Interlocked.Increment(ref *(int*)(_Ptr + 4));
+		}
+	}
+
+	// std::exception: the message +4, whether it owns it +8.
+	internal static unsafe void fyg(std.exception* self)
+	{
+		if (*(byte*)((nint)self + 8) != 0)
+		{
+			delete((void*)(*(int*)((nint)self + 4)));
+		}
+		*(int*)((nint)self + 4) = 0;
+		*(byte*)((nint)self + 8) = 0;
+	}
+
+	internal static unsafe void fwr(std.locale.facet* self)
+	{
+	}
+
+	internal static unsafe void fyf(uint _Ptr)
+	{
+		delete((void*)_Ptr);
+	}
+
 	[DllImport("libc", SetLastError = true)]
 	static extern unsafe void* mmap(void* addr, nuint length, int prot, int flags, int fd, nint offset);
 
 	static unsafe void ArenaMap()
 	{
-		const nuint size = 1u << 30;
+		// MAP_32BIT hands out only the 1 GiB at 0x40000000, its start moved up by as much as 32 MiB under ASLR.
+		const nuint size = 1u << 29;
 		void* p;
 		if (RuntimeInformation.ProcessArchitecture == Architecture.X64)
 		{

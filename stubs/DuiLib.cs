@@ -1,5 +1,6 @@
 // Stand-in for DuiLib: the window handle, centring, the modal loop and the DPI.
 using System.Runtime.InteropServices;
+using System.Threading;
 
 namespace DuiLib
 {
@@ -9,4 +10,78 @@ namespace DuiLib
 
 internal partial class Module1
 {
+	// CWindowWnd: +4 the window handle. CPaintManagerUI: +20 the DPI.
+	internal static unsafe HWND__* WindowWnd_Create(DuiLib.CWindowWnd* self, HWND__* hwndParent, char* pstrName)
+	{
+		// UI_WNDSTYLE_DIALOG, hidden until shown modal.
+		int hWnd = CreateWindowExW(0u, null, pstrName, 0x06C80000u, 0, 0, 0, 0, (int)hwndParent, 0, null, null);
+		*(int*)((nint)self + 4) = hWnd;
+		return (HWND__*)hWnd;
+	}
+
+	internal static unsafe int gau(DuiLib.CWindowWnd* a)
+	{
+		return *(int*)((nint)a + 4);
+	}
+
+	internal static unsafe int gcl(DuiLib.CWindowWnd* a)
+	{
+		return *(int*)((nint)a + 4);
+	}
+
+	internal static unsafe void gam(DuiLib.CWindowWnd* a)
+	{
+		WindowRecord wnd = FindWindowRecord(gau(a));
+		WindowRecord parent = FindWindowRecord(wnd.Parent);
+		int x = 0, y = 0, cx = 1920, cy = 1080;
+		if (parent != null)
+		{
+			x = parent.X;
+			y = parent.Y;
+			cx = parent.Width;
+			cy = parent.Height;
+		}
+		wnd.X = x + (cx - wnd.Width) / 2;
+		wnd.Y = y + (cy - wnd.Height) / 2;
+	}
+
+	internal static unsafe uint gal(DuiLib.CWindowWnd* a)
+	{
+		int hWnd = gau(a);
+		uint nRet = 0;
+		tagMSG* msg = (tagMSG*)@new(28);
+		FindWindowRecord(hWnd).Visible = true;
+		while (FindWindowRecord(hWnd) != null)
+		{
+			if (PeekMessageW(msg, 0, 0u, 0u, 1u) != 0)
+			{
+				// Close(nRet) posts WM_CLOSE with the result in wParam.
+				if (*(int*)msg == hWnd && *(uint*)((nint)msg + 4) == 16)
+				{
+					nRet = *(uint*)((nint)msg + 8);
+				}
+				DispatchMessageW(msg);
+			}
+			else if (!HostPending())
+			{
+				break;
+			}
+			else
+			{
+				Thread.Sleep(5);
+			}
+		}
+		delete(msg);
+		return nRet;
+	}
+
+	internal static int gan()
+	{
+		return 96;
+	}
+
+	internal static unsafe void gao(DuiLib.CPaintManagerUI* a, int iDPI)
+	{
+		*(int*)((nint)a + 20) = iDPI;
+	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for MFC and ATL: windows attached to their objects, message dispatch through the program's message maps, dialogs, a message loop, the string class, archives and collections.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 
 [StructLayout(LayoutKind.Sequential, Size = 16)] internal struct AFX_EXCEPTION_LINK { }
@@ -108,4 +109,689 @@ internal struct AFX_CLASSINFO
 
 internal partial class Module1
 {
+	// The stand-in's state: handle-to-object maps (windows apart from their temporaries), the dialogs' windows and end
+	// results, scroll info by window, and the messages being handled on each thread.
+	static class Afx
+	{
+		internal static readonly object Lock = new object();
+		internal static readonly Dictionary<int, nint> Wnd = new Dictionary<int, nint>(), TempWnd = new Dictionary<int, nint>(), Gdi = new Dictionary<int, nint>(), Dc = new Dictionary<int, nint>(), Menu = new Dictionary<int, nint>();
+		internal static readonly HashSet<int> Dialogs = new HashSet<int>();
+		internal static readonly Dictionary<int, int> Results = new Dictionary<int, int>();
+		internal static readonly Dictionary<int, int[]> Scroll = new Dictionary<int, int[]>();
+		internal static unsafe void* ModuleState;
+		[ThreadStatic] internal static Stack<(int hWnd, uint msg, uint wParam, nint lParam)> Current;
+	}
+
+	internal static unsafe AFX_MSGMAP* AfxMessageMap(params (uint nMessage, uint nCode, uint nID, AfxSig nSig, nint pfn)[] entries)
+	{
+		AFX_MSGMAP_ENTRY* e = (AFX_MSGMAP_ENTRY*)@new((uint)((entries.Length + 1) * sizeof(AFX_MSGMAP_ENTRY)));
+		for (int i = 0; i < entries.Length; i++)
+		{
+			e[i].nMessage = entries[i].nMessage;
+			e[i].nCode = entries[i].nCode;
+			e[i].nID = entries[i].nID;
+			e[i].nLastID = entries[i].nID;
+			e[i].nSig = (nint)entries[i].nSig;
+			e[i].pfn = entries[i].pfn;
+		}
+		AFX_MSGMAP* map = (AFX_MSGMAP*)@new((uint)sizeof(AFX_MSGMAP));
+		map->lpEntries = e;
+		return map;
+	}
+
+	internal static unsafe AFX_CLASSINFO* AfxClass(nint getMessageMap, nint doDataExchange, nint onInitDialog, nint preTranslateMessage, nint initInstance)
+	{
+		AFX_CLASSINFO* c = (AFX_CLASSINFO*)@new((uint)sizeof(AFX_CLASSINFO));
+		c->GetMessageMap = getMessageMap;
+		c->DoDataExchange = doDataExchange;
+		c->OnInitDialog = onInitDialog;
+		c->PreTranslateMessage = preTranslateMessage;
+		c->InitInstance = initInstance;
+		return c;
+	}
+
+	static unsafe AFX_CLASSINFO* ClassOf(void* obj)
+	{
+		return (AFX_CLASSINFO*)(*(int*)obj);
+	}
+
+	static unsafe void* Permanent(int hWnd)
+	{
+		lock (Afx.Lock)
+		{
+			return Afx.Wnd.TryGetValue(hWnd, out nint o) ? (void*)o : null;
+		}
+	}
+
+	static unsafe void Attach(CWnd* self, int hWnd)
+	{
+		*(int*)((nint)self + 32) = hWnd;
+		lock (Afx.Lock)
+		{
+			Afx.Wnd[hWnd] = (nint)self;
+		}
+		FindWindowRecord(hWnd).Proc = &AfxWndProc;
+	}
+
+	static unsafe AFX_MSGMAP_ENTRY* FindEntry(void* obj, uint msg, uint code, uint id)
+	{
+		AFX_CLASSINFO* c = ClassOf(obj);
+		if (c == null || c->GetMessageMap == 0)
+		{
+			return null;
+		}
+		for (AFX_MSGMAP* map = ((delegate*<void*, AFX_MSGMAP*>)c->GetMessageMap)(obj); map != null; map = map->pBaseMap)
+		{
+			for (AFX_MSGMAP_ENTRY* e = map->lpEntries; e->pfn != 0; e++)
+			{
+				if (e->nMessage == msg && e->nCode == code && id >= e->nID && id <= e->nLastID)
+				{
+					return e;
+				}
+			}
+		}
+		return null;
+	}
+
+	internal static unsafe nint AfxWndProc(int hWnd, uint Msg, uint wParam, nint lParam)
+	{
+		void* obj = Permanent(hWnd);
+		if (obj == null)
+		{
+			return DefWindowProcW(hWnd, Msg, wParam, lParam);
+		}
+		Afx.Current ??= new Stack<(int, uint, uint, nint)>();
+		Afx.Current.Push((hWnd, Msg, wParam, lParam));
+		try
+		{
+			return Dispatch(obj, hWnd, Msg, wParam, (int)lParam);
+		}
+		finally
+		{
+			Afx.Current.Pop();
+			// WM_NCDESTROY: the object lets go of its window.
+			if (Msg == 130)
+			{
+				lock (Afx.Lock)
+				{
+					Afx.Wnd.Remove(hWnd);
+					Afx.Dialogs.Remove(hWnd);
+				}
+				*(int*)((nint)obj + 32) = 0;
+			}
+		}
+	}
+
+	static unsafe nint Dispatch(void* obj, int hWnd, uint Msg, uint wParam, int lp)
+	{
+		AFX_MSGMAP_ENTRY* e;
+		if (Msg == 273)
+		{
+			e = FindEntry(obj, 273, wParam >> 16, wParam & 0xFFFF);
+		}
+		else if (Msg == 78)
+		{
+			e = FindEntry(obj, 78, *(uint*)(lp + 8), *(uint*)(lp + 4));
+		}
+		else if (Msg >= 0x132 && Msg <= 0x138)
+		{
+			e = FindEntry(obj, 0x19, 0, 0);
+		}
+		else
+		{
+			e = FindEntry(obj, Msg, 0, 0);
+		}
+		if (e == null)
+		{
+			// A dialog's own IDOK and IDCANCEL end it.
+			if (Msg == 273 && (wParam == 1 || wParam == 2) && IsDialog(hWnd))
+			{
+				lock (Afx.Lock)
+				{
+					Afx.Results[hWnd] = (int)wParam;
+				}
+				DestroyWindow(hWnd);
+				return 0;
+			}
+			return gbq((CWnd*)obj);
+		}
+		nint f = e->pfn;
+		CPoint pt;
+		*(int*)&pt = (short)lp;
+		*((int*)&pt + 1) = (short)(lp >> 16);
+		switch ((AfxSig)e->nSig)
+		{
+		case AfxSig.vv:
+			((delegate*<void*, void>)f)(obj);
+			return 0;
+		case AfxSig.iv:
+			return ((delegate*<void*, int>)f)(obj);
+		case AfxSig.vw:
+			((delegate*<void*, uint, void>)f)(obj, wParam);
+			return 0;
+		case AfxSig.vwl:
+			((delegate*<void*, uint, int, void>)f)(obj, wParam, lp);
+			return 0;
+		case AfxSig.lwl:
+			return ((delegate*<void*, uint, int, int>)f)(obj, wParam, lp);
+		case AfxSig.vwp:
+			((delegate*<void*, uint, CPoint, void>)f)(obj, wParam, pt);
+			return 0;
+		case AfxSig.iWww:
+			return ((delegate*<void*, CWnd*, uint, uint, int>)f)(obj, gcr(wParam), (uint)lp & 0xFFFF, (uint)lp >> 16);
+		case AfxSig.iD:
+			return ((delegate*<void*, CDC*, int>)f)(obj, gbm((HDC__*)wParam));
+		case AfxSig.hDWw:
+			return (nint)((delegate*<void*, CDC*, CWnd*, uint, HBRUSH__*>)f)(obj, gbm((HDC__*)wParam), gcr((uint)lp), Msg - 0x132);
+		case AfxSig.vwww:
+			((delegate*<void*, uint, uint, uint, void>)f)(obj, wParam, (uint)lp & 0xFFFF, (uint)lp >> 16);
+			return 0;
+		case AfxSig.is_:
+			return ((delegate*<void*, tagCREATESTRUCTW*, int>)f)(obj, (tagCREATESTRUCTW*)lp);
+		case AfxSig.vwii:
+			((delegate*<void*, uint, int, int, void>)f)(obj, wParam, lp & 0xFFFF, (int)((uint)lp >> 16));
+			return 0;
+		case AfxSig.vNMHDRpl:
+			int* pResult = (int*)@new(4);
+			((delegate*<void*, tagNMHDR*, int*, void>)f)(obj, (tagNMHDR*)lp, pResult);
+			int r = *pResult;
+			delete(pResult);
+			return r;
+		case AfxSig.viDIS:
+			((delegate*<void*, int, tagDRAWITEMSTRUCT*, void>)f)(obj, (int)wParam, (tagDRAWITEMSTRUCT*)lp);
+			return 0;
+		case AfxSig.hv:
+			return (nint)((delegate*<void*, HICON__*>)f)(obj);
+		case AfxSig.vMMI:
+			((delegate*<void*, tagMINMAXINFO*, void>)f)(obj, (tagMINMAXINFO*)lp);
+			return 0;
+		default:
+			((delegate*<void*, HDROP__*, void>)f)(obj, (HDROP__*)lp);
+			return 0;
+		}
+	}
+
+	static bool IsDialog(int hWnd)
+	{
+		lock (Afx.Lock)
+		{
+			return Afx.Dialogs.Contains(hWnd);
+		}
+	}
+
+	internal static unsafe int gbq(CWnd* a)
+	{
+		if (Afx.Current == null || Afx.Current.Count == 0)
+		{
+			return 0;
+		}
+		var m = Afx.Current.Peek();
+		return (int)DefWindowProcW(*(int*)((nint)a + 32), m.msg, m.wParam, m.lParam);
+	}
+
+	internal static unsafe CWnd* gcr(int hWnd)
+	{
+		return gcr((uint)hWnd);
+	}
+
+	internal static unsafe CWnd* gcr(uint hWnd)
+	{
+		if (hWnd == 0)
+		{
+			return null;
+		}
+		lock (Afx.Lock)
+		{
+			if (Afx.Wnd.TryGetValue((int)hWnd, out nint o) || Afx.TempWnd.TryGetValue((int)hWnd, out o))
+			{
+				return (CWnd*)o;
+			}
+			CWnd* w = (CWnd*)@new((uint)sizeof(CWnd));
+			*(uint*)((nint)w + 32) = hWnd;
+			Afx.TempWnd[(int)hWnd] = (nint)w;
+			return w;
+		}
+	}
+
+	internal static unsafe void DDX_Control(CDataExchange* pDX, int nIDC, CWnd* rControl)
+	{
+		if (*(int*)((nint)rControl + 32) != 0)
+		{
+			return;
+		}
+		int hDlg = *(int*)(*(int*)((nint)pDX + 4) + 32);
+		int h;
+		lock (Win.Lock)
+		{
+			h = Win.Windows.Values.FirstOrDefault(w => w.Parent == hDlg && w.Id == nIDC)?.Handle ?? 0;
+		}
+		// WS_CHILD | WS_VISIBLE, as a dialog template's controls are.
+		Attach(rControl, (h != 0) ? h : CreateWindowExW(0u, null, null, 0x50000000u, 0, 0, 0, 0, hDlg, nIDC, null, null));
+	}
+
+	internal static unsafe int evz(CDialog* a, ushort lpszTemplateName, CWnd* pParentWnd)
+	{
+		int hParent = (pParentWnd == null) ? 0 : *(int*)((nint)pParentWnd + 32);
+		// WS_CHILD under a parent, else WS_POPUP.
+		int h = CreateWindowExW(0u, null, null, (hParent != 0) ? 0x40000000u : 0x80000000u, 0, 0, 0, 0, hParent, 0, null, null);
+		Attach((CWnd*)a, h);
+		lock (Afx.Lock)
+		{
+			Afx.Dialogs.Add(h);
+		}
+		AFX_CLASSINFO* c = ClassOf(a);
+		if (c != null && c->DoDataExchange != 0)
+		{
+			CDataExchange* pDX = (CDataExchange*)@new((uint)sizeof(CDataExchange));
+			*(int*)((nint)pDX + 4) = (int)a;
+			((delegate*<void*, CDataExchange*, void>)c->DoDataExchange)(a, pDX);
+			delete(pDX);
+		}
+		if (c != null && c->OnInitDialog != 0)
+		{
+			((delegate*<void*, int>)c->OnInitDialog)(a);
+		}
+		else
+		{
+			gff(a);
+		}
+		return 1;
+	}
+
+	internal static unsafe int RunModalLoop(CWnd* self, uint dwFlags)
+	{
+		int h = *(int*)((nint)self + 32);
+		tagMSG* msg = (tagMSG*)@new(28);
+		while (FindWindowRecord(h) != null)
+		{
+			if (PeekMessageW(msg, 0, 0u, 0u, 1u) != 0)
+			{
+				if (PreTranslate(msg, h) == 0)
+				{
+					DispatchMessageW(msg);
+				}
+			}
+			else if (!HostPending())
+			{
+				break;
+			}
+			else
+			{
+				System.Threading.Thread.Sleep(2);
+			}
+		}
+		delete(msg);
+		lock (Afx.Lock)
+		{
+			return Afx.Results.Remove(h, out int r) ? r : 0;
+		}
+	}
+
+	// PreTranslateMessage from the message's window up the parent chain to the loop's window.
+	static unsafe int PreTranslate(tagMSG* pMsg, int hTop)
+	{
+		for (int w = *(int*)pMsg; w != 0; )
+		{
+			void* obj = Permanent(w);
+			if (obj != null)
+			{
+				AFX_CLASSINFO* c = ClassOf(obj);
+				int r;
+				if (c != null && c->PreTranslateMessage != 0)
+				{
+					r = ((delegate*<void*, tagMSG*, int>)c->PreTranslateMessage)(obj, pMsg);
+				}
+				else if (IsDialog(w))
+				{
+					r = ggm((CDialog*)obj, pMsg);
+				}
+				else
+				{
+					r = gbx((CWnd*)obj, pMsg);
+				}
+				if (r != 0)
+				{
+					return r;
+				}
+			}
+			WindowRecord rec = FindWindowRecord(w);
+			if (w == hTop || rec == null)
+			{
+				break;
+			}
+			w = rec.Parent;
+		}
+		return 0;
+	}
+
+	internal static unsafe int gbe(CWnd* a, int bEnable)
+	{
+		WindowRecord rec = FindWindowRecord(*(int*)((nint)a + 32));
+		if (rec == null)
+		{
+			return 0;
+		}
+		bool was = rec.Enabled;
+		rec.Enabled = bEnable != 0;
+		return was ? 0 : 1;
+	}
+
+	// IsWindowEnabled.
+	internal static unsafe int gbf(CWnd* a)
+	{
+		WindowRecord rec = FindWindowRecord(*(int*)((nint)a + 32));
+		return (rec != null && rec.Enabled) ? 1 : 0;
+	}
+
+	internal static unsafe int ggq(CWnd* a, int nCmdShow)
+	{
+		WindowRecord rec = FindWindowRecord(*(int*)((nint)a + 32));
+		if (rec == null)
+		{
+			return 0;
+		}
+		bool was = rec.Visible;
+		rec.Visible = nCmdShow != 0;
+		return was ? 1 : 0;
+	}
+
+	internal static unsafe void gds(CWnd* a, char* lpszString)
+	{
+		WindowRecord rec = FindWindowRecord(*(int*)((nint)a + 32));
+		if (rec != null)
+		{
+			rec.Text = new string(lpszString);
+		}
+	}
+
+	internal static unsafe int gdj(CWnd* a)
+	{
+		WindowRecord rec = FindWindowRecord(*(int*)((nint)a + 32));
+		return (rec == null) ? 0 : rec.Text.Length;
+	}
+
+	internal static unsafe int gdv(CWnd* a)
+	{
+		return DestroyWindow(*(int*)((nint)a + 32));
+	}
+
+	internal static unsafe int gbx(CWnd* a, tagMSG* pMsg)
+	{
+		return 0;
+	}
+
+	internal static unsafe int ggm(CDialog* a, tagMSG* pMsg)
+	{
+		int key = *(int*)((nint)pMsg + 8);
+		if (*(int*)((nint)pMsg + 4) == 256 && (key == 27 || key == 13))
+		{
+			SendMessageW(*(int*)((nint)a + 32), 273u, (key == 27) ? 2u : 1u, 0);
+			return 1;
+		}
+		return 0;
+	}
+
+	internal static unsafe HBRUSH__* gfe(CWnd* a, CDC* pDC, CWnd* pWnd, uint nCtlColor)
+	{
+		return (HBRUSH__*)GetStockObject(0);
+	}
+
+	// GetDlgCtrlID.
+	internal static unsafe int gfd(CWnd* pWnd)
+	{
+		WindowRecord rec = FindWindowRecord(*(int*)((nint)pWnd + 32));
+		return (rec == null) ? 0 : rec.Id;
+	}
+
+	internal static unsafe int gff(CDialog* a)
+	{
+		return 1;
+	}
+
+	internal static unsafe void ggg(CWnd* a)
+	{
+		gbq(a);
+	}
+
+	internal static unsafe void gdu(CWnd* a)
+	{
+		gbq(a);
+	}
+
+	internal static unsafe void ggv(CWnd* a, int nIDCtl, tagDRAWITEMSTRUCT* lpDrawItemStruct)
+	{
+		gbq(a);
+	}
+
+	internal static unsafe int ggt(CWnd* a, int nBar, tagSCROLLINFO* lpScrollInfo, uint nMask)
+	{
+		*(uint*)((nint)lpScrollInfo + 4) = nMask;
+		return ScrollInfo(a, (int*)lpScrollInfo, true);
+	}
+
+	internal static unsafe int ggu(CWnd* a, int nBar, tagSCROLLINFO* lpScrollInfo, int bRedraw)
+	{
+		return ScrollInfo(a, (int*)lpScrollInfo, false);
+	}
+
+	// SCROLLINFO: cbSize +0, fMask +4 (SIF_RANGE 1, SIF_PAGE 2, SIF_POS 4), nMin +8, nMax +12, nPage +16, nPos +20.
+	// The position is the record's (SetScrollPos's), the range and page are kept here by window.
+	static unsafe int ScrollInfo(CWnd* a, int* si, bool get)
+	{
+		int h = *(int*)((nint)a + 32);
+		WindowRecord rec = FindWindowRecord(h);
+		if (rec == null)
+		{
+			return 0;
+		}
+		int[] s;
+		lock (Afx.Lock)
+		{
+			if (!Afx.Scroll.TryGetValue(h, out s))
+			{
+				Afx.Scroll[h] = s = new int[4];
+			}
+		}
+		s[3] = rec.ScrollPos;
+		si[0] = 28;
+		for (int i = 0; i < 4; i++)
+		{
+			if ((si[1] & (i < 2 ? 1 : 1 << (i - 1))) != 0)
+			{
+				if (get)
+				{
+					si[2 + i] = s[i];
+				}
+				else
+				{
+					s[i] = si[2 + i];
+				}
+			}
+		}
+		rec.ScrollPos = s[3];
+		return 1;
+	}
+
+	internal static unsafe int gfh(CWnd* a, char* lpszText, char* lpszCaption, uint nType)
+	{
+		fixed (char* title = "Message")
+		{
+			return MessageBoxW(*(int*)((nint)a + 32), lpszText, (lpszCaption == null) ? title : lpszCaption, nType);
+		}
+	}
+
+	internal static unsafe int gbh(CGdiObject* a, void* hObject)
+	{
+		if (hObject == null)
+		{
+			return 0;
+		}
+		*(int*)((nint)a + 4) = (int)hObject;
+		lock (Afx.Lock)
+		{
+			Afx.Gdi[(int)hObject] = (nint)a;
+		}
+		return 1;
+	}
+
+	internal static unsafe int gby(CGdiObject* a)
+	{
+		int h = *(int*)((nint)a + 4);
+		if (h == 0)
+		{
+			return 0;
+		}
+		lock (Afx.Lock)
+		{
+			Afx.Gdi.Remove(h);
+		}
+		*(int*)((nint)a + 4) = 0;
+		return DeleteObject((void*)h);
+	}
+
+	internal static unsafe int gbi(CGdiObject* a)
+	{
+		return gby(a);
+	}
+
+	internal static unsafe CGdiObject* gbj(HDC__* hDC, void* hObject)
+	{
+		return gdr((int)SelectObject(hDC, hObject));
+	}
+
+	internal static unsafe int gbk(CDC* a, HDC__* hDC)
+	{
+		if (hDC == null)
+		{
+			return 0;
+		}
+		*(int*)((nint)a + 4) = (int)hDC;
+		*(int*)((nint)a + 8) = (int)hDC;
+		lock (Afx.Lock)
+		{
+			Afx.Dc[(int)hDC] = (nint)a;
+		}
+		return 1;
+	}
+
+	internal static unsafe CDC* gbm(HDC__* hDC)
+	{
+		return (CDC*)FromHandle(Afx.Dc, (int)hDC, (uint)sizeof(CDC), 2);
+	}
+
+	internal static unsafe CGdiObject* gdr(HFONT__* hFont)
+	{
+		return gdr((int)hFont);
+	}
+
+	internal static unsafe CGdiObject* gdr(int hObject)
+	{
+		return (CGdiObject*)FromHandle(Afx.Gdi, hObject, (uint)sizeof(CGdiObject), 1);
+	}
+
+	internal static unsafe CMenu* gfa(uint hMenu)
+	{
+		return (CMenu*)FromHandle(Afx.Menu, (int)hMenu, (uint)sizeof(CMenu), 1);
+	}
+
+	// The attached object for a handle, else a temporary one (kept in the map) with the handle in its first nCopies
+	// ints from +4.
+	static unsafe void* FromHandle(Dictionary<int, nint> map, int h, uint size, int nCopies)
+	{
+		if (h == 0)
+		{
+			return null;
+		}
+		lock (Afx.Lock)
+		{
+			if (!map.TryGetValue(h, out nint o))
+			{
+				o = (nint)@new(size);
+				for (int i = 1; i <= nCopies; i++)
+				{
+					*(int*)(o + 4 * i) = h;
+				}
+				map[h] = o;
+			}
+			return (void*)o;
+		}
+	}
+
+	internal static unsafe int ggl(CMenu* a, uint hMenu)
+	{
+		if (hMenu == 0)
+		{
+			return 0;
+		}
+		*(uint*)((nint)a + 4) = hMenu;
+		lock (Afx.Lock)
+		{
+			Afx.Menu[(int)hMenu] = (nint)a;
+		}
+		return 1;
+	}
+
+	// TCITEMW: mask +0, pszText +12, iImage +20, lParam +24; sent as TCM_INSERTITEMW.
+	internal static unsafe int few(CTabCtrl* a, uint nMask, int nItem, char* lpszItem, int nImage, int lParam)
+	{
+		int* item = (int*)@new(28);
+		item[0] = (int)nMask;
+		item[3] = (int)lpszItem;
+		item[5] = nImage;
+		item[6] = lParam;
+		int r = SendMessageW(*(int*)((nint)a + 32), 4926u, (uint)nItem, (int)item);
+		delete(item);
+		return r;
+	}
+
+	// CToolTipCtrl::AddTool(pWnd, nIDText): pToolTip is the tooltip object (its window at +32). TOOLINFOW: cbSize +0,
+	// uFlags +4 (TTF_IDISHWND | TTF_SUBCLASS), hwnd +8, uId +12, hinst +32, lpszText +36 (the text's resource id).
+	internal static unsafe int gex(int pToolTip, CWnd* pWnd, uint nIDText)
+	{
+		int* ti = (int*)@new(48);
+		ti[0] = 44;
+		ti[1] = 0x11;
+		ti[2] = *(int*)((nint)pWnd + 32);
+		ti[3] = ti[2];
+		ti[8] = (int)AfxGetInstanceHandle();
+		ti[9] = (int)nIDText;
+		int r = SendMessageW(*(int*)(pToolTip + 32), 1074u, 0u, (int)ti);
+		delete(ti);
+		return r;
+	}
+
+	internal static unsafe HINSTANCE__* AfxFindResourceHandle(ushort lpszName, int lpszType)
+	{
+		return AfxGetInstanceHandle();
+	}
+
+	// CWinApp's base member that the app hands on to: nothing to do here.
+	internal static unsafe void ggz(CWinApp* a)
+	{
+	}
+
+	internal static unsafe void* AfxGetModuleState()
+	{
+		lock (Afx.Lock)
+		{
+			if (Afx.ModuleState == null)
+			{
+				// +4 the app, +8 the instance handle.
+				Afx.ModuleState = @new(16);
+				*(int*)((nint)Afx.ModuleState + 8) = 1;
+			}
+			return Afx.ModuleState;
+		}
+	}
+
+	internal static unsafe int Main()
+	{
+		CWinApp* app = AfxGetApp();
+		AFX_CLASSINFO* c = ClassOf(app);
+		if (c != null && c->InitInstance != 0)
+		{
+			((delegate*<void*, int>)c->InitInstance)(app);
+		}
+		return 0;
+	}
 }

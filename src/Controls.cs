@@ -1,0 +1,234 @@
+using System;
+using System.Runtime.InteropServices;
+
+internal partial class Module1
+{
+	static unsafe AFX_MSGMAP* s_dos;
+	static unsafe AFX_MSGMAP* s_emw;
+	static unsafe AFX_MSGMAP* s_eoc;
+	static unsafe AFX_MSGMAP* s_eqn;
+	static unsafe AFX_MSGMAP* s_etn;
+	static unsafe AFX_CLASSINFO* s_HoverButton;
+	static unsafe AFX_CLASSINFO* s_BmpButton;
+	static unsafe AFX_CLASSINFO* s_EditWithButton;
+	static unsafe AFX_CLASSINFO* s_HyperLink;
+	static unsafe AFX_CLASSINFO* s_CoolButtonBar;
+	static unsafe CRuntimeClass* s_gbr;
+	static unsafe CRuntimeClass* s_gdl;
+	static unsafe CRuntimeClass* s_gew;
+	internal static unsafe CRuntimeClass* bvq;
+
+	internal static unsafe AFX_MSGMAP* dos()
+	{
+		if (s_dos == null)
+		{
+			// Hover and leave come as tracked mouse messages; a press and a release set and clear the pressed state.
+			s_dos = AfxMessageMap(
+				(673u, 0u, 0u, AfxSig.lwl, (nint)(delegate*<CHoverButton*, uint, int, int>)&dpa),
+				(675u, 0u, 0u, AfxSig.lwl, (nint)(delegate*<CHoverButton*, uint, int, int>)&dpb),
+				(513u, 0u, 0u, AfxSig.iv, (nint)(delegate*<CHoverButton*, int>)&dpc),
+				(514u, 0u, 0u, AfxSig.iv, (nint)(delegate*<CHoverButton*, int>)&dpd));
+		}
+		return s_dos;
+	}
+
+	internal static unsafe AFX_MSGMAP* emw()
+	{
+		if (s_emw == null)
+		{
+			s_emw = AfxMessageMap(
+				(513u, 0u, 0u, AfxSig.vwp, (nint)(delegate*<CBmpButton*, uint, CPoint, void>)&OnLButtonDown),
+				(514u, 0u, 0u, AfxSig.vwp, (nint)(delegate*<CBmpButton*, uint, CPoint, void>)&OnLButtonUp),
+				(675u, 0u, 0u, AfxSig.lwl, (nint)(delegate*<CBmpButton*, uint, int, int>)&OnMouseLeave),
+				(20u, 0u, 0u, AfxSig.iD, (nint)(delegate*<CBmpButton*, CDC*, int>)&OnEraseBkgnd));
+		}
+		return s_emw;
+	}
+
+	internal static unsafe AFX_MSGMAP* eoc()
+	{
+		if (s_eoc == null)
+		{
+			s_eoc = AfxMessageMap(
+				(258u, 0u, 0u, AfxSig.vwww, (nint)(delegate*<CEditWithButton*, uint, uint, uint, void>)&OnChar),
+				(514u, 0u, 0u, AfxSig.vwp, (nint)(delegate*<CEditWithButton*, uint, CPoint, void>)&OnLButtonUp),
+				(1u, 0u, 0u, AfxSig.is_, (nint)(delegate*<CEditWithButton*, tagCREATESTRUCTW*, int>)&OnCreate),
+				(5u, 0u, 0u, AfxSig.vwii, (nint)(delegate*<CEditWithButton*, uint, int, int, void>)&OnSize));
+		}
+		return s_eoc;
+	}
+
+	internal static unsafe AFX_MSGMAP* eqn()
+	{
+		if (s_eqn == null)
+		{
+			s_eqn = AfxMessageMap(
+				(512u, 0u, 0u, AfxSig.vwp, (nint)(delegate*<CHyperLink*, uint, CPoint, void>)&eqq),
+				(32u, 0u, 0u, AfxSig.iWww, (nint)(delegate*<CHyperLink*, CWnd*, uint, uint, int>)&eqs));
+		}
+		return s_eqn;
+	}
+
+	internal static unsafe AFX_MSGMAP* etn()
+	{
+		if (s_etn == null)
+		{
+			s_etn = AfxMessageMap(
+				(20u, 0u, 0u, AfxSig.iD, (nint)(delegate*<CCoolButtonBar*, CDC*, int>)&etw),
+				(2u, 0u, 0u, AfxSig.vv, (nint)(delegate*<CCoolButtonBar*, void>)&euf),
+				(21u, 0u, 0u, AfxSig.lwl, (nint)(delegate*<CCoolButtonBar*, uint, int, int>)&eui));
+		}
+		return s_etn;
+	}
+
+	internal static unsafe AFX_CLASSINFO* HoverButton_Class()
+	{
+		if (s_HoverButton == null)
+		{
+			s_HoverButton = AfxClass((nint)(delegate*<CHoverButton*, AFX_MSGMAP*>)&dor, 0, 0, (nint)(delegate*<CHoverButton*, tagMSG*, int>)&dou, 0);
+		}
+		return s_HoverButton;
+	}
+
+	internal static unsafe AFX_CLASSINFO* BmpButton_Class()
+	{
+		if (s_BmpButton == null)
+		{
+			s_BmpButton = AfxClass((nint)(delegate*<CBmpButton*, AFX_MSGMAP*>)&GetMessageMap, 0, 0, 0, 0);
+		}
+		return s_BmpButton;
+	}
+
+	internal static unsafe AFX_CLASSINFO* EditWithButton_Class()
+	{
+		// The edit's DoDataExchange takes no exchange object, so the record's member passes only the edit on.
+		static void dde(CEditWithButton* a, CDataExchange* pDX) => DoDataExchange(a);
+		if (s_EditWithButton == null)
+		{
+			s_EditWithButton = AfxClass((nint)(delegate*<CEditWithButton*, AFX_MSGMAP*>)&GetMessageMap, (nint)(delegate*<CEditWithButton*, CDataExchange*, void>)&dde, 0, (nint)(delegate*<CEditWithButton*, tagMSG*, int>)&PreTranslateMessage, 0);
+		}
+		return s_EditWithButton;
+	}
+
+	internal static unsafe AFX_CLASSINFO* HyperLink_Class()
+	{
+		if (s_HyperLink == null)
+		{
+			s_HyperLink = AfxClass((nint)(delegate*<CHyperLink*, AFX_MSGMAP*>)&GetMessageMap, 0, 0, (nint)(delegate*<CHyperLink*, tagMSG*, int>)&PreTranslateMessage, 0);
+		}
+		return s_HyperLink;
+	}
+
+	internal static unsafe AFX_CLASSINFO* CoolButtonBar_Class()
+	{
+		if (s_CoolButtonBar == null)
+		{
+			s_CoolButtonBar = AfxClass((nint)(delegate*<CCoolButtonBar*, AFX_MSGMAP*>)&etm, 0, 0, 0, 0);
+		}
+		return s_CoolButtonBar;
+	}
+
+	static unsafe CRuntimeClass* RuntimeClassRecord(string name, int size)
+	{
+		CRuntimeClass* r = (CRuntimeClass*)@new((uint)sizeof(CRuntimeClass));
+		r->m_lpszClassName = (char*)Marshal.StringToHGlobalUni(name);
+		r->m_nObjectSize = size;
+		return r;
+	}
+
+	internal static unsafe CRuntimeClass* gbr()
+	{
+		if (s_gbr == null)
+		{
+			s_gbr = RuntimeClassRecord("CHoverButton", 292);
+		}
+		return s_gbr;
+	}
+
+	internal static unsafe CRuntimeClass* gdl()
+	{
+		if (s_gdl == null)
+		{
+			s_gdl = RuntimeClassRecord("CEditWithButton", 188);
+		}
+		return s_gdl;
+	}
+
+	internal static unsafe CRuntimeClass* gew()
+	{
+		if (s_gew == null)
+		{
+			s_gew = RuntimeClassRecord("CARRegistry", 40);
+		}
+		return s_gew;
+	}
+
+	internal static unsafe CRuntimeClass* esa()
+	{
+		return gew();
+	}
+
+	internal static unsafe CARRegistry* esc(CARRegistry* a)
+	{
+		new Span<byte>(a, 40).Clear();
+		return a;
+	}
+
+	internal static unsafe void dow(CHoverButton* a)
+	{
+		// The tooltip at +176 keeps its window at +208; the button itself is its one tool.
+		if (*(int*)((nint)a + 208) == 0)
+		{
+			*(int*)((nint)a + 208) = CreateWindowExW(0u, null, null, 0u, 0, 0, 0, 0, *(int*)((nint)a + 32), 0, null, null);
+			gex((int)((nint)a + 176), (CWnd*)a, 0u);
+		}
+	}
+
+	internal static unsafe void eoh(CEditWithButton* a)
+	{
+		// The button at +164 is the right-hand square of the client rectangle: left = right - (bottom - top).
+		dpp((CWnd*)a, (tagRECT*)((nint)a + 164));
+		*(int*)((nint)a + 164) = *(int*)((nint)a + 172) - (*(int*)((nint)a + 176) - *(int*)((nint)a + 168));
+	}
+
+	internal static unsafe void eri(CHyperLink* a)
+	{
+		// The window is fitted to its text at a fixed 8 by 16 pixels a character.
+		WindowRecord rec = FindWindowRecord(*(int*)((nint)a + 32));
+		rec.Width = rec.Text.Length * 8;
+		rec.Height = 16;
+	}
+
+	internal static unsafe void erj(CHyperLink* a)
+	{
+		// IDC_HAND
+		*(int*)((nint)a + 164) = (int)LoadCursorW(null, (char*)32649);
+	}
+
+	internal static unsafe int erm(CHyperLink* a, char* url, int showCmd)
+	{
+		return ShellExecuteW(0, null, url, null, null, showCmd);
+	}
+
+	internal static unsafe void erl(CHyperLink* a, int nError)
+	{
+		fixed (char* text = "Unable to open hyperlink: error " + nError)
+		{
+			// MB_ICONEXCLAMATION
+			gfh((CWnd*)a, text, null, 48u);
+		}
+	}
+
+	internal static unsafe void etp(CCoolButtonBar* a, _COOLBUTTONBAR_DATA* pData)
+	{
+		// The table at +124 takes the count at +120 of 28-byte entries: the selected flag byte, then the id at +4.
+		memmove((void*)((nint)a + 124), pData, (uint)(*(int*)((nint)a + 120) * 28));
+	}
+
+	internal static unsafe void eug(CCoolButtonBar* a)
+	{
+		WindowRecord rec = FindWindowRecord(*(int*)((nint)a + 32));
+		rec.Width = *(int*)((nint)a + 2960);
+		rec.Height = *(int*)((nint)a + 2964);
+	}
+}
