@@ -1,7 +1,7 @@
 using System.Runtime.InteropServices;
 
 // The program's own classes, sized from the highest offset the files touch.
-[StructLayout(LayoutKind.Sequential, Size = 32)] internal struct CAboutDlgUI { }
+[StructLayout(LayoutKind.Sequential, Size = 48)] internal struct CAboutDlgUI { }
 [StructLayout(LayoutKind.Sequential, Size = 268)] internal struct CAddNewLayerDlg { }
 [StructLayout(LayoutKind.Sequential, Size = 268)] internal struct CAddNewTempDlg { }
 [StructLayout(LayoutKind.Sequential, Size = 40)] internal struct CARRegistry { }
@@ -13,7 +13,7 @@ using System.Runtime.InteropServices;
 [StructLayout(LayoutKind.Sequential, Size = 1380)] internal struct CEditTempImgDlg { }
 [StructLayout(LayoutKind.Sequential, Size = 384)] internal struct CEditTemplateDlg { }
 [StructLayout(LayoutKind.Sequential, Size = 188)] internal struct CEditWithButton { }
-[StructLayout(LayoutKind.Sequential, Size = 32)] internal struct CEvalutionDlgUI { }
+[StructLayout(LayoutKind.Sequential, Size = 48)] internal struct CEvalutionDlgUI { }
 [StructLayout(LayoutKind.Sequential, Size = 16)] internal struct CFolderDlg { }
 [StructLayout(LayoutKind.Sequential, Size = 844)] internal struct CGeneralConfDlg { }
 [StructLayout(LayoutKind.Sequential, Size = 292)] internal struct CHoverButton { }

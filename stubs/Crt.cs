@@ -151,7 +151,7 @@ internal partial class Module1
 		}
 		if (cap < count)
 		{
-			cap = Math.Max(count | (inl - 1), cap + cap / 2);
+			cap = count | (inl - 1);
 			byte* p = (byte*)@new((cap + 1) * unit);
 			if (data != self)
 			{
@@ -163,6 +163,7 @@ internal partial class Module1
 		}
 		memmove(data, src, count * unit);
 		*(int*)((nint)self + 16) = (int)count;
+		// The terminator: one byte, or two.
 		data[count * unit] = 0;
 		data[count * unit + unit - 1] = 0;
 	}
@@ -324,7 +325,7 @@ internal partial class Module1
 	static unsafe void ArenaMap()
 	{
 		// MAP_32BIT hands out only the 1 GiB at 0x40000000, its start moved up by as much as 32 MiB under ASLR.
-		const nuint size = 1u << 29;
+		const nuint size = 1u << 28;
 		void* p;
 		if (RuntimeInformation.ProcessArchitecture == Architecture.X64)
 		{

@@ -204,7 +204,7 @@ internal partial class Module1
 		Afx.Current.Push((hWnd, Msg, wParam, lParam));
 		try
 		{
-			return Dispatch(obj, hWnd, Msg, wParam, (int)lParam);
+			return Dispatch(obj, hWnd, Msg, wParam, lParam);
 		}
 		finally
 		{
@@ -222,7 +222,7 @@ internal partial class Module1
 		}
 	}
 
-	static unsafe nint Dispatch(void* obj, int hWnd, uint Msg, uint wParam, int lp)
+	static unsafe nint Dispatch(void* obj, int hWnd, uint Msg, uint wParam, nint lp)
 	{
 		AFX_MSGMAP_ENTRY* e;
 		if (Msg == 273)
@@ -270,10 +270,10 @@ internal partial class Module1
 			((delegate*<void*, uint, void>)f)(obj, wParam);
 			return 0;
 		case AfxSig.vwl:
-			((delegate*<void*, uint, int, void>)f)(obj, wParam, lp);
+			((delegate*<void*, uint, int, void>)f)(obj, wParam, (int)lp);
 			return 0;
 		case AfxSig.lwl:
-			return ((delegate*<void*, uint, int, int>)f)(obj, wParam, lp);
+			return ((delegate*<void*, uint, int, int>)f)(obj, wParam, (int)lp);
 		case AfxSig.vwp:
 			((delegate*<void*, uint, CPoint, void>)f)(obj, wParam, pt);
 			return 0;
@@ -289,7 +289,7 @@ internal partial class Module1
 		case AfxSig.is_:
 			return ((delegate*<void*, tagCREATESTRUCTW*, int>)f)(obj, (tagCREATESTRUCTW*)lp);
 		case AfxSig.vwii:
-			((delegate*<void*, uint, int, int, void>)f)(obj, wParam, lp & 0xFFFF, (int)((uint)lp >> 16));
+			((delegate*<void*, uint, int, int, void>)f)(obj, wParam, (int)(lp & 0xFFFF), (int)((uint)lp >> 16));
 			return 0;
 		case AfxSig.vNMHDRpl:
 			int* pResult = (int*)@new(4);
@@ -367,6 +367,12 @@ internal partial class Module1
 		}
 		// WS_CHILD | WS_VISIBLE, as a dialog template's controls are.
 		Attach(rControl, (h != 0) ? h : CreateWindowExW(0u, null, null, 0x50000000u, 0, 0, 0, 0, hDlg, nIDC, null, null));
+		// Subclassing hands the control its own exchange (the edit with a button places its button there).
+		AFX_CLASSINFO* c = ClassOf(rControl);
+		if (c != null && c->DoDataExchange != 0)
+		{
+			((delegate*<void*, CDataExchange*, void>)c->DoDataExchange)(rControl, pDX);
+		}
 	}
 
 	internal static unsafe int evz(CDialog* a, ushort lpszTemplateName, CWnd* pParentWnd)

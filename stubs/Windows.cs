@@ -563,6 +563,7 @@ internal partial class Module1
 
 	internal static uint GetSysColor(int nIndex)
 	{
+		// COLOR_WINDOW 5, COLOR_HIGHLIGHT 13, COLOR_HIGHLIGHTTEXT 14, COLOR_BTNFACE 15, COLOR_BTNSHADOW 16, COLOR_BTNHIGHLIGHT 20.
 		switch (nIndex)
 		{
 		case 5:

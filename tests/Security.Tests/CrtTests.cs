@@ -88,11 +88,11 @@ public unsafe class CrtTests
 		deo(w, W("abc"));
 		Assert.Equal("abc", Wd(w));
 		Assert.Equal(7, Cap(w));
-		deo(x, W("abcdefghij"));
+		deo(x, W("abc\u0100efghij"));
 		Assert.True(Cap(x) >= 10);
 		deo(y);
 		dep(y, x);
-		Assert.Equal("abcdefghij", Wd(y));
+		Assert.Equal("abc\u0100efghij", Wd(y));
 		Assert.NotEqual(*(int*)x, *(int*)y);
 		ddi(y, w);
 		Assert.Equal("abc", Wd(y));
@@ -111,7 +111,7 @@ public unsafe class CrtTests
 		int heap = *(int*)x;
 		gjb(y, x);
 		Assert.Equal(heap, *(int*)y);
-		Assert.Equal("abcdefghij", Wd(y));
+		Assert.Equal("abc\u0100efghij", Wd(y));
 		Assert.Equal("", Wd(x));
 		gjb(x, w);
 		Assert.Equal("abc", Wd(x));

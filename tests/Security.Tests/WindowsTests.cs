@@ -8,7 +8,6 @@ using static Module1;
 
 public unsafe class WindowsTests
 {
-	const int HKCU = unchecked((int)0x80000001);
 	static readonly ManualResetEvent s_hold = new(false);
 
 	static char* W(string s)
@@ -47,13 +46,13 @@ public unsafe class WindowsTests
 	public void RegistryWrapper()
 	{
 		CARRegistry* reg = (CARRegistry*)ery();
-		// The key at +16 is set by the program's opener, which isn't in the files.
-		*(int*)((nint)reg + 16) = HKCU;
+		// +16, the open key, is set by the program's opener (not in the files).
+		*(int*)((nint)reg + 16) = unchecked((int)0x80000001);
 		char* name = W("Name");
 		Assert.Equal((1, 1), (esk(reg, name, W("abc")), esg(reg, name)));
 		uint type, size = 8;
 		char* data = (char*)@new(8);
-		Assert.Equal((0, 1u, "abc"), (RegQueryValueExW(HKCU, name, null, &type, (byte*)data, &size), type, new string(data)));
+		Assert.Equal((0, 1u, "abc"), (RegQueryValueExW(I(reg, 16), name, null, &type, (byte*)data, &size), type, new string(data)));
 		byte* bin = (byte*)@new(3);
 		Assert.Equal((1, 3, 3), (esk(reg, W("Bin"), bin, 3), I(reg, 8), I(reg, 12)));
 		Assert.Equal((1, 0, 2), (esm(reg, name), esm(reg, name), I(reg, 4)));
@@ -121,7 +120,7 @@ public unsafe class WindowsTests
 		string dir = Path.GetTempPath() + "win" + Environment.ProcessId;
 		Assert.Equal((1, 0, 0), (CreateDirectory(W(dir), null), CreateDirectory(W(dir), null), CreateDirectory(W(dir + "/a/b"), null)));
 		char* ini = W(dir + "/p.ini");
-		File.WriteAllText(new string(ini), "[Other]\nKey=no\n[Main]\n key = value \n");
+		File.WriteAllText(new string(ini), "[A]\nKey=no\n[Main]\n key = value \n");
 		char* buf = (char*)@new(1024);
 		char* main = W("Main");
 		char* key = W("Key");
