@@ -1,6 +1,5 @@
 // Stand-in for DuiLib: the window handle, centring, the modal loop and the DPI.
 using System.Runtime.InteropServices;
-using System.Threading;
 
 namespace DuiLib
 {
@@ -47,32 +46,8 @@ internal partial class Module1
 
 	internal static unsafe uint gal(DuiLib.CWindowWnd* a)
 	{
-		int hWnd = gau(a);
-		uint nRet = 0;
-		tagMSG* msg = (tagMSG*)@new(28);
-		FindWindowRecord(hWnd).Visible = true;
-		while (FindWindowRecord(hWnd) != null)
-		{
-			if (PeekMessageW(msg, 0, 0u, 0u, 1u) != 0)
-			{
-				// Close(nRet) posts WM_CLOSE with the result in wParam.
-				if (*(int*)msg == hWnd && *(uint*)((nint)msg + 4) == 16)
-				{
-					nRet = *(uint*)((nint)msg + 8);
-				}
-				DispatchMessageW(msg);
-			}
-			else if (!HostPending())
-			{
-				break;
-			}
-			else
-			{
-				Thread.Sleep(5);
-			}
-		}
-		delete(msg);
-		return nRet;
+		FindWindowRecord(gau(a)).Visible = true;
+		return (uint)RunModalLoop(gcr((uint)gau(a)), 0u);
 	}
 
 	internal static int gan()

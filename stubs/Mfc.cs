@@ -406,12 +406,17 @@ internal partial class Module1
 
 	internal static unsafe int RunModalLoop(CWnd* self, uint dwFlags)
 	{
-		int h = *(int*)((nint)self + 32);
+		int h = *(int*)((nint)self + 32), result = 0;
 		tagMSG* msg = (tagMSG*)@new(28);
 		while (FindWindowRecord(h) != null)
 		{
 			if (PeekMessageW(msg, 0, 0u, 0u, 1u) != 0)
 			{
+				// A WM_CLOSE to the loop's window carries its result (DuiLib's Close(nRet); MFC's carries 0).
+				if (*(int*)msg == h && *(int*)((nint)msg + 4) == 16)
+				{
+					result = *(int*)((nint)msg + 8);
+				}
 				if (PreTranslate(msg, h) == 0)
 				{
 					DispatchMessageW(msg);
@@ -429,7 +434,7 @@ internal partial class Module1
 		delete(msg);
 		lock (Afx.Lock)
 		{
-			return Afx.Results.Remove(h, out int r) ? r : 0;
+			return Afx.Results.Remove(h, out int r) ? r : result;
 		}
 	}
 
