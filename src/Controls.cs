@@ -64,7 +64,9 @@ internal partial class Module1
 		{
 			s_eqn = AfxMessageMap(
 				(512u, 0u, 0u, AfxSig.vwp, (nint)(delegate*<CHyperLink*, uint, CPoint, void>)&eqq),
-				(32u, 0u, 0u, AfxSig.iWww, (nint)(delegate*<CHyperLink*, CWnd*, uint, uint, int>)&eqs));
+				(32u, 0u, 0u, AfxSig.iWww, (nint)(delegate*<CHyperLink*, CWnd*, uint, uint, int>)&eqs),
+				(514u, 0u, 0u, AfxSig.vv, (nint)(delegate*<CHyperLink*, void>)&Navigate),
+				(275u, 0u, 0u, AfxSig.vw, (nint)(delegate*<CHyperLink*, uint, void>)&HyperLink_OnTimer));
 		}
 		return s_eqn;
 	}
@@ -112,9 +114,15 @@ internal partial class Module1
 
 	internal static unsafe AFX_CLASSINFO* HyperLink_Class()
 	{
+		// Subclassing makes the link's tooltip at +168 (its window at +200), with the link as its one tool.
+		static void dde(CHyperLink* a, CDataExchange* pDX)
+		{
+			*(int*)((nint)a + 200) = CreateWindowExW(0u, null, null, 0u, 0, 0, 0, 0, *(int*)((nint)a + 32), 0, null, null);
+			gex((int)((nint)a + 168), (CWnd*)a, 0u);
+		}
 		if (s_HyperLink == null)
 		{
-			s_HyperLink = AfxClass((nint)(delegate*<CHyperLink*, AFX_MSGMAP*>)&GetMessageMap, 0, 0, (nint)(delegate*<CHyperLink*, tagMSG*, int>)&PreTranslateMessage, 0);
+			s_HyperLink = AfxClass((nint)(delegate*<CHyperLink*, AFX_MSGMAP*>)&GetMessageMap, (nint)(delegate*<CHyperLink*, CDataExchange*, void>)&dde, 0, (nint)(delegate*<CHyperLink*, tagMSG*, int>)&PreTranslateMessage, 0);
 		}
 		return s_HyperLink;
 	}
@@ -193,10 +201,37 @@ internal partial class Module1
 
 	internal static unsafe void eri(CHyperLink* a)
 	{
-		// The window is fitted to its text at a fixed 8 by 16 pixels a character.
-		WindowRecord rec = FindWindowRecord(*(int*)((nint)a + 32));
-		rec.Width = rec.Text.Length * 8;
-		rec.Height = 16;
+		// The window is fitted to its text by its font's average character width and height (+20 and +0 of the metrics).
+		int h = *(int*)((nint)a + 32);
+		HDC__* dc = GetDC(h);
+		void* old = SelectObject(dc, (void*)SendMessageW(h, 49u, 0u, 0));
+		tagTEXTMETRICW tm;
+		GetTextMetricsW(dc, &tm);
+		SelectObject(dc, old);
+		ReleaseDC(h, (int)dc);
+		// SWP_NOMOVE | SWP_NOZORDER
+		SetWindowPos(h, 0, 0, 0, gdj((CWnd*)a) * *((int*)&tm + 5), *(int*)&tm, 6u);
+	}
+
+	// The hover ends once the cursor has left the link's window: the normal font (+156) comes back in the
+	// hover-underline mode, and the timer stops.
+	internal static unsafe void HyperLink_OnTimer(CHyperLink* a, uint nIDEvent)
+	{
+		tagPOINT pt;
+		tagRECT rc;
+		GetCursorPos(&pt);
+		ero((CWnd*)a, &rc);
+		if (PtInRect(&rc, pt) == 0)
+		{
+			*(int*)((nint)a + 128) = 0;
+			if (*(int*)((nint)a + 136) == -1)
+			{
+				SendMessageW(*(int*)((nint)a + 32), 48u, (void*)(*(int*)((nint)a + 160)), 1);
+			}
+			InvalidateRect(*(int*)((nint)a + 32), null, 1);
+			KillTimer(*(int*)((nint)a + 32), (uint)(*(int*)((nint)a + 312)));
+		}
+		erp((CWnd*)a, nIDEvent);
 	}
 
 	internal static unsafe void erj(CHyperLink* a)
@@ -227,8 +262,7 @@ internal partial class Module1
 
 	internal static unsafe void eug(CCoolButtonBar* a)
 	{
-		WindowRecord rec = FindWindowRecord(*(int*)((nint)a + 32));
-		rec.Width = *(int*)((nint)a + 2960);
-		rec.Height = *(int*)((nint)a + 2964);
+		// SWP_NOMOVE | SWP_NOZORDER
+		SetWindowPos(*(int*)((nint)a + 32), 0, 0, 0, *(int*)((nint)a + 2960), *(int*)((nint)a + 2964), 6u);
 	}
 }

@@ -374,7 +374,7 @@ internal partial class Module1
 	{
 		if (s_pref == null)
 		{
-			s_pref = AfxClass((nint)(delegate*<CPreferenceDlg*, AFX_MSGMAP*>)&PreferenceDlg_GetMessageMap, (nint)(delegate*<CPreferenceDlg*, CDataExchange*, void>)&PreferenceDlg_DoDataExchange, 0, (nint)(delegate*<CPreferenceDlg*, tagMSG*, int>)&PreferenceDlg_PreTranslateMessage, 0);
+			s_pref = AfxClass((nint)(delegate*<CPreferenceDlg*, AFX_MSGMAP*>)&PreferenceDlg_GetMessageMap, (nint)(delegate*<CPreferenceDlg*, CDataExchange*, void>)&PreferenceDlg_DoDataExchange, (nint)(delegate*<CPreferenceDlg*, int>)&PreferenceDlg_OnInitDialog, (nint)(delegate*<CPreferenceDlg*, tagMSG*, int>)&PreferenceDlg_PreTranslateMessage, 0);
 		}
 		return s_pref;
 	}
@@ -387,6 +387,17 @@ internal partial class Module1
 				(78u, unchecked((uint)-551), 1027u, AfxSig.vNMHDRpl, (nint)(delegate*<CPreferenceDlg*, tagNMHDR*, int*, void>)&PreferenceDlg_OnTabSelChange));
 		}
 		return s_fkf;
+	}
+
+	// The general page is embedded at +268; it is made current and shown, as tab 0 shows it.
+	internal static unsafe int PreferenceDlg_OnInitDialog(CPreferenceDlg* a)
+	{
+		gff((CDialog*)a);
+		*(int*)((nint)a + 268) = (int)GeneralConfDlg_Class();
+		evz((CDialog*)((nint)a + 268), 0u, (CWnd*)a);
+		fkj(a);
+		ggq((CWnd*)((nint)a + 268), 5);
+		return 1;
 	}
 
 	// +268: the general page; +1112: the current page.

@@ -95,6 +95,7 @@ internal partial class Module1
 
 	static int s_lastHandle;
 	static uint s_capture, s_cursor;
+	static (int X, int Y) s_cursorPos;
 	internal static uint LastBeep;
 
 	static int NewHandle()
@@ -403,6 +404,12 @@ internal partial class Module1
 		{
 			return 0;
 		}
+		// A mouse message (WM_MOUSEMOVE .. WM_MBUTTONDBLCLK) puts the cursor at its client point in the window.
+		if (*(uint*)((nint)lpMsg + 4) >= 512u && *(uint*)((nint)lpMsg + 4) <= 521u)
+		{
+			ScreenOrigin(rec, out int x, out int y);
+			s_cursorPos = (x + (short)*(int*)((nint)lpMsg + 12), y + (short)(*(int*)((nint)lpMsg + 12) >> 16));
+		}
 		return rec.Proc(*(int*)lpMsg, *(uint*)((nint)lpMsg + 4), *(uint*)((nint)lpMsg + 8), *(int*)((nint)lpMsg + 12));
 	}
 
@@ -511,6 +518,34 @@ internal partial class Module1
 		}
 		ScreenOrigin(rec, out int x, out int y);
 		return SetRect(lpRect, x, y, x + rec.Width, y + rec.Height);
+	}
+
+	internal static unsafe int GetCursorPos(tagPOINT* lpPoint)
+	{
+		*(int*)lpPoint = s_cursorPos.X;
+		*(int*)((nint)lpPoint + 4) = s_cursorPos.Y;
+		return 1;
+	}
+
+	internal static int SetWindowPos(int hWnd, int hWndInsertAfter, int X, int Y, int cx, int cy, uint uFlags)
+	{
+		WindowRecord rec = FindWindowRecord(hWnd);
+		if (rec == null)
+		{
+			return 0;
+		}
+		// SWP_NOSIZE 1, SWP_NOMOVE 2; the z order isn't kept.
+		if ((uFlags & 1u) == 0)
+		{
+			rec.Width = cx;
+			rec.Height = cy;
+		}
+		if ((uFlags & 2u) == 0)
+		{
+			rec.X = X;
+			rec.Y = Y;
+		}
+		return 1;
 	}
 
 	internal static unsafe int GetClientRect(HWND__* hWnd, tagRECT* lpRect)

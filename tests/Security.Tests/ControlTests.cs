@@ -11,7 +11,17 @@ public unsafe class ControlTests
 		return 0;
 	}
 
-	static AFX_MSGMAP* OwnerMap(CWnd* a) => AfxMessageMap((0x8001u, 0u, 0u, AfxSig.lwl, (nint)(delegate*<CWnd*, uint, int, int>)&Clicked));
+	static int s_font, s_timers;
+
+	// What the window in wParam shows at that point of a message loop: its font and its timer count.
+	static int Snapshot(CWnd* a, uint wParam, int lParam)
+	{
+		WindowRecord rec = FindWindowRecord((int)wParam);
+		(s_font, s_timers) = (rec.Font, rec.Timers.Count);
+		return 0;
+	}
+
+	static AFX_MSGMAP* OwnerMap(CWnd* a) => AfxMessageMap((0x8001u, 0u, 0u, AfxSig.lwl, (nint)(delegate*<CWnd*, uint, int, int>)&Clicked), (0x8002u, 0u, 0u, AfxSig.lwl, (nint)(delegate*<CWnd*, uint, int, int>)&Snapshot));
 
 	// A dialog made through evz, with a class record of its own when a map is given.
 	static CWnd* Dialog(bool withMap = false)
@@ -39,35 +49,46 @@ public unsafe class ControlTests
 	static int H(void* c) => *(int*)((nint)c + 32);
 
 	[Fact]
-	public void HyperLinkHoversNavigatesAndDestroys()
+	public void HyperLinkHoversOpensOnClickAndEndsItsHoverInOneLoop()
 	{
-		CHyperLink* a = (CHyperLink*)Bind(HyperLink_Class(), sizeof(CHyperLink), Dialog());
+		DialogTests.Idle();
+		CWnd* d = Dialog(true);
+		CHyperLink* a = (CHyperLink*)Bind(HyperLink_Class(), sizeof(CHyperLink), d);
 		int h = H(a);
+		WindowRecord rec = FindWindowRecord(h);
 		tagLOGFONTW* lf = (tagLOGFONTW*)@new(92);
+		*(int*)lf = 20;
 		CreateFontIndirect((CFont*)((nint)a + 148), lf);
 		CreateFontIndirect((CFont*)((nint)a + 156), lf);
 		*(int*)((nint)a + 312) = 7;
 		ere(a, -1);
-		Assert.Equal(*(int*)((nint)a + 160), FindWindowRecord(h).Font);
-		SendMessageW(h, 512u, 0u, 0);
-		Assert.Equal(*(int*)((nint)a + 152), FindWindowRecord(h).Font);
-		Assert.True(FindWindowRecord(h).Timers.ContainsKey(7u));
-		erc(a, null);
-		Assert.NotEqual(0, *(int*)((nint)a + 164));
-		Assert.Equal(1, SendMessageW(h, 32u, (uint)h, 1));
 		fixed (char* t = "link")
 		{
 			gds((CWnd*)a, t);
 		}
 		erg(a, 1);
-		Assert.Equal(32, FindWindowRecord(h).Width);
-		fixed (char* p = "/")
+		// A 20-pixel font's characters average 8 pixels.
+		Assert.Equal((32, 20), (rec.Width, rec.Height));
+		fixed (char* p = "mailto:someone")
 		{
 			gcx((ATL.gq*)((nint)a + 144), p);
 		}
-		Navigate(a);
+		foreach (uint m in new[] { 512u, 513u, 514u })
+		{
+			PostMessageW(h, m, 0u, 0x00050005);
+		}
+		PostMessageW(H(d), 0x8002u, (uint)h, 0);
+		PostMessageW(H(d), 512u, 0u, 0x00500050);
+		RunModalLoop(d, 0u);
+		Assert.Equal((*(int*)((nint)a + 152), 1), (s_font, s_timers));
 		Assert.Equal(1, erb(a));
-		Assert.Equal(0, *(int*)((nint)a + 128));
+		Assert.Equal((*(int*)((nint)a + 160), 0, 0), (rec.Font, rec.Timers.Count, *(int*)((nint)a + 128)));
+		WindowRecord tip = FindWindowRecord(*(int*)((nint)a + 200));
+		Assert.Equal(new[] { (uint)h }, tip.Tools);
+		Assert.Equal(275, tip.RelayedMessage);
+		erc(a, null);
+		Assert.NotEqual(0, *(int*)((nint)a + 164));
+		Assert.Equal(1, SendMessageW(h, 32u, (uint)h, 1));
 		DestroyWindow(a);
 		Assert.Null(FindWindowRecord(h));
 	}
@@ -79,14 +100,15 @@ public unsafe class ControlTests
 		ere(a, 1);
 		erg(a, 1);
 		Assert.Equal(1, erf(a));
+		CHyperLink* b = (CHyperLink*)Bind(HyperLink_Class(), sizeof(CHyperLink), Dialog());
 		fixed (char* p = "no-such-place")
 		{
-			gcx((ATL.gq*)((nint)a + 144), p);
+			gcx((ATL.gq*)((nint)b + 144), p);
 		}
 		LastBeep = 0;
-		Navigate(a);
+		SendMessageW(H(b), 514u, 0u, 0);
 		Assert.Equal(48u, LastBeep);
-		Assert.Equal(0, erb(a));
+		Assert.Equal(0, erb(b));
 	}
 
 	[Fact]

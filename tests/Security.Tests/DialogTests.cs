@@ -5,8 +5,10 @@ using static Module1;
 
 public unsafe class DialogTests
 {
+	public DialogTests() => Idle();
+
 	// Timers and posts that other tests left behind would keep a message loop from going idle.
-	public DialogTests()
+	internal static void Idle()
 	{
 		int last = CreateWindowExW(0u, null, null, 0u, 0, 0, 0, 0, 0, 0, null, null);
 		for (int h = 1; h <= last; h++)
@@ -171,20 +173,6 @@ public unsafe class DialogTests
 	}
 
 	[Fact]
-	public void GeneralPageClicksEnableAndDisableTheirControls()
-	{
-		void* d = Dlg(sizeof(CGeneralConfDlg), GeneralConfDlg_Class());
-		Cmd(d, 1018u);
-		Cmd(d, 1020u);
-		Assert.False(R(d, 496).Enabled || R(d, 728).Enabled);
-		Cmd(d, 1026u);
-		Assert.True(R(d, 496).Enabled && !R(d, 728).Enabled);
-		Cmd(d, 1022u);
-		Assert.True(R(d, 728).Enabled);
-		Swallows(sizeof(CGeneralConfDlg), GeneralConfDlg_Class());
-	}
-
-	[Fact]
 	public void ResizingOptionsEnableTheirControls()
 	{
 		void* d = Dlg(sizeof(CImgResizingSettingDlg), ImgResizingSettingDlg_Class());
@@ -209,22 +197,29 @@ public unsafe class DialogTests
 	}
 
 	[Fact]
-	public void PreferencesTab0ShowsGeneralPageOnly()
+	public void PreferencesShowTheirGeneralPageOnTab0AndItsClicksWork()
 	{
 		CPreferenceDlg* d = (CPreferenceDlg*)Dlg(sizeof(CPreferenceDlg), PreferenceDlg_Class());
 		void* page = (void*)((nint)d + 268);
-		// The general page, made as the preferences' own (absent) init would make it.
-		*(int*)page = (int)GeneralConfDlg_Class();
-		evz((CDialog*)page, 0u, (CWnd*)d);
+		Assert.Equal(H(d), R(page).Parent);
+		Assert.True(R(page).Visible);
+		Assert.Equal((int)page, *(int*)((nint)d + 1112));
+		ggq((CWnd*)page, 0);
 		TabCtrl_SetCurFocus((CTabCtrl*)((nint)d + 152), 2);
 		Notify(d, 1027u, -551);
 		Assert.False(R(page).Visible);
-		Assert.Equal(0, *(int*)((nint)d + 1112));
 		TabCtrl_SetCurFocus((CTabCtrl*)((nint)d + 152), 0);
 		Notify(d, 1027u, -551);
 		Assert.True(R(page).Visible);
-		Assert.Equal((int)page, *(int*)((nint)d + 1112));
+		Cmd(page, 1018u);
+		Cmd(page, 1020u);
+		Assert.False(R(page, 496).Enabled || R(page, 728).Enabled);
+		Cmd(page, 1026u);
+		Assert.True(R(page, 496).Enabled && !R(page, 728).Enabled);
+		Cmd(page, 1022u);
+		Assert.True(R(page, 728).Enabled);
 		Swallows(sizeof(CPreferenceDlg), PreferenceDlg_Class());
+		Swallows(sizeof(CGeneralConfDlg), GeneralConfDlg_Class());
 	}
 
 	[Fact]
