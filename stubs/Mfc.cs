@@ -477,14 +477,7 @@ internal partial class Module1
 
 	internal static unsafe int gbe(CWnd* a, int bEnable)
 	{
-		WindowRecord rec = FindWindowRecord(*(int*)((nint)a + 32));
-		if (rec == null)
-		{
-			return 0;
-		}
-		bool was = rec.Enabled;
-		rec.Enabled = bEnable != 0;
-		return was ? 0 : 1;
+		return EnableWindow((HWND__*)(*(int*)((nint)a + 32)), bEnable);
 	}
 
 	// IsWindowEnabled.
