@@ -989,7 +989,7 @@ internal partial class Module1
 
 	internal unsafe static void GetRect(CEdit* _this, tagRECT* lpRect)
 	{
-		SendMessageW(*((int*)_this + 8), 179u, 0u, lpRect);
+		SendMessageW(*((int*)_this + 8), 178u, 0u, lpRect);
 	}
 
 	internal unsafe static int RectEquals(CRect* _this, tagRECT* rect)
@@ -1036,7 +1036,7 @@ internal partial class Module1
 
 	internal unsafe static int GetOutputTextMetrics(CDC* _this, tagTEXTMETRICW* lpMetrics)
 	{
-		return GetTextMetricsW(*((int*)_this + 2), lpMetrics);
+		return GetTextMetricsW(*((int*)_this + 1), lpMetrics);
 	}
 
 	internal unsafe static CDC* GetDC(CWnd* _this)

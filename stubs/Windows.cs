@@ -207,7 +207,7 @@ internal partial class Module1
 				rec.SmallIcon = (int)lParam;
 			}
 			return old;
-		case 179u:
+		case 178u:
 			SetRect((tagRECT*)lParam, 0, 0, rec.Width, rec.Height);
 			return 0;
 		case 240u:

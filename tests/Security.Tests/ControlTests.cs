@@ -178,6 +178,9 @@ public unsafe class ControlTests
 		FindWindowRecord(h).Height = 20;
 		SendMessageW(h, 5u, 0u, 20 << 16 | 100);
 		Assert.Equal(80, *(int*)((nint)e + 164));
+		int* r = stackalloc int[4];
+		GetRect((CEdit*)e, (tagRECT*)r);
+		Assert.Equal((0, 0, 100, 20), (r[0], r[1], r[2], r[3]));
 		int inside = 10 << 16 | 90;
 		s_to = 0;
 		SendMessageW(h, 514u, 0u, inside);
