@@ -208,7 +208,8 @@ internal partial class Module1
 			}
 			return old;
 		case 178u:
-			SetRect((tagRECT*)lParam, 0, 0, rec.Width, rec.Height);
+			// EM_GETRECT: the formatting rectangle is the client rectangle.
+			GetClientRect((HWND__*)hWnd, (tagRECT*)lParam);
 			return 0;
 		case 240u:
 			return rec.Check;
