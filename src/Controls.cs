@@ -3,91 +3,91 @@ using System.Runtime.InteropServices;
 
 internal partial class Module1
 {
-	static unsafe AFX_MSGMAP* s_dos;
-	static unsafe AFX_MSGMAP* s_emw;
-	static unsafe AFX_MSGMAP* s_eoc;
-	static unsafe AFX_MSGMAP* s_eqn;
-	static unsafe AFX_MSGMAP* s_etn;
+	static unsafe AFX_MSGMAP* s_HoverButtonMessageMap;
+	static unsafe AFX_MSGMAP* s_BmpButtonMessageMap;
+	static unsafe AFX_MSGMAP* s_EditWithButtonMessageMap;
+	static unsafe AFX_MSGMAP* s_HyperLinkMessageMap;
+	static unsafe AFX_MSGMAP* s_CoolButtonBarMessageMap;
 	static unsafe AFX_CLASSINFO* s_HoverButton;
 	static unsafe AFX_CLASSINFO* s_BmpButton;
 	static unsafe AFX_CLASSINFO* s_EditWithButton;
 	static unsafe AFX_CLASSINFO* s_HyperLink;
 	static unsafe AFX_CLASSINFO* s_CoolButtonBar;
-	static unsafe CRuntimeClass* s_gbr;
-	static unsafe CRuntimeClass* s_gdl;
-	static unsafe CRuntimeClass* s_gew;
-	internal static unsafe CRuntimeClass* bvq;
+	static unsafe CRuntimeClass* s_HoverButtonClassRecord;
+	static unsafe CRuntimeClass* s_EditWithButtonClassRecord;
+	static unsafe CRuntimeClass* s_ARRegistryClassRecord;
+	internal static unsafe CRuntimeClass* s_pRegistryClass;
 
-	internal static unsafe AFX_MSGMAP* dos()
+	internal static unsafe AFX_MSGMAP* HoverButton_GetThisMessageMap()
 	{
-		if (s_dos == null)
+		if (s_HoverButtonMessageMap == null)
 		{
 			// Hover and leave come as tracked mouse messages; a press and a release set and clear the pressed state.
-			s_dos = AfxMessageMap(
-				(673u, 0u, 0u, AfxSig.lwl, (nint)(delegate*<CHoverButton*, uint, int, int>)&dpa),
-				(675u, 0u, 0u, AfxSig.lwl, (nint)(delegate*<CHoverButton*, uint, int, int>)&dpb),
-				(513u, 0u, 0u, AfxSig.iv, (nint)(delegate*<CHoverButton*, int>)&dpc),
-				(514u, 0u, 0u, AfxSig.iv, (nint)(delegate*<CHoverButton*, int>)&dpd));
+			s_HoverButtonMessageMap = AfxMessageMap(
+				(673u, 0u, 0u, AfxSig.lwl, (nint)(delegate*<CHoverButton*, uint, int, int>)&HoverButton_OnMouseHover),
+				(675u, 0u, 0u, AfxSig.lwl, (nint)(delegate*<CHoverButton*, uint, int, int>)&HoverButton_OnMouseLeave),
+				(513u, 0u, 0u, AfxSig.iv, (nint)(delegate*<CHoverButton*, int>)&HoverButton_OnLButtonDown),
+				(514u, 0u, 0u, AfxSig.iv, (nint)(delegate*<CHoverButton*, int>)&HoverButton_OnLButtonUp));
 		}
-		return s_dos;
+		return s_HoverButtonMessageMap;
 	}
 
-	internal static unsafe AFX_MSGMAP* emw()
+	internal static unsafe AFX_MSGMAP* BmpButton_GetThisMessageMap()
 	{
-		if (s_emw == null)
+		if (s_BmpButtonMessageMap == null)
 		{
-			s_emw = AfxMessageMap(
+			s_BmpButtonMessageMap = AfxMessageMap(
 				(513u, 0u, 0u, AfxSig.vwp, (nint)(delegate*<CBmpButton*, uint, CPoint, void>)&OnLButtonDown),
 				(514u, 0u, 0u, AfxSig.vwp, (nint)(delegate*<CBmpButton*, uint, CPoint, void>)&OnLButtonUp),
 				(675u, 0u, 0u, AfxSig.lwl, (nint)(delegate*<CBmpButton*, uint, int, int>)&OnMouseLeave),
 				(20u, 0u, 0u, AfxSig.iD, (nint)(delegate*<CBmpButton*, CDC*, int>)&OnEraseBkgnd));
 		}
-		return s_emw;
+		return s_BmpButtonMessageMap;
 	}
 
-	internal static unsafe AFX_MSGMAP* eoc()
+	internal static unsafe AFX_MSGMAP* EditWithButton_GetThisMessageMap()
 	{
-		if (s_eoc == null)
+		if (s_EditWithButtonMessageMap == null)
 		{
-			s_eoc = AfxMessageMap(
+			s_EditWithButtonMessageMap = AfxMessageMap(
 				(258u, 0u, 0u, AfxSig.vwww, (nint)(delegate*<CEditWithButton*, uint, uint, uint, void>)&OnChar),
 				(514u, 0u, 0u, AfxSig.vwp, (nint)(delegate*<CEditWithButton*, uint, CPoint, void>)&OnLButtonUp),
 				(1u, 0u, 0u, AfxSig.is_, (nint)(delegate*<CEditWithButton*, tagCREATESTRUCTW*, int>)&OnCreate),
 				(5u, 0u, 0u, AfxSig.vwii, (nint)(delegate*<CEditWithButton*, uint, int, int, void>)&OnSize));
 		}
-		return s_eoc;
+		return s_EditWithButtonMessageMap;
 	}
 
-	internal static unsafe AFX_MSGMAP* eqn()
+	internal static unsafe AFX_MSGMAP* HyperLink_GetThisMessageMap()
 	{
-		if (s_eqn == null)
+		if (s_HyperLinkMessageMap == null)
 		{
-			s_eqn = AfxMessageMap(
-				(512u, 0u, 0u, AfxSig.vwp, (nint)(delegate*<CHyperLink*, uint, CPoint, void>)&eqq),
-				(32u, 0u, 0u, AfxSig.iWww, (nint)(delegate*<CHyperLink*, CWnd*, uint, uint, int>)&eqs),
+			s_HyperLinkMessageMap = AfxMessageMap(
+				(512u, 0u, 0u, AfxSig.vwp, (nint)(delegate*<CHyperLink*, uint, CPoint, void>)&HyperLink_OnMouseMove),
+				(32u, 0u, 0u, AfxSig.iWww, (nint)(delegate*<CHyperLink*, CWnd*, uint, uint, int>)&HyperLink_OnSetCursor),
 				(514u, 0u, 0u, AfxSig.vv, (nint)(delegate*<CHyperLink*, void>)&Navigate),
 				(275u, 0u, 0u, AfxSig.vw, (nint)(delegate*<CHyperLink*, uint, void>)&HyperLink_OnTimer));
 		}
-		return s_eqn;
+		return s_HyperLinkMessageMap;
 	}
 
-	internal static unsafe AFX_MSGMAP* etn()
+	internal static unsafe AFX_MSGMAP* CoolButtonBar_GetThisMessageMap()
 	{
-		if (s_etn == null)
+		if (s_CoolButtonBarMessageMap == null)
 		{
-			s_etn = AfxMessageMap(
-				(20u, 0u, 0u, AfxSig.iD, (nint)(delegate*<CCoolButtonBar*, CDC*, int>)&etw),
-				(2u, 0u, 0u, AfxSig.vv, (nint)(delegate*<CCoolButtonBar*, void>)&euf),
-				(21u, 0u, 0u, AfxSig.lwl, (nint)(delegate*<CCoolButtonBar*, uint, int, int>)&eui));
+			s_CoolButtonBarMessageMap = AfxMessageMap(
+				(20u, 0u, 0u, AfxSig.iD, (nint)(delegate*<CCoolButtonBar*, CDC*, int>)&CoolButtonBar_OnEraseBkgnd),
+				(2u, 0u, 0u, AfxSig.vv, (nint)(delegate*<CCoolButtonBar*, void>)&CoolButtonBar_OnDestroy),
+				(21u, 0u, 0u, AfxSig.lwl, (nint)(delegate*<CCoolButtonBar*, uint, int, int>)&CoolButtonBar_OnSysColorChange));
 		}
-		return s_etn;
+		return s_CoolButtonBarMessageMap;
 	}
 
 	internal static unsafe AFX_CLASSINFO* HoverButton_Class()
 	{
 		if (s_HoverButton == null)
 		{
-			s_HoverButton = AfxClass((nint)(delegate*<CHoverButton*, AFX_MSGMAP*>)&dor, 0, 0, (nint)(delegate*<CHoverButton*, tagMSG*, int>)&dou, 0);
+			s_HoverButton = AfxClass((nint)(delegate*<CHoverButton*, AFX_MSGMAP*>)&HoverButton_GetMessageMap, 0, 0, (nint)(delegate*<CHoverButton*, tagMSG*, int>)&HoverButton_PreTranslateMessage, 0);
 		}
 		return s_HoverButton;
 	}
@@ -104,10 +104,10 @@ internal partial class Module1
 	internal static unsafe AFX_CLASSINFO* EditWithButton_Class()
 	{
 		// The edit's DoDataExchange takes no exchange object, so the record's member passes only the edit on.
-		static void dde(CEditWithButton* a, CDataExchange* pDX) => DoDataExchange(a);
+		static void DoDataExchangeEntry(CEditWithButton* a, CDataExchange* pDX) => DoDataExchange(a);
 		if (s_EditWithButton == null)
 		{
-			s_EditWithButton = AfxClass((nint)(delegate*<CEditWithButton*, AFX_MSGMAP*>)&GetMessageMap, (nint)(delegate*<CEditWithButton*, CDataExchange*, void>)&dde, 0, (nint)(delegate*<CEditWithButton*, tagMSG*, int>)&PreTranslateMessage, 0);
+			s_EditWithButton = AfxClass((nint)(delegate*<CEditWithButton*, AFX_MSGMAP*>)&GetMessageMap, (nint)(delegate*<CEditWithButton*, CDataExchange*, void>)&DoDataExchangeEntry, 0, (nint)(delegate*<CEditWithButton*, tagMSG*, int>)&PreTranslateMessage, 0);
 		}
 		return s_EditWithButton;
 	}
@@ -115,14 +115,14 @@ internal partial class Module1
 	internal static unsafe AFX_CLASSINFO* HyperLink_Class()
 	{
 		// Subclassing makes the link's tooltip at +168 (its window at +200), with the link as its one tool.
-		static void dde(CHyperLink* a, CDataExchange* pDX)
+		static void DoDataExchangeEntry(CHyperLink* a, CDataExchange* pDX)
 		{
 			*(int*)((nint)a + 200) = CreateWindowExW(0u, null, null, 0u, 0, 0, 0, 0, *(int*)((nint)a + 32), 0, null, null);
-			gex((int)((nint)a + 168), (CWnd*)a, 0u);
+			ToolTipCtrl_AddTool((int)((nint)a + 168), (CWnd*)a, 0u);
 		}
 		if (s_HyperLink == null)
 		{
-			s_HyperLink = AfxClass((nint)(delegate*<CHyperLink*, AFX_MSGMAP*>)&GetMessageMap, (nint)(delegate*<CHyperLink*, CDataExchange*, void>)&dde, 0, (nint)(delegate*<CHyperLink*, tagMSG*, int>)&PreTranslateMessage, 0);
+			s_HyperLink = AfxClass((nint)(delegate*<CHyperLink*, AFX_MSGMAP*>)&GetMessageMap, (nint)(delegate*<CHyperLink*, CDataExchange*, void>)&DoDataExchangeEntry, 0, (nint)(delegate*<CHyperLink*, tagMSG*, int>)&PreTranslateMessage, 0);
 		}
 		return s_HyperLink;
 	}
@@ -131,7 +131,7 @@ internal partial class Module1
 	{
 		if (s_CoolButtonBar == null)
 		{
-			s_CoolButtonBar = AfxClass((nint)(delegate*<CCoolButtonBar*, AFX_MSGMAP*>)&etm, 0, 0, 0, 0);
+			s_CoolButtonBar = AfxClass((nint)(delegate*<CCoolButtonBar*, AFX_MSGMAP*>)&CoolButtonBar_GetMessageMap, 0, 0, 0, 0);
 		}
 		return s_CoolButtonBar;
 	}
@@ -144,62 +144,62 @@ internal partial class Module1
 		return r;
 	}
 
-	internal static unsafe CRuntimeClass* gbr()
+	internal static unsafe CRuntimeClass* HoverButton_GetClassRecord()
 	{
-		if (s_gbr == null)
+		if (s_HoverButtonClassRecord == null)
 		{
-			s_gbr = RuntimeClassRecord("CHoverButton", 292);
+			s_HoverButtonClassRecord = RuntimeClassRecord("CHoverButton", 292);
 		}
-		return s_gbr;
+		return s_HoverButtonClassRecord;
 	}
 
-	internal static unsafe CRuntimeClass* gdl()
+	internal static unsafe CRuntimeClass* EditWithButton_GetClassRecord()
 	{
-		if (s_gdl == null)
+		if (s_EditWithButtonClassRecord == null)
 		{
-			s_gdl = RuntimeClassRecord("CEditWithButton", 188);
+			s_EditWithButtonClassRecord = RuntimeClassRecord("CEditWithButton", 188);
 		}
-		return s_gdl;
+		return s_EditWithButtonClassRecord;
 	}
 
-	internal static unsafe CRuntimeClass* gew()
+	internal static unsafe CRuntimeClass* ARRegistry_GetClassRecord()
 	{
-		if (s_gew == null)
+		if (s_ARRegistryClassRecord == null)
 		{
-			s_gew = RuntimeClassRecord("CARRegistry", 40);
+			s_ARRegistryClassRecord = RuntimeClassRecord("CARRegistry", 40);
 		}
-		return s_gew;
+		return s_ARRegistryClassRecord;
 	}
 
-	internal static unsafe CRuntimeClass* esa()
+	internal static unsafe CRuntimeClass* ARRegistry_GetRuntimeClass()
 	{
-		return gew();
+		return ARRegistry_GetClassRecord();
 	}
 
-	internal static unsafe CARRegistry* esc(CARRegistry* a)
+	internal static unsafe CARRegistry* ARRegistry_Init(CARRegistry* a)
 	{
 		new Span<byte>(a, 40).Clear();
 		return a;
 	}
 
-	internal static unsafe void dow(CHoverButton* a)
+	internal static unsafe void HoverButton_InitToolTip(CHoverButton* a)
 	{
 		// The tooltip at +176 keeps its window at +208; the button itself is its one tool.
 		if (*(int*)((nint)a + 208) == 0)
 		{
 			*(int*)((nint)a + 208) = CreateWindowExW(0u, null, null, 0u, 0, 0, 0, 0, *(int*)((nint)a + 32), 0, null, null);
-			gex((int)((nint)a + 176), (CWnd*)a, 0u);
+			ToolTipCtrl_AddTool((int)((nint)a + 176), (CWnd*)a, 0u);
 		}
 	}
 
-	internal static unsafe void eoh(CEditWithButton* a)
+	internal static unsafe void EditWithButton_CalcButtonRect(CEditWithButton* a)
 	{
 		// The button at +164 is the right-hand square of the client rectangle: left = right - (bottom - top).
-		dpp((CWnd*)a, (tagRECT*)((nint)a + 164));
+		Wnd_GetClientRect((CWnd*)a, (tagRECT*)((nint)a + 164));
 		*(int*)((nint)a + 164) = *(int*)((nint)a + 172) - (*(int*)((nint)a + 176) - *(int*)((nint)a + 168));
 	}
 
-	internal static unsafe void eri(CHyperLink* a)
+	internal static unsafe void HyperLink_SizeToText(CHyperLink* a)
 	{
 		// The window is fitted to its text by its font's average character width and height (+20 and +0 of the metrics).
 		int h = *(int*)((nint)a + 32);
@@ -210,7 +210,7 @@ internal partial class Module1
 		SelectObject(dc, old);
 		ReleaseDC(h, (int)dc);
 		// SWP_NOMOVE | SWP_NOZORDER
-		SetWindowPos(h, 0, 0, 0, gdj((CWnd*)a) * *((int*)&tm + 5), *(int*)&tm, 6u);
+		SetWindowPos(h, 0, 0, 0, Wnd_GetWindowTextLength((CWnd*)a) * *((int*)&tm + 5), *(int*)&tm, 6u);
 	}
 
 	// The hover ends once the cursor has left the link's window: the normal font (+156) comes back in the
@@ -220,7 +220,7 @@ internal partial class Module1
 		tagPOINT pt;
 		tagRECT rc;
 		GetCursorPos(&pt);
-		ero((CWnd*)a, &rc);
+		Wnd_GetWindowRect((CWnd*)a, &rc);
 		if (PtInRect(&rc, pt) == 0)
 		{
 			*(int*)((nint)a + 128) = 0;
@@ -231,36 +231,36 @@ internal partial class Module1
 			InvalidateRect(*(int*)((nint)a + 32), null, 1);
 			KillTimer(*(int*)((nint)a + 32), (uint)(*(int*)((nint)a + 312)));
 		}
-		erp((CWnd*)a, nIDEvent);
+		Wnd_OnTimer((CWnd*)a, nIDEvent);
 	}
 
-	internal static unsafe void erj(CHyperLink* a)
+	internal static unsafe void HyperLink_SetDefaultCursor(CHyperLink* a)
 	{
 		// IDC_HAND
 		*(int*)((nint)a + 164) = (int)LoadCursorW(null, (char*)32649);
 	}
 
-	internal static unsafe int erm(CHyperLink* a, char* url, int showCmd)
+	internal static unsafe int HyperLink_GotoURL(CHyperLink* a, char* url, int showCmd)
 	{
 		return ShellExecuteW(0, null, url, null, null, showCmd);
 	}
 
-	internal static unsafe void erl(CHyperLink* a, int nError)
+	internal static unsafe void HyperLink_ReportError(CHyperLink* a, int nError)
 	{
 		fixed (char* text = "Unable to open hyperlink: error " + nError)
 		{
 			// MB_ICONEXCLAMATION
-			gfh((CWnd*)a, text, null, 48u);
+			Wnd_MessageBoxImpl((CWnd*)a, text, null, 48u);
 		}
 	}
 
-	internal static unsafe void etp(CCoolButtonBar* a, _COOLBUTTONBAR_DATA* pData)
+	internal static unsafe void CoolButtonBar_SetButtonData(CCoolButtonBar* a, _COOLBUTTONBAR_DATA* pData)
 	{
 		// The table at +124 takes the count at +120 of 28-byte entries: the selected flag byte, then the id at +4.
 		memmove((void*)((nint)a + 124), pData, (uint)(*(int*)((nint)a + 120) * 28));
 	}
 
-	internal static unsafe void eug(CCoolButtonBar* a)
+	internal static unsafe void CoolButtonBar_SizeToBitmap(CCoolButtonBar* a)
 	{
 		// SWP_NOMOVE | SWP_NOZORDER
 		SetWindowPos(*(int*)((nint)a + 32), 0, 0, 0, *(int*)((nint)a + 2960), *(int*)((nint)a + 2964), 6u);

@@ -1,6 +1,6 @@
 using System.Runtime.InteropServices;
 
-// The text template page: +148 combo 1086's selection (ftm), +152 the last command forwarded to it.
+// The text template page: +148 combo 1086's selection (EditTempTextDlg_SetComboSelection), +152 the last command forwarded to it.
 [StructLayout(LayoutKind.Sequential, Size = 156)] internal struct CEditTempTextDlg { }
 
 internal partial class Module1
@@ -13,7 +13,7 @@ internal partial class Module1
 	internal static bool g_bNT;
 	internal static int amg;
 
-	static unsafe AFX_MSGMAP* s_evt, s_ewh, s_fcl, s_fcx, s_fen, s_ffe, s_fga, s_fgp, s_fkf, s_fkp, s_flv, s_textMap;
+	static unsafe AFX_MSGMAP* s_AddNewLayerDlgMessageMap, s_AddNewTempDlgMessageMap, s_CustomMsgBoxDlgMessageMap, s_EditTempImgDlgMessageMap, s_EditTemplateDlgMessageMap, s_GeneralConfDlgMessageMap, s_ImgResizingSettingDlgMessageMap, s_OutputPreviewDlgMessageMap, s_PreferenceDlgMessageMap, s_StarPDFWatermarkAppMessageMap, s_MainDlgMessageMap, s_textMap;
 	static unsafe AFX_CLASSINFO* s_addLayer, s_addTemp, s_msgBox, s_imgPage, s_textPage, s_editor, s_general, s_resizing, s_preview, s_pref, s_mainDlg, s_app;
 
 	// The program's global initialisers: the app object, g_bNT, and the app's ending registered for the exit.
@@ -27,7 +27,7 @@ internal partial class Module1
 	}
 
 	// The app's ending: its destructor hands on to CWinApp's.
-	internal static unsafe void fov()
+	internal static unsafe void DestroyTheApp()
 	{
 		StarPDFWatermarkApp_CallBase((CStarPDFWatermarkApp*)AfxGetApp());
 	}
@@ -41,21 +41,21 @@ internal partial class Module1
 		return s_app;
 	}
 
-	internal static unsafe AFX_MSGMAP* fkp()
+	internal static unsafe AFX_MSGMAP* StarPDFWatermarkApp_GetThisMessageMap()
 	{
-		if (s_fkp == null)
+		if (s_StarPDFWatermarkAppMessageMap == null)
 		{
-			s_fkp = AfxMessageMap();
+			s_StarPDFWatermarkAppMessageMap = AfxMessageMap();
 		}
-		return s_fkp;
+		return s_StarPDFWatermarkAppMessageMap;
 	}
 
-	// No dialog template ships, so the template ids passed to evz are 0.
+	// No dialog template ships, so the template ids passed to Dialog_Create are 0.
 	internal static unsafe int App_InitInstance(CStarPDFWatermarkApp* a)
 	{
 		CStarPdfWatermarkDlg* dlg = (CStarPdfWatermarkDlg*)@new((uint)sizeof(CStarPdfWatermarkDlg));
 		*(int*)dlg = (int)MainDlg_Class();
-		evz((CDialog*)dlg, 0u, null);
+		Dialog_Create((CDialog*)dlg, 0u, null);
 		RunModalLoop((CWnd*)dlg, 0u);
 		ShutdownLog4cplus();
 		// 0: the dialog is done, so the app ends.
@@ -71,11 +71,11 @@ internal partial class Module1
 		return s_mainDlg;
 	}
 
-	internal static unsafe AFX_MSGMAP* flv()
+	internal static unsafe AFX_MSGMAP* MainDlg_GetThisMessageMap()
 	{
-		if (s_flv == null)
+		if (s_MainDlgMessageMap == null)
 		{
-			s_flv = AfxMessageMap(
+			s_MainDlgMessageMap = AfxMessageMap(
 				(274u, 0u, 0u, AfxSig.vwl, (nint)(delegate*<CStarPdfWatermarkDlg*, uint, int, void>)&MainDlg_OnSysCommand),
 				(20u, 0u, 0u, AfxSig.iD, (nint)(delegate*<CStarPdfWatermarkDlg*, CDC*, int>)&MainDlg_OnEraseBkgnd),
 				(55u, 0u, 0u, AfxSig.hv, (nint)(delegate*<CStarPdfWatermarkDlg*, HICON__*>)&MainDlg_OnQueryDragIcon),
@@ -83,38 +83,38 @@ internal partial class Module1
 				(5u, 0u, 0u, AfxSig.vwii, (nint)(delegate*<CStarPdfWatermarkDlg*, uint, int, int, void>)&MainDlg_OnSize),
 				(36u, 0u, 0u, AfxSig.vMMI, (nint)(delegate*<CStarPdfWatermarkDlg*, tagMINMAXINFO*, void>)&MainDlg_OnGetMinMaxInfo));
 		}
-		return s_flv;
+		return s_MainDlgMessageMap;
 	}
 
 	// The icon at +6224 (128, the app's main icon) is what the drag-icon handler answers.
 	internal static unsafe int MainDlg_OnInitDialog(CStarPdfWatermarkDlg* a)
 	{
-		gff((CDialog*)a);
+		Dialog_OnInitDialog((CDialog*)a);
 		*(int*)((nint)a + 6224) = (int)WinApp_LoadIcon(AfxGetApp(), 128u);
 		g_pMainDlgUI = (CMainDlgUI*)@new((uint)sizeof(CMainDlgUI));
 		WindowWnd_Create((DuiLib.CWindowWnd*)g_pMainDlgUI, (HWND__*)(*(int*)((nint)a + 32)), null);
-		drf(g_pMainDlgUI, gan());
-		drb(g_pMainDlgUI);
+		MainDlgUI_SetDPI(g_pMainDlgUI, DPI_GetMainMonitorDPI());
+		MainDlgUI_CenterWindow(g_pMainDlgUI);
 		return 1;
 	}
 
 	// The main UI's three controls: enabled flags at +1892, +1893, +1894; the last run's result at +1896.
-	internal static unsafe void dsi(CMainDlgUI* a, bool bEnable)
+	internal static unsafe void MainDlgUI_EnableFirstControl(CMainDlgUI* a, bool bEnable)
 	{
 		*(bool*)((nint)a + 1892) = bEnable;
 	}
 
-	internal static unsafe void dsj(CMainDlgUI* a, bool bEnable)
+	internal static unsafe void MainDlgUI_EnableSecondControl(CMainDlgUI* a, bool bEnable)
 	{
 		*(bool*)((nint)a + 1893) = bEnable;
 	}
 
-	internal static unsafe void dsk(CMainDlgUI* a, bool bEnable)
+	internal static unsafe void MainDlgUI_EnableThirdControl(CMainDlgUI* a, bool bEnable)
 	{
 		*(bool*)((nint)a + 1894) = bEnable;
 	}
 
-	internal static unsafe void drr(CMainDlgUI* a, int wm_res)
+	internal static unsafe void MainDlgUI_SetWatermarkResult(CMainDlgUI* a, int wm_res)
 	{
 		*(int*)((nint)a + 1896) = wm_res;
 	}
@@ -125,9 +125,9 @@ internal partial class Module1
 		return 0;
 	}
 
-	internal static unsafe void fmq(CStarPdfWatermarkDlg* self)
+	internal static unsafe void MainDlg_ProcessWatermark(CStarPdfWatermarkDlg* self)
 	{
-		drp(g_pMainDlgUI, DoWatermark(self, null, null, 0, 0));
+		MainDlgUI_EndWatermark(g_pMainDlgUI, DoWatermark(self, null, null, 0, 0));
 		CreateThread(null, 0u, &DelayedNotifyProc, self, 0u, null);
 	}
 
@@ -135,47 +135,47 @@ internal partial class Module1
 	{
 		if (s_editor == null)
 		{
-			s_editor = AfxClass((nint)(delegate*<CEditTemplateDlg*, AFX_MSGMAP*>)&fem, (nint)(delegate*<CEditTemplateDlg*, CDataExchange*, void>)&fel, (nint)(delegate*<CEditTemplateDlg*, int>)&EditTemplateDlg_OnInitDialog, 0, 0);
+			s_editor = AfxClass((nint)(delegate*<CEditTemplateDlg*, AFX_MSGMAP*>)&EditTemplateDlg_GetMessageMap, (nint)(delegate*<CEditTemplateDlg*, CDataExchange*, void>)&EditTemplateDlg_DoDataExchange, (nint)(delegate*<CEditTemplateDlg*, int>)&EditTemplateDlg_OnInitDialog, 0, 0);
 		}
 		return s_editor;
 	}
 
-	internal static unsafe AFX_MSGMAP* fen()
+	internal static unsafe AFX_MSGMAP* EditTemplateDlg_GetThisMessageMap()
 	{
-		if (s_fen == null)
+		if (s_EditTemplateDlgMessageMap == null)
 		{
-			s_fen = AfxMessageMap(
-				(25u, 0u, 0u, AfxSig.hDWw, (nint)(delegate*<CEditTemplateDlg*, CDC*, CWnd*, uint, HBRUSH__*>)&feq),
-				(78u, unchecked((uint)-551), 1027u, AfxSig.vNMHDRpl, (nint)(delegate*<CEditTemplateDlg*, tagNMHDR*, int*, void>)&fer));
+			s_EditTemplateDlgMessageMap = AfxMessageMap(
+				(25u, 0u, 0u, AfxSig.hDWw, (nint)(delegate*<CEditTemplateDlg*, CDC*, CWnd*, uint, HBRUSH__*>)&EditTemplateDlg_OnCtlColor),
+				(78u, unchecked((uint)-551), 1027u, AfxSig.vNMHDRpl, (nint)(delegate*<CEditTemplateDlg*, tagNMHDR*, int*, void>)&EditTemplateDlg_OnTabSelChange));
 		}
-		return s_fen;
+		return s_EditTemplateDlgMessageMap;
 	}
 
 	internal static unsafe int EditTemplateDlg_OnInitDialog(CEditTemplateDlg* a)
 	{
-		gff((CDialog*)a);
+		Dialog_OnInitDialog((CDialog*)a);
 		g_CpTextEditTempDlg = (CEditTempTextDlg*)@new((uint)sizeof(CEditTempTextDlg));
 		*(int*)g_CpTextEditTempDlg = (int)EditTempTextDlg_Class();
-		evz((CDialog*)g_CpTextEditTempDlg, 0u, (CWnd*)a);
+		Dialog_Create((CDialog*)g_CpTextEditTempDlg, 0u, (CWnd*)a);
 		g_CpImgEditTempDlg = (CEditTempImgDlg*)@new((uint)sizeof(CEditTempImgDlg));
 		*(int*)g_CpImgEditTempDlg = (int)EditTempImgDlg_Class();
-		evz((CDialog*)g_CpImgEditTempDlg, 0u, (CWnd*)a);
+		Dialog_Create((CDialog*)g_CpImgEditTempDlg, 0u, (CWnd*)a);
 		// The tab labels are resources that aren't in the files: the tabs get empty ones.
 		char* label = (char*)@new(2u);
-		few((CTabCtrl*)((nint)a + 264), 0, label, -1);
-		few((CTabCtrl*)((nint)a + 264), 1, label, -1);
-		fet(a);
-		ggq((CWnd*)g_CpTextEditTempDlg, 5);
+		TabCtrl_InsertItem((CTabCtrl*)((nint)a + 264), 0, label, -1);
+		TabCtrl_InsertItem((CTabCtrl*)((nint)a + 264), 1, label, -1);
+		EditTemplateDlg_SelectTextPage(a);
+		Wnd_ShowWindow((CWnd*)g_CpTextEditTempDlg, 5);
 		return 1;
 	}
 
 	// +380: the editor's current page.
-	internal static unsafe void fet(CEditTemplateDlg* a)
+	internal static unsafe void EditTemplateDlg_SelectTextPage(CEditTemplateDlg* a)
 	{
 		*(int*)((nint)a + 380) = (int)g_CpTextEditTempDlg;
 	}
 
-	internal static unsafe void feu(CEditTemplateDlg* a)
+	internal static unsafe void EditTemplateDlg_SelectImagePage(CEditTemplateDlg* a)
 	{
 		*(int*)((nint)a + 380) = (int)g_CpImgEditTempDlg;
 	}
@@ -204,7 +204,7 @@ internal partial class Module1
 		*(int*)((nint)a + 152) = (int)nID;
 	}
 
-	internal static unsafe void ftm(CEditTempTextDlg* a, int nVal)
+	internal static unsafe void EditTempTextDlg_SetComboSelection(CEditTempTextDlg* a, int nVal)
 	{
 		*(int*)((nint)a + 148) = nVal;
 	}
@@ -213,28 +213,28 @@ internal partial class Module1
 	{
 		if (s_imgPage == null)
 		{
-			s_imgPage = AfxClass((nint)(delegate*<CEditTempImgDlg*, AFX_MSGMAP*>)&fcw, (nint)(delegate*<CEditTempImgDlg*, CDataExchange*, void>)&fcv, 0, (nint)(delegate*<CEditTempImgDlg*, tagMSG*, int>)&fdb, 0);
+			s_imgPage = AfxClass((nint)(delegate*<CEditTempImgDlg*, AFX_MSGMAP*>)&EditTempImgDlg_GetMessageMap, (nint)(delegate*<CEditTempImgDlg*, CDataExchange*, void>)&EditTempImgDlg_DoDataExchange, 0, (nint)(delegate*<CEditTempImgDlg*, tagMSG*, int>)&EditTempImgDlg_PreTranslateMessage, 0);
 		}
 		return s_imgPage;
 	}
 
-	internal static unsafe AFX_MSGMAP* fcx()
+	internal static unsafe AFX_MSGMAP* EditTempImgDlg_GetThisMessageMap()
 	{
-		if (s_fcx == null)
+		if (s_EditTempImgDlgMessageMap == null)
 		{
-			s_fcx = AfxMessageMap(
-				(273u, 0u, 32774u, AfxSig.vv, (nint)(delegate*<CEditTempImgDlg*, void>)&fdg),
-				(273u, 0u, 32775u, AfxSig.vv, (nint)(delegate*<CEditTempImgDlg*, void>)&fdh),
-				(273u, 0u, 32776u, AfxSig.vv, (nint)(delegate*<CEditTempImgDlg*, void>)&fdi),
-				(273u, 1u, 1086u, AfxSig.vv, (nint)(delegate*<CEditTempImgDlg*, void>)&fdk),
-				(273u, 1u, 1088u, AfxSig.vv, (nint)(delegate*<CEditTempImgDlg*, void>)&fdn),
-				(78u, unchecked((uint)-16), 1094u, AfxSig.vNMHDRpl, (nint)(delegate*<CEditTempImgDlg*, tagNMHDR*, int*, void>)&fdr));
+			s_EditTempImgDlgMessageMap = AfxMessageMap(
+				(273u, 0u, 32774u, AfxSig.vv, (nint)(delegate*<CEditTempImgDlg*, void>)&EditTempImgDlg_ForwardCommand32774),
+				(273u, 0u, 32775u, AfxSig.vv, (nint)(delegate*<CEditTempImgDlg*, void>)&EditTempImgDlg_ForwardCommand32775),
+				(273u, 0u, 32776u, AfxSig.vv, (nint)(delegate*<CEditTempImgDlg*, void>)&EditTempImgDlg_ForwardCommand32776),
+				(273u, 1u, 1086u, AfxSig.vv, (nint)(delegate*<CEditTempImgDlg*, void>)&EditTempImgDlg_OnCombo1086Changed),
+				(273u, 1u, 1088u, AfxSig.vv, (nint)(delegate*<CEditTempImgDlg*, void>)&EditTempImgDlg_OnImageLocationChanged),
+				(78u, unchecked((uint)-16), 1094u, AfxSig.vNMHDRpl, (nint)(delegate*<CEditTempImgDlg*, tagNMHDR*, int*, void>)&EditTempImgDlg_OnTransparencyChanged));
 		}
-		return s_fcx;
+		return s_EditTempImgDlgMessageMap;
 	}
 
 	// The preview is control 1125 at +148 (its window at +180), the control the template editor binds under the same id.
-	internal static unsafe void fds(CEditTempImgDlg* a)
+	internal static unsafe void EditTempImgDlg_UpdatePreview(CEditTempImgDlg* a)
 	{
 		InvalidateRect(*(int*)((nint)a + 180), null, 1);
 	}
@@ -243,86 +243,86 @@ internal partial class Module1
 	{
 		if (s_addLayer == null)
 		{
-			s_addLayer = AfxClass((nint)(delegate*<CAddNewLayerDlg*, AFX_MSGMAP*>)&evs, (nint)(delegate*<CAddNewLayerDlg*, CDataExchange*, void>)&evr, (nint)(delegate*<CAddNewLayerDlg*, int>)&evv, 0, 0);
+			s_addLayer = AfxClass((nint)(delegate*<CAddNewLayerDlg*, AFX_MSGMAP*>)&AddNewLayerDlg_GetMessageMap, (nint)(delegate*<CAddNewLayerDlg*, CDataExchange*, void>)&AddNewLayerDlg_DoDataExchange, (nint)(delegate*<CAddNewLayerDlg*, int>)&AddNewLayerDlg_OnInitDialog, 0, 0);
 		}
 		return s_addLayer;
 	}
 
-	internal static unsafe AFX_MSGMAP* evt()
+	internal static unsafe AFX_MSGMAP* AddNewLayerDlg_GetThisMessageMap()
 	{
-		if (s_evt == null)
+		if (s_AddNewLayerDlgMessageMap == null)
 		{
-			s_evt = AfxMessageMap(
-				(25u, 0u, 0u, AfxSig.hDWw, (nint)(delegate*<CAddNewLayerDlg*, CDC*, CWnd*, uint, HBRUSH__*>)&evx),
-				(43u, 0u, 0u, AfxSig.viDIS, (nint)(delegate*<CAddNewLayerDlg*, int, tagDRAWITEMSTRUCT*, void>)&evy));
+			s_AddNewLayerDlgMessageMap = AfxMessageMap(
+				(25u, 0u, 0u, AfxSig.hDWw, (nint)(delegate*<CAddNewLayerDlg*, CDC*, CWnd*, uint, HBRUSH__*>)&AddNewLayerDlg_OnCtlColor),
+				(43u, 0u, 0u, AfxSig.viDIS, (nint)(delegate*<CAddNewLayerDlg*, int, tagDRAWITEMSTRUCT*, void>)&AddNewLayerDlg_OnDrawItem));
 		}
-		return s_evt;
+		return s_AddNewLayerDlgMessageMap;
 	}
 
 	internal static unsafe AFX_CLASSINFO* AddNewTempDlg_Class()
 	{
 		if (s_addTemp == null)
 		{
-			s_addTemp = AfxClass((nint)(delegate*<CAddNewTempDlg*, AFX_MSGMAP*>)&ewg, (nint)(delegate*<CAddNewTempDlg*, CDataExchange*, void>)&ewf, (nint)(delegate*<CAddNewTempDlg*, int>)&ewj, 0, 0);
+			s_addTemp = AfxClass((nint)(delegate*<CAddNewTempDlg*, AFX_MSGMAP*>)&AddNewTempDlg_GetMessageMap, (nint)(delegate*<CAddNewTempDlg*, CDataExchange*, void>)&AddNewTempDlg_DoDataExchange, (nint)(delegate*<CAddNewTempDlg*, int>)&AddNewTempDlg_OnInitDialog, 0, 0);
 		}
 		return s_addTemp;
 	}
 
-	internal static unsafe AFX_MSGMAP* ewh()
+	internal static unsafe AFX_MSGMAP* AddNewTempDlg_GetThisMessageMap()
 	{
-		if (s_ewh == null)
+		if (s_AddNewTempDlgMessageMap == null)
 		{
-			s_ewh = AfxMessageMap(
-				(25u, 0u, 0u, AfxSig.hDWw, (nint)(delegate*<CAddNewTempDlg*, CDC*, CWnd*, uint, HBRUSH__*>)&ewl),
-				(43u, 0u, 0u, AfxSig.viDIS, (nint)(delegate*<CAddNewTempDlg*, int, tagDRAWITEMSTRUCT*, void>)&ewm));
+			s_AddNewTempDlgMessageMap = AfxMessageMap(
+				(25u, 0u, 0u, AfxSig.hDWw, (nint)(delegate*<CAddNewTempDlg*, CDC*, CWnd*, uint, HBRUSH__*>)&AddNewTempDlg_OnCtlColor),
+				(43u, 0u, 0u, AfxSig.viDIS, (nint)(delegate*<CAddNewTempDlg*, int, tagDRAWITEMSTRUCT*, void>)&AddNewTempDlg_OnDrawItem));
 		}
-		return s_ewh;
+		return s_AddNewTempDlgMessageMap;
 	}
 
 	internal static unsafe AFX_CLASSINFO* CustomMsgBoxDlg_Class()
 	{
 		if (s_msgBox == null)
 		{
-			s_msgBox = AfxClass((nint)(delegate*<CCustomMsgBoxDlg*, AFX_MSGMAP*>)&fck, (nint)(delegate*<CCustomMsgBoxDlg*, CDataExchange*, void>)&fcj, 0, 0, 0);
+			s_msgBox = AfxClass((nint)(delegate*<CCustomMsgBoxDlg*, AFX_MSGMAP*>)&CustomMsgBoxDlg_GetMessageMap, (nint)(delegate*<CCustomMsgBoxDlg*, CDataExchange*, void>)&CustomMsgBoxDlg_DoDataExchange, 0, 0, 0);
 		}
 		return s_msgBox;
 	}
 
-	internal static unsafe AFX_MSGMAP* fcl()
+	internal static unsafe AFX_MSGMAP* CustomMsgBoxDlg_GetThisMessageMap()
 	{
-		if (s_fcl == null)
+		if (s_CustomMsgBoxDlgMessageMap == null)
 		{
-			s_fcl = AfxMessageMap(
-				(25u, 0u, 0u, AfxSig.hDWw, (nint)(delegate*<CCustomMsgBoxDlg*, CDC*, CWnd*, uint, HBRUSH__*>)&fco),
-				(43u, 0u, 0u, AfxSig.viDIS, (nint)(delegate*<CCustomMsgBoxDlg*, int, tagDRAWITEMSTRUCT*, void>)&fcp),
-				(2u, 0u, 0u, AfxSig.vv, (nint)(delegate*<CCustomMsgBoxDlg*, void>)&fcq));
+			s_CustomMsgBoxDlgMessageMap = AfxMessageMap(
+				(25u, 0u, 0u, AfxSig.hDWw, (nint)(delegate*<CCustomMsgBoxDlg*, CDC*, CWnd*, uint, HBRUSH__*>)&CustomMsgBoxDlg_OnCtlColor),
+				(43u, 0u, 0u, AfxSig.viDIS, (nint)(delegate*<CCustomMsgBoxDlg*, int, tagDRAWITEMSTRUCT*, void>)&CustomMsgBoxDlg_OnDrawItem),
+				(2u, 0u, 0u, AfxSig.vv, (nint)(delegate*<CCustomMsgBoxDlg*, void>)&CustomMsgBoxDlg_OnDestroy));
 		}
-		return s_fcl;
+		return s_CustomMsgBoxDlgMessageMap;
 	}
 
 	internal static unsafe AFX_CLASSINFO* GeneralConfDlg_Class()
 	{
 		if (s_general == null)
 		{
-			s_general = AfxClass((nint)(delegate*<CGeneralConfDlg*, AFX_MSGMAP*>)&ffd, (nint)(delegate*<CGeneralConfDlg*, CDataExchange*, void>)&ffc, 0, (nint)(delegate*<CGeneralConfDlg*, tagMSG*, int>)&ffi, 0);
+			s_general = AfxClass((nint)(delegate*<CGeneralConfDlg*, AFX_MSGMAP*>)&GeneralConfDlg_GetMessageMap, (nint)(delegate*<CGeneralConfDlg*, CDataExchange*, void>)&GeneralConfDlg_DoDataExchange, 0, (nint)(delegate*<CGeneralConfDlg*, tagMSG*, int>)&GeneralConfDlg_PreTranslateMessage, 0);
 		}
 		return s_general;
 	}
 
 	// Each pair of clicks drives one control: 1020 and 1022 (its neighbours) disable and enable 1021 (+728); 1018 and
 	// 1026 disable and enable 1025 (+496). The handler that only calls Default takes WM_PAINT.
-	internal static unsafe AFX_MSGMAP* ffe()
+	internal static unsafe AFX_MSGMAP* GeneralConfDlg_GetThisMessageMap()
 	{
-		if (s_ffe == null)
+		if (s_GeneralConfDlgMessageMap == null)
 		{
-			s_ffe = AfxMessageMap(
+			s_GeneralConfDlgMessageMap = AfxMessageMap(
 				(15u, 0u, 0u, AfxSig.vv, (nint)(delegate*<CGeneralConfDlg*, void>)&GeneralConfDlg_CallDefault),
 				(273u, 0u, 1018u, AfxSig.vv, (nint)(delegate*<CGeneralConfDlg*, void>)&GeneralConfDlg_DisableControl),
 				(273u, 0u, 1026u, AfxSig.vv, (nint)(delegate*<CGeneralConfDlg*, void>)&GeneralConfDlg_EnableControl),
-				(273u, 0u, 1020u, AfxSig.vv, (nint)(delegate*<CGeneralConfDlg*, void>)&ffk),
-				(273u, 0u, 1022u, AfxSig.vv, (nint)(delegate*<CGeneralConfDlg*, void>)&ffl));
+				(273u, 0u, 1020u, AfxSig.vv, (nint)(delegate*<CGeneralConfDlg*, void>)&GeneralConfDlg_DisableControl1021),
+				(273u, 0u, 1022u, AfxSig.vv, (nint)(delegate*<CGeneralConfDlg*, void>)&GeneralConfDlg_EnableControl1021));
 		}
-		return s_ffe;
+		return s_GeneralConfDlgMessageMap;
 	}
 
 	internal static unsafe AFX_CLASSINFO* ImgResizingSettingDlg_Class()
@@ -335,17 +335,17 @@ internal partial class Module1
 	}
 
 	// The three options in id order: 1168 the first only, 1169 the second only, 1170 (not bound) both.
-	internal static unsafe AFX_MSGMAP* fga()
+	internal static unsafe AFX_MSGMAP* ImgResizingSettingDlg_GetThisMessageMap()
 	{
-		if (s_fga == null)
+		if (s_ImgResizingSettingDlgMessageMap == null)
 		{
-			s_fga = AfxMessageMap(
+			s_ImgResizingSettingDlgMessageMap = AfxMessageMap(
 				(15u, 0u, 0u, AfxSig.vv, (nint)(delegate*<CImgResizingSettingDlg*, void>)&ImgResizingSettingDlg_CallDefault),
 				(273u, 0u, 1168u, AfxSig.vv, (nint)(delegate*<CImgResizingSettingDlg*, void>)&ImgResizingSettingDlg_EnableFirstOnly),
 				(273u, 0u, 1169u, AfxSig.vv, (nint)(delegate*<CImgResizingSettingDlg*, void>)&ImgResizingSettingDlg_EnableSecondOnly),
 				(273u, 0u, 1170u, AfxSig.vv, (nint)(delegate*<CImgResizingSettingDlg*, void>)&ImgResizingSettingDlg_EnableBoth));
 		}
-		return s_fga;
+		return s_ImgResizingSettingDlgMessageMap;
 	}
 
 	internal static unsafe AFX_CLASSINFO* OutputPreviewDlg_Class()
@@ -357,17 +357,17 @@ internal partial class Module1
 		return s_preview;
 	}
 
-	internal static unsafe AFX_MSGMAP* fgp()
+	internal static unsafe AFX_MSGMAP* OutputPreviewDlg_GetThisMessageMap()
 	{
-		if (s_fgp == null)
+		if (s_OutputPreviewDlgMessageMap == null)
 		{
-			s_fgp = AfxMessageMap(
+			s_OutputPreviewDlgMessageMap = AfxMessageMap(
 				(5u, 0u, 0u, AfxSig.vwii, (nint)(delegate*<COutputPreviewDlg*, uint, int, int, void>)&OutputPreviewDlg_OnSize),
 				(514u, 0u, 0u, AfxSig.vwp, (nint)(delegate*<COutputPreviewDlg*, uint, CPoint, void>)&OutputPreviewDlg_OnLButtonUp),
 				(20u, 0u, 0u, AfxSig.iD, (nint)(delegate*<COutputPreviewDlg*, CDC*, int>)&OutputPreviewDlg_OnEraseBkgnd),
 				(43u, 0u, 0u, AfxSig.viDIS, (nint)(delegate*<COutputPreviewDlg*, int, tagDRAWITEMSTRUCT*, void>)&OutputPreviewDlg_OnDrawItem));
 		}
-		return s_fgp;
+		return s_OutputPreviewDlgMessageMap;
 	}
 
 	internal static unsafe AFX_CLASSINFO* PreferenceDlg_Class()
@@ -379,29 +379,29 @@ internal partial class Module1
 		return s_pref;
 	}
 
-	internal static unsafe AFX_MSGMAP* fkf()
+	internal static unsafe AFX_MSGMAP* PreferenceDlg_GetThisMessageMap()
 	{
-		if (s_fkf == null)
+		if (s_PreferenceDlgMessageMap == null)
 		{
-			s_fkf = AfxMessageMap(
+			s_PreferenceDlgMessageMap = AfxMessageMap(
 				(78u, unchecked((uint)-551), 1027u, AfxSig.vNMHDRpl, (nint)(delegate*<CPreferenceDlg*, tagNMHDR*, int*, void>)&PreferenceDlg_OnTabSelChange));
 		}
-		return s_fkf;
+		return s_PreferenceDlgMessageMap;
 	}
 
 	// The general page is embedded at +268; it is made current and shown, as tab 0 shows it.
 	internal static unsafe int PreferenceDlg_OnInitDialog(CPreferenceDlg* a)
 	{
-		gff((CDialog*)a);
+		Dialog_OnInitDialog((CDialog*)a);
 		*(int*)((nint)a + 268) = (int)GeneralConfDlg_Class();
-		evz((CDialog*)((nint)a + 268), 0u, (CWnd*)a);
-		fkj(a);
-		ggq((CWnd*)((nint)a + 268), 5);
+		Dialog_Create((CDialog*)((nint)a + 268), 0u, (CWnd*)a);
+		PreferenceDlg_SelectGeneralPage(a);
+		Wnd_ShowWindow((CWnd*)((nint)a + 268), 5);
 		return 1;
 	}
 
 	// +268: the general page; +1112: the current page.
-	internal static unsafe void fkj(CPreferenceDlg* a)
+	internal static unsafe void PreferenceDlg_SelectGeneralPage(CPreferenceDlg* a)
 	{
 		*(int*)((nint)a + 1112) = (int)((nint)a + 268);
 	}

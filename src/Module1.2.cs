@@ -228,12 +228,12 @@ internal partial class Module1
 		uint points = (uint)(*((int*)data + 1));
 		if (points != 0)
 		{
-			fyf(points);
+			operator_delete(points);
 		}
 		uint types = (uint)(*((int*)data + 2));
 		if (types != 0)
 		{
-			fyf(types);
+			operator_delete(types);
 		}
 	}
 
@@ -657,7 +657,7 @@ internal partial class Module1
 
 	internal unsafe static void SetTitle(CFolderDlg* _this, ATL.gq* Title)
 	{
-		gcx((ATL.gq*)((byte*)_this + 12), Title);
+		CString_Assign((ATL.gq*)((byte*)_this + 12), Title);
 	}
 
 	internal unsafe static HWND__* GetSafeHwnd(CWnd* _this)
@@ -686,7 +686,7 @@ internal partial class Module1
 
 	internal unsafe static AFX_MSGMAP* GetMessageMap(CBmpButton* _this)
 	{
-		return emw();
+		return BmpButton_GetThisMessageMap();
 	}
 
 	internal unsafe static void SetBitmap(CBmpButton* _this, uint iNormalID, uint iHotID, uint iFocusID, uint iDisableID)
@@ -696,22 +696,22 @@ internal partial class Module1
 		if (iNormalID > 0 && iHotID > 0 && iFocusID > 0 && iDisableID > 0)
 		{
 			// Each slot is an 8-byte object whose handle sits in its second int. A slot holding a
-			// handle goes through gby before LoadBitmap attaches a new one.
+			// handle goes through GdiObject_DeleteObject before LoadBitmap attaches a new one.
 			if (*((int*)_this + 30) != 0)
 			{
-				gby((CGdiObject*)((byte*)_this + 116));
+				GdiObject_DeleteObject((CGdiObject*)((byte*)_this + 116));
 			}
 			if (*((int*)_this + 32) != 0)
 			{
-				gby((CGdiObject*)((byte*)_this + 124));
+				GdiObject_DeleteObject((CGdiObject*)((byte*)_this + 124));
 			}
 			if (*((int*)_this + 34) != 0)
 			{
-				gby((CGdiObject*)((byte*)_this + 132));
+				GdiObject_DeleteObject((CGdiObject*)((byte*)_this + 132));
 			}
 			if (*((int*)_this + 36) != 0)
 			{
-				gby((CGdiObject*)((byte*)_this + 140));
+				GdiObject_DeleteObject((CGdiObject*)((byte*)_this + 140));
 			}
 			LoadBitmap((CBitmap*)((byte*)_this + 116), iNormalID);
 			LoadBitmap((CBitmap*)((byte*)_this + 124), iHotID);
@@ -738,7 +738,7 @@ internal partial class Module1
 			*((int*)_this + 37) = 2;
 			InvalidateRect(*((int*)_this + 8), null, 0);
 		}
-		gbq((CWnd*)_this);
+		Wnd_Default((CWnd*)_this);
 	}
 
 	internal unsafe static void OnLButtonUp(CBmpButton* _this, uint nFlags, CPoint point)
@@ -748,7 +748,7 @@ internal partial class Module1
 			*((int*)_this + 37) = 1;
 			InvalidateRect(*((int*)_this + 8), null, 0);
 		}
-		gbq((CWnd*)_this);
+		Wnd_Default((CWnd*)_this);
 	}
 
 	internal unsafe static int OnMouseLeave(CBmpButton* _this, uint wParam, int lParam)
@@ -799,17 +799,17 @@ internal partial class Module1
 
 	internal unsafe static void OnLButtonUp(CWnd* _this, uint nFlags, CPoint point)
 	{
-		gbq(_this);
+		Wnd_Default(_this);
 	}
 
 	internal unsafe static void OnLButtonDown(CWnd* _this, uint nFlags, CPoint point)
 	{
-		gbq(_this);
+		Wnd_Default(_this);
 	}
 
 	internal unsafe static int CreateFont(CFont* _this, int nHeight, int nWidth, int nEscapement, int nOrientation, int nWeight, byte bItalic, byte bUnderline, byte cStrikeOut, byte nCharSet, byte nOutPrecision, byte nClipPrecision, byte nQuality, byte nPitchAndFamily, char* lpszFacename)
 	{
-		return gbh((CGdiObject*)_this, (void*)CreateFontW(nHeight, nWidth, nEscapement, nOrientation, nWeight, bItalic, bUnderline, cStrikeOut, nCharSet, nOutPrecision, nClipPrecision, nQuality, nPitchAndFamily, lpszFacename));
+		return GdiObject_Attach((CGdiObject*)_this, (void*)CreateFontW(nHeight, nWidth, nEscapement, nOrientation, nWeight, bItalic, bUnderline, cStrikeOut, nCharSet, nOutPrecision, nClipPrecision, nQuality, nPitchAndFamily, lpszFacename));
 	}
 
 	internal unsafe static int LoadBitmap(CBitmap* _this, uint nIDResource)
@@ -817,7 +817,7 @@ internal partial class Module1
 		// Resource IDs are 16-bit, so higher bits are dropped: 0x10065 loads 0x0065. The 2 asks
 		// for a bitmap resource.
 		ushort nResourceID = (ushort)nIDResource;
-		return gbh((CGdiObject*)_this, (void*)LoadBitmapW(AfxFindResourceHandle(nResourceID, 2), nResourceID));
+		return GdiObject_Attach((CGdiObject*)_this, (void*)LoadBitmapW(AfxFindResourceHandle(nResourceID, 2), nResourceID));
 	}
 
 	internal unsafe static CSize* InitSize(CSize* _this, int initCX, int initCY)
@@ -829,22 +829,22 @@ internal partial class Module1
 
 	internal unsafe static CRuntimeClass* GetRuntimeClass()
 	{
-		return gdl();
+		return EditWithButton_GetClassRecord();
 	}
 
 	internal unsafe static AFX_MSGMAP* GetMessageMap(CEditWithButton* _this)
 	{
-		return eoc();
+		return EditWithButton_GetThisMessageMap();
 	}
 
 	internal unsafe static void DoDataExchange(CEditWithButton* _this)
 	{
-		eoh(_this);
+		EditWithButton_CalcButtonRect(_this);
 	}
 
 	internal unsafe static int PreTranslateMessage(CEditWithButton* _this, tagMSG* pMsg)
 	{
-		return gbx((CWnd*)_this, pMsg);
+		return Wnd_PreTranslateMessage((CWnd*)_this, pMsg);
 	}
 
 	internal unsafe static void SetButtonClickedMessageId(CEditWithButton* _this, uint iButtonClickedMessageId)
@@ -860,7 +860,7 @@ internal partial class Module1
 	internal unsafe static void OnChar(CEditWithButton* _this, uint nChar, uint nRepCnt, uint nFlags)
 	{
 		InvalidateRect(*((int*)_this + 8), null, 1);
-		gbq((CWnd*)_this);
+		Wnd_Default((CWnd*)_this);
 	}
 
 	internal unsafe static void OnLButtonUp(CEditWithButton* _this, uint nFlags, CPoint point)
@@ -871,19 +871,19 @@ internal partial class Module1
 		// The button's rectangle starts at int 41. Only a release inside it can send the message.
 		if (PtInRect((tagRECT*)((int*)_this + 41), pt) != 0)
 		{
-			// The message also needs gdj to be positive, unless SetButtonExistsAlways stored a
+			// The message also needs Wnd_GetWindowTextLength to be positive, unless SetButtonExistsAlways stored a
 			// nonzero flag.
-			if (gdj((CWnd*)_this) > 0 || *((int*)_this + 45) != 0)
+			if (Wnd_GetWindowTextLength((CWnd*)_this) > 0 || *((int*)_this + 45) != 0)
 			{
 				// A set owner window takes precedence over the parent, the same as in GetOwner.
 				hWndOwner = (uint)(*((int*)_this + 21));
 				if (hWndOwner != 0)
 				{
-					theParentWnd = gcr(hWndOwner);
+					theParentWnd = Wnd_FromHandle(hWndOwner);
 				}
 				else
 				{
-					theParentWnd = gcr(GetParent(*((int*)_this + 8)));
+					theParentWnd = Wnd_FromHandle(GetParent(*((int*)_this + 8)));
 				}
 				if (theParentWnd != null)
 				{
@@ -893,40 +893,40 @@ internal partial class Module1
 				}
 			}
 		}
-		gbq((CWnd*)_this);
+		Wnd_Default((CWnd*)_this);
 	}
 
 	internal unsafe static int OnCreate(CEditWithButton* _this, tagCREATESTRUCTW* lpCreateStruct)
 	{
-		// A -1 from the base handler aborts creation before eoh runs.
-		if (gbq((CWnd*)_this) == -1)
+		// A -1 from the base handler aborts creation before EditWithButton_CalcButtonRect runs.
+		if (Wnd_Default((CWnd*)_this) == -1)
 		{
 			return -1;
 		}
-		eoh(_this);
+		EditWithButton_CalcButtonRect(_this);
 		return 0;
 	}
 
 	internal unsafe static void OnSize(CEditWithButton* _this, uint nType, int cx, int cy)
 	{
-		gbq((CWnd*)_this);
-		// eoh runs after the base handler, so it sees the new size.
-		eoh(_this);
+		Wnd_Default((CWnd*)_this);
+		// EditWithButton_CalcButtonRect runs after the base handler, so it sees the new size.
+		EditWithButton_CalcButtonRect(_this);
 	}
 
 	internal unsafe static void OnSize(CWnd* _this, uint nType, int cx, int cy)
 	{
-		gbq(_this);
+		Wnd_Default(_this);
 	}
 
 	internal unsafe static int OnCreate(CWnd* _this, tagCREATESTRUCTW* lpCreateStruct)
 	{
-		return gbq(_this);
+		return Wnd_Default(_this);
 	}
 
 	internal unsafe static int OnMouseActivate(CWnd* _this, CWnd* pWnd, uint nHitTest, uint message)
 	{
-		return gbq(_this);
+		return Wnd_Default(_this);
 	}
 
 	internal unsafe static CWinApp* AfxGetApp()
@@ -953,7 +953,7 @@ internal partial class Module1
 
 	internal unsafe static CWnd* GetParent(CWnd* _this)
 	{
-		return gcr(GetParent(*((int*)_this + 8)));
+		return Wnd_FromHandle(GetParent(*((int*)_this + 8)));
 	}
 
 	internal unsafe static CWnd* GetOwner(CWnd* _this)
@@ -963,11 +963,11 @@ internal partial class Module1
 		CWnd* result;
 		if (m_hWndOwner != 0)
 		{
-			result = gcr(m_hWndOwner);
+			result = Wnd_FromHandle(m_hWndOwner);
 		}
 		else
 		{
-			result = gcr(GetParent(*((int*)_this + 8)));
+			result = Wnd_FromHandle(GetParent(*((int*)_this + 8)));
 		}
 		return result;
 	}
@@ -979,7 +979,7 @@ internal partial class Module1
 
 	internal unsafe static void OnKeyDown(CWnd* _this, uint nChar, uint nRepCnt, uint nFlags)
 	{
-		gbq(_this);
+		Wnd_Default(_this);
 	}
 
 	internal unsafe static void InvalidateRect(CWnd* _this, tagRECT* lpRect, int bErase)
@@ -999,7 +999,7 @@ internal partial class Module1
 
 	internal unsafe static void OnKeyUp(CWnd* _this, uint nChar, uint nRepCnt, uint nFlags)
 	{
-		gbq(_this);
+		Wnd_Default(_this);
 	}
 
 	internal unsafe static void SetRect(CRect* _this, int x1, int y1, int x2, int y2)
@@ -1041,7 +1041,7 @@ internal partial class Module1
 
 	internal unsafe static CDC* GetDC(CWnd* _this)
 	{
-		return gbm(GetDC(*((int*)_this + 8)));
+		return DC_FromHandle(GetDC(*((int*)_this + 8)));
 	}
 
 	internal unsafe static int StretchBlt(CDC* _this, int x, int y, int nWidth, int nHeight, CDC* pSrcDC, int xSrc, int ySrc, int nSrcWidth, int nSrcHeight, uint dwRop)
@@ -1060,7 +1060,7 @@ internal partial class Module1
 
 	internal unsafe static int CreatePen(CPen* _this, int nPenStyle, int nWidth, uint crColor)
 	{
-		return gbh((CGdiObject*)_this, (void*)CreatePen(nPenStyle, nWidth, crColor));
+		return GdiObject_Attach((CGdiObject*)_this, (void*)CreatePen(nPenStyle, nWidth, crColor));
 	}
 
 	internal unsafe static void AssignRect(CRect* lpRectClient, tagRECT* srcRect)
@@ -1070,7 +1070,7 @@ internal partial class Module1
 
 	internal unsafe static int CreateFontIndirect(CFont* _this, tagLOGFONTW* lpLogFont)
 	{
-		return gbh((CGdiObject*)_this, (void*)CreateFontIndirectW(lpLogFont));
+		return GdiObject_Attach((CGdiObject*)_this, (void*)CreateFontIndirectW(lpLogFont));
 	}
 
 	internal unsafe static int DestroyWindow(CHyperLink* _this)
@@ -1078,26 +1078,26 @@ internal partial class Module1
 		// The timer is killed while the window handle is still valid, because the window is
 		// destroyed only afterwards.
 		KillTimer(*((int*)_this + 8), (uint)(*((int*)_this + 78)));
-		return gdv((CWnd*)_this);
+		return Wnd_DestroyWindow((CWnd*)_this);
 	}
 
 	internal unsafe static int PreTranslateMessage(CHyperLink* _this, tagMSG* pMsg)
 	{
 		SendMessageW(*((int*)_this + 50), 1031u, 0u, pMsg);
-		return gbx((CWnd*)_this, pMsg);
+		return Wnd_PreTranslateMessage((CWnd*)_this, pMsg);
 	}
 
 	internal unsafe static AFX_MSGMAP* GetMessageMap(CHyperLink* _this)
 	{
-		return eqn();
+		return HyperLink_GetThisMessageMap();
 	}
 
 	internal unsafe static void Navigate(CHyperLink* _this)
 	{
 		*((int*)_this + 32) = 0;
 		int succeeded;
-		int hinst = erm(_this, fzv((ATL.gr*)((int*)_this + 36)), 5);
-		// Results above 32 count as success. Anything 32 or below is passed to erl as it is, after
+		int hinst = HyperLink_GotoURL(_this, CString_GetString((ATL.gr*)((int*)_this + 36)), 5);
+		// Results above 32 count as success. Anything 32 or below is passed to HyperLink_ReportError as it is, after
 		// an exclamation beep (48).
 		if (hinst > 32)
 		{
@@ -1111,11 +1111,11 @@ internal partial class Module1
 		if (succeeded == 0)
 		{
 			MessageBeep(48u);
-			erl(_this, hinst);
+			HyperLink_ReportError(_this, hinst);
 		}
 		else
 		{
-			era(_this, 1);
+			HyperLink_SetVisited(_this, 1);
 		}
 	}
 }

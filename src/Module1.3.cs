@@ -5,7 +5,7 @@ internal partial class Module1
 	/// still hovering skip the font swap and do not restart the timer. The timer fires every 100 ms
 	/// under the id stored at +312.
 	/// </summary>
-	internal static unsafe void eqq(CHyperLink* a, uint nFlags, CPoint point)
+	internal static unsafe void HyperLink_OnMouseMove(CHyperLink* a, uint nFlags, CPoint point)
 	{
 		if (*(int*)((nint)a + 128) == 0)
 		{
@@ -22,10 +22,10 @@ internal partial class Module1
 			InvalidateRect(*(int*)((nint)a + 32), null, 1);
 			SetTimer(*(int*)((nint)a + 32), (uint)(*(int*)((nint)a + 312)), 100u, null);
 		}
-		gbq((CWnd*)a);
+		Wnd_Default((CWnd*)a);
 	}
 
-	internal static unsafe int eqs(CHyperLink* a, CWnd* pWnd, uint nHitTest, uint message)
+	internal static unsafe int HyperLink_OnSetCursor(CHyperLink* a, CWnd* pWnd, uint nHitTest, uint message)
 	{
 		// Returns 1 only when a cursor handle is stored at +164. Returning 0 leaves the default
 		// cursor handling in place.
@@ -38,7 +38,7 @@ internal partial class Module1
 		return 0;
 	}
 
-	internal static unsafe void eqw(CHyperLink* a, uint crLinkColour, uint crVisitedColour, uint crHoverColour)
+	internal static unsafe void HyperLink_SetColours(CHyperLink* a, uint crLinkColour, uint crVisitedColour, uint crHoverColour)
 	{
 		*(int*)((nint)a + 116) = (int)crLinkColour;
 		*(int*)((nint)a + 120) = (int)crVisitedColour;
@@ -59,22 +59,22 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe uint eqx(CHyperLink* a)
+	internal static unsafe uint HyperLink_GetLinkColour(CHyperLink* a)
 	{
 		return (uint)(*(int*)((nint)a + 116));
 	}
 
-	internal static unsafe uint eqy(CHyperLink* a)
+	internal static unsafe uint HyperLink_GetVisitedColour(CHyperLink* a)
 	{
 		return (uint)(*(int*)((nint)a + 120));
 	}
 
-	internal static unsafe uint eqz(CHyperLink* a)
+	internal static unsafe uint HyperLink_GetHoverColour(CHyperLink* a)
 	{
 		return (uint)(*(int*)((nint)a + 124));
 	}
 
-	internal static unsafe void era(CHyperLink* a, int bVisited)
+	internal static unsafe void HyperLink_SetVisited(CHyperLink* a, int bVisited)
 	{
 		*(int*)((nint)a + 132) = bVisited;
 		if (IsWindow(*(int*)((nint)a + 32)) != 0)
@@ -83,27 +83,27 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe int erb(CHyperLink* a)
+	internal static unsafe int HyperLink_GetVisited(CHyperLink* a)
 	{
 		return *(int*)((nint)a + 132);
 	}
 
-	internal static unsafe void erc(CHyperLink* a, HICON__* hCursor)
+	internal static unsafe void HyperLink_SetLinkCursor(CHyperLink* a, HICON__* hCursor)
 	{
 		*(int*)((nint)a + 164) = (int)hCursor;
-		// Clearing the cursor to null also calls erj.
+		// Clearing the cursor to null also calls HyperLink_SetDefaultCursor.
 		if (hCursor == null)
 		{
-			erj(a);
+			HyperLink_SetDefaultCursor(a);
 		}
 	}
 
-	internal static unsafe HICON__* erd(CHyperLink* a)
+	internal static unsafe HICON__* HyperLink_GetLinkCursor(CHyperLink* a)
 	{
 		return (HICON__*)(*(int*)((nint)a + 164));
 	}
 
-	internal static unsafe void ere(CHyperLink* a, int nUnderline)
+	internal static unsafe void HyperLink_SetUnderline(CHyperLink* a, int nUnderline)
 	{
 		// Nothing happens when the mode is unchanged. Without a window, the new mode is only
 		// stored and no font is sent.
@@ -133,86 +133,86 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe int erf(CHyperLink* a)
+	internal static unsafe int HyperLink_GetUnderline(CHyperLink* a)
 	{
 		return *(int*)((nint)a + 136);
 	}
 
-	internal static unsafe void erg(CHyperLink* a, int bAutoSize)
+	internal static unsafe void HyperLink_SetAutoSize(CHyperLink* a, int bAutoSize)
 	{
 		*(int*)((nint)a + 140) = bAutoSize;
 		if (IsWindow(*(int*)((nint)a + 32)) != 0)
 		{
-			eri(a);
+			HyperLink_SizeToText(a);
 		}
 	}
 
-	internal static unsafe int erh(CHyperLink* a)
+	internal static unsafe int HyperLink_GetAutoSize(CHyperLink* a)
 	{
 		return *(int*)((nint)a + 140);
 	}
 
 	internal static unsafe char* wcsstr(char* _Str, char* _SubStr)
 	{
-		return gjc(_Str, _SubStr);
+		return crt_wcsstr(_Str, _SubStr);
 	}
 
-	internal static unsafe void ern(CRect* a, int x, int y)
+	internal static unsafe void Rect_DeflateRect(CRect* a, int x, int y)
 	{
 		InflateRect((tagRECT*)a, -x, -y);
 	}
 
-	internal static unsafe void ero(CWnd* a, tagRECT* lpRect)
+	internal static unsafe void Wnd_GetWindowRect(CWnd* a, tagRECT* lpRect)
 	{
 		GetWindowRect(*(int*)((nint)a + 32), lpRect);
 	}
 
-	internal static unsafe void erp(CWnd* a, uint nIDEvent)
+	internal static unsafe void Wnd_OnTimer(CWnd* a, uint nIDEvent)
 	{
-		gbq(a);
+		Wnd_Default(a);
 	}
 
 	/// <summary>
 	/// Splits a packed point into signed 16-bit halves. The short casts sign-extend, so 0x0005FFFE
 	/// gives x = -2 and y = 5 rather than 65534.
 	/// </summary>
-	internal static unsafe CPoint* dph(CPoint* a, int dwPoint)
+	internal static unsafe CPoint* InitPoint(CPoint* a, int dwPoint)
 	{
 		*(int*)a = (short)dwPoint;
 		*(int*)((nint)a + 4) = (short)((uint)dwPoint >> 16);
 		return a;
 	}
 
-	internal static unsafe void err(CWnd* a, CFont* pFont, int bRedraw)
+	internal static unsafe void Wnd_SetFont(CWnd* a, CFont* pFont, int bRedraw)
 	{
 		void* b;
 		b = ((pFont == null) ? ((void*)0) : ((void*)(*(int*)((nint)pFont + 4))));
 		SendMessageW(*(int*)((nint)a + 32), 48u, b, bRedraw);
 	}
 
-	internal static unsafe int ers(CFont* a, tagLOGFONTW* pLogFont)
+	internal static unsafe int Font_GetLogFont(CFont* a, tagLOGFONTW* pLogFont)
 	{
 		// 92 bytes is the size of a LOGFONTW: 28 bytes of fixed fields plus 32 wide characters for
 		// the face name.
 		return GetObjectW(*(int*)((nint)a + 4), 92, pLogFont);
 	}
 
-	internal static unsafe CFont* ert(HFONT__* hFont)
+	internal static unsafe CFont* Font_FromHandle(HFONT__* hFont)
 	{
-		return (CFont*)gdr(hFont);
+		return (CFont*)GdiObject_FromHandle(hFont);
 	}
 
-	internal static unsafe CFont* eru(CWnd* a)
+	internal static unsafe CFont* Wnd_GetFont(CWnd* a)
 	{
-		return (CFont*)gdr(SendMessageW(*(int*)((nint)a + 32), 49u, 0u, 0));
+		return (CFont*)GdiObject_FromHandle(SendMessageW(*(int*)((nint)a + 32), 49u, 0u, 0));
 	}
 
-	internal static unsafe int erv(CWnd* a, uint nIDEvent)
+	internal static unsafe int Wnd_KillTimer(CWnd* a, uint nIDEvent)
 	{
 		return KillTimer(*(int*)((nint)a + 32), nIDEvent);
 	}
 
-	internal static unsafe CObject* ery()
+	internal static unsafe CObject* ARRegistry_CreateObject()
 	{
 		// If the constructor throws, `constructed` stays false and the finally block frees the
 		// 40-byte allocation. A failed allocation yields null without any constructor call.
@@ -223,7 +223,7 @@ internal partial class Module1
 		{
 			if (obj != null)
 			{
-				result = esc(obj);
+				result = ARRegistry_Init(obj);
 			}
 			else
 			{
@@ -235,18 +235,18 @@ internal partial class Module1
 		{
 			if (!constructed)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&dqk), obj);
+				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&Object_OperatorDelete), obj);
 			}
 		}
 		return (CObject*)result;
 	}
 
-	internal static unsafe CRuntimeClass* erz()
+	internal static unsafe CRuntimeClass* ARRegistry_GetThisClass()
 	{
-		return gew();
+		return ARRegistry_GetClassRecord();
 	}
 
-	internal static unsafe int esg(CARRegistry* a, char* pszValue)
+	internal static unsafe int ARRegistry_VerifyValue(CARRegistry* a, char* pszValue)
 	{
 		// Passing null for every output only tests whether the value exists. The error code is
 		// kept at +4, and the type and size fields are cleared because no data was read.
@@ -261,7 +261,7 @@ internal partial class Module1
 		return 1;
 	}
 
-	internal static unsafe int esk(CARRegistry* a, char* pszKey, char* pszVal)
+	internal static unsafe int ARRegistry_Write(CARRegistry* a, char* pszKey, char* pszVal)
 	{
 		// While the flag at +28 is nonzero, nothing is written and the last-result fields keep
 		// their previous values.
@@ -300,7 +300,7 @@ internal partial class Module1
 		return (num2 == 0) ? 1 : 0;
 	}
 
-	internal static unsafe int esk(CARRegistry* a, char* pszKey, byte* pData, uint nBytes)
+	internal static unsafe int ARRegistry_Write(CARRegistry* a, char* pszKey, byte* pData, uint nBytes)
 	{
 		if (*(int*)((nint)a + 28) != 0)
 		{
@@ -313,7 +313,7 @@ internal partial class Module1
 		return (num == 0) ? 1 : 0;
 	}
 
-	internal static unsafe int esm(CARRegistry* a, char* pszValue)
+	internal static unsafe int ARRegistry_DeleteValue(CARRegistry* a, char* pszValue)
 	{
 		int num = RegDeleteValueW(*(int*)((nint)a + 16), pszValue);
 		*(int*)((nint)a + 4) = num;
@@ -322,94 +322,94 @@ internal partial class Module1
 		return (num == 0) ? 1 : 0;
 	}
 
-	internal static unsafe int esq(CRuntimeClass* pRTI)
+	internal static unsafe int ARRegistrySP_SetRuntimeClass(CRuntimeClass* pRTI)
 	{
-		// A null class is accepted and stored. A non-null class that the check against esa()
-		// rejects leaves bvq unchanged and returns 0.
-		if (pRTI != null && gdx(pRTI, esa()) == 0)
+		// A null class is accepted and stored. A non-null class that the check against ARRegistry_GetRuntimeClass()
+		// rejects leaves s_pRegistryClass unchanged and returns 0.
+		if (pRTI != null && RuntimeClass_IsDerivedFrom(pRTI, ARRegistry_GetRuntimeClass()) == 0)
 		{
 			return 0;
 		}
-		bvq = pRTI;
+		s_pRegistryClass = pRTI;
 		return 1;
 	}
 
-	internal static unsafe int ess(CStringArray* a, char* newElement)
+	internal static unsafe int StringArray_Add(CStringArray* a, char* newElement)
 	{
 		// The new element goes at the old size, and that index is returned.
 		int num = *(int*)((nint)a + 8);
-		gdy(a, num, newElement);
+		StringArray_SetAtGrow(a, num, newElement);
 		return num;
 	}
 
-	internal static unsafe CArchive* est(CArchive* ar, CObject** pOb)
+	internal static unsafe CArchive* Archive_Extract(CArchive* ar, CObject** pOb)
 	{
-		*(int*)pOb = gdz(ar, null);
+		*(int*)pOb = Archive_ReadObject(ar, null);
 		return ar;
 	}
 
-	internal static unsafe int esu(CObList* a)
+	internal static unsafe int ObList_IsEmpty(CObList* a)
 	{
 		return (*(int*)((nint)a + 12) == 0) ? 1 : 0;
 	}
 
-	internal static unsafe void esw(CArchive* a, void* lpBuf, uint nCount)
+	internal static unsafe void Archive_EnsureRead(CArchive* a, void* lpBuf, uint nCount)
 	{
 		// A short read raises an archive exception, so callers never see partial data.
-		if (geb(a, lpBuf, nCount) != nCount)
+		if (Archive_Read(a, lpBuf, nCount) != nCount)
 		{
 			AfxThrowArchiveException(3, 0);
 		}
 	}
 
-	internal static unsafe CArchive* est(CArchive* ar, tagRECT* rect)
+	internal static unsafe CArchive* Archive_Extract(CArchive* ar, tagRECT* rect)
 	{
 		// A RECT is four 32-bit ints, i.e. 16 bytes. A short read throws instead of returning a
 		// partly filled rectangle.
-		if (geb(ar, rect, 16u) != 16)
+		if (Archive_Read(ar, rect, 16u) != 16)
 		{
 			AfxThrowArchiveException(3, 0);
 		}
 		return ar;
 	}
 
-	internal static unsafe void esx(CStringArray* a)
+	internal static unsafe void StringArray_RemoveAll(CStringArray* a)
 	{
-		gec(a, 0, -1);
+		StringArray_SetSize(a, 0, -1);
 	}
 
-	internal static unsafe int esz(CArchive* a)
+	internal static unsafe int Archive_IsLoading(CArchive* a)
 	{
-		// Bit 0 of the mode field at +24. eti returns its complement, so exactly one of the two is
+		// Bit 0 of the mode field at +24. Archive_IsStoring returns its complement, so exactly one of the two is
 		// 1.
 		return *(int*)((nint)a + 24) & 1;
 	}
 
-	internal static unsafe CArchive* gje(CArchive* a, int* i)
+	internal static unsafe CArchive* Archive_ExtractInt(CArchive* a, int* i)
 	{
-		return esy(a, i);
+		return Archive_ExtractLong(a, i);
 	}
 
-	internal static unsafe void eta(CDWordArray* a)
+	internal static unsafe void DWordArray_RemoveAll(CDWordArray* a)
 	{
-		gek(a, 0, -1);
+		DWordArray_SetSize(a, 0, -1);
 	}
 
-	internal static unsafe void etb(CByteArray* a)
+	internal static unsafe void ByteArray_RemoveAll(CByteArray* a)
 	{
-		gef(a, 0, -1);
+		ByteArray_SetSize(a, 0, -1);
 	}
 
-	internal static unsafe CArchive* etd(CArchive* ar, tagRECT* rect)
+	internal static unsafe CArchive* Archive_Insert(CArchive* ar, tagRECT* rect)
 	{
-		gen(ar, rect, 16u);
+		Archive_Write(ar, rect, 16u);
 		return ar;
 	}
 
-	internal static unsafe ushort* ete(CWordArray* a, int nIndex)
+	internal static unsafe ushort* WordArray_ElementAt(CWordArray* a, int nIndex)
 	{
 		// Indexes outside 0..count-1 throw. Elements are 2 bytes wide here and 4 bytes (one string
-		// pointer) in ewa.
+		// pointer) in StringArray_GetAt.
 		if (nIndex >= 0 && nIndex < *(int*)((nint)a + 8))
 		{
 			return (ushort*)(nIndex * 2 + *(int*)((nint)a + 4));
@@ -418,7 +418,7 @@ internal partial class Module1
 		return null;
 	}
 
-	internal static unsafe ushort* etf(CWordArray* a, int nIndex)
+	internal static unsafe ushort* WordArray_GetAt(CWordArray* a, int nIndex)
 	{
 		if (nIndex >= 0 && nIndex < *(int*)((nint)a + 8))
 		{
@@ -428,30 +428,30 @@ internal partial class Module1
 		return null;
 	}
 
-	internal static unsafe int eth(CWordArray* a)
+	internal static unsafe int WordArray_GetSize(CWordArray* a)
 	{
 		return *(int*)((nint)a + 8);
 	}
 
-	internal static unsafe int eti(CArchive* a)
+	internal static unsafe int Archive_IsStoring(CArchive* a)
 	{
 		return ~*(int*)((nint)a + 24) & 1;
 	}
 
-	internal static unsafe CArchive* etd(CArchive* ar, CObject* pOb)
+	internal static unsafe CArchive* Archive_Insert(CArchive* ar, CObject* pOb)
 	{
-		geo(ar, pOb);
+		Archive_WriteObject(ar, pOb);
 		return ar;
 	}
 
-	internal static unsafe AFX_MSGMAP* etm(CCoolButtonBar* a)
+	internal static unsafe AFX_MSGMAP* CoolButtonBar_GetMessageMap(CCoolButtonBar* a)
 	{
-		return etn();
+		return CoolButtonBar_GetThisMessageMap();
 	}
 
-	internal static unsafe void eto(CCoolButtonBar* a, int nMaxButtons, _COOLBUTTONBAR_DATA* pData, int* nBitmapID, sbyte* resDllFile)
+	internal static unsafe void CoolButtonBar_Setup(CCoolButtonBar* a, int nMaxButtons, _COOLBUTTONBAR_DATA* pData, int* nBitmapID, sbyte* resDllFile)
 	{
-		// The four bitmap ids are loaded here and also saved at +3016..+3028, so eui can reload
+		// The four bitmap ids are loaded here and also saved at +3016..+3028, so CoolButtonBar_OnSysColorChange can reload
 		// the same resources later.
 		LoadBitmap((CBitmap*)((nint)a + 2932), (uint)(*nBitmapID));
 		LoadBitmap((CBitmap*)((nint)a + 2924), (uint)(*(int*)((nint)nBitmapID + 4)));
@@ -462,16 +462,16 @@ internal partial class Module1
 		*(int*)((nint)a + 3024) = *(int*)((nint)nBitmapID + 8);
 		*(int*)((nint)a + 3028) = *(int*)((nint)nBitmapID + 12);
 		*(int*)((nint)a + 3032) = 1;
-		// Reads the 24-byte BITMAP of the first bitmap's handle into +2956. etv returns its width
+		// Reads the 24-byte BITMAP of the first bitmap's handle into +2956. CoolButtonBar_GetBitmapSize returns its width
 		// and height from +2960 and +2964.
 		GetObjectW(*(int*)((nint)a + 2936), 24, (void*)((nint)a + 2956));
 		*(int*)((nint)a + 2980) = -1;
 		*(int*)((nint)a + 2984) = -1;
 		*(int*)((nint)a + 120) = nMaxButtons;
-		etp(a, pData);
+		CoolButtonBar_SetButtonData(a, pData);
 	}
 
-	internal static unsafe void etq(CCoolButtonBar* a, HWND__* hNotifyWnd, uint nMsg)
+	internal static unsafe void CoolButtonBar_SetNotifyWindow(CCoolButtonBar* a, HWND__* hNotifyWnd, uint nMsg)
 	{
 		*(int*)((nint)a + 2988) = (int)hNotifyWnd;
 		*(int*)((nint)a + 2992) = (int)nMsg;
@@ -481,7 +481,7 @@ internal partial class Module1
 	/// Button entries are 28 bytes apart, with the id at +128 and a one-byte flag at +124 in each.
 	/// An id that is not found returns without any redraw.
 	/// </summary>
-	internal static unsafe void etr(CCoolButtonBar* a, int buttonID, int bRedraw)
+	internal static unsafe void CoolButtonBar_DeselectButton(CCoolButtonBar* a, int buttonID, int bRedraw)
 	{
 		int num = 0;
 		if (0 < *(int*)((nint)a + 120))
@@ -507,7 +507,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void ets(CCoolButtonBar* a, int buttonID, int bRedraw)
+	internal static unsafe void CoolButtonBar_SelectButton(CCoolButtonBar* a, int buttonID, int bRedraw)
 	{
 		int num = 0;
 		if (0 < *(int*)((nint)a + 120))
@@ -531,7 +531,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void ett(CCoolButtonBar* a, int bRedraw)
+	internal static unsafe void CoolButtonBar_DeselectAll(CCoolButtonBar* a, int bRedraw)
 	{
 		int num = 0;
 		if (0 < *(int*)((nint)a + 120))
@@ -553,7 +553,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void etu(CCoolButtonBar* a, int bRedraw)
+	internal static unsafe void CoolButtonBar_SelectAll(CCoolButtonBar* a, int bRedraw)
 	{
 		int num = 0;
 		if (0 < *(int*)((nint)a + 120))
@@ -575,35 +575,35 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe CSize* etv(CCoolButtonBar* a, CSize* b)
+	internal static unsafe CSize* CoolButtonBar_GetBitmapSize(CCoolButtonBar* a, CSize* b)
 	{
 		*(int*)b = *(int*)((nint)a + 2960);
 		*(int*)((nint)b + 4) = *(int*)((nint)a + 2964);
 		return b;
 	}
 
-	internal static unsafe int etw(CCoolButtonBar* a, CDC* pDC)
+	internal static unsafe int CoolButtonBar_OnEraseBkgnd(CCoolButtonBar* a, CDC* pDC)
 	{
 		return 1;
 	}
 
-	internal static unsafe void euf(CCoolButtonBar* a)
+	internal static unsafe void CoolButtonBar_OnDestroy(CCoolButtonBar* a)
 	{
-		gdu((CWnd*)a);
+		Wnd_OnDestroy((CWnd*)a);
 	}
 
-	internal static unsafe int eui(CCoolButtonBar* a, uint wp, int lp)
+	internal static unsafe int CoolButtonBar_OnSysColorChange(CCoolButtonBar* a, uint wp, int lp)
 	{
 		// Each bitmap is released before it is reloaded from its saved id, so each CBitmap object
 		// can take a new handle. The size cache at +2956 is then refreshed, because a reloaded
 		// bitmap may differ in size.
-		gbi((CGdiObject*)((nint)a + 2932));
+		Bitmap_DeleteObject((CGdiObject*)((nint)a + 2932));
 		CCoolButtonBar* a2 = (CCoolButtonBar*)((nint)a + 2924);
-		gbi((CGdiObject*)a2);
+		Bitmap_DeleteObject((CGdiObject*)a2);
 		CCoolButtonBar* a3 = (CCoolButtonBar*)((nint)a + 2940);
-		gbi((CGdiObject*)a3);
+		Bitmap_DeleteObject((CGdiObject*)a3);
 		CCoolButtonBar* a4 = (CCoolButtonBar*)((nint)a + 2948);
-		gbi((CGdiObject*)a4);
+		Bitmap_DeleteObject((CGdiObject*)a4);
 		LoadBitmap((CBitmap*)((nint)a + 2932), (uint)(*(int*)((nint)a + 3016)));
 		LoadBitmap((CBitmap*)a2, (uint)(*(int*)((nint)a + 3020)));
 		LoadBitmap((CBitmap*)a3, (uint)(*(int*)((nint)a + 3024)));
@@ -619,7 +619,7 @@ internal partial class Module1
 				{
 					// Each button gets an entry under its id plus 100. With no object at +3000,
 					// this step is skipped entirely.
-					gex(*(int*)((nint)a + 3000), (CWnd*)a, (uint)(*(int*)ptr + 100));
+					ToolTipCtrl_AddTool(*(int*)((nint)a + 3000), (CWnd*)a, (uint)(*(int*)ptr + 100));
 					num++;
 					if (num >= *(int*)((nint)a + 120))
 					{
@@ -628,37 +628,37 @@ internal partial class Module1
 				}
 			}
 		}
-		eug(a);
+		CoolButtonBar_SizeToBitmap(a);
 		InvalidateRect(*(int*)((nint)a + 32), null, 1);
 		return 0;
 	}
 
-	internal static unsafe CWnd* euj(CWnd* a)
+	internal static unsafe CWnd* Wnd_SetCapture(CWnd* a)
 	{
-		return gcr(SetCapture(*(int*)((nint)a + 32)));
+		return Wnd_FromHandle(SetCapture(*(int*)((nint)a + 32)));
 	}
 
-	internal static unsafe CMenu* eux(CMenu* a, int nPos)
+	internal static unsafe CMenu* Menu_GetSubMenu(CMenu* a, int nPos)
 	{
-		return gfa(GetSubMenu(*(int*)((nint)a + 4), nPos));
+		return Menu_FromHandle(GetSubMenu(*(int*)((nint)a + 4), nPos));
 	}
 
-	internal static unsafe uint euy(CMenu* a, uint nIDCheckItem, uint nCheck)
+	internal static unsafe uint Menu_CheckMenuItem(CMenu* a, uint nIDCheckItem, uint nCheck)
 	{
 		return CheckMenuItem(*(int*)((nint)a + 4), nIDCheckItem, nCheck);
 	}
 
-	internal static unsafe int euz(CMenu* a, uint nPosition, uint nFlags, uint nIDNewItem, char* lpszNewItem)
+	internal static unsafe int Menu_ModifyMenu(CMenu* a, uint nPosition, uint nFlags, uint nIDNewItem, char* lpszNewItem)
 	{
 		return ModifyMenuW(*(int*)((nint)a + 4), nPosition, nFlags, nIDNewItem, lpszNewItem);
 	}
 
-	internal static unsafe uint eva(CMenu* a, int nPos)
+	internal static unsafe uint Menu_GetMenuItemID(CMenu* a, int nPos)
 	{
 		return GetMenuItemID(*(int*)((nint)a + 4), nPos);
 	}
 
-	internal static unsafe int evb(CMenu* a)
+	internal static unsafe int Menu_GetMenuItemCount(CMenu* a)
 	{
 		return GetMenuItemCount(*(int*)((nint)a + 4));
 	}
@@ -668,7 +668,7 @@ internal partial class Module1
 		return GetPrivateProfileStringW(lpAppName, lpKeyName, lpDefault, lpReturnedString, nSize, lpFileName);
 	}
 
-	internal static unsafe CARRegistrySP* evc(CARRegistrySP* a, int bAbsolutePath, uint dwUserData)
+	internal static unsafe CARRegistrySP* ARRegistrySP_Init(CARRegistrySP* a, int bAbsolutePath, uint dwUserData)
 	{
 		*(int*)a = 0;
 		*(int*)((nint)a + 4) = (int)dwUserData;
@@ -677,47 +677,47 @@ internal partial class Module1
 	}
 
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-	internal static unsafe bool ego(ATL.gq* str1, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U2)] char ch2)
+	internal static unsafe bool CString_NotEquals(ATL.gq* str1, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U2)] char ch2)
 	{
 		// True unless the string is exactly the single character ch2. An empty or longer string is
 		// always true.
-		return fzt((ATL.gr*)str1) != 1 || gax((ATL.gr*)str1, 0) != ch2;
+		return CString_GetLength((ATL.gr*)str1) != 1 || CString_GetAt((ATL.gr*)str1, 0) != ch2;
 	}
 
-	internal static unsafe void evr(CAddNewLayerDlg* a, CDataExchange* pDX)
+	internal static unsafe void AddNewLayerDlg_DoDataExchange(CAddNewLayerDlg* a, CDataExchange* pDX)
 	{
 		DDX_Control(pDX, 1, (CWnd*)((nint)a + 148));
 	}
 
-	internal static unsafe AFX_MSGMAP* evs(CAddNewLayerDlg* a)
+	internal static unsafe AFX_MSGMAP* AddNewLayerDlg_GetMessageMap(CAddNewLayerDlg* a)
 	{
-		return evt();
+		return AddNewLayerDlg_GetThisMessageMap();
 	}
 
-	internal static unsafe int evv(CAddNewLayerDlg* a)
+	internal static unsafe int AddNewLayerDlg_OnInitDialog(CAddNewLayerDlg* a)
 	{
-		gff((CDialog*)a);
-		gds((CWnd*)a, fzv((ATL.gr*)((nint)a + 264)));
+		Dialog_OnInitDialog((CDialog*)a);
+		Wnd_SetWindowText((CWnd*)a, CString_GetString((ATL.gr*)((nint)a + 264)));
 		return 1;
 	}
 
-	internal static unsafe HBRUSH__* evx(CAddNewLayerDlg* a, CDC* pDC, CWnd* pWnd, uint nCtlColor)
+	internal static unsafe HBRUSH__* AddNewLayerDlg_OnCtlColor(CAddNewLayerDlg* a, CDC* pDC, CWnd* pWnd, uint nCtlColor)
 	{
-		HBRUSH__* result = gfe((CWnd*)a, pDC, pWnd, nCtlColor);
-		gfd(pWnd);
+		HBRUSH__* result = Wnd_OnCtlColor((CWnd*)a, pDC, pWnd, nCtlColor);
+		Wnd_GetDlgCtrlID(pWnd);
 		return result;
 	}
 
-	internal static unsafe void evy(CAddNewLayerDlg* a, int nIDCtl, tagDRAWITEMSTRUCT* lpDrawItemStruct)
+	internal static unsafe void AddNewLayerDlg_OnDrawItem(CAddNewLayerDlg* a, int nIDCtl, tagDRAWITEMSTRUCT* lpDrawItemStruct)
 	{
 	}
 
-	internal static unsafe int evz(CDialog* a, uint nIDTemplate, CWnd* pParentWnd)
+	internal static unsafe int Dialog_Create(CDialog* a, uint nIDTemplate, CWnd* pParentWnd)
 	{
-		return evz(a, (ushort)nIDTemplate, pParentWnd);
+		return Dialog_Create(a, (ushort)nIDTemplate, pParentWnd);
 	}
 
-	internal static unsafe ATL.gq* ewa(CStringArray* a, int nIndex)
+	internal static unsafe ATL.gq* StringArray_GetAt(CStringArray* a, int nIndex)
 	{
 		if (nIndex >= 0 && nIndex < *(int*)((nint)a + 8))
 		{
@@ -727,41 +727,41 @@ internal partial class Module1
 		return null;
 	}
 
-	internal static unsafe int ewb(CStringArray* a)
+	internal static unsafe int StringArray_GetSize(CStringArray* a)
 	{
 		return *(int*)((nint)a + 8);
 	}
 
-	internal static unsafe int ewc(CWnd* a, char* lpszText, char* lpszCaption, uint nType)
+	internal static unsafe int Wnd_MessageBox(CWnd* a, char* lpszText, char* lpszCaption, uint nType)
 	{
-		return gfh(a, lpszText, lpszCaption, nType);
+		return Wnd_MessageBoxImpl(a, lpszText, lpszCaption, nType);
 	}
 
-	internal static unsafe void ewf(CAddNewTempDlg* a, CDataExchange* pDX)
+	internal static unsafe void AddNewTempDlg_DoDataExchange(CAddNewTempDlg* a, CDataExchange* pDX)
 	{
 		DDX_Control(pDX, 1, (CWnd*)((nint)a + 148));
 	}
 
-	internal static unsafe AFX_MSGMAP* ewg(CAddNewTempDlg* a)
+	internal static unsafe AFX_MSGMAP* AddNewTempDlg_GetMessageMap(CAddNewTempDlg* a)
 	{
-		return ewh();
+		return AddNewTempDlg_GetThisMessageMap();
 	}
 
-	internal static unsafe int ewj(CAddNewTempDlg* a)
+	internal static unsafe int AddNewTempDlg_OnInitDialog(CAddNewTempDlg* a)
 	{
-		gff((CDialog*)a);
-		gds((CWnd*)a, fzv((ATL.gr*)((nint)a + 264)));
+		Dialog_OnInitDialog((CDialog*)a);
+		Wnd_SetWindowText((CWnd*)a, CString_GetString((ATL.gr*)((nint)a + 264)));
 		return 1;
 	}
 
-	internal static unsafe HBRUSH__* ewl(CAddNewTempDlg* a, CDC* pDC, CWnd* pWnd, uint nCtlColor)
+	internal static unsafe HBRUSH__* AddNewTempDlg_OnCtlColor(CAddNewTempDlg* a, CDC* pDC, CWnd* pWnd, uint nCtlColor)
 	{
-		HBRUSH__* result = gfe((CWnd*)a, pDC, pWnd, nCtlColor);
-		gfd(pWnd);
+		HBRUSH__* result = Wnd_OnCtlColor((CWnd*)a, pDC, pWnd, nCtlColor);
+		Wnd_GetDlgCtrlID(pWnd);
 		return result;
 	}
 
-	internal static unsafe void ewm(CAddNewTempDlg* a, int nIDCtl, tagDRAWITEMSTRUCT* lpDrawItemStruct)
+	internal static unsafe void AddNewTempDlg_OnDrawItem(CAddNewTempDlg* a, int nIDCtl, tagDRAWITEMSTRUCT* lpDrawItemStruct)
 	{
 	}
 
@@ -777,7 +777,7 @@ internal partial class Module1
 		return false;
 	}
 
-	internal static unsafe CFileStatus* fbx(CFileStatus* a)
+	internal static unsafe CFileStatus* FileStatus_Init(CFileStatus* a)
 	{
 		*(long*)((nint)a + 16) = 0L;
 		*(long*)((nint)a + 8) = 0L;
@@ -785,22 +785,22 @@ internal partial class Module1
 		return a;
 	}
 
-	internal static unsafe ATL.CTime* fca(ATL.CTime* a)
+	internal static unsafe ATL.CTime* Time_InitZero(ATL.CTime* a)
 	{
 		*(long*)a = 0L;
 		return a;
 	}
 
-	internal static unsafe void fcb(CException* a)
+	internal static unsafe void Exception_Destroy(CException* a)
 	{
 	}
 
-	internal static unsafe void fcf(AFX_EXCEPTION_LINK* a)
+	internal static unsafe void AfxExceptionLink_Destroy(AFX_EXCEPTION_LINK* a)
 	{
 		AfxTryCleanup();
 	}
 
-	internal static unsafe void fcj(CCustomMsgBoxDlg* a, CDataExchange* pDX)
+	internal static unsafe void CustomMsgBoxDlg_DoDataExchange(CCustomMsgBoxDlg* a, CDataExchange* pDX)
 	{
 		DDX_Control(pDX, 1152, (CWnd*)((nint)a + 148));
 		DDX_Control(pDX, 1151, (CWnd*)((nint)a + 264));
@@ -808,29 +808,29 @@ internal partial class Module1
 		DDX_Control(pDX, 1150, (CWnd*)((nint)a + 496));
 	}
 
-	internal static unsafe AFX_MSGMAP* fck(CCustomMsgBoxDlg* a)
+	internal static unsafe AFX_MSGMAP* CustomMsgBoxDlg_GetMessageMap(CCustomMsgBoxDlg* a)
 	{
-		return fcl();
+		return CustomMsgBoxDlg_GetThisMessageMap();
 	}
 
-	internal static unsafe HBRUSH__* fco(CCustomMsgBoxDlg* a, CDC* pDC, CWnd* pWnd, uint nCtlColor)
+	internal static unsafe HBRUSH__* CustomMsgBoxDlg_OnCtlColor(CCustomMsgBoxDlg* a, CDC* pDC, CWnd* pWnd, uint nCtlColor)
 	{
-		HBRUSH__* result = gfe((CWnd*)a, pDC, pWnd, nCtlColor);
-		gfd(pWnd);
+		HBRUSH__* result = Wnd_OnCtlColor((CWnd*)a, pDC, pWnd, nCtlColor);
+		Wnd_GetDlgCtrlID(pWnd);
 		return result;
 	}
 
-	internal static unsafe void fcp(CCustomMsgBoxDlg* a, int nIDCtl, tagDRAWITEMSTRUCT* lpDrawItemStruct)
+	internal static unsafe void CustomMsgBoxDlg_OnDrawItem(CCustomMsgBoxDlg* a, int nIDCtl, tagDRAWITEMSTRUCT* lpDrawItemStruct)
 	{
 	}
 
-	internal static unsafe void fcq(CCustomMsgBoxDlg* a)
+	internal static unsafe void CustomMsgBoxDlg_OnDestroy(CCustomMsgBoxDlg* a)
 	{
-		ggg((CWnd*)a);
-		gby((CGdiObject*)((nint)a + 612));
+		Dialog_OnDestroy((CWnd*)a);
+		GdiObject_DeleteObject((CGdiObject*)((nint)a + 612));
 	}
 
-	internal static unsafe void fcv(CEditTempImgDlg* a, CDataExchange* pDX)
+	internal static unsafe void EditTempImgDlg_DoDataExchange(CEditTempImgDlg* a, CDataExchange* pDX)
 	{
 		DDX_Control(pDX, 1125, (CWnd*)((nint)a + 148));
 		DDX_Control(pDX, 1157, (CWnd*)((nint)a + 264));
@@ -844,12 +844,12 @@ internal partial class Module1
 		DDX_Control(pDX, 1111, (CWnd*)((nint)a + 1264));
 	}
 
-	internal static unsafe AFX_MSGMAP* fcw(CEditTempImgDlg* a)
+	internal static unsafe AFX_MSGMAP* EditTempImgDlg_GetMessageMap(CEditTempImgDlg* a)
 	{
-		return fcx();
+		return EditTempImgDlg_GetThisMessageMap();
 	}
 
-	internal static unsafe int fdb(CEditTempImgDlg* a, tagMSG* pMsg)
+	internal static unsafe int EditTempImgDlg_PreTranslateMessage(CEditTempImgDlg* a, tagMSG* pMsg)
 	{
 		// Only the low 16 bits of wParam are kept, which is enough to compare against the Escape
 		// (27) and Enter key codes.
@@ -863,86 +863,86 @@ internal partial class Module1
 				return 1;
 			}
 		}
-		return ggm((CDialog*)a, pMsg);
+		return Dialog_PreTranslateMessage((CDialog*)a, pMsg);
 	}
 
-	internal static unsafe void fdg(CEditTempImgDlg* a)
+	internal static unsafe void EditTempImgDlg_ForwardCommand32774(CEditTempImgDlg* a)
 	{
 		// Forwards a WM_COMMAND with this id to the global text template dialog, which acts on it.
 		SendMessageW(*(int*)((nint)g_CpTextEditTempDlg + 32), 273u, 32774u, 0);
 	}
 
-	internal static unsafe void fdh(CEditTempImgDlg* a)
+	internal static unsafe void EditTempImgDlg_ForwardCommand32775(CEditTempImgDlg* a)
 	{
 		SendMessageW(*(int*)((nint)g_CpTextEditTempDlg + 32), 273u, 32775u, 0);
 	}
 
-	internal static unsafe void fdi(CEditTempImgDlg* a)
+	internal static unsafe void EditTempImgDlg_ForwardCommand32776(CEditTempImgDlg* a)
 	{
 		SendMessageW(*(int*)((nint)g_CpTextEditTempDlg + 32), 273u, 32776u, 0);
 	}
 
-	internal static unsafe void fdk(CEditTempImgDlg* a)
+	internal static unsafe void EditTempImgDlg_OnCombo1086Changed(CEditTempImgDlg* a)
 	{
 		// The handle sits 32 bytes into the combo box at +1148, so this reads the selection of
 		// control 1086. With no selection the value is -1, and it is passed on unchanged.
 		int nVal = SendMessageW(*(int*)((nint)a + 1180), 327u, 0u, 0);
-		ftm(g_CpTextEditTempDlg, nVal);
+		EditTempTextDlg_SetComboSelection(g_CpTextEditTempDlg, nVal);
 	}
 
-	internal static unsafe void fdn(CEditTempImgDlg* a)
+	internal static unsafe void EditTempImgDlg_OnImageLocationChanged(CEditTempImgDlg* a)
 	{
 		// This reads the selection of the combo box at +1032 (control 1088). The global is set
-		// before fds runs, so fds sees the new value.
+		// before EditTempImgDlg_UpdatePreview runs, so EditTempImgDlg_UpdatePreview sees the new value.
 		int num = SendMessageW(*(int*)((nint)a + 1064), 327u, 0u, 0);
 		g_nImageLocationVal = num;
-		fds(a);
+		EditTempImgDlg_UpdatePreview(a);
 	}
 
-	internal static unsafe void fdr(CEditTempImgDlg* a, tagNMHDR* pNMHDR, int* pResult)
+	internal static unsafe void EditTempImgDlg_OnTransparencyChanged(CEditTempImgDlg* a, tagNMHDR* pNMHDR, int* pResult)
 	{
 		// This reads the slider position of the control at +380 (control 1094). The global is
-		// updated before fds runs.
+		// updated before EditTempImgDlg_UpdatePreview runs.
 		int num = SendMessageW(*(int*)((nint)a + 412), 1024u, 0u, 0);
 		g_nImageTransparencyVal = num;
-		fds(a);
+		EditTempImgDlg_UpdatePreview(a);
 		*pResult = 0;
 	}
 
-	internal static unsafe int fdt(CSliderCtrl* a)
+	internal static unsafe int SliderCtrl_GetPos(CSliderCtrl* a)
 	{
 		return SendMessageW(*(int*)((nint)a + 32), 1024u, 0u, 0);
 	}
 
-	internal static unsafe int fdu(CComboBox* a)
+	internal static unsafe int ComboBox_GetCurSel(CComboBox* a)
 	{
 		return SendMessageW(*(int*)((nint)a + 32), 327u, 0u, 0);
 	}
 
-	internal static unsafe int fdv(CMenu* a, uint nIDResource)
+	internal static unsafe int Menu_LoadMenu(CMenu* a, uint nIDResource)
 	{
 		// The resource id is truncated to 16 bits for both the resource lookup and the menu load.
 		ushort num = (ushort)nIDResource;
-		return ggl(a, LoadMenuW(AfxFindResourceHandle(num, 4), num));
+		return Menu_Attach(a, LoadMenuW(AfxFindResourceHandle(num, 4), num));
 	}
 
-	internal static unsafe void fdw(CSliderCtrl* a, int nPos)
+	internal static unsafe void SliderCtrl_SetPos(CSliderCtrl* a, int nPos)
 	{
 		// A wParam of 1 moves the thumb and redraws in the same call.
 		SendMessageW(*(int*)((nint)a + 32), 1029u, 1u, nPos);
 	}
 
-	internal static unsafe int fdx(CComboBox* a, int nSelect)
+	internal static unsafe int ComboBox_SetCurSel(CComboBox* a, int nSelect)
 	{
 		return SendMessageW(*(int*)((nint)a + 32), 334u, (uint)nSelect, 0);
 	}
 
-	internal static unsafe void fdy(CComboBox* a)
+	internal static unsafe void ComboBox_ResetContent(CComboBox* a)
 	{
 		SendMessageW(*(int*)((nint)a + 32), 331u, 0u, 0);
 	}
 
-	internal static unsafe void fdz(CWnd* a, CWnd* pOwnerWnd)
+	internal static unsafe void Wnd_SetOwner(CWnd* a, CWnd* pOwnerWnd)
 	{
 		int num;
 		// A null owner stores a zero handle.
@@ -957,52 +957,52 @@ internal partial class Module1
 		*(int*)((nint)a + 84) = num;
 	}
 
-	internal static unsafe void fea(CSpinButtonCtrl* a, int nLower, int nUpper)
+	internal static unsafe void SpinButtonCtrl_SetRange32(CSpinButtonCtrl* a, int nLower, int nUpper)
 	{
 		// The lower bound goes in wParam and the upper bound in lParam, both as full 32-bit
 		// values.
 		SendMessageW(*(int*)((nint)a + 32), 1135u, (uint)nLower, nUpper);
 	}
 
-	internal static unsafe void feb(CSliderCtrl* a, int nFreq)
+	internal static unsafe void SliderCtrl_SetTicFreq(CSliderCtrl* a, int nFreq)
 	{
 		SendMessageW(*(int*)((nint)a + 32), 1044u, (uint)nFreq, 0);
 	}
 
-	internal static unsafe int fec(CComboBox* a, char* lpszString)
+	internal static unsafe int ComboBox_AddString(CComboBox* a, char* lpszString)
 	{
 		return SendMessageW(*(int*)((nint)a + 32), 323u, 0u, lpszString);
 	}
 
-	internal static unsafe int fed(CComboBox* a, uint nIndex)
+	internal static unsafe int ComboBox_DeleteString(CComboBox* a, uint nIndex)
 	{
 		return SendMessageW(*(int*)((nint)a + 32), 324u, nIndex, 0);
 	}
 
-	internal static unsafe int fee(CComboBox* a)
+	internal static unsafe int ComboBox_GetCount(CComboBox* a)
 	{
 		return SendMessageW(*(int*)((nint)a + 32), 326u, 0u, 0);
 	}
 
-	internal static unsafe void fel(CEditTemplateDlg* a, CDataExchange* pDX)
+	internal static unsafe void EditTemplateDlg_DoDataExchange(CEditTemplateDlg* a, CDataExchange* pDX)
 	{
 		DDX_Control(pDX, 1125, (CWnd*)((nint)a + 148));
 		DDX_Control(pDX, 1027, (CWnd*)((nint)a + 264));
 	}
 
-	internal static unsafe AFX_MSGMAP* fem(CEditTemplateDlg* a)
+	internal static unsafe AFX_MSGMAP* EditTemplateDlg_GetMessageMap(CEditTemplateDlg* a)
 	{
-		return fen();
+		return EditTemplateDlg_GetThisMessageMap();
 	}
 
-	internal static unsafe HBRUSH__* feq(CEditTemplateDlg* a, CDC* pDC, CWnd* pWnd, uint nCtlColor)
+	internal static unsafe HBRUSH__* EditTemplateDlg_OnCtlColor(CEditTemplateDlg* a, CDC* pDC, CWnd* pWnd, uint nCtlColor)
 	{
-		HBRUSH__* result = gfe((CWnd*)a, pDC, pWnd, nCtlColor);
+		HBRUSH__* result = Wnd_OnCtlColor((CWnd*)a, pDC, pWnd, nCtlColor);
 		DoWatermark(null, null, null, 0, 1);
 		return result;
 	}
 
-	internal static unsafe void fer(CEditTemplateDlg* a, tagNMHDR* pNMHDR, int* pResult)
+	internal static unsafe void EditTemplateDlg_OnTabSelChange(CEditTemplateDlg* a, tagNMHDR* pNMHDR, int* pResult)
 	{
 		// The tab selection decides which template dialog is visible: 0 shows the text dialog and
 		// hides the image one, and 1 does the reverse. Any other value, including -1 when no tab
@@ -1011,31 +1011,31 @@ internal partial class Module1
 		switch (num)
 		{
 		case 0:
-			fet(a);
+			EditTemplateDlg_SelectTextPage(a);
 			// A show command of 5 displays the window and 0 hides it.
-			ggq((CWnd*)g_CpTextEditTempDlg, 5);
-			ggq((CWnd*)g_CpImgEditTempDlg, 0);
+			Wnd_ShowWindow((CWnd*)g_CpTextEditTempDlg, 5);
+			Wnd_ShowWindow((CWnd*)g_CpImgEditTempDlg, 0);
 			break;
 		case 1:
-			feu(a);
-			ggq((CWnd*)g_CpTextEditTempDlg, 0);
-			ggq((CWnd*)g_CpImgEditTempDlg, 5);
+			EditTemplateDlg_SelectImagePage(a);
+			Wnd_ShowWindow((CWnd*)g_CpTextEditTempDlg, 0);
+			Wnd_ShowWindow((CWnd*)g_CpImgEditTempDlg, 5);
 			break;
 		}
 		*pResult = 0;
 	}
 
-	internal static unsafe int fev(CTabCtrl* a)
+	internal static unsafe int TabCtrl_GetCurSel(CTabCtrl* a)
 	{
 		return SendMessageW(*(int*)((nint)a + 32), 4875u, 0u, 0);
 	}
 
-	internal static unsafe int few(CTabCtrl* a, int nItem, char* lpszItem, int nImage)
+	internal static unsafe int TabCtrl_InsertItem(CTabCtrl* a, int nItem, char* lpszItem, int nImage)
 	{
-		return few(a, 3u, nItem, lpszItem, nImage, 0);
+		return TabCtrl_InsertItem(a, 3u, nItem, lpszItem, nImage, 0);
 	}
 
-	internal static unsafe void ffc(CGeneralConfDlg* a, CDataExchange* pDX)
+	internal static unsafe void GeneralConfDlg_DoDataExchange(CGeneralConfDlg* a, CDataExchange* pDX)
 	{
 		DDX_Control(pDX, 1022, (CWnd*)((nint)a + 148));
 		DDX_Control(pDX, 1018, (CWnd*)((nint)a + 264));
@@ -1045,12 +1045,12 @@ internal partial class Module1
 		DDX_Control(pDX, 1021, (CWnd*)((nint)a + 728));
 	}
 
-	internal static unsafe AFX_MSGMAP* ffd(CGeneralConfDlg* a)
+	internal static unsafe AFX_MSGMAP* GeneralConfDlg_GetMessageMap(CGeneralConfDlg* a)
 	{
-		return ffe();
+		return GeneralConfDlg_GetThisMessageMap();
 	}
 
-	internal static unsafe int ffi(CGeneralConfDlg* a, tagMSG* pMsg)
+	internal static unsafe int GeneralConfDlg_PreTranslateMessage(CGeneralConfDlg* a, tagMSG* pMsg)
 	{
 		char c = (char)(*(int*)((nint)pMsg + 8));
 		if (*(int*)((nint)pMsg + 4) == 256)
@@ -1060,16 +1060,16 @@ internal partial class Module1
 				return 1;
 			}
 		}
-		return ggm((CDialog*)a, pMsg);
+		return Dialog_PreTranslateMessage((CDialog*)a, pMsg);
 	}
 
-	internal static unsafe void ffk(CGeneralConfDlg* a)
+	internal static unsafe void GeneralConfDlg_DisableControl1021(CGeneralConfDlg* a)
 	{
-		gbe((CWnd*)((nint)a + 728), 0);
+		Wnd_EnableWindow((CWnd*)((nint)a + 728), 0);
 	}
 
-	internal static unsafe void ffl(CGeneralConfDlg* a)
+	internal static unsafe void GeneralConfDlg_EnableControl1021(CGeneralConfDlg* a)
 	{
-		gbe((CWnd*)((nint)a + 728), 1);
+		Wnd_EnableWindow((CWnd*)((nint)a + 728), 1);
 	}
 }

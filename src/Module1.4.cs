@@ -3,20 +3,20 @@ using System;
 internal partial class Module1
 {
     /// <summary>
-    /// Both toggles pass the control stored at offset 496 to gbe, so they must stay in step if that
+    /// Both toggles pass the control stored at offset 496 to Wnd_EnableWindow, so they must stay in step if that
     /// member moves. The only difference between them is the second argument, 0 here and 1 below.
     /// </summary>
     internal static unsafe void GeneralConfDlg_DisableControl(CGeneralConfDlg* self)
     {
-        gbe((CWnd*)((nint)self + 496), 0);
+        Wnd_EnableWindow((CWnd*)((nint)self + 496), 0);
     }
     internal static unsafe void GeneralConfDlg_EnableControl(CGeneralConfDlg* self)
     {
-        gbe((CWnd*)((nint)self + 496), 1);
+        Wnd_EnableWindow((CWnd*)((nint)self + 496), 1);
     }
     internal static unsafe void GeneralConfDlg_CallDefault(CGeneralConfDlg* self)
     {
-        gbq((CWnd*)self);
+        Wnd_Default((CWnd*)self);
     }
     internal static unsafe int Button_GetCheck(CButton* self)
     {
@@ -26,7 +26,7 @@ internal partial class Module1
     }
     internal static unsafe void Wnd_CallDefault(CWnd* self)
     {
-        gbq(self);
+        Wnd_Default(self);
     }
     internal static unsafe void Button_SetCheck(CButton* self, int nCheck)
     {
@@ -51,28 +51,28 @@ internal partial class Module1
     }
     internal static unsafe AFX_MSGMAP* ImgResizingSettingDlg_GetMessageMap(CImgResizingSettingDlg* self)
     {
-        return fga();
+        return ImgResizingSettingDlg_GetThisMessageMap();
     }
     internal static unsafe void ImgResizingSettingDlg_CallDefault(CImgResizingSettingDlg* self)
     {
-        gbq((CWnd*)self);
+        Wnd_Default((CWnd*)self);
     }
     internal static unsafe void ImgResizingSettingDlg_EnableFirstOnly(CImgResizingSettingDlg* self)
     {
         // Exactly one of the pair at offsets 380 and 496 gets 1, the other 0. The helpers that
         // follow cover the remaining combinations.
-        gbe((CWnd*)((nint)self + 380), 1);
-        gbe((CWnd*)((nint)self + 496), 0);
+        Wnd_EnableWindow((CWnd*)((nint)self + 380), 1);
+        Wnd_EnableWindow((CWnd*)((nint)self + 496), 0);
     }
     internal static unsafe void ImgResizingSettingDlg_EnableSecondOnly(CImgResizingSettingDlg* self)
     {
-        gbe((CWnd*)((nint)self + 380), 0);
-        gbe((CWnd*)((nint)self + 496), 1);
+        Wnd_EnableWindow((CWnd*)((nint)self + 380), 0);
+        Wnd_EnableWindow((CWnd*)((nint)self + 496), 1);
     }
     internal static unsafe void ImgResizingSettingDlg_EnableBoth(CImgResizingSettingDlg* self)
     {
-        gbe((CWnd*)((nint)self + 380), 1);
-        gbe((CWnd*)((nint)self + 496), 1);
+        Wnd_EnableWindow((CWnd*)((nint)self + 380), 1);
+        Wnd_EnableWindow((CWnd*)((nint)self + 496), 1);
     }
     internal static unsafe void* Graphics_Destroy(Gdiplus.Graphics* self, uint flags)
     {
@@ -99,11 +99,11 @@ internal partial class Module1
     }
     internal static unsafe AFX_MSGMAP* OutputPreviewDlg_GetMessageMap(COutputPreviewDlg* self)
     {
-        return fgp();
+        return OutputPreviewDlg_GetThisMessageMap();
     }
     internal static unsafe void OutputPreviewDlg_OnDrawItem(COutputPreviewDlg* self, int nIDCtl, tagDRAWITEMSTRUCT* lpDrawItemStruct)
     {
-        ggv((CWnd*)self, nIDCtl, lpDrawItemStruct);
+        Wnd_OnDrawItem((CWnd*)self, nIDCtl, lpDrawItemStruct);
     }
     /// <summary>
     /// The size is stored as given: zero or negative values are not rejected here. Width goes to
@@ -127,18 +127,18 @@ internal partial class Module1
     }
     internal static unsafe void OutputPreviewDlg_OnSize(COutputPreviewDlg* self, uint nType, int cx, int cy)
     {
-        gbq((CWnd*)self);
+        Wnd_Default((CWnd*)self);
     }
     internal static unsafe void OutputPreviewDlg_OnLButtonUp(COutputPreviewDlg* self, uint nFlags, CPoint point)
     {
         // Capture is released before the default handling runs, so any mouse capture held by the
         // thread ends even if that handling returns early.
         ReleaseCapture();
-        gbq((CWnd*)self);
+        Wnd_Default((CWnd*)self);
     }
     internal static unsafe int OutputPreviewDlg_OnEraseBkgnd(COutputPreviewDlg* self, CDC* pDC)
     {
-        return gbq((CWnd*)self);
+        return Wnd_Default((CWnd*)self);
     }
     /// <summary>
     /// The vector holds three raw pointers: begin at 0, end at 4 and capacity end at 8. All three
@@ -157,7 +157,7 @@ internal partial class Module1
         // case, so destroying the same vector twice frees nothing twice.
         if (*(int*)self != 0)
         {
-            fxs((std._Container_base0*)self);
+            ContainerBase_OrphanAll((std._Container_base0*)self);
             delete(*(int*)self);
         }
         *(int*)self = 0;
@@ -196,14 +196,14 @@ internal partial class Module1
         }
         if ((byte)num2 != 0)
         {
-            // The index is taken before fib runs. The source is then found again from the begin
+            // The index is taken before ControlVector_Reserve runs. The source is then found again from the begin
             // pointer re-read afterwards, not from its old address.
             uint num3 = (uint)(int)((nint)_Val - *(int*)self >> 2);
-            // A full vector has end equal to capacity end, so fib is called to make room for one
+            // A full vector has end equal to capacity end, so ControlVector_Reserve is called to make room for one
             // more element.
             if ((int)num == *(int*)((nint)self + 8))
             {
-                fib(self, 1u);
+                ControlVector_Reserve(self, 1u);
             }
             // The new element is written at the current end, and the end pointer advances by one
             // 4-byte slot.
@@ -214,7 +214,7 @@ internal partial class Module1
         {
             if ((int)num == *(int*)((nint)self + 8))
             {
-                fib(self, 1u);
+                ControlVector_Reserve(self, 1u);
             }
             ControlAllocator_ConstructMove((std.sw*)((nint)self + 12), (tagCONTROL**)(*(int*)((nint)self + 4)), _Val);
             *(int*)((nint)self + 4) = *(int*)((nint)self + 4) + 4;
@@ -259,7 +259,7 @@ internal partial class Module1
         // vector is reusable as empty.
         if (*(int*)self != 0)
         {
-            fxs((std._Container_base0*)self);
+            ContainerBase_OrphanAll((std._Container_base0*)self);
             delete(*(int*)self);
         }
         *(int*)self = 0;
@@ -366,7 +366,7 @@ internal partial class Module1
     }
     internal static unsafe tagCONTROL** ControlAllocator_Allocate(std.sw* self, uint _Count)
     {
-        return fjb(_Count, 0);
+        return ControlPointer_Allocate(_Count, 0);
     }
     internal static unsafe uint ControlAllocator_MaxSize(std.sw* self)
     {
@@ -540,15 +540,15 @@ internal partial class Module1
     }
     internal static unsafe int Wnd_OnEraseBkgnd(CWnd* self, CDC* pDC)
     {
-        return gbq(self);
+        return Wnd_Default(self);
     }
     internal static unsafe CWnd* Wnd_GetCapture()
     {
-        return gcr(GetCapture());
+        return Wnd_FromHandle(GetCapture());
     }
     internal static unsafe void Wnd_OnGetMinMaxInfo(CWnd* self, tagMINMAXINFO* lpMMI)
     {
-        gbq(self);
+        Wnd_Default(self);
     }
     internal static unsafe int ScrollBar_SetScrollPos(CScrollBar* self, int nPos, int bRedraw)
     {
@@ -558,11 +558,11 @@ internal partial class Module1
     }
     internal static unsafe int ScrollBar_GetScrollInfo(CScrollBar* self, tagSCROLLINFO* lpScrollInfo, uint nMask)
     {
-        return ggt((CWnd*)self, 2, lpScrollInfo, nMask);
+        return Wnd_GetScrollInfo((CWnd*)self, 2, lpScrollInfo, nMask);
     }
     internal static unsafe int ScrollBar_SetScrollInfo(CScrollBar* self, tagSCROLLINFO* lpScrollInfo, int bRedraw)
     {
-        return ggu((CWnd*)self, 2, lpScrollInfo, bRedraw);
+        return Wnd_SetScrollInfo((CWnd*)self, 2, lpScrollInfo, bRedraw);
     }
     internal static unsafe int Wnd_PostMessage(CWnd* self, uint message, uint wParam, int lParam)
     {
@@ -616,7 +616,7 @@ internal partial class Module1
     internal static unsafe int Brush_CreateSolidBrush(CBrush* self, uint crColor)
     {
         // crColor is a COLORREF laid out as 0x00BBGGRR, so 0x000000FF is pure red.
-        return gbh((CGdiObject*)self, (void*)CreateSolidBrush(crColor));
+        return GdiObject_Attach((CGdiObject*)self, (void*)CreateSolidBrush(crColor));
     }
     internal static unsafe HICON__* WinApp_LoadCursor(CWinApp* self, uint nIDResource)
     {
@@ -632,16 +632,16 @@ internal partial class Module1
     }
     internal static unsafe AFX_MSGMAP* PreferenceDlg_GetMessageMap(CPreferenceDlg* self)
     {
-        return fkf();
+        return PreferenceDlg_GetThisMessageMap();
     }
     internal static unsafe void PreferenceDlg_OnTabSelChange(CPreferenceDlg* self, tagNMHDR* pNMHDR, int* pResult)
     {
         // 4875 is TCM_GETCURSEL on the tab control at offset 184. Only the first tab, index 0,
-        // triggers fkj and the ggq call. Any other selection is left as it is.
+        // triggers PreferenceDlg_SelectGeneralPage and the Wnd_ShowWindow call. Any other selection is left as it is.
         if (SendMessageW(*(int*)((nint)self + 184), 4875u, 0u, 0) == 0)
         {
-            fkj(self);
-            ggq((CWnd*)((nint)self + 268), 5);
+            PreferenceDlg_SelectGeneralPage(self);
+            Wnd_ShowWindow((CWnd*)((nint)self + 268), 5);
         }
         *pResult = 0;
     }
@@ -655,7 +655,7 @@ internal partial class Module1
         {
             return 1;
         }
-        return ggm((CDialog*)self, pMsg);
+        return Dialog_PreTranslateMessage((CDialog*)self, pMsg);
     }
     internal static unsafe void TabCtrl_SetCurFocus(CTabCtrl* self, int nItem)
     {
@@ -671,11 +671,11 @@ internal partial class Module1
     }
     internal static unsafe AFX_MSGMAP* StarPDFWatermarkApp_GetMessageMap(CStarPDFWatermarkApp* self)
     {
-        return fkp();
+        return StarPDFWatermarkApp_GetThisMessageMap();
     }
     internal static unsafe void StarPDFWatermarkApp_CallBase(CStarPDFWatermarkApp* self)
     {
-        ggz((CWinApp*)self);
+        WinApp_Destroy((CWinApp*)self);
     }
     internal static unsafe uint WinApp_GetRecoveryPingInterval(CWinApp* self)
     {
@@ -731,16 +731,16 @@ internal partial class Module1
     }
     internal static unsafe AFX_MSGMAP* MainDlg_GetMessageMap(CStarPdfWatermarkDlg* self)
     {
-        return flv();
+        return MainDlg_GetThisMessageMap();
     }
     internal static unsafe void MainDlg_OnSysCommand(CStarPdfWatermarkDlg* self, uint nID, int lParam)
     {
         // Windows uses the low four bits of nID for its own purposes, so they are masked off with
         // 0xFFF0 first. Command 16 gets no default handling here, and every other command goes to
-        // gbq.
+        // Wnd_Default.
         if ((nID & 65520u) != 16u)
         {
-            gbq((CWnd*)self);
+            Wnd_Default((CWnd*)self);
             return;
         }
     }
@@ -768,31 +768,31 @@ internal partial class Module1
     }
     internal static unsafe int MainDlg_OnEnableControls(CStarPdfWatermarkDlg* self, uint wp, int lp)
     {
-        dsi(g_pMainDlgUI, true);
-        dsj(g_pMainDlgUI, true);
-        dsk(g_pMainDlgUI, true);
+        MainDlgUI_EnableFirstControl(g_pMainDlgUI, true);
+        MainDlgUI_EnableSecondControl(g_pMainDlgUI, true);
+        MainDlgUI_EnableThirdControl(g_pMainDlgUI, true);
         // wp and lp are ignored. The return value 0 is the message result.
         return 0;
     }
     internal static unsafe uint ProcessWatermarkProc(void* pParameter)
     {
-        // This runs fmq on the thread that started it. The dialog passed in must outlive that
+        // This runs MainDlg_ProcessWatermark on the thread that started it. The dialog passed in must outlive that
         // work.
-        fmq((CStarPdfWatermarkDlg*)pParameter);
+        MainDlg_ProcessWatermark((CStarPdfWatermarkDlg*)pParameter);
         return 0u;
     }
     internal static unsafe void MainDlg_OnSize(CStarPdfWatermarkDlg* self, uint nType, int cx, int cy)
     {
-        gbq((CWnd*)self);
+        Wnd_Default((CWnd*)self);
     }
     internal static unsafe void MainDlg_OnGetMinMaxInfo(CStarPdfWatermarkDlg* self, tagMINMAXINFO* lpMMI)
     {
-        gbq((CWnd*)self);
+        Wnd_Default((CWnd*)self);
     }
     internal static unsafe void StringStream_SetString(std.bu* self, std.bs* _Newstr)
     {
         std.bz* ptr = (std.bz*)((nint)self + 4);
-        det(ptr);
+        StringBuf_Tidy(ptr);
         char* pszSrc;
         // For the string argument, the length is read from offset 16 and the capacity from offset
         // 20.
@@ -807,12 +807,12 @@ internal partial class Module1
         {
             pszSrc = (char*)_Newstr;
         }
-        // The value at offset 64 of the buffer is passed through to dfo unchanged.
-        dfo(ptr, pszSrc, cchSrc, *(int*)((nint)ptr + 64));
+        // The value at offset 64 of the buffer is passed through to StringBuf_InitBuffer unchanged.
+        StringBuf_InitBuffer(ptr, pszSrc, cchSrc, *(int*)((nint)ptr + 64));
     }
     internal static unsafe void StringBuf_SetString(std.bz* self, std.bs* _Newstr)
     {
-        det(self);
+        StringBuf_Tidy(self);
         char* pszSrc;
         uint cchSrc = (uint)(*(int*)((nint)_Newstr + 16));
         if (8u <= (uint)(*(int*)((nint)_Newstr + 20)))
@@ -823,11 +823,11 @@ internal partial class Module1
         {
             pszSrc = (char*)_Newstr;
         }
-        dfo(self, pszSrc, cchSrc, *(int*)((nint)self + 64));
+        StringBuf_InitBuffer(self, pszSrc, cchSrc, *(int*)((nint)self + 64));
     }
     internal static unsafe void Wnd_OnDropFiles(CWnd* self, HDROP__* hDropInfo)
     {
-        gbq(self);
+        Wnd_Default(self);
     }
     internal static unsafe int DC_DrawIcon(CDC* self, int x, int y, HICON__* hIcon)
     {
@@ -839,7 +839,7 @@ internal partial class Module1
     }
     internal static unsafe void Wnd_OnSysCommand(CWnd* self, uint nID, int lParam)
     {
-        gbq(self);
+        Wnd_Default(self);
     }
     internal static unsafe HICON__* Wnd_SetIcon(CWnd* self, HICON__* hIcon, int bBigIcon)
     {
@@ -853,7 +853,7 @@ internal partial class Module1
     }
     internal static unsafe CMenu* Wnd_GetSystemMenu(CWnd* self, int bRevert)
     {
-        return gfa(GetSystemMenu(*(int*)((nint)self + 32), bRevert));
+        return Menu_FromHandle(GetSystemMenu(*(int*)((nint)self + 32), bRevert));
     }
     internal static unsafe HICON__* WinApp_LoadIcon(CWinApp* self, uint nIDResource)
     {
@@ -903,8 +903,8 @@ internal partial class Module1
     }
     internal static unsafe void RegisterAtExit()
     {
-        // fov is registered to run when the process exits.
-        _atexit_m((delegate*<void>)(&fov));
+        // DestroyTheApp is registered to run when the process exits.
+        _atexit_m((delegate*<void>)(&DestroyTheApp));
     }
     [System.Runtime.CompilerServices.SpecialName]
     internal static unsafe ATL.CRegKey* RegKey_InitMove(ATL.CRegKey* self, ATL.CRegKey* key)

@@ -8,7 +8,7 @@ internal partial class Module1
 	/// difference. A zero _Count returns 0 without reading either buffer. It does not stop at a
 	/// terminator, so both buffers must hold _Count readable bytes.
 	/// </summary>
-	internal static unsafe int die(sbyte* _First1, sbyte* _First2, uint _Count)
+	internal static unsafe int CharTraits_Compare(sbyte* _First1, sbyte* _First2, uint _Count)
 	{
 		sbyte* ptr = _First2;
 		int result = 0;
@@ -45,48 +45,48 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe sbyte* dif(sbyte* _First, uint _Count, sbyte* _Ch)
+	internal static unsafe sbyte* CharTraits_Find(sbyte* _First, uint _Count, sbyte* _Ch)
 	{
 		return (sbyte*)memchr((void*)_First, *_Ch, _Count);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool dig(char* _Left, char* _Right)
+	internal static unsafe bool WCharTraits_Eq(char* _Left, char* _Right)
 	{
 		return *(short*)_Left == *(short*)_Right;
 	}
 
 	[SpecialName]
-	internal static unsafe std.locale* dih(std.locale* self, std.locale* _Right)
+	internal static unsafe std.locale* Locale_Init(std.locale* self, std.locale* _Right)
 	{
 		int value = *(int*)_Right;
 		*(int*)self = value;
-		fya(value);
+		Facet_Incref(value);
 		return self;
 	}
 
-	internal static unsafe void dii(std.ios_base.failure* self)
+	internal static unsafe void Failure_Destroy(std.ios_base.failure* self)
 	{
-		fyg((std.exception*)self);
+		StdException_Destroy((std.exception*)self);
 	}
 
-	internal static unsafe void dil(std.system_error* self)
+	internal static unsafe void SystemError_Destroy(std.system_error* self)
 	{
-		fyg((std.exception*)self);
+		StdException_Destroy((std.exception*)self);
 	}
 
-	internal static unsafe void dio(std.runtime_error* self)
+	internal static unsafe void RuntimeError_Destroy(std.runtime_error* self)
 	{
-		fyg((std.exception*)self);
+		StdException_Destroy((std.exception*)self);
 	}
 
-	internal static unsafe std.ck* dir(std.ck* self)
+	internal static unsafe std.ck* CharAllocator_Init(std.ck* self)
 	{
 		return self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool dis(std.bt* self, sbyte* _Ptr)
+	internal static unsafe bool String_Inside(std.bt* self, sbyte* _Ptr)
 	{
 		// True only when _Ptr falls inside the current contents [data, data + size), so a null
 		// pointer or a pointer into spare capacity returns false.
@@ -119,7 +119,7 @@ internal partial class Module1
 	/// Counts the bytes before the first zero byte. The input must be terminated, because nothing
 	/// bounds the scan.
 	/// </summary>
-	internal static unsafe uint diu(sbyte* _First)
+	internal static unsafe uint CharTraits_Length(sbyte* _First)
 	{
 		sbyte* ptr = _First;
 		while (*ptr != 0)
@@ -129,7 +129,7 @@ internal partial class Module1
 		return (uint)((int)(ptr - _First));
 	}
 
-	internal static unsafe std.bt* dit(std.bt* self, sbyte* _Ptr)
+	internal static unsafe std.bt* String_Assign(std.bt* self, sbyte* _Ptr)
 	{
 		sbyte* ptr = _Ptr;
 		while (*ptr != 0)
@@ -137,20 +137,20 @@ internal partial class Module1
 			ptr += 1;
 		}
 		int length = (int)(ptr - _Ptr);
-		return dit(self, _Ptr, (uint)length);
+		return String_Assign(self, _Ptr, (uint)length);
 	}
 
 	/// <summary>
 	/// Sets up an empty narrow string first (capacity 15, size 0, a zero first byte), so the assign
 	/// that follows never frees storage this object does not own.
 	/// </summary>
-	internal static unsafe std.bt* div(std.bt* self, sbyte* _Ptr)
+	internal static unsafe std.bt* String_Init(std.bt* self, sbyte* _Ptr)
 	{
 		*(int*)((byte*)self + 20) = 15;
 		*(int*)((byte*)self + 16) = 0;
 		*(sbyte*)self = 0;
-		int length = (int)diu(_Ptr);
-		dit(self, _Ptr, (uint)length);
+		int length = (int)CharTraits_Length(_Ptr);
+		String_Assign(self, _Ptr, (uint)length);
 		return self;
 	}
 
@@ -159,7 +159,7 @@ internal partial class Module1
 		return DeleteFileW(lpFileName);
 	}
 
-	internal static unsafe tm* diw(long* _Time)
+	internal static unsafe tm* localtime(long* _Time)
 	{
 		return _localtime64(_Time);
 	}
@@ -167,7 +167,7 @@ internal partial class Module1
 	/// <summary>
 	/// Builds an end iterator: data start plus the size at offset 16, counted in chars.
 	/// </summary>
-	internal static unsafe std.bn* dix(std.bs* self, std.bn* iterator)
+	internal static unsafe std.bn* WString_End(std.bs* self, std.bn* iterator)
 	{
 		uint capacity = (uint)(*(int*)((byte*)self + 20));
 		// Wide strings switch to heap storage at capacity 8, not 16, because the same inline space
@@ -178,23 +178,23 @@ internal partial class Module1
 		return iterator;
 	}
 
-	internal static unsafe void diy(std._Iterator_base0* self, void* parent)
+	internal static unsafe void IteratorBase_Adopt(std._Iterator_base0* self, void* parent)
 	{
 	}
 
-	internal static unsafe std.bg* diz(std.bg* self, char* _Parg, std._Container_base0* _Pstring)
-	{
-		*(int*)self = (int)_Parg;
-		return self;
-	}
-
-	internal static unsafe std.bn* dja(std.bn* self, char* _Parg, std._Container_base0* _Pstring)
+	internal static unsafe std.bg* ConstWStringIterator_Init(std.bg* self, char* _Parg, std._Container_base0* _Pstring)
 	{
 		*(int*)self = (int)_Parg;
 		return self;
 	}
 
-	internal static unsafe std.bn* djb(std.bs* self, std.bn* iterator)
+	internal static unsafe std.bn* WStringIterator_Init(std.bn* self, char* _Parg, std._Container_base0* _Pstring)
+	{
+		*(int*)self = (int)_Parg;
+		return self;
+	}
+
+	internal static unsafe std.bn* WString_Begin(std.bs* self, std.bn* iterator)
 	{
 		if (8u <= (uint)(*(int*)((byte*)self + 20)))
 		{
@@ -209,19 +209,19 @@ internal partial class Module1
 
 	internal static unsafe std.bs* dep(std.bs* self, std.bs* _Right)
 	{
-		return djf(self, _Right, 0u, uint.MaxValue);
+		return WString_Assign(self, _Right, 0u, uint.MaxValue);
 	}
 
 	internal static unsafe std.bs* ddi(std.bs* self, std.bs* _Right)
 	{
-		return djf(self, _Right, 0u, uint.MaxValue);
+		return WString_Assign(self, _Right, 0u, uint.MaxValue);
 	}
 
 	/// <summary>
 	/// Resets a wide string to the empty inline state (capacity 7, size 0) without freeing
 	/// anything, so it is only right on uninitialised memory.
 	/// </summary>
-	internal static unsafe std.bs* deo(std.bs* self)
+	internal static unsafe std.bs* WString_Init(std.bs* self)
 	{
 		*(int*)((byte*)self + 20) = 7;
 		*(int*)((byte*)self + 16) = 0;
@@ -235,22 +235,22 @@ internal partial class Module1
 	}
 
 	[SpecialName]
-	internal static unsafe std.bs* deo(std.bs* self, std.bs* _Right)
+	internal static unsafe std.bs* WString_Init(std.bs* self, std.bs* _Right)
 	{
 		*(int*)((byte*)self + 20) = 7;
 		*(int*)((byte*)self + 16) = 0;
 		*(short*)self = 0;
-		djf(self, _Right, 0u, uint.MaxValue);
+		WString_Assign(self, _Right, 0u, uint.MaxValue);
 		return self;
 	}
 
-	internal static unsafe std.cd* djd(std.cd* self)
+	internal static unsafe std.cd* WCharAllocator_Init(std.cd* self)
 	{
 		return self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool dje(std.bs* self, char* _Ptr)
+	internal static unsafe bool WString_Inside(std.bs* self, char* _Ptr)
 	{
 		if (_Ptr != null)
 		{
@@ -268,7 +268,7 @@ internal partial class Module1
 		return false;
 	}
 
-	internal static unsafe uint djg(char* _First)
+	internal static unsafe uint WCharTraits_Length(char* _First)
 	{
 		char* ptr = _First;
 		while (*(short*)ptr != 0)
@@ -278,7 +278,7 @@ internal partial class Module1
 		return (uint)((int)(ptr - _First));
 	}
 
-	internal static unsafe std.bs* djf(std.bs* self, char* _Ptr)
+	internal static unsafe std.bs* WString_Assign(std.bs* self, char* _Ptr)
 	{
 		char* ptr = _Ptr;
 		while (*(short*)ptr != 0)
@@ -286,10 +286,10 @@ internal partial class Module1
 			ptr += 1;
 		}
 		uint length = (uint)((int)(ptr - _Ptr));
-		return djf(self, _Ptr, length);
+		return WString_Assign(self, _Ptr, length);
 	}
 
-	internal static unsafe std.bs* deo(std.bs* self, char* _Ptr)
+	internal static unsafe std.bs* WString_Init(std.bs* self, char* _Ptr)
 	{
 		*(int*)((byte*)self + 20) = 7;
 		*(int*)((byte*)self + 16) = 0;
@@ -300,54 +300,54 @@ internal partial class Module1
 			ptr += 1;
 		}
 		uint length = (uint)((int)(ptr - _Ptr));
-		djf(self, _Ptr, length);
+		WString_Assign(self, _Ptr, length);
 		return self;
 	}
 
-	internal static unsafe std.bs* ddh(std.bs* self, std.bs* _Right)
+	internal static unsafe std.bs* WString_OperatorAssignMove(std.bs* self, std.bs* _Right)
 	{
-		return gjb(self, _Right);
+		return WString_AssignMove(self, _Right);
 	}
 
-	internal static unsafe std.fq* djh(std.fq* self, std.ck* _Al)
+	internal static unsafe std.fq* StringValue_Init(std.fq* self, std.ck* _Al)
 	{
 		return self;
 	}
 
-	internal static unsafe std.ck* dji(std.ck* _Arg)
+	internal static unsafe std.ck* CharAllocator_Forward(std.ck* _Arg)
 	{
 		return _Arg;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool djj(std.ck* self, std.ck* other)
+	internal static unsafe bool CharAllocator_Equals(std.ck* self, std.ck* other)
 	{
 		return true;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool djk(std.ck* _Left, std.ck* _Right)
+	internal static unsafe bool CharAllocator_NotEquals(std.ck* _Left, std.ck* _Right)
 	{
 		return false;
 	}
 
 	[SpecialName]
-	internal static unsafe std.ck* dir(std.ck* self, std.ck* other)
+	internal static unsafe std.ck* CharAllocator_Init(std.ck* self, std.ck* other)
 	{
 		return self;
 	}
 
-	internal static unsafe std.ck* djl(std.bt* self, std.ck* allocator)
+	internal static unsafe std.ck* String_GetAllocator(std.bt* self, std.ck* allocator)
 	{
 		return allocator;
 	}
 
-	internal static unsafe uint djm(std.bt* self)
+	internal static unsafe uint String_Size(std.bt* self)
 	{
 		return *(uint*)((byte*)self + 16);
 	}
 
-	internal static unsafe uint djq(std.ck* self)
+	internal static unsafe uint CharAllocator_MaxSize(std.ck* self)
 	{
 		return uint.MaxValue;
 	}
@@ -356,22 +356,22 @@ internal partial class Module1
 	/// One less than the largest uint, presumably so a length plus its terminator still fits in 32
 	/// bits.
 	/// </summary>
-	internal static unsafe uint djr(std.bt* self)
+	internal static unsafe uint String_MaxSize(std.bt* self)
 	{
 		return 4294967294u;
 	}
 
-	internal static unsafe std.bt* dit(std.bt* self, std.bt* _Right)
+	internal static unsafe std.bt* String_Assign(std.bt* self, std.bt* _Right)
 	{
-		return dit(self, _Right, 0u, uint.MaxValue);
+		return String_Assign(self, _Right, 0u, uint.MaxValue);
 	}
 
-	internal static unsafe std.bt* djx(std.bt* self, std.bt* _Right)
+	internal static unsafe std.bt* String_OperatorAssign(std.bt* self, std.bt* _Right)
 	{
-		return dit(self, _Right, 0u, uint.MaxValue);
+		return String_Assign(self, _Right, 0u, uint.MaxValue);
 	}
 
-	internal static unsafe sbyte* djy(sbyte* _First1, sbyte* _First2, uint _Count)
+	internal static unsafe sbyte* CharTraits_Move(sbyte* _First1, sbyte* _First2, uint _Count)
 	{
 		return (sbyte*)memmove((void*)_First1, (void*)_First2, _Count);
 	}
@@ -380,7 +380,7 @@ internal partial class Module1
 	/// Move-assignment. Self-assignment is skipped, because freeing self would also free _Right's
 	/// buffer.
 	/// </summary>
-	internal static unsafe std.bt* giy(std.bt* self, std.bt* _Right)
+	internal static unsafe std.bt* String_AssignMove(std.bt* self, std.bt* _Right)
 	{
 		if (self != _Right)
 		{
@@ -412,30 +412,30 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe std.bt* djz(std.bt* _Arg)
+	internal static unsafe std.bt* String_Move(std.bt* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static unsafe std.bt* giz(std.bt* self, std.bt* _Right)
+	internal static unsafe std.bt* String_InitMove(std.bt* self, std.bt* _Right)
 	{
 		*(int*)((byte*)self + 20) = 15;
 		*(int*)((byte*)self + 16) = 0;
 		*(sbyte*)self = 0;
-		giy(self, _Right);
+		String_AssignMove(self, _Right);
 		return self;
 	}
 
-	internal static unsafe void dka(std.fq* self)
+	internal static unsafe void StringValue_Destroy(std.fq* self)
 	{
 	}
 
-	internal static unsafe void dkc(std.ck* self, sbyte* _Ptr, uint __unnamed001)
+	internal static unsafe void CharAllocator_Deallocate(std.ck* self, sbyte* _Ptr, uint __unnamed001)
 	{
 		delete(_Ptr);
 	}
 
-	internal static unsafe void dkd(sbyte* _Left, sbyte* _Right)
+	internal static unsafe void CharTraits_Assign(sbyte* _Left, sbyte* _Right)
 	{
 		*_Left = *_Right;
 	}
@@ -444,7 +444,7 @@ internal partial class Module1
 	/// Frees the heap buffer only in heap mode, then resets to empty. The object stays usable after
 	/// this call.
 	/// </summary>
-	internal static unsafe void dkg(std.bt* self)
+	internal static unsafe void String_Tidy(std.bt* self)
 	{
 		if (16u <= (uint)(*(int*)((byte*)self + 20)))
 		{
@@ -455,68 +455,68 @@ internal partial class Module1
 		*(sbyte*)self = 0;
 	}
 
-	internal static unsafe std.fr* dkh(std.fr* self, std.cd* _Al)
+	internal static unsafe std.fr* WStringValue_Init(std.fr* self, std.cd* _Al)
 	{
 		return self;
 	}
 
-	internal static unsafe std.cd* dki(std.cd* _Arg)
+	internal static unsafe std.cd* WCharAllocator_Forward(std.cd* _Arg)
 	{
 		return _Arg;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool dkj(std.cd* self, std.cd* other)
+	internal static unsafe bool WCharAllocator_Equals(std.cd* self, std.cd* other)
 	{
 		return true;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool dkk(std.cd* _Left, std.cd* _Right)
+	internal static unsafe bool WCharAllocator_NotEquals(std.cd* _Left, std.cd* _Right)
 	{
 		return false;
 	}
 
 	[SpecialName]
-	internal static unsafe std.cd* djd(std.cd* self, std.cd* other)
+	internal static unsafe std.cd* WCharAllocator_Init(std.cd* self, std.cd* other)
 	{
 		return self;
 	}
 
-	internal static unsafe std.cd* dkl(std.bs* self, std.cd* allocator)
+	internal static unsafe std.cd* WString_GetAllocator(std.bs* self, std.cd* allocator)
 	{
 		return allocator;
 	}
 
-	internal static unsafe uint dkm(std.bs* self)
+	internal static unsafe uint WString_Size(std.bs* self)
 	{
 		return *(uint*)((byte*)self + 16);
 	}
 
-	internal static unsafe uint dkq(std.cd* self)
+	internal static unsafe uint WCharAllocator_MaxSize(std.cd* self)
 	{
 		// Largest count of two-byte chars whose byte size still fits in 32 bits.
 		return 2147483647u;
 	}
 
-	internal static unsafe uint dkr(std.bs* self)
+	internal static unsafe uint WString_MaxSize(std.bs* self)
 	{
 		return 2147483646u;
 	}
 
-	internal static unsafe char* dkw(std.cd* self, uint _Count)
+	internal static unsafe char* WCharAllocator_Allocate(std.cd* self, uint _Count)
 	{
-		return dkv(_Count, 0);
+		return WChar_Allocate(_Count, 0);
 	}
 
-	internal static unsafe std.bs* djf(std.bs* self, std.bs* _Right)
+	internal static unsafe std.bs* WString_Assign(std.bs* self, std.bs* _Right)
 	{
-		return djf(self, _Right, 0u, uint.MaxValue);
+		return WString_Assign(self, _Right, 0u, uint.MaxValue);
 	}
 
-	internal static unsafe std.bs* giw(std.bs* self, std.bs* _Right)
+	internal static unsafe std.bs* WString_OperatorAssign(std.bs* self, std.bs* _Right)
 	{
-		return djf(self, _Right, 0u, uint.MaxValue);
+		return WString_Assign(self, _Right, 0u, uint.MaxValue);
 	}
 
 	internal unsafe static char* wmemmove(char* _S1, char* _S2, uint _N)
@@ -525,12 +525,12 @@ internal partial class Module1
 		return (char*)memmove(_S1, _S2, _N << 1);
 	}
 
-	internal static unsafe char* dla(char* _First1, char* _First2, uint _Count)
+	internal static unsafe char* WCharTraits_Move(char* _First1, char* _First2, uint _Count)
 	{
 		return (char*)memmove((void*)_First1, (void*)_First2, _Count << 1);
 	}
 
-	internal static unsafe std.bs* gjb(std.bs* self, std.bs* _Right)
+	internal static unsafe std.bs* WString_AssignMove(std.bs* self, std.bs* _Right)
 	{
 		if (self != _Right)
 		{
@@ -561,30 +561,30 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe std.bs* dlb(std.bs* _Arg)
+	internal static unsafe std.bs* WString_Move(std.bs* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static unsafe std.bs* giv(std.bs* self, std.bs* _Right)
+	internal static unsafe std.bs* WString_InitMove(std.bs* self, std.bs* _Right)
 	{
 		*(int*)((byte*)self + 20) = 7;
 		*(int*)((byte*)self + 16) = 0;
 		*(short*)self = 0;
-		gjb(self, _Right);
+		WString_AssignMove(self, _Right);
 		return self;
 	}
 
-	internal static unsafe void dlc(std.fr* self)
+	internal static unsafe void WStringValue_Destroy(std.fr* self)
 	{
 	}
 
-	internal static unsafe void dle(std.cd* self, char* _Ptr, uint __unnamed001)
+	internal static unsafe void WCharAllocator_Deallocate(std.cd* self, char* _Ptr, uint __unnamed001)
 	{
 		delete(_Ptr);
 	}
 
-	internal static unsafe void dlf(char* _Left, char* _Right)
+	internal static unsafe void WCharTraits_Assign(char* _Left, char* _Right)
 	{
 		*(short*)_Left = *(short*)_Right;
 	}
@@ -593,14 +593,14 @@ internal partial class Module1
 	/// Sets the size without reallocating and writes a terminator at the new end. _Newsize must not
 	/// exceed the capacity.
 	/// </summary>
-	internal static unsafe void dlg(std.bs* self, uint _Newsize)
+	internal static unsafe void WString_Eos(std.bs* self, uint _Newsize)
 	{
 		*(int*)((byte*)self + 16) = (int)_Newsize;
 		char* value = (8u <= (uint)(*(int*)((byte*)self + 20))) ? (char*)(*(int*)self) : (char*)self;
 		*(short*)(value + _Newsize) = 0;
 	}
 
-	internal static unsafe void dli(std.bs* self)
+	internal static unsafe void WString_Tidy(std.bs* self)
 	{
 		if (8u <= (uint)(*(int*)((byte*)self + 20)))
 		{
@@ -611,28 +611,28 @@ internal partial class Module1
 		*(short*)self = 0;
 	}
 
-	internal static unsafe LogUtil* dlk(LogUtil* self)
+	internal static unsafe LogUtil* LogUtil_Init(LogUtil* self)
 	{
 		return self;
 	}
 
-	internal static unsafe void dll(LogUtil* self)
+	internal static unsafe void LogUtil_Destroy(LogUtil* self)
 	{
 	}
 
 	internal static void ShutdownLog4cplus()
 	{
-		fzb();
+		Logger_Shutdown();
 	}
 
-	internal static unsafe std.fv* dln(std.fv* self, log4cplus.Layout* _Ptr)
+	internal static unsafe std.fv* AutoPtr_Init(std.fv* self, log4cplus.Layout* _Ptr)
 	{
 		*(int*)self = (int)_Ptr;
 		return self;
 	}
 
 	[SpecialName]
-	internal static unsafe std.fv* dln(std.fv* self, std.fv* _Right)
+	internal static unsafe std.fv* AutoPtr_Init(std.fv* self, std.fv* _Right)
 	{
 		// Transfers ownership of the layout pointer: the source is cleared, so only one holder
 		// deletes it.
@@ -642,12 +642,12 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe log4cplus.FileAppender* dlr(log4cplus.helpers.gb* self)
+	internal static unsafe log4cplus.FileAppender* SharedObjectPtr_Get(log4cplus.helpers.gb* self)
 	{
 		return (log4cplus.FileAppender*)(*(int*)self);
 	}
 
-	internal static unsafe log4cplus.FileAppender* dls(log4cplus.helpers.gb* self)
+	internal static unsafe log4cplus.FileAppender* SharedObjectPtr_OperatorArrow(log4cplus.helpers.gb* self)
 	{
 		return (log4cplus.FileAppender*)(*(int*)self);
 	}
@@ -655,58 +655,58 @@ internal partial class Module1
 	/// <summary>
 	/// Hands the pointer to the caller and clears the holder, so the holder no longer frees it.
 	/// </summary>
-	internal static unsafe log4cplus.Layout* dlw(std.fv* self)
+	internal static unsafe log4cplus.Layout* AutoPtr_Release(std.fv* self)
 	{
 		int layout = *(int*)self;
 		*(int*)self = 0;
 		return (log4cplus.Layout*)layout;
 	}
 
-	internal static unsafe log4cplus.Logger* dlz(log4cplus.Logger* _Arg)
+	internal static unsafe log4cplus.Logger* Logger_Move(log4cplus.Logger* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static unsafe void dmc(std.locale.facet* self)
+	internal static unsafe void Facet_Destroy(std.locale.facet* self)
 	{
-		fwr(self);
+		FacetBase_Destroy(self);
 	}
 
 	internal static unsafe void dme(std._Bool_struct* self)
 	{
 	}
 
-	internal static ushort dmk()
+	internal static ushort WCharTraits_Eof()
 	{
 		return ushort.MaxValue;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool dml(ushort* _Left, ushort* _Right)
+	internal static unsafe bool WCharTraits_EqIntType(ushort* _Left, ushort* _Right)
 	{
 		return *_Left == *_Right;
 	}
 
 	[SpecialName]
-	internal static unsafe std.bt* div(std.bt* self, std.bt* _Right)
+	internal static unsafe std.bt* String_Init(std.bt* self, std.bt* _Right)
 	{
 		*(int*)((byte*)self + 20) = 15;
 		*(int*)((byte*)self + 16) = 0;
 		*(sbyte*)self = 0;
-		dit(self, _Right, 0u, uint.MaxValue);
+		String_Assign(self, _Right, 0u, uint.MaxValue);
 		return self;
 	}
 
-	internal static unsafe DuiLib.CPaintManagerUI* dmr(CAboutDlgUI* self)
+	internal static unsafe DuiLib.CPaintManagerUI* AboutDlgUI_GetPaintManager(CAboutDlgUI* self)
 	{
 		return (DuiLib.CPaintManagerUI*)((byte*)self + 24);
 	}
 
-	internal static unsafe void dmt(CAboutDlgUI* self)
+	internal static unsafe void AboutDlgUI_Destroy(CAboutDlgUI* self)
 	{
 	}
 
-	internal static unsafe uint dnc(CBaseDlgUI* self)
+	internal static unsafe uint BaseDlgUI_GetClassStyle(CBaseDlgUI* self)
 	{
 		return 8u;
 	}
@@ -715,25 +715,25 @@ internal partial class Module1
 	/// Minimised windows leave the message unhandled so default processing still runs. The result
 	/// is 1 only when wParam is zero.
 	/// </summary>
-	internal static unsafe int dnd(CBaseDlgUI* self, uint uMsg, uint wParam, int lParam, int* bHandled)
+	internal static unsafe int BaseDlgUI_OnNcActivate(CBaseDlgUI* self, uint uMsg, uint wParam, int lParam, int* bHandled)
 	{
-		if (IsIconic(gau((DuiLib.CWindowWnd*)self)) != 0)
+		if (IsIconic(WindowWnd_OperatorHWND((DuiLib.CWindowWnd*)self)) != 0)
 		{
 			*bHandled = 0;
 		}
 		return (int)((wParam == 0) ? 1 : 0);
 	}
 
-	internal static unsafe uint dnj(CBaseDlgUI* self)
+	internal static unsafe uint BaseDlgUI_DoModal(CBaseDlgUI* self)
 	{
 		// The scale is applied to the paint manager before the window call, so the layout that
 		// follows uses it.
-		gao((DuiLib.CPaintManagerUI*)(*(int*)((byte*)self + 16)), gan());
-		gam((DuiLib.CWindowWnd*)self);
-		return gal((DuiLib.CWindowWnd*)self);
+		PaintManagerUI_SetDPI((DuiLib.CPaintManagerUI*)(*(int*)((byte*)self + 16)), DPI_GetMainMonitorDPI());
+		WindowWnd_CenterWindow((DuiLib.CWindowWnd*)self);
+		return WindowWnd_ShowModal((DuiLib.CWindowWnd*)self);
 	}
 
-	internal static unsafe CRect* dnl(CRect* self, tagRECT* srcRect)
+	internal static unsafe CRect* InitRect(CRect* self, tagRECT* srcRect)
 	{
 		CopyRect((tagRECT*)self, srcRect);
 		return self;
@@ -757,20 +757,20 @@ internal partial class Module1
 	{
 		int value = 0;
 		int i;
-		for (i = iBegin; i < fzt((ATL.gr*)sTemp); i++)
+		for (i = iBegin; i < CString_GetLength((ATL.gr*)sTemp); i++)
 		{
-			int isDigit = isdigit((int)gax((ATL.gr*)sTemp, i));
+			int isDigit = isdigit((int)CString_GetAt((ATL.gr*)sTemp, i));
 			if (isDigit == 0)
 			{
 				break;
 			}
 			// 48 is the code of '0', so this turns the digit character into its value.
-			value = value * 10 + gax((ATL.gr*)sTemp, i) - 48;
+			value = value * 10 + CString_GetAt((ATL.gr*)sTemp, i) - 48;
 		}
 		return (value > 0) ? value : (-1);
 	}
 
-	internal static unsafe void dnz(CMyRedir* self, sbyte* pszError)
+	internal static unsafe void MyRedir_WriteStdError(CMyRedir* self, sbyte* pszError)
 	{
 	}
 
@@ -778,7 +778,7 @@ internal partial class Module1
 	/// Tear-down order: the reader thread is signalled and joined before its handles are closed,
 	/// then the child process is ended, then the pipe handles are closed.
 	/// </summary>
-	internal static unsafe void doe(CRedirector* self)
+	internal static unsafe void Redirector_Close(CRedirector* self)
 	{
 		CRedirector* ptr = (CRedirector*)((byte*)self + 4);
 		if (*(int*)(ptr) != 0)
@@ -795,9 +795,9 @@ internal partial class Module1
 					TerminateThread((void*)(*(int*)ptr), 4294967294u);
 				}
 			}
-			doh(self, (void**)(ptr));
+			Redirector_DestroyHandle(self, (void**)(ptr));
 		}
-		doh(self, (void**)((byte*)self + 8));
+		Redirector_DestroyHandle(self, (void**)((byte*)self + 8));
 		uint process = (uint)(*(int*)((byte*)self + 32));
 		if (process != 0)
 		{
@@ -807,17 +807,17 @@ internal partial class Module1
 		}
 		if (*(int*)((byte*)self + 32) != 0)
 		{
-			doh(self, (void**)((byte*)self + 32));
+			Redirector_DestroyHandle(self, (void**)((byte*)self + 32));
 		}
 		ptr = (CRedirector*)((byte*)self + 24);
 		if (*(int*)ptr != 0)
 		{
-			doh(self, (void**)ptr);
+			Redirector_DestroyHandle(self, (void**)ptr);
 		}
 		ptr = (CRedirector*)((byte*)self + 28);
 		if (*(int*)ptr != 0)
 		{
-			doh(self, (void**)ptr);
+			Redirector_DestroyHandle(self, (void**)ptr);
 		}
 		*(int*)((byte*)self + 12) = 0;
 	}
@@ -825,7 +825,7 @@ internal partial class Module1
 	/// <summary>
 	/// Closes the handle and zeroes the slot, so repeated calls on the same slot are harmless.
 	/// </summary>
-	internal static unsafe void doh(CRedirector* self, void** rhObject)
+	internal static unsafe void Redirector_DestroyHandle(CRedirector* self, void** rhObject)
 	{
 		uint handle = (uint)(*(int*)rhObject);
 		if (handle != 0)
@@ -835,7 +835,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe int doj(CRedirector* self, uint dwTimwout)
+	internal static unsafe int Redirector_WaitForThread(CRedirector* self, uint dwTimwout)
 	{
 		return (int)WaitForSingleObject((void*)(*(int*)((byte*)self + 4)), dwTimwout);
 	}
@@ -845,26 +845,26 @@ internal partial class Module1
 		return 3u;
 	}
 
-	internal static unsafe CRuntimeClass* doo()
+	internal static unsafe CRuntimeClass* HoverButton_GetThisClass()
 	{
-		return gbr();
+		return HoverButton_GetClassRecord();
 	}
 
-	internal static unsafe AFX_MSGMAP* dor(CHoverButton* self)
+	internal static unsafe AFX_MSGMAP* HoverButton_GetMessageMap(CHoverButton* self)
 	{
-		return dos();
+		return HoverButton_GetThisMessageMap();
 	}
 
-	internal static unsafe int dou(CHoverButton* self, tagMSG* pMsg)
+	internal static unsafe int HoverButton_PreTranslateMessage(CHoverButton* self, tagMSG* pMsg)
 	{
 		// The mouse message is relayed to the tooltip window (1031) before normal translation,
 		// which lets the tooltip track hovering.
-		dow(self);
+		HoverButton_InitToolTip(self);
 		SendMessageW((HWND__*)(*(int*)((byte*)self + 208)), 1031u, 0u, (int)pMsg);
-		return (int)gbx((CWnd*)self, pMsg);
+		return (int)Wnd_PreTranslateMessage((CWnd*)self, pMsg);
 	}
 
-	internal static unsafe void dox(CHoverButton* self, int bActivate)
+	internal static unsafe void HoverButton_ActivateTooltip(CHoverButton* self, int bActivate)
 	{
 		// Activation (1025) is sent only when the tooltip reports a tool count (1037) that is not
 		// zero.
@@ -878,7 +878,7 @@ internal partial class Module1
 	/// Sets the state flags before repainting, because painting reads them. Background erase is off
 	/// to avoid flicker.
 	/// </summary>
-	internal static unsafe int dpa(CHoverButton* self, uint wparam, int lparam)
+	internal static unsafe int HoverButton_OnMouseHover(CHoverButton* self, uint wparam, int lparam)
 	{
 		*(int*)((byte*)self + 172) = 0;
 		*(int*)((byte*)self + 148) = 1;
@@ -886,10 +886,10 @@ internal partial class Module1
 		return 0;
 	}
 
-	internal static unsafe int dpb(CHoverButton* self, uint wparam, int lparam)
+	internal static unsafe int HoverButton_OnMouseLeave(CHoverButton* self, uint wparam, int lparam)
 	{
 		// Returns early when the check on the window gives zero, so the hover state is kept.
-		if (gbf((CWnd*)self) == 0)
+		if (Wnd_IsWindowEnabled((CWnd*)self) == 0)
 		{
 			return 0;
 		}
@@ -900,26 +900,26 @@ internal partial class Module1
 		return 0;
 	}
 
-	internal static unsafe int dpc(CHoverButton* self)
+	internal static unsafe int HoverButton_OnLButtonDown(CHoverButton* self)
 	{
 		*(int*)((byte*)self + 172) = 1;
 		*(int*)((byte*)self + 148) = 0;
-		gbe((CWnd*)self, 0);
+		Wnd_EnableWindow((CWnd*)self, 0);
 		InvalidateRect((HWND__*)(*(int*)((byte*)self + 32)), null, 0);
 		return 0;
 	}
 
-	internal static unsafe int dpd(CHoverButton* self)
+	internal static unsafe int HoverButton_OnLButtonUp(CHoverButton* self)
 	{
 		*(int*)((byte*)self + 168) = 0;
 		*(int*)((byte*)self + 172) = 0;
 		*(int*)((byte*)self + 148) = 0;
-		gbe((CWnd*)self, 1);
+		Wnd_EnableWindow((CWnd*)self, 1);
 		InvalidateRect((HWND__*)(*(int*)((byte*)self + 32)), null, 0);
 		return 0;
 	}
 
-	internal static unsafe void dpe(CWnd* self, int bErase)
+	internal static unsafe void Wnd_Invalidate(CWnd* self, int bErase)
 	{
 		InvalidateRect((HWND__*)(*(int*)((byte*)self + 32)), null, bErase);
 	}
@@ -929,7 +929,7 @@ internal partial class Module1
 		return GetObjectW(h, c, pv);
 	}
 
-	internal static unsafe int dpf(CBitmap* self, tagBITMAP* pBitMap)
+	internal static unsafe int Bitmap_GetBitmap(CBitmap* self, tagBITMAP* pBitMap)
 	{
 		// 24 is the byte size of a BITMAP structure on 32-bit builds.
 		return GetObjectW((void*)(*(int*)((byte*)self + 4)), 24, pBitMap);
@@ -940,7 +940,7 @@ internal partial class Module1
 		return (HINSTANCE__*)(*(int*)((byte*)AfxGetModuleState() + 8));
 	}
 
-	internal static unsafe int dpg(CDC* self, int x, int y, int nWidth, int nHeight, CDC* pSrcDC, int xSrc, int ySrc, uint dwRop)
+	internal static unsafe int DC_BitBlt(CDC* self, int x, int y, int nWidth, int nHeight, CDC* pSrcDC, int xSrc, int ySrc, uint dwRop)
 	{
 		// A null source DC becomes a null HDC, which is valid for raster operations that do not
 		// read a source.
@@ -948,54 +948,54 @@ internal partial class Module1
 		return BitBlt((HDC__*)(*(int*)((byte*)self + 4)), x, y, nWidth, nHeight, value, xSrc, ySrc, dwRop);
 	}
 
-	internal static unsafe CPoint* dph(CPoint* self, int initX, int initY)
+	internal static unsafe CPoint* InitPoint(CPoint* self, int initX, int initY)
 	{
 		*(int*)self = initX;
 		*(int*)((byte*)self + 4) = initY;
 		return self;
 	}
 
-	internal static unsafe void* dpi(CGdiObject* self)
+	internal static unsafe void* GdiObject_GetSafeHandle(CGdiObject* self)
 	{
 		return (self == null) ? null : (void*)(*(int*)((byte*)self + 4));
 	}
 
-	internal static unsafe CBitmap* dpj(CDC* self, CBitmap* pBitmap)
+	internal static unsafe CBitmap* DC_SelectObject(CDC* self, CBitmap* pBitmap)
 	{
-		return (CBitmap*)gbj((HDC__*)(*(int*)((byte*)self + 4)), (pBitmap == null) ? null : (void*)(*(int*)((byte*)pBitmap + 4)));
+		return (CBitmap*)DC_SelectGdiObject((HDC__*)(*(int*)((byte*)self + 4)), (pBitmap == null) ? null : (void*)(*(int*)((byte*)pBitmap + 4)));
 	}
 
-	internal static unsafe HDC__* dpk(CDC* self)
+	internal static unsafe HDC__* DC_GetSafeHdc(CDC* self)
 	{
 		return (self == null) ? null : (HDC__*)(*(int*)((byte*)self + 4));
 	}
 
-	internal static unsafe int dpl(CDC* self, CDC* pDC)
+	internal static unsafe int DC_CreateCompatibleDC(CDC* self, CDC* pDC)
 	{
-		return gbk(self, CreateCompatibleDC((pDC == null) ? null : (HDC__*)(*(int*)((byte*)pDC + 4))));
+		return DC_Attach(self, CreateCompatibleDC((pDC == null) ? null : (HDC__*)(*(int*)((byte*)pDC + 4))));
 	}
 
-	internal static unsafe void* dpm(uint nSize)
+	internal static unsafe void* Object_OperatorNew(uint nSize)
 	{
 		return @new(nSize);
 	}
 
-	internal static unsafe void dpn(CToolTipCtrl* self, int bActivate)
+	internal static unsafe void ToolTipCtrl_Activate(CToolTipCtrl* self, int bActivate)
 	{
 		SendMessageW((HWND__*)(*(int*)((byte*)self + 32)), 1025u, (uint)bActivate, 0);
 	}
 
-	internal static unsafe tagRECT* dpo(CRect* self)
+	internal static unsafe tagRECT* Rect_OperatorLPRECT(CRect* self)
 	{
 		return (tagRECT*)self;
 	}
 
-	internal static unsafe void dpp(CWnd* self, tagRECT* lpRect)
+	internal static unsafe void Wnd_GetClientRect(CWnd* self, tagRECT* lpRect)
 	{
 		GetClientRect((HWND__*)(*(int*)((byte*)self + 32)), lpRect);
 	}
 
-	internal static unsafe CRect* dnl(CRect* self)
+	internal static unsafe CRect* InitRect(CRect* self)
 	{
 		*(int*)self = 0;
 		*(int*)((byte*)self + 4) = 0;
@@ -1004,7 +1004,7 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe int dpq(CToolTipCtrl* self)
+	internal static unsafe int ToolTipCtrl_GetToolCount(CToolTipCtrl* self)
 	{
 		return SendMessageW((HWND__*)(*(int*)((byte*)self + 32)), 1037u, 0u, 0);
 	}
@@ -1014,43 +1014,43 @@ internal partial class Module1
 		return SendMessageW(hWnd, Msg, wParam, lParam);
 	}
 
-	internal static unsafe void dpr(CToolTipCtrl* self, tagMSG* lpMsg)
+	internal static unsafe void ToolTipCtrl_RelayEvent(CToolTipCtrl* self, tagMSG* lpMsg)
 	{
 		SendMessageW((HWND__*)(*(int*)((byte*)self + 32)), 1031u, 0u, (int)lpMsg);
 	}
 
 	internal static unsafe void dps(CWnd* self, uint nFlags, CPoint point)
 	{
-		gbq(self);
+		Wnd_Default(self);
 	}
 
-	internal static unsafe CSize* dpt(CSize* self)
+	internal static unsafe CSize* InitSize(CSize* self)
 	{
 		*(int*)self = 0;
 		*(int*)((byte*)self + 4) = 0;
 		return self;
 	}
 
-	internal static unsafe void dpy(CWnd* self, CDataExchange* pDX)
+	internal static unsafe void Wnd_DoDataExchange(CWnd* self, CDataExchange* pDX)
 	{
 	}
 
-	internal static unsafe void dpz(CWnd* self)
+	internal static unsafe void Wnd_Disable(CWnd* self)
 	{
 		EnableWindow((HWND__*)(*(int*)((byte*)self + 32)), 0);
 	}
 
-	internal static unsafe void dqa(CWnd* self)
+	internal static unsafe void Wnd_Enable(CWnd* self)
 	{
 		EnableWindow((HWND__*)(*(int*)((byte*)self + 32)), 1);
 	}
 
-	internal static unsafe CObject* dqb(CObject* self)
+	internal static unsafe CObject* Object_Init(CObject* self)
 	{
 		return self;
 	}
 
-	internal static unsafe void dqg(CObject* self, CArchive* ar)
+	internal static unsafe void Object_Serialize(CObject* self, CArchive* ar)
 	{
 	}
 
@@ -1058,7 +1058,7 @@ internal partial class Module1
 	{
 	}
 
-	internal static unsafe void dqi(CObject* self, CDumpContext* dc)
+	internal static unsafe void Object_Dump(CObject* self, CDumpContext* dc)
 	{
 	}
 
@@ -1066,12 +1066,12 @@ internal partial class Module1
 	{
 	}
 
-	internal static unsafe void dqk(void* p)
+	internal static unsafe void Object_OperatorDelete(void* p)
 	{
 		delete(p);
 	}
 
-	internal static unsafe void dqr(CBaseDlgUI* self, DuiLib.CPaintManagerUI* pPaintMgr)
+	internal static unsafe void BaseDlgUI_SetPaintManager(CBaseDlgUI* self, DuiLib.CPaintManagerUI* pPaintMgr)
 	{
 		*(int*)((byte*)self + 16) = (int)pPaintMgr;
 	}
@@ -1080,7 +1080,7 @@ internal partial class Module1
 	/// Deleting destructor: bit 0 of flags also frees the object itself after its string member has
 	/// been released.
 	/// </summary>
-	internal static unsafe void* dqv(SrcFileInfo* self, uint flags)
+	internal static unsafe void* SrcFileInfo_Destroy(SrcFileInfo* self, uint flags)
 	{
 		int capacity = *(int*)((byte*)self + 24);
 		if (8u <= (uint)capacity)
@@ -1097,7 +1097,7 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe void* dqw(TempInfo* self, uint flags)
+	internal static unsafe void* TempInfo_Destroy(TempInfo* self, uint flags)
 	{
 		int capacity = *(int*)((byte*)self + 24);
 		if (8u <= (uint)capacity)
@@ -1114,7 +1114,7 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe void dqx(SrcFileInfo* self)
+	internal static unsafe void SrcFileInfo_Destroy(SrcFileInfo* self)
 	{
 		int capacity = *(int*)((byte*)self + 24);
 		if (8u <= (uint)capacity)
@@ -1126,7 +1126,7 @@ internal partial class Module1
 		*(short*)((byte*)self + 4) = 0;
 	}
 
-	internal static unsafe void dqy(TempInfo* self)
+	internal static unsafe void TempInfo_Destroy(TempInfo* self)
 	{
 		int capacity = *(int*)((byte*)self + 24);
 		if (8u <= (uint)capacity)
@@ -1138,52 +1138,52 @@ internal partial class Module1
 		*(short*)((byte*)self + 4) = 0;
 	}
 
-	internal static unsafe void drb(CMainDlgUI* self)
+	internal static unsafe void MainDlgUI_CenterWindow(CMainDlgUI* self)
 	{
-		gam((DuiLib.CWindowWnd*)self);
+		WindowWnd_CenterWindow((DuiLib.CWindowWnd*)self);
 	}
 
-	internal static unsafe void drf(CMainDlgUI* self, int DPI)
+	internal static unsafe void MainDlgUI_SetDPI(CMainDlgUI* self, int DPI)
 	{
-		gao((DuiLib.CPaintManagerUI*)((byte*)self + 48), DPI);
+		PaintManagerUI_SetDPI((DuiLib.CPaintManagerUI*)((byte*)self + 48), DPI);
 	}
 
 	/// <summary>
 	/// The flag at 1888 is cleared before the 600 ms timer with id 1002 is started on the main
 	/// window.
 	/// </summary>
-	internal static unsafe void dro(CMainDlgUI* self)
+	internal static unsafe void MainDlgUI_BeginWatermark(CMainDlgUI* self)
 	{
 		*(int*)((byte*)self + 1888) = 0;
-		SetTimer(gcl((DuiLib.CWindowWnd*)g_pMainDlgUI), 1002u, 600u, null);
+		SetTimer(WindowWnd_GetHWND((DuiLib.CWindowWnd*)g_pMainDlgUI), 1002u, 600u, null);
 	}
 
 	/// <summary>
 	/// The timer is killed before the result is handled, so no further ticks arrive during
 	/// handling.
 	/// </summary>
-	internal unsafe static void drp(CMainDlgUI* self, int wm_res)
+	internal unsafe static void MainDlgUI_EndWatermark(CMainDlgUI* self, int wm_res)
 	{
-		KillTimer(gcl((DuiLib.CWindowWnd*)g_pMainDlgUI), 1002u);
-		drr(self, wm_res);
+		KillTimer(WindowWnd_GetHWND((DuiLib.CWindowWnd*)g_pMainDlgUI), 1002u);
+		MainDlgUI_SetWatermarkResult(self, wm_res);
 		*(int*)((byte*)self + 1888) = 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool dsx(ATL.gq* str1, ATL.gq* str2)
+	internal static unsafe bool CString_Equals(ATL.gq* str1, ATL.gq* str2)
 	{
-		return gca(str1, fzv((ATL.gr*)str2)) == 0;
+		return CString_Compare(str1, CString_GetString((ATL.gr*)str2)) == 0;
 	}
 
 	/// <summary>
 	/// Compares all of self against all of _Right. The data pointer is picked by capacity, as
 	/// elsewhere.
 	/// </summary>
-	internal static unsafe int ddq(std.bs* self, std.bs* _Right)
+	internal static unsafe int WString_Compare(std.bs* self, std.bs* _Right)
 	{
 		uint count = (uint)(*(int*)((byte*)_Right + 16));
 		char* data = (8u <= (uint)(*(int*)((byte*)_Right + 20))) ? (char*)(*(int*)_Right) : (char*)_Right;
-		return ddq(self, 0u, (uint)(*(int*)((byte*)self + 16)), data, count);
+		return WString_Compare(self, 0u, (uint)(*(int*)((byte*)self + 16)), data, count);
 	}
 
 	internal static unsafe std.ij* dsy(std.ij* self)

@@ -66,7 +66,7 @@ internal partial class Module1
 	[DllImport("libc")]
 	internal static extern int isspace(int _C);
 
-	internal static unsafe char* gjc(char* _Str, char* _SubStr)
+	internal static unsafe char* crt_wcsstr(char* _Str, char* _SubStr)
 	{
 		for (; ; _Str++)
 		{
@@ -179,33 +179,33 @@ internal partial class Module1
 		return (*(uint*)((nint)s + 20) < 16u / unit ? (byte*)s : (byte*)(*(int*)s)) + off * unit;
 	}
 
-	internal static unsafe std.bt* dit(std.bt* self, sbyte* _Ptr, uint _Count)
+	internal static unsafe std.bt* String_Assign(std.bt* self, sbyte* _Ptr, uint _Count)
 	{
 		StrAssign(self, (byte*)_Ptr, _Count, 1u);
 		return self;
 	}
 
-	internal static unsafe std.bt* dit(std.bt* self, std.bt* _Right, uint _Roff, uint _Count)
+	internal static unsafe std.bt* String_Assign(std.bt* self, std.bt* _Right, uint _Roff, uint _Count)
 	{
 		byte* p = StrPart(_Right, _Roff, &_Count, 1u);
 		StrAssign(self, p, _Count, 1u);
 		return self;
 	}
 
-	internal static unsafe std.bs* djf(std.bs* self, char* _Ptr, uint _Count)
+	internal static unsafe std.bs* WString_Assign(std.bs* self, char* _Ptr, uint _Count)
 	{
 		StrAssign(self, (byte*)_Ptr, _Count, 2u);
 		return self;
 	}
 
-	internal static unsafe std.bs* djf(std.bs* self, std.bs* _Right, uint _Roff, uint _Count)
+	internal static unsafe std.bs* WString_Assign(std.bs* self, std.bs* _Right, uint _Roff, uint _Count)
 	{
 		byte* p = StrPart(_Right, _Roff, &_Count, 2u);
 		StrAssign(self, p, _Count, 2u);
 		return self;
 	}
 
-	internal static unsafe int ddq(std.bs* self, uint _Off, uint _N0, char* _Ptr, uint _Count)
+	internal static unsafe int WString_Compare(std.bs* self, uint _Off, uint _N0, char* _Ptr, uint _Count)
 	{
 		char* p = (char*)StrPart(self, _Off, &_N0, 2u);
 		for (uint i = 0; i < _N0 && i < _Count; i++)
@@ -218,17 +218,17 @@ internal partial class Module1
 		return _N0 < _Count ? -1 : (_N0 == _Count ? 0 : 1);
 	}
 
-	internal static unsafe char* dkv(uint _Count, int _Hint)
+	internal static unsafe char* WChar_Allocate(uint _Count, int _Hint)
 	{
 		return (char*)@new(_Count * 2);
 	}
 
-	internal static unsafe tagCONTROL** fjb(uint _Count, int _Hint)
+	internal static unsafe tagCONTROL** ControlPointer_Allocate(uint _Count, int _Hint)
 	{
 		return (tagCONTROL**)@new(_Count * 4);
 	}
 
-	internal static unsafe void fib(std.su* self, uint _Count)
+	internal static unsafe void ControlVector_Reserve(std.su* self, uint _Count)
 	{
 		uint size = ControlVector_Size(self);
 		uint cap = ControlVector_GrowTo(self, size + _Count);
@@ -241,7 +241,7 @@ internal partial class Module1
 		*(int*)((nint)self + 8) = (int)p + (int)cap * 4;
 	}
 
-	internal static unsafe void fxs(std._Container_base0* self)
+	internal static unsafe void ContainerBase_OrphanAll(std._Container_base0* self)
 	{
 	}
 
@@ -255,7 +255,7 @@ internal partial class Module1
 		*(int*)((nint)self + at + 32) = count;
 	}
 
-	internal static unsafe void det(std.bz* self)
+	internal static unsafe void StringBuf_Tidy(std.bz* self)
 	{
 		if ((*(int*)((nint)self + 64) & 1) != 0)
 		{
@@ -267,7 +267,7 @@ internal partial class Module1
 		*(int*)((nint)self + 64) &= ~1;
 	}
 
-	internal static unsafe void dfo(std.bz* self, char* _Ptr, uint _Count, int _State)
+	internal static unsafe void StringBuf_InitBuffer(std.bz* self, char* _Ptr, uint _Count, int _State)
 	{
 		*(int*)((nint)self + 60) = 0;
 		*(int*)((nint)self + 64) = _State;
@@ -291,7 +291,7 @@ internal partial class Module1
 		*(int*)((nint)self + 64) = _State | 1;
 	}
 
-	internal static unsafe void fya(int _Ptr)
+	internal static unsafe void Facet_Incref(int _Ptr)
 	{
 		if (_Ptr != 0)
 		{
@@ -300,7 +300,7 @@ internal partial class Module1
 	}
 
 	// std::exception: the message +4, whether it owns it +8.
-	internal static unsafe void fyg(std.exception* self)
+	internal static unsafe void StdException_Destroy(std.exception* self)
 	{
 		if (*(byte*)((nint)self + 8) != 0)
 		{
@@ -310,11 +310,11 @@ internal partial class Module1
 		*(byte*)((nint)self + 8) = 0;
 	}
 
-	internal static unsafe void fwr(std.locale.facet* self)
+	internal static unsafe void FacetBase_Destroy(std.locale.facet* self)
 	{
 	}
 
-	internal static unsafe void fyf(uint _Ptr)
+	internal static unsafe void operator_delete(uint _Ptr)
 	{
 		delete((void*)_Ptr);
 	}

@@ -18,19 +18,19 @@ internal partial class Module1
 		return (HWND__*)hWnd;
 	}
 
-	internal static unsafe int gau(DuiLib.CWindowWnd* a)
+	internal static unsafe int WindowWnd_OperatorHWND(DuiLib.CWindowWnd* a)
 	{
 		return *(int*)((nint)a + 4);
 	}
 
-	internal static unsafe int gcl(DuiLib.CWindowWnd* a)
+	internal static unsafe int WindowWnd_GetHWND(DuiLib.CWindowWnd* a)
 	{
 		return *(int*)((nint)a + 4);
 	}
 
-	internal static unsafe void gam(DuiLib.CWindowWnd* a)
+	internal static unsafe void WindowWnd_CenterWindow(DuiLib.CWindowWnd* a)
 	{
-		WindowRecord wnd = FindWindowRecord(gau(a));
+		WindowRecord wnd = FindWindowRecord(WindowWnd_OperatorHWND(a));
 		WindowRecord parent = FindWindowRecord(wnd.Parent);
 		int x = 0, y = 0, cx = 1920, cy = 1080;
 		if (parent != null)
@@ -44,18 +44,18 @@ internal partial class Module1
 		wnd.Y = y + (cy - wnd.Height) / 2;
 	}
 
-	internal static unsafe uint gal(DuiLib.CWindowWnd* a)
+	internal static unsafe uint WindowWnd_ShowModal(DuiLib.CWindowWnd* a)
 	{
-		FindWindowRecord(gau(a)).Visible = true;
-		return (uint)RunModalLoop(gcr((uint)gau(a)), 0u);
+		FindWindowRecord(WindowWnd_OperatorHWND(a)).Visible = true;
+		return (uint)RunModalLoop(Wnd_FromHandle((uint)WindowWnd_OperatorHWND(a)), 0u);
 	}
 
-	internal static int gan()
+	internal static int DPI_GetMainMonitorDPI()
 	{
 		return 96;
 	}
 
-	internal static unsafe void gao(DuiLib.CPaintManagerUI* a, int iDPI)
+	internal static unsafe void PaintManagerUI_SetDPI(DuiLib.CPaintManagerUI* a, int iDPI)
 	{
 		*(int*)((nint)a + 20) = iDPI;
 	}

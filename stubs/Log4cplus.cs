@@ -16,5 +16,5 @@ namespace log4cplus
 internal partial class Module1
 {
 	[DllImport("liblog4cplus-2.0.so.3", EntryPoint = "_ZN9log4cplus6Logger8shutdownEv")]
-	internal static extern void fzb();
+	internal static extern void Logger_Shutdown();
 }

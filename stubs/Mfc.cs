@@ -253,7 +253,7 @@ internal partial class Module1
 				DestroyWindow(hWnd);
 				return 0;
 			}
-			return gbq((CWnd*)obj);
+			return Wnd_Default((CWnd*)obj);
 		}
 		nint f = e->pfn;
 		CPoint pt;
@@ -278,11 +278,11 @@ internal partial class Module1
 			((delegate*<void*, uint, CPoint, void>)f)(obj, wParam, pt);
 			return 0;
 		case AfxSig.iWww:
-			return ((delegate*<void*, CWnd*, uint, uint, int>)f)(obj, gcr(wParam), (uint)lp & 0xFFFF, (uint)lp >> 16);
+			return ((delegate*<void*, CWnd*, uint, uint, int>)f)(obj, Wnd_FromHandle(wParam), (uint)lp & 0xFFFF, (uint)lp >> 16);
 		case AfxSig.iD:
-			return ((delegate*<void*, CDC*, int>)f)(obj, gbm((HDC__*)wParam));
+			return ((delegate*<void*, CDC*, int>)f)(obj, DC_FromHandle((HDC__*)wParam));
 		case AfxSig.hDWw:
-			return (nint)((delegate*<void*, CDC*, CWnd*, uint, HBRUSH__*>)f)(obj, gbm((HDC__*)wParam), gcr((uint)lp), Msg - 0x132);
+			return (nint)((delegate*<void*, CDC*, CWnd*, uint, HBRUSH__*>)f)(obj, DC_FromHandle((HDC__*)wParam), Wnd_FromHandle((uint)lp), Msg - 0x132);
 		case AfxSig.vwww:
 			((delegate*<void*, uint, uint, uint, void>)f)(obj, wParam, (uint)lp & 0xFFFF, (uint)lp >> 16);
 			return 0;
@@ -319,7 +319,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe int gbq(CWnd* a)
+	internal static unsafe int Wnd_Default(CWnd* a)
 	{
 		if (Afx.Current == null || Afx.Current.Count == 0)
 		{
@@ -329,12 +329,12 @@ internal partial class Module1
 		return (int)DefWindowProcW(*(int*)((nint)a + 32), m.msg, m.wParam, m.lParam);
 	}
 
-	internal static unsafe CWnd* gcr(int hWnd)
+	internal static unsafe CWnd* Wnd_FromHandle(int hWnd)
 	{
-		return gcr((uint)hWnd);
+		return Wnd_FromHandle((uint)hWnd);
 	}
 
-	internal static unsafe CWnd* gcr(uint hWnd)
+	internal static unsafe CWnd* Wnd_FromHandle(uint hWnd)
 	{
 		if (hWnd == 0)
 		{
@@ -375,7 +375,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe int evz(CDialog* a, ushort lpszTemplateName, CWnd* pParentWnd)
+	internal static unsafe int Dialog_Create(CDialog* a, ushort lpszTemplateName, CWnd* pParentWnd)
 	{
 		int hParent = (pParentWnd == null) ? 0 : *(int*)((nint)pParentWnd + 32);
 		// WS_CHILD under a parent, else WS_POPUP.
@@ -399,7 +399,7 @@ internal partial class Module1
 		}
 		else
 		{
-			gff(a);
+			Dialog_OnInitDialog(a);
 		}
 		return 1;
 	}
@@ -454,11 +454,11 @@ internal partial class Module1
 				}
 				else if (IsDialog(w))
 				{
-					r = ggm((CDialog*)obj, pMsg);
+					r = Dialog_PreTranslateMessage((CDialog*)obj, pMsg);
 				}
 				else
 				{
-					r = gbx((CWnd*)obj, pMsg);
+					r = Wnd_PreTranslateMessage((CWnd*)obj, pMsg);
 				}
 				if (r != 0)
 				{
@@ -475,19 +475,19 @@ internal partial class Module1
 		return 0;
 	}
 
-	internal static unsafe int gbe(CWnd* a, int bEnable)
+	internal static unsafe int Wnd_EnableWindow(CWnd* a, int bEnable)
 	{
 		return EnableWindow((HWND__*)(*(int*)((nint)a + 32)), bEnable);
 	}
 
 	// IsWindowEnabled.
-	internal static unsafe int gbf(CWnd* a)
+	internal static unsafe int Wnd_IsWindowEnabled(CWnd* a)
 	{
 		WindowRecord rec = FindWindowRecord(*(int*)((nint)a + 32));
 		return (rec != null && rec.Enabled) ? 1 : 0;
 	}
 
-	internal static unsafe int ggq(CWnd* a, int nCmdShow)
+	internal static unsafe int Wnd_ShowWindow(CWnd* a, int nCmdShow)
 	{
 		WindowRecord rec = FindWindowRecord(*(int*)((nint)a + 32));
 		if (rec == null)
@@ -499,7 +499,7 @@ internal partial class Module1
 		return was ? 1 : 0;
 	}
 
-	internal static unsafe void gds(CWnd* a, char* lpszString)
+	internal static unsafe void Wnd_SetWindowText(CWnd* a, char* lpszString)
 	{
 		WindowRecord rec = FindWindowRecord(*(int*)((nint)a + 32));
 		if (rec != null)
@@ -508,23 +508,23 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe int gdj(CWnd* a)
+	internal static unsafe int Wnd_GetWindowTextLength(CWnd* a)
 	{
 		WindowRecord rec = FindWindowRecord(*(int*)((nint)a + 32));
 		return (rec == null) ? 0 : rec.Text.Length;
 	}
 
-	internal static unsafe int gdv(CWnd* a)
+	internal static unsafe int Wnd_DestroyWindow(CWnd* a)
 	{
 		return DestroyWindow(*(int*)((nint)a + 32));
 	}
 
-	internal static unsafe int gbx(CWnd* a, tagMSG* pMsg)
+	internal static unsafe int Wnd_PreTranslateMessage(CWnd* a, tagMSG* pMsg)
 	{
 		return 0;
 	}
 
-	internal static unsafe int ggm(CDialog* a, tagMSG* pMsg)
+	internal static unsafe int Dialog_PreTranslateMessage(CDialog* a, tagMSG* pMsg)
 	{
 		int key = *(int*)((nint)pMsg + 8);
 		if (*(int*)((nint)pMsg + 4) == 256 && (key == 27 || key == 13))
@@ -535,45 +535,45 @@ internal partial class Module1
 		return 0;
 	}
 
-	internal static unsafe HBRUSH__* gfe(CWnd* a, CDC* pDC, CWnd* pWnd, uint nCtlColor)
+	internal static unsafe HBRUSH__* Wnd_OnCtlColor(CWnd* a, CDC* pDC, CWnd* pWnd, uint nCtlColor)
 	{
 		return (HBRUSH__*)GetStockObject(0);
 	}
 
 	// GetDlgCtrlID.
-	internal static unsafe int gfd(CWnd* pWnd)
+	internal static unsafe int Wnd_GetDlgCtrlID(CWnd* pWnd)
 	{
 		WindowRecord rec = FindWindowRecord(*(int*)((nint)pWnd + 32));
 		return (rec == null) ? 0 : rec.Id;
 	}
 
-	internal static unsafe int gff(CDialog* a)
+	internal static unsafe int Dialog_OnInitDialog(CDialog* a)
 	{
 		return 1;
 	}
 
-	internal static unsafe void ggg(CWnd* a)
+	internal static unsafe void Dialog_OnDestroy(CWnd* a)
 	{
-		gbq(a);
+		Wnd_Default(a);
 	}
 
-	internal static unsafe void gdu(CWnd* a)
+	internal static unsafe void Wnd_OnDestroy(CWnd* a)
 	{
-		gbq(a);
+		Wnd_Default(a);
 	}
 
-	internal static unsafe void ggv(CWnd* a, int nIDCtl, tagDRAWITEMSTRUCT* lpDrawItemStruct)
+	internal static unsafe void Wnd_OnDrawItem(CWnd* a, int nIDCtl, tagDRAWITEMSTRUCT* lpDrawItemStruct)
 	{
-		gbq(a);
+		Wnd_Default(a);
 	}
 
-	internal static unsafe int ggt(CWnd* a, int nBar, tagSCROLLINFO* lpScrollInfo, uint nMask)
+	internal static unsafe int Wnd_GetScrollInfo(CWnd* a, int nBar, tagSCROLLINFO* lpScrollInfo, uint nMask)
 	{
 		*(uint*)((nint)lpScrollInfo + 4) = nMask;
 		return ScrollInfo(a, (int*)lpScrollInfo, true);
 	}
 
-	internal static unsafe int ggu(CWnd* a, int nBar, tagSCROLLINFO* lpScrollInfo, int bRedraw)
+	internal static unsafe int Wnd_SetScrollInfo(CWnd* a, int nBar, tagSCROLLINFO* lpScrollInfo, int bRedraw)
 	{
 		return ScrollInfo(a, (int*)lpScrollInfo, false);
 	}
@@ -616,7 +616,7 @@ internal partial class Module1
 		return 1;
 	}
 
-	internal static unsafe int gfh(CWnd* a, char* lpszText, char* lpszCaption, uint nType)
+	internal static unsafe int Wnd_MessageBoxImpl(CWnd* a, char* lpszText, char* lpszCaption, uint nType)
 	{
 		fixed (char* title = "Message")
 		{
@@ -624,7 +624,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe int gbh(CGdiObject* a, void* hObject)
+	internal static unsafe int GdiObject_Attach(CGdiObject* a, void* hObject)
 	{
 		if (hObject == null)
 		{
@@ -638,7 +638,7 @@ internal partial class Module1
 		return 1;
 	}
 
-	internal static unsafe int gby(CGdiObject* a)
+	internal static unsafe int GdiObject_DeleteObject(CGdiObject* a)
 	{
 		int h = *(int*)((nint)a + 4);
 		if (h == 0)
@@ -653,17 +653,17 @@ internal partial class Module1
 		return DeleteObject((void*)h);
 	}
 
-	internal static unsafe int gbi(CGdiObject* a)
+	internal static unsafe int Bitmap_DeleteObject(CGdiObject* a)
 	{
-		return gby(a);
+		return GdiObject_DeleteObject(a);
 	}
 
-	internal static unsafe CGdiObject* gbj(HDC__* hDC, void* hObject)
+	internal static unsafe CGdiObject* DC_SelectGdiObject(HDC__* hDC, void* hObject)
 	{
-		return gdr((int)SelectObject(hDC, hObject));
+		return GdiObject_FromHandle((int)SelectObject(hDC, hObject));
 	}
 
-	internal static unsafe int gbk(CDC* a, HDC__* hDC)
+	internal static unsafe int DC_Attach(CDC* a, HDC__* hDC)
 	{
 		if (hDC == null)
 		{
@@ -678,22 +678,22 @@ internal partial class Module1
 		return 1;
 	}
 
-	internal static unsafe CDC* gbm(HDC__* hDC)
+	internal static unsafe CDC* DC_FromHandle(HDC__* hDC)
 	{
 		return (CDC*)FromHandle(Afx.Dc, (int)hDC, (uint)sizeof(CDC), 2);
 	}
 
-	internal static unsafe CGdiObject* gdr(HFONT__* hFont)
+	internal static unsafe CGdiObject* GdiObject_FromHandle(HFONT__* hFont)
 	{
-		return gdr((int)hFont);
+		return GdiObject_FromHandle((int)hFont);
 	}
 
-	internal static unsafe CGdiObject* gdr(int hObject)
+	internal static unsafe CGdiObject* GdiObject_FromHandle(int hObject)
 	{
 		return (CGdiObject*)FromHandle(Afx.Gdi, hObject, (uint)sizeof(CGdiObject), 1);
 	}
 
-	internal static unsafe CMenu* gfa(uint hMenu)
+	internal static unsafe CMenu* Menu_FromHandle(uint hMenu)
 	{
 		return (CMenu*)FromHandle(Afx.Menu, (int)hMenu, (uint)sizeof(CMenu), 1);
 	}
@@ -721,7 +721,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe int ggl(CMenu* a, uint hMenu)
+	internal static unsafe int Menu_Attach(CMenu* a, uint hMenu)
 	{
 		if (hMenu == 0)
 		{
@@ -736,7 +736,7 @@ internal partial class Module1
 	}
 
 	// TCITEMW: mask +0, pszText +12, iImage +20, lParam +24; sent as TCM_INSERTITEMW.
-	internal static unsafe int few(CTabCtrl* a, uint nMask, int nItem, char* lpszItem, int nImage, int lParam)
+	internal static unsafe int TabCtrl_InsertItem(CTabCtrl* a, uint nMask, int nItem, char* lpszItem, int nImage, int lParam)
 	{
 		int* item = (int*)@new(28);
 		item[0] = (int)nMask;
@@ -750,7 +750,7 @@ internal partial class Module1
 
 	// CToolTipCtrl::AddTool(pWnd, nIDText): pToolTip is the tooltip object (its window at +32). TOOLINFOW: cbSize +0,
 	// uFlags +4 (TTF_IDISHWND | TTF_SUBCLASS), hwnd +8, uId +12, hinst +32, lpszText +36 (the text's resource id).
-	internal static unsafe int gex(int pToolTip, CWnd* pWnd, uint nIDText)
+	internal static unsafe int ToolTipCtrl_AddTool(int pToolTip, CWnd* pWnd, uint nIDText)
 	{
 		int* ti = (int*)@new(48);
 		ti[0] = 44;
@@ -770,7 +770,7 @@ internal partial class Module1
 	}
 
 	// CWinApp's base member that the app hands on to: nothing to do here.
-	internal static unsafe void ggz(CWinApp* a)
+	internal static unsafe void WinApp_Destroy(CWinApp* a)
 	{
 	}
 
@@ -819,26 +819,26 @@ internal partial class Module1
 	static readonly unsafe char* s_emptyString = (char*)@new(2);
 
 	// A string holds the address of its characters (0 when empty); its length is the int just before them.
-	internal static unsafe int fzt(ATL.gr* a)
+	internal static unsafe int CString_GetLength(ATL.gr* a)
 	{
 		int p = *(int*)a;
 		return (p == 0) ? 0 : *(int*)(p - 4);
 	}
 
-	internal static unsafe char gax(ATL.gr* a, int iChar)
+	internal static unsafe char CString_GetAt(ATL.gr* a, int iChar)
 	{
-		return fzv(a)[iChar];
+		return CString_GetString(a)[iChar];
 	}
 
-	internal static unsafe char* fzv(ATL.gr* a)
+	internal static unsafe char* CString_GetString(ATL.gr* a)
 	{
 		int p = *(int*)a;
 		return (p == 0) ? s_emptyString : (char*)p;
 	}
 
-	internal static unsafe int gca(ATL.gq* a, char* psz)
+	internal static unsafe int CString_Compare(ATL.gq* a, char* psz)
 	{
-		char* p = fzv((ATL.gr*)a);
+		char* p = CString_GetString((ATL.gr*)a);
 		while (*p != 0 && *p == *psz)
 		{
 			p++;
@@ -856,7 +856,7 @@ internal partial class Module1
 		*s = 0;
 	}
 
-	internal static unsafe ATL.gq* gcx(ATL.gq* a, char* psz)
+	internal static unsafe ATL.gq* CString_Assign(ATL.gq* a, char* psz)
 	{
 		int n = 0;
 		while (psz[n] != 0)
@@ -871,12 +871,12 @@ internal partial class Module1
 		return a;
 	}
 
-	internal static unsafe ATL.gq* gcx(ATL.gq* a, ATL.gq* stringSrc)
+	internal static unsafe ATL.gq* CString_Assign(ATL.gq* a, ATL.gq* stringSrc)
 	{
-		return gcx(a, fzv((ATL.gr*)stringSrc));
+		return CString_Assign(a, CString_GetString((ATL.gr*)stringSrc));
 	}
 
-	internal static unsafe int gdx(CRuntimeClass* a, CRuntimeClass* pBaseClass)
+	internal static unsafe int RuntimeClass_IsDerivedFrom(CRuntimeClass* a, CRuntimeClass* pBaseClass)
 	{
 		for (; a != null; a = a->m_pBaseClass)
 		{
@@ -890,7 +890,7 @@ internal partial class Module1
 
 	// An in-memory archive: +24 the mode (bit 0 set: loading), +28 the current position, +32 the end of the data
 	// (32-bit arena pointers). Writing moves +28 on; reading stops at +32.
-	internal static unsafe uint geb(CArchive* a, void* lpBuf, uint nMax)
+	internal static unsafe uint Archive_Read(CArchive* a, void* lpBuf, uint nMax)
 	{
 		int cur = *(int*)((nint)a + 28);
 		uint n = Math.Min(nMax, (uint)(*(int*)((nint)a + 32) - cur));
@@ -899,30 +899,30 @@ internal partial class Module1
 		return n;
 	}
 
-	internal static unsafe void gen(CArchive* a, void* lpBuf, uint nMax)
+	internal static unsafe void Archive_Write(CArchive* a, void* lpBuf, uint nMax)
 	{
 		int cur = *(int*)((nint)a + 28);
 		Buffer.MemoryCopy(lpBuf, (void*)cur, nMax, nMax);
 		*(int*)((nint)a + 28) = cur + (int)nMax;
 	}
 
-	internal static unsafe CArchive* esy(CArchive* a, int* i)
+	internal static unsafe CArchive* Archive_ExtractLong(CArchive* a, int* i)
 	{
-		esw(a, i, 4u);
+		Archive_EnsureRead(a, i, 4u);
 		return a;
 	}
 
 	// An object goes into the archive as its address (4 bytes, 0 for none) and comes back as the same address.
-	internal static unsafe void geo(CArchive* a, CObject* pOb)
+	internal static unsafe void Archive_WriteObject(CArchive* a, CObject* pOb)
 	{
 		int p = (int)pOb;
-		gen(a, &p, 4u);
+		Archive_Write(a, &p, 4u);
 	}
 
-	internal static unsafe int gdz(CArchive* a, CRuntimeClass* pClassRefRequested)
+	internal static unsafe int Archive_ReadObject(CArchive* a, CRuntimeClass* pClassRefRequested)
 	{
 		int p;
-		esy(a, &p);
+		Archive_ExtractLong(a, &p);
 		return p;
 	}
 
@@ -956,7 +956,7 @@ internal partial class Module1
 		*(int*)((nint)a + 8) = nNewSize;
 	}
 
-	internal static unsafe void gec(CStringArray* a, int nNewSize, int nGrowBy)
+	internal static unsafe void StringArray_SetSize(CStringArray* a, int nNewSize, int nGrowBy)
 	{
 		for (int i = nNewSize; i < *(int*)((nint)a + 8); i++)
 		{
@@ -965,21 +965,21 @@ internal partial class Module1
 		ArraySetSize(a, nNewSize, nGrowBy, 4);
 	}
 
-	internal static unsafe void gdy(CStringArray* a, int nIndex, char* newElement)
+	internal static unsafe void StringArray_SetAtGrow(CStringArray* a, int nIndex, char* newElement)
 	{
 		if (nIndex >= *(int*)((nint)a + 8))
 		{
-			gec(a, nIndex + 1, -1);
+			StringArray_SetSize(a, nIndex + 1, -1);
 		}
-		gcx((ATL.gq*)(*(int*)((nint)a + 4) + nIndex * 4), newElement);
+		CString_Assign((ATL.gq*)(*(int*)((nint)a + 4) + nIndex * 4), newElement);
 	}
 
-	internal static unsafe void gek(CDWordArray* a, int nNewSize, int nGrowBy)
+	internal static unsafe void DWordArray_SetSize(CDWordArray* a, int nNewSize, int nGrowBy)
 	{
 		ArraySetSize(a, nNewSize, nGrowBy, 4);
 	}
 
-	internal static unsafe void gef(CByteArray* a, int nNewSize, int nGrowBy)
+	internal static unsafe void ByteArray_SetSize(CByteArray* a, int nNewSize, int nGrowBy)
 	{
 		ArraySetSize(a, nNewSize, nGrowBy, 1);
 	}

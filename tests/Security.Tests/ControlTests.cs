@@ -23,7 +23,7 @@ public unsafe class ControlTests
 
 	static AFX_MSGMAP* OwnerMap(CWnd* a) => AfxMessageMap((0x8001u, 0u, 0u, AfxSig.lwl, (nint)(delegate*<CWnd*, uint, int, int>)&Clicked), (0x8002u, 0u, 0u, AfxSig.lwl, (nint)(delegate*<CWnd*, uint, int, int>)&Snapshot));
 
-	// A dialog made through evz, with a class record of its own when a map is given.
+	// A dialog made through Dialog_Create, with a class record of its own when a map is given.
 	static CWnd* Dialog(bool withMap = false)
 	{
 		CWnd* d = (CWnd*)@new((uint)sizeof(CDialog));
@@ -31,7 +31,7 @@ public unsafe class ControlTests
 		{
 			*(int*)d = (int)AfxClass((nint)(delegate*<CWnd*, AFX_MSGMAP*>)&OwnerMap, 0, 0, 0, 0);
 		}
-		evz((CDialog*)d, (ushort)100, null);
+		Dialog_Create((CDialog*)d, (ushort)100, null);
 		return d;
 	}
 
@@ -61,17 +61,17 @@ public unsafe class ControlTests
 		CreateFontIndirect((CFont*)((nint)a + 148), lf);
 		CreateFontIndirect((CFont*)((nint)a + 156), lf);
 		*(int*)((nint)a + 312) = 7;
-		ere(a, -1);
+		HyperLink_SetUnderline(a, -1);
 		fixed (char* t = "link")
 		{
-			gds((CWnd*)a, t);
+			Wnd_SetWindowText((CWnd*)a, t);
 		}
-		erg(a, 1);
+		HyperLink_SetAutoSize(a, 1);
 		// A 20-pixel font's characters average 8 pixels.
 		Assert.Equal((32, 20), (rec.Width, rec.Height));
 		fixed (char* p = "mailto:someone")
 		{
-			gcx((ATL.gq*)((nint)a + 144), p);
+			CString_Assign((ATL.gq*)((nint)a + 144), p);
 		}
 		foreach (uint m in new[] { 512u, 513u, 514u })
 		{
@@ -81,12 +81,12 @@ public unsafe class ControlTests
 		PostMessageW(H(d), 512u, 0u, 0x00500050);
 		RunModalLoop(d, 0u);
 		Assert.Equal((*(int*)((nint)a + 152), 1), (s_font, s_timers));
-		Assert.Equal(1, erb(a));
+		Assert.Equal(1, HyperLink_GetVisited(a));
 		Assert.Equal((*(int*)((nint)a + 160), 0, 0), (rec.Font, rec.Timers.Count, *(int*)((nint)a + 128)));
 		WindowRecord tip = FindWindowRecord(*(int*)((nint)a + 200));
 		Assert.Equal(new[] { (uint)h }, tip.Tools);
 		Assert.Equal(275, tip.RelayedMessage);
-		erc(a, null);
+		HyperLink_SetLinkCursor(a, null);
 		Assert.NotEqual(0, *(int*)((nint)a + 164));
 		Assert.Equal(1, SendMessageW(h, 32u, (uint)h, 1));
 		DestroyWindow(a);
@@ -97,18 +97,18 @@ public unsafe class ControlTests
 	public void HyperLinkReportsAFailedOpenAndKeepsStateWithoutAWindow()
 	{
 		CHyperLink* a = (CHyperLink*)@new((uint)sizeof(CHyperLink));
-		ere(a, 1);
-		erg(a, 1);
-		Assert.Equal(1, erf(a));
+		HyperLink_SetUnderline(a, 1);
+		HyperLink_SetAutoSize(a, 1);
+		Assert.Equal(1, HyperLink_GetUnderline(a));
 		CHyperLink* b = (CHyperLink*)Bind(HyperLink_Class(), sizeof(CHyperLink), Dialog());
 		fixed (char* p = "no-such-place")
 		{
-			gcx((ATL.gq*)((nint)b + 144), p);
+			CString_Assign((ATL.gq*)((nint)b + 144), p);
 		}
 		LastBeep = 0;
 		SendMessageW(H(b), 514u, 0u, 0);
 		Assert.Equal(48u, LastBeep);
-		Assert.Equal(0, erb(b));
+		Assert.Equal(0, HyperLink_GetVisited(b));
 	}
 
 	[Fact]
@@ -124,7 +124,7 @@ public unsafe class ControlTests
 		WindowRecord tip = FindWindowRecord(*(int*)((nint)b + 208));
 		Assert.Equal(512, tip.RelayedMessage);
 		Assert.Single(tip.Tools);
-		dox(b, 1);
+		HoverButton_ActivateTooltip(b, 1);
 		Assert.True(tip.ToolActive);
 		WindowRecord rec = FindWindowRecord(h);
 		SendMessageW(h, 673u, 0u, 0);
@@ -193,10 +193,10 @@ public unsafe class ControlTests
 		SetButtonExistsAlways(e, 0);
 		fixed (char* t = "x")
 		{
-			gds((CWnd*)e, t);
+			Wnd_SetWindowText((CWnd*)e, t);
 		}
 		CWnd* owner = Dialog(true);
-		fdz((CWnd*)e, owner);
+		Wnd_SetOwner((CWnd*)e, owner);
 		SendMessageW(h, 514u, 0u, inside);
 		Assert.Equal((nint)owner, s_to);
 	}
@@ -212,21 +212,21 @@ public unsafe class ControlTests
 		*(int*)(data + 32) = 11;
 		int* ids = (int*)@new(16);
 		ids[0] = 1; ids[1] = 2; ids[2] = 3; ids[3] = 4;
-		eto(a, 2, (_COOLBUTTONBAR_DATA*)data, ids, null);
+		CoolButtonBar_Setup(a, 2, (_COOLBUTTONBAR_DATA*)data, ids, null);
 		byte* flags = (byte*)a + 124;
 		Assert.Equal(11, *(int*)(flags + 32));
 		Assert.Equal(1, flags[0]);
 		WindowRecord rec = FindWindowRecord(h);
-		etr(a, 99, 1);
+		CoolButtonBar_DeselectButton(a, 99, 1);
 		Assert.False(rec.UpdatePending);
-		ets(a, 11, 0);
-		etr(a, 10, 1);
+		CoolButtonBar_SelectButton(a, 11, 0);
+		CoolButtonBar_DeselectButton(a, 10, 1);
 		Assert.Equal(0, flags[0]);
 		Assert.Equal(1, flags[28]);
 		Assert.True(rec.UpdatePending);
-		etu(a, 0);
+		CoolButtonBar_SelectAll(a, 0);
 		Assert.Equal(1, flags[0]);
-		ett(a, 0);
+		CoolButtonBar_DeselectAll(a, 0);
 		Assert.Equal(0, flags[28]);
 		// The tooltip at +3000 is set by the bar's owner, which isn't in the files.
 		CWnd* tip = (CWnd*)@new((uint)sizeof(CToolTipCtrl));
@@ -237,7 +237,7 @@ public unsafe class ControlTests
 		Assert.NotEqual(old, *(int*)((nint)a + 2936));
 		Assert.Equal(2, FindWindowRecord(H(tip)).Tools.Count);
 		CSize* s = (CSize*)@new(8);
-		etv(a, s);
+		CoolButtonBar_GetBitmapSize(a, s);
 		Assert.Equal(*(int*)s, rec.Width);
 		Assert.Equal(*(int*)((nint)s + 4), rec.Height);
 		Assert.True(rec.ErasePending);
@@ -246,19 +246,19 @@ public unsafe class ControlTests
 	[Fact]
 	public void RegistryIsMadeByItsFactoryAndOnlyItsKindRegisters()
 	{
-		CObject* o = ery();
+		CObject* o = ARRegistry_CreateObject();
 		Assert.NotEqual(0, (nint)o);
 		// The key at +16 is set by the program's opener, which isn't in the files: HKEY_CURRENT_USER.
 		*(int*)((nint)o + 16) = unchecked((int)0x80000001);
 		fixed (char* n = "ControlTests")
 		{
-			Assert.Equal(1, esk((CARRegistry*)o, n, n));
+			Assert.Equal(1, ARRegistry_Write((CARRegistry*)o, n, n));
 		}
-		Assert.Equal(1, esq(erz()));
-		Assert.True(bvq == erz());
-		Assert.Equal(0, esq(gdl()));
-		Assert.True(bvq == erz());
-		Assert.Equal(1, esq(null));
-		Assert.True(bvq == null);
+		Assert.Equal(1, ARRegistrySP_SetRuntimeClass(ARRegistry_GetThisClass()));
+		Assert.True(s_pRegistryClass == ARRegistry_GetThisClass());
+		Assert.Equal(0, ARRegistrySP_SetRuntimeClass(EditWithButton_GetClassRecord()));
+		Assert.True(s_pRegistryClass == ARRegistry_GetThisClass());
+		Assert.Equal(1, ARRegistrySP_SetRuntimeClass(null));
+		Assert.True(s_pRegistryClass == null);
 	}
 }

@@ -45,75 +45,75 @@ public unsafe class CrtTests
 	public void NarrowStringsAssignCopyMoveAndFind()
 	{
 		std.bt* s = (std.bt*)@new(24), l = (std.bt*)@new(24), t = (std.bt*)@new(24);
-		div(s, A("hello"));
+		String_Init(s, A("hello"));
 		Assert.Equal("hello", N(s));
 		Assert.Equal(15, Cap(s));
-		Assert.True(dis(s, (sbyte*)s + 4));
-		Assert.False(dis(s, (sbyte*)s + 5));
-		div(l, A("abcdefghijklmnopqrst"));
+		Assert.True(String_Inside(s, (sbyte*)s + 4));
+		Assert.False(String_Inside(s, (sbyte*)s + 5));
+		String_Init(l, A("abcdefghijklmnopqrst"));
 		Assert.Equal("abcdefghijklmnopqrst", N(l));
 		Assert.True(Cap(l) >= 20);
 		sbyte* heap = (sbyte*)(*(int*)l);
 		// part of another string, the count clipped to what is there
-		div(t, l);
-		dit(t, l, 17u, 10u);
+		String_Init(t, l);
+		String_Assign(t, l, 17u, 10u);
 		Assert.Equal("rst", N(t));
 		// part of itself, and a pointer into itself with a count past its end
-		dit(l, l, 5u, 3u);
+		String_Assign(l, l, 5u, 3u);
 		Assert.Equal("fgh", N(l));
 		Assert.Equal((nint)heap, *(int*)l);
-		dit(l, (sbyte*)(*(int*)l) + 1, 100u);
+		String_Assign(l, (sbyte*)(*(int*)l) + 1, 100u);
 		Assert.Equal("gh", N(l));
-		dit(s, (sbyte*)s + 2, 2u);
+		String_Assign(s, (sbyte*)s + 2, 2u);
 		Assert.Equal("ll", N(s));
 		// move: a long string hands over its buffer, a short one is copied
-		div(l, A("0123456789abcdefXYZ"));
+		String_Init(l, A("0123456789abcdefXYZ"));
 		heap = (sbyte*)(*(int*)l);
-		giy(t, l);
+		String_AssignMove(t, l);
 		Assert.Equal((nint)heap, *(int*)t);
 		Assert.Equal("0123456789abcdefXYZ", N(t));
 		Assert.Equal("", N(l));
-		giy(t, s);
+		String_AssignMove(t, s);
 		Assert.Equal("ll", N(t));
 		sbyte* c = A("l");
 		sbyte* p = A("hello");
-		Assert.Equal((nint)(p + 2), (nint)dif(p, 5u, c));
-		Assert.True(dif(p, 2u, c) == null);
+		Assert.Equal((nint)(p + 2), (nint)CharTraits_Find(p, 5u, c));
+		Assert.True(CharTraits_Find(p, 2u, c) == null);
 	}
 
 	[Fact]
 	public void WideStringsAssignCompareAndMove()
 	{
 		std.bs* w = (std.bs*)@new(24), x = (std.bs*)@new(24), y = (std.bs*)@new(24);
-		deo(w, W("abc"));
+		WString_Init(w, W("abc"));
 		Assert.Equal("abc", Wd(w));
 		Assert.Equal(7, Cap(w));
-		deo(x, W("abc\u0100efghij"));
+		WString_Init(x, W("abc\u0100efghij"));
 		Assert.True(Cap(x) >= 10);
-		deo(y);
+		WString_Init(y);
 		dep(y, x);
 		Assert.Equal("abc\u0100efghij", Wd(y));
 		Assert.NotEqual(*(int*)x, *(int*)y);
 		ddi(y, w);
 		Assert.Equal("abc", Wd(y));
-		djf(y, x, 8u, 5u);
+		WString_Assign(y, x, 8u, 5u);
 		Assert.Equal("ij", Wd(y));
-		Assert.Equal(0, ddq(x, x));
-		Assert.Equal(-1, ddq(w, y));
-		Assert.Equal(1, ddq(y, w));
-		deo(y, W("ab"));
-		Assert.Equal(1, ddq(w, y));
-		Assert.Equal(-1, ddq(y, w));
-		Assert.Equal(-1, ddq(w, x));
-		Assert.Equal(1, ddq(x, w));
-		Assert.Equal(0, ddq(x, 1u, 2u, W("bc"), 2u));
-		Assert.Equal(-1, ddq(x, 9u, 5u, W("jz"), 2u));
+		Assert.Equal(0, WString_Compare(x, x));
+		Assert.Equal(-1, WString_Compare(w, y));
+		Assert.Equal(1, WString_Compare(y, w));
+		WString_Init(y, W("ab"));
+		Assert.Equal(1, WString_Compare(w, y));
+		Assert.Equal(-1, WString_Compare(y, w));
+		Assert.Equal(-1, WString_Compare(w, x));
+		Assert.Equal(1, WString_Compare(x, w));
+		Assert.Equal(0, WString_Compare(x, 1u, 2u, W("bc"), 2u));
+		Assert.Equal(-1, WString_Compare(x, 9u, 5u, W("jz"), 2u));
 		int heap = *(int*)x;
-		gjb(y, x);
+		WString_AssignMove(y, x);
 		Assert.Equal(heap, *(int*)y);
 		Assert.Equal("abc\u0100efghij", Wd(y));
 		Assert.Equal("", Wd(x));
-		gjb(x, w);
+		WString_AssignMove(x, w);
 		Assert.Equal("abc", Wd(x));
 	}
 
@@ -122,7 +122,7 @@ public unsafe class CrtTests
 	{
 		std.bz* b = (std.bz*)@new(68);
 		std.bs* s = (std.bs*)@new(24);
-		deo(s, W("abcdefghij"));
+		WString_Init(s, W("abcdefghij"));
 		StringBuf_SetString(b, s);
 		char* p = (char*)(*(int*)((nint)b + 8));
 		Assert.NotEqual(*(int*)s, (int)p);
@@ -130,12 +130,12 @@ public unsafe class CrtTests
 		Assert.Equal((int)p, *(int*)((nint)b + 24));
 		Assert.Equal(10, *(int*)((nint)b + 40));
 		Assert.Equal(1, *(int*)((nint)b + 64) & 1);
-		deo(s, W("xy"));
+		WString_Init(s, W("xy"));
 		StringBuf_SetString(b, s);
 		p = (char*)(*(int*)((nint)b + 8));
 		Assert.Equal("xy", new string(p, 0, 2));
 		Assert.Equal(2, *(int*)((nint)b + 40));
-		deo(s);
+		WString_Init(s);
 		StringBuf_SetString(b, s);
 		Assert.Equal(0, *(int*)((nint)b + 8));
 		Assert.Equal(0, *(int*)((nint)b + 64));
@@ -145,19 +145,19 @@ public unsafe class CrtTests
 	public void StringsThrowPastTheSizeAndTheLimit()
 	{
 		std.bt* s = (std.bt*)@new(24), t = (std.bt*)@new(24);
-		div(s, A("abc"));
-		div(t, A("xy"));
-		dit(t, s, 3u, 1u);
+		String_Init(s, A("abc"));
+		String_Init(t, A("xy"));
+		String_Assign(t, s, 3u, 1u);
 		Assert.Equal("", N(t));
-		Assert.Throws<std.out_of_range>(() => dit(t, s, 4u, 0u));
-		Assert.Throws<std.length_error>(() => dit(s, A("z"), uint.MaxValue));
+		Assert.Throws<std.out_of_range>(() => String_Assign(t, s, 4u, 0u));
+		Assert.Throws<std.length_error>(() => String_Assign(s, A("z"), uint.MaxValue));
 		Assert.Equal("abc", N(s));
 		std.bs* w = (std.bs*)@new(24), v = (std.bs*)@new(24);
-		deo(w, W("abc"));
-		deo(v);
-		Assert.Throws<std.out_of_range>(() => djf(v, w, 4u, 0u));
-		Assert.Throws<std.out_of_range>(() => ddq(w, 4u, 0u, W(""), 0u));
-		Assert.Throws<std.length_error>(() => djf(w, W("z"), 2147483647u));
+		WString_Init(w, W("abc"));
+		WString_Init(v);
+		Assert.Throws<std.out_of_range>(() => WString_Assign(v, w, 4u, 0u));
+		Assert.Throws<std.out_of_range>(() => WString_Compare(w, 4u, 0u, W(""), 0u));
+		Assert.Throws<std.length_error>(() => WString_Assign(w, W("z"), 2147483647u));
 		Assert.Equal("abc", Wd(w));
 	}
 
@@ -197,10 +197,10 @@ public unsafe class CrtTests
 		Assert.InRange(*(long*)c, DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 2, DateTimeOffset.UtcNow.ToUnixTimeSeconds());
 		long* t = (long*)@new(8);
 		*t = 951825600;
-		int* tm = (int*)diw(t);
+		int* tm = (int*)localtime(t);
 		DateTime d = DateTimeOffset.FromUnixTimeSeconds(*t).LocalDateTime;
 		Assert.Equal(new[] { d.Second, d.Minute, d.Hour, d.Day, d.Month - 1, d.Year - 1900, (int)d.DayOfWeek, d.DayOfYear - 1 }, new Span<int>(tm, 8).ToArray());
 		*t = -1;
-		Assert.True(diw(t) == null);
+		Assert.True(localtime(t) == null);
 	}
 }

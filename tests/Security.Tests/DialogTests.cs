@@ -26,12 +26,12 @@ public unsafe class DialogTests
 
 	static WindowRecord R(void* o, int off = 0) => FindWindowRecord(H(o, off));
 
-	// A dialog as the program makes one: its class record in the first four bytes, then evz.
+	// A dialog as the program makes one: its class record in the first four bytes, then Dialog_Create.
 	static void* Dlg(int size, AFX_CLASSINFO* c, void* parent = null)
 	{
 		void* d = @new((uint)size);
 		*(int*)d = (int)c;
-		evz((CDialog*)d, 0u, (CWnd*)parent);
+		Dialog_Create((CDialog*)d, 0u, (CWnd*)parent);
 		return d;
 	}
 
@@ -67,8 +67,8 @@ public unsafe class DialogTests
 	public void StartMakesMainDialogAndMainUiAndReturns()
 	{
 		Assert.Equal(0, Main());
-		WindowRecord ui = FindWindowRecord(gcl((DuiLib.CWindowWnd*)g_pMainDlgUI));
-		CWnd* dlg = gcr(ui.Parent);
+		WindowRecord ui = FindWindowRecord(WindowWnd_GetHWND((DuiLib.CWindowWnd*)g_pMainDlgUI));
+		CWnd* dlg = Wnd_FromHandle(ui.Parent);
 		Assert.Equal((int)MainDlg_Class(), *(int*)dlg);
 		Assert.Equal(1159, R(dlg, 152).Id);
 		Assert.Equal(1004, R(dlg, 3188).Id);
@@ -80,11 +80,11 @@ public unsafe class DialogTests
 	{
 		CStarPdfWatermarkDlg* d = MainDlg();
 		CMainDlgUI* ui = g_pMainDlgUI;
-		dro(ui);
+		MainDlgUI_BeginWatermark(ui);
 		*(int*)((nint)ui + 1896) = -1;
 		WaitForSingleObject(CreateThread(null, 0u, &ProcessWatermarkProc, d, 0u, null), 5000u);
 		Assert.Equal(0, *(int*)((nint)ui + 1896));
-		Assert.Empty(FindWindowRecord(gcl((DuiLib.CWindowWnd*)ui)).Timers);
+		Assert.Empty(FindWindowRecord(WindowWnd_GetHWND((DuiLib.CWindowWnd*)ui)).Timers);
 		Assert.False(*(bool*)((nint)ui + 1892));
 		tagMSG* m = (tagMSG*)@new(28);
 		long end = Environment.TickCount64 + 3000;
@@ -167,7 +167,7 @@ public unsafe class DialogTests
 		Cmd(p, 32775u);
 		Assert.Equal(32775, *(int*)((nint)g_CpTextEditTempDlg + 152));
 		CMenu* menu = (CMenu*)@new(8);
-		Assert.Equal(1, fdv(menu, 130u));
+		Assert.Equal(1, Menu_LoadMenu(menu, 130u));
 		Assert.NotEqual(0, *(int*)((nint)menu + 4));
 		Swallows(sizeof(CEditTempImgDlg), EditTempImgDlg_Class());
 	}
@@ -204,7 +204,7 @@ public unsafe class DialogTests
 		Assert.Equal(H(d), R(page).Parent);
 		Assert.True(R(page).Visible);
 		Assert.Equal((int)page, *(int*)((nint)d + 1112));
-		ggq((CWnd*)page, 0);
+		Wnd_ShowWindow((CWnd*)page, 0);
 		TabCtrl_SetCurFocus((CTabCtrl*)((nint)d + 152), 2);
 		Notify(d, 1027u, -551);
 		Assert.False(R(page).Visible);
@@ -231,9 +231,9 @@ public unsafe class DialogTests
 			*(int*)d = (int)c;
 			fixed (char* s = "Layer 2")
 			{
-				gcx((ATL.gq*)((nint)d + 264), s);
+				CString_Assign((ATL.gq*)((nint)d + 264), s);
 			}
-			evz((CDialog*)d, 0u, null);
+			Dialog_Create((CDialog*)d, 0u, null);
 			Assert.Equal("Layer 2", R(d).Text);
 			Assert.Equal(1, R(d, 148).Id);
 		}
@@ -248,7 +248,7 @@ public unsafe class DialogTests
 		Assert.NotEqual(0, *(int*)((nint)d + 616));
 		fixed (char* s = "text")
 		{
-			Assert.Equal(1, ewc((CWnd*)d, s, null, 0u));
+			Assert.Equal(1, Wnd_MessageBox((CWnd*)d, s, null, 0u));
 		}
 		DestroyWindow(H(d));
 		Assert.Equal(0, *(int*)((nint)d + 616));

@@ -40,10 +40,10 @@ public unsafe class GdiplusTests
 		ShutdownLog4cplus();
 		std.fv* a = (std.fv*)@new(4);
 		std.fv* b = (std.fv*)@new(4);
-		dln(a, (log4cplus.Layout*)0x1234);
-		dln(b, a);
+		AutoPtr_Init(a, (log4cplus.Layout*)0x1234);
+		AutoPtr_Init(b, a);
 		Assert.Equal(0, *(int*)a);
-		Assert.Equal(0x1234, (int)dlw(b));
+		Assert.Equal(0x1234, (int)AutoPtr_Release(b));
 		Assert.Equal(0, *(int*)b);
 	}
 

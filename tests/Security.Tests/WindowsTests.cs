@@ -45,19 +45,19 @@ public unsafe class WindowsTests
 	[Fact]
 	public void RegistryWrapper()
 	{
-		CARRegistry* reg = (CARRegistry*)ery();
+		CARRegistry* reg = (CARRegistry*)ARRegistry_CreateObject();
 		// +16, the open key, is set by the program's opener (not in the files).
 		*(int*)((nint)reg + 16) = unchecked((int)0x80000001);
 		char* name = W("Name");
-		Assert.Equal((1, 1), (esk(reg, name, W("abc")), esg(reg, name)));
+		Assert.Equal((1, 1), (ARRegistry_Write(reg, name, W("abc")), ARRegistry_VerifyValue(reg, name)));
 		uint type, size = 8;
 		char* data = (char*)@new(8);
 		Assert.Equal((0, 1u, "abc"), (RegQueryValueExW(I(reg, 16), name, null, &type, (byte*)data, &size), type, new string(data)));
 		byte* bin = (byte*)@new(3);
-		Assert.Equal((1, 3, 3), (esk(reg, W("Bin"), bin, 3), I(reg, 8), I(reg, 12)));
-		Assert.Equal((1, 0, 2), (esm(reg, name), esm(reg, name), I(reg, 4)));
+		Assert.Equal((1, 3, 3), (ARRegistry_Write(reg, W("Bin"), bin, 3), I(reg, 8), I(reg, 12)));
+		Assert.Equal((1, 0, 2), (ARRegistry_DeleteValue(reg, name), ARRegistry_DeleteValue(reg, name), I(reg, 4)));
 		*(int*)((nint)reg + 28) = 1;
-		Assert.Equal((0, 0, 0), (esk(reg, name, W("x")), esk(reg, name, bin, 3), esg(reg, name)));
+		Assert.Equal((0, 0, 0), (ARRegistry_Write(reg, name, W("x")), ARRegistry_Write(reg, name, bin, 3), ARRegistry_VerifyValue(reg, name)));
 	}
 
 	static uint Reader(void* self)
@@ -102,13 +102,13 @@ public unsafe class WindowsTests
 	{
 		CRedirector* r = Redirector(&Reader, out Process child, out AnonymousPipeServerStream pipe);
 		int thread = I(r, 4);
-		Assert.Equal(258, doj(r, 20));
-		doe(r);
+		Assert.Equal(258, Redirector_WaitForThread(r, 20));
+		Redirector_Close(r);
 		AssertClosed(r, child, pipe);
 		Assert.Equal((0, 0xFFFFFFFFu), (CloseHandle((void*)thread), WaitForSingleObject((void*)thread, 0)));
 		r = Redirector(&Stuck, out child, out pipe);
 		Stopwatch watch = Stopwatch.StartNew();
-		doe(r);
+		Redirector_Close(r);
 		Assert.InRange(watch.ElapsedMilliseconds, 4900, 9000);
 		AssertClosed(r, child, pipe);
 		s_hold.Set();
@@ -140,12 +140,12 @@ public unsafe class WindowsTests
 	public void DrawingWrappers()
 	{
 		CDC* dc = (CDC*)@new(16);
-		dpl(dc, null);
-		Assert.Equal((0, 1, 0), (dpg(dc, 0, 0, 8, 8, null, 0, 0, 0xCC0020u), dpg(dc, 0, 0, 8, 8, null, 0, 0, 0xF00021u), dpg((CDC*)@new(16), 0, 0, 8, 8, dc, 0, 0, 0xCC0020u)));
+		DC_CreateCompatibleDC(dc, null);
+		Assert.Equal((0, 1, 0), (DC_BitBlt(dc, 0, 0, 8, 8, null, 0, 0, 0xCC0020u), DC_BitBlt(dc, 0, 0, 8, 8, null, 0, 0, 0xF00021u), DC_BitBlt((CDC*)@new(16), 0, 0, 8, 8, dc, 0, 0, 0xCC0020u)));
 		Assert.Equal((1, 1, 0), (StretchBlt(dc, 0, 0, 8, 8, dc, 0, 0, 4, 4, 0xCC0020u), DC_DrawIcon(dc, 0, 0, WinApp_LoadIcon(null, 128)), DC_DrawIcon(dc, 0, 0, null)));
 		CFont* font = (CFont*)@new(8);
 		tagLOGFONTW* lf = (tagLOGFONTW*)@new(92);
-		Assert.Equal((1, 92), (CreateFont(font, -12, 0, 0, 0, 700, 0, 1, 0, 0, 0, 0, 0, 0, W("Tahoma")), ers(font, lf)));
+		Assert.Equal((1, 92), (CreateFont(font, -12, 0, 0, 0, 700, 0, 1, 0, 0, 0, 0, 0, 0, W("Tahoma")), Font_GetLogFont(font, lf)));
 		Assert.Equal((-12, 700, 1, "Tahoma"), (I(lf, 0), I(lf, 16), ((byte*)lf)[21], new string((char*)((nint)lf + 28))));
 		CFont* copy = (CFont*)@new(8);
 		Assert.Equal(1, CreateFontIndirect(copy, lf));
@@ -156,10 +156,10 @@ public unsafe class WindowsTests
 		Assert.Equal(1, LoadBitmap(bmp, 0x10065));
 		LoadBitmap(other, 0x66);
 		tagBITMAP* bm = (tagBITMAP*)@new(24);
-		Assert.Equal((24, 16, 16, 32), (dpf(bmp, bm), I(bm, 4), I(bm, 8), (int)((ushort*)bm)[9]));
-		Assert.True(dpj(dc, bmp) == null && I(dpj(dc, other), 4) == I(bmp, 4));
+		Assert.Equal((24, 16, 16, 32), (Bitmap_GetBitmap(bmp, bm), I(bm, 4), I(bm, 8), (int)((ushort*)bm)[9]));
+		Assert.True(DC_SelectObject(dc, bmp) == null && I(DC_SelectObject(dc, other), 4) == I(bmp, 4));
 		int h = I(bmp, 4);
-		gby((CGdiObject*)bmp);
+		GdiObject_DeleteObject((CGdiObject*)bmp);
 		Assert.Equal(0, GetObject((void*)h, 24, bm));
 	}
 
@@ -167,20 +167,20 @@ public unsafe class WindowsTests
 	public void MenusAndRectangles()
 	{
 		CMenu* menu = (CMenu*)@new(8), sub = (CMenu*)@new(8);
-		fdv(menu, 0x10080);
-		fdv(sub, 0x81);
-		Assert.Equal((0, 1), (evb(menu), Menu_AppendMenu(menu, 0, 100, W("Open"))));
+		Menu_LoadMenu(menu, 0x10080);
+		Menu_LoadMenu(sub, 0x81);
+		Assert.Equal((0, 1), (Menu_GetMenuItemCount(menu), Menu_AppendMenu(menu, 0, 100, W("Open"))));
 		Menu_AppendMenu(sub, 0, 200, W("Inner"));
 		Assert.Equal(1, Menu_AppendMenu(menu, 0x10, (uint)I(sub, 4), W("More")));
-		Assert.Equal(2, evb(menu));
-		Assert.Equal((100u, 0xFFFFFFFFu, 0xFFFFFFFFu, 0x110u), (eva(menu, 0), eva(menu, 1), eva(menu, 5), GetMenuState(menu, 1, 0x400)));
-		Assert.Equal(I(sub, 4), I(eux(menu, 1), 4));
-		Assert.Equal((0u, 8u, 8u, 0xFFFFFFFFu), (euy(menu, 200, 8), GetMenuState(menu, 200, 0), euy(menu, 200, 0), euy(menu, 999, 8)));
-		Assert.Equal((1, 101u, 0), (euz(menu, 0, 0x400, 101, W("Close")), eva(menu, 0), euz(menu, 9, 0x400, 102, W("No"))));
+		Assert.Equal(2, Menu_GetMenuItemCount(menu));
+		Assert.Equal((100u, 0xFFFFFFFFu, 0xFFFFFFFFu, 0x110u), (Menu_GetMenuItemID(menu, 0), Menu_GetMenuItemID(menu, 1), Menu_GetMenuItemID(menu, 5), GetMenuState(menu, 1, 0x400)));
+		Assert.Equal(I(sub, 4), I(Menu_GetSubMenu(menu, 1), 4));
+		Assert.Equal((0u, 8u, 8u, 0xFFFFFFFFu), (Menu_CheckMenuItem(menu, 200, 8), GetMenuState(menu, 200, 0), Menu_CheckMenuItem(menu, 200, 0), Menu_CheckMenuItem(menu, 999, 8)));
+		Assert.Equal((1, 101u, 0), (Menu_ModifyMenu(menu, 0, 0x400, 101, W("Close")), Menu_GetMenuItemID(menu, 0), Menu_ModifyMenu(menu, 9, 0x400, 102, W("No"))));
 		CRect* r = (CRect*)@new(16), r2 = (CRect*)@new(16);
 		SetRect(r, 10, 20, 30, 60);
 		Assert.Equal((20, 40), (Width(r), Height(r)));
-		ern(r, 2, 3);
+		Rect_DeflateRect(r, 2, 3);
 		CopyRect(r2, (tagRECT*)r);
 		Assert.Equal(1, RectEquals(r, (tagRECT*)r2));
 		Assert.Equal((12, 23, 28, 57), R(r2));
@@ -195,25 +195,25 @@ public unsafe class WindowsTests
 		CWnd* top = Window(0, 0, 100, 50, 400, 300), other = Window(0, 0, 0, 0, 10, 10), child = Window(I(top, 32), 0x40000000u, 10, 20, 80, 30);
 		int hChild = I(child, 32);
 		tagRECT* r = (tagRECT*)@new(16);
-		ero(child, r);
+		Wnd_GetWindowRect(child, r);
 		Assert.Equal((110, 70, 190, 100), R(r));
-		dpp(child, r);
+		Wnd_GetClientRect(child, r);
 		Assert.Equal((0, 0, 80, 30), R(r));
 		tagPOINT* p = (tagPOINT*)@new(8);
 		*p = Pt(115, 75);
 		ScreenToClient(child, p);
 		Assert.Equal((5, 5), (I(p, 0), I(p, 4)));
 		Assert.Equal(I(top, 32), I(GetParent(child), 32));
-		fdz(child, other);
+		Wnd_SetOwner(child, other);
 		Assert.Equal(I(other, 32), I(GetOwner(child), 32));
-		Assert.True(euj(child) == null && I(euj(top), 32) == hChild);
+		Assert.True(Wnd_SetCapture(child) == null && I(Wnd_SetCapture(top), 32) == hChild);
 		OutputPreviewDlg_OnLButtonUp((COutputPreviewDlg*)top, 0, default);
 		Assert.True(Wnd_GetCapture() == null);
 		Assert.Equal((0, 7), ((int)Wnd_SetIcon(top, (HICON__*)7, 1), (int)Wnd_SetIcon(top, (HICON__*)8, 1)));
 		Assert.Equal(I(Wnd_GetSystemMenu(top, 0), 4), I(Wnd_GetSystemMenu(top, 0), 4));
-		dpz(child);
+		Wnd_Disable(child);
 		bool enabled = FindWindowRecord(hChild).Enabled;
-		dqa(child);
+		Wnd_Enable(child);
 		Assert.Equal((false, true), (enabled, FindWindowRecord(hChild).Enabled));
 		Assert.Equal((0, 5), (ScrollBar_SetScrollPos((CScrollBar*)child, 5, 1), ScrollBar_SetScrollPos((CScrollBar*)child, 7, 1)));
 		Assert.Equal(1, Wnd_PostMessage(child, 5037, 1, 2));
