@@ -115,7 +115,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static TextDesigner.m.__l8.stBezier* InitBezier(TextDesigner.m.__l8.stBezier* _this)
+	internal unsafe static TextDesigner.stBezier* InitBezier(TextDesigner.stBezier* _this)
 	{
 		*((float*)_this + 1) = 0f;
 		*(float*)_this = 0f;
@@ -128,7 +128,7 @@ internal partial class Module1
 		return _this;
 	}
 
-	internal unsafe static TextDesigner.m.__l8.stStart* InitStart(TextDesigner.m.__l8.stStart* _this)
+	internal unsafe static TextDesigner.stStart* InitStart(TextDesigner.stStart* _this)
 	{
 		*((float*)_this + 1) = 0f;
 		*(float*)_this = 0f;
@@ -655,9 +655,9 @@ internal partial class Module1
 		return _this;
 	}
 
-	internal unsafe static void SetTitle(CFolderDlg* _this, ATL.gq* Title)
+	internal unsafe static void SetTitle(CFolderDlg* _this, ATL.CStringT* Title)
 	{
-		CString_Assign((ATL.gq*)((byte*)_this + 12), Title);
+		CString_Assign((ATL.CStringT*)((byte*)_this + 12), Title);
 	}
 
 	internal unsafe static HWND__* GetSafeHwnd(CWnd* _this)
@@ -1096,7 +1096,7 @@ internal partial class Module1
 	{
 		*((int*)_this + 32) = 0;
 		int succeeded;
-		int hinst = HyperLink_GotoURL(_this, CString_GetString((ATL.gr*)((int*)_this + 36)), 5);
+		int hinst = HyperLink_GotoURL(_this, CString_GetString((ATL.CSimpleStringT*)((int*)_this + 36)), 5);
 		// Results above 32 count as success. Anything 32 or below is passed to HyperLink_ReportError as it is, after
 		// an exclamation beep (48).
 		if (hinst > 32)

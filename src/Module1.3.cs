@@ -677,11 +677,11 @@ internal partial class Module1
 	}
 
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-	internal static unsafe bool CString_NotEquals(ATL.gq* str1, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U2)] char ch2)
+	internal static unsafe bool CString_NotEquals(ATL.CStringT* str1, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U2)] char ch2)
 	{
 		// True unless the string is exactly the single character ch2. An empty or longer string is
 		// always true.
-		return CString_GetLength((ATL.gr*)str1) != 1 || CString_GetAt((ATL.gr*)str1, 0) != ch2;
+		return CString_GetLength((ATL.CSimpleStringT*)str1) != 1 || CString_GetAt((ATL.CSimpleStringT*)str1, 0) != ch2;
 	}
 
 	internal static unsafe void AddNewLayerDlg_DoDataExchange(CAddNewLayerDlg* a, CDataExchange* pDX)
@@ -697,7 +697,7 @@ internal partial class Module1
 	internal static unsafe int AddNewLayerDlg_OnInitDialog(CAddNewLayerDlg* a)
 	{
 		Dialog_OnInitDialog((CDialog*)a);
-		Wnd_SetWindowText((CWnd*)a, CString_GetString((ATL.gr*)((nint)a + 264)));
+		Wnd_SetWindowText((CWnd*)a, CString_GetString((ATL.CSimpleStringT*)((nint)a + 264)));
 		return 1;
 	}
 
@@ -717,11 +717,11 @@ internal partial class Module1
 		return Dialog_Create(a, (ushort)nIDTemplate, pParentWnd);
 	}
 
-	internal static unsafe ATL.gq* StringArray_GetAt(CStringArray* a, int nIndex)
+	internal static unsafe ATL.CStringT* StringArray_GetAt(CStringArray* a, int nIndex)
 	{
 		if (nIndex >= 0 && nIndex < *(int*)((nint)a + 8))
 		{
-			return (ATL.gq*)(nIndex * 4 + *(int*)((nint)a + 4));
+			return (ATL.CStringT*)(nIndex * 4 + *(int*)((nint)a + 4));
 		}
 		AfxThrowInvalidArgException();
 		return null;
@@ -750,7 +750,7 @@ internal partial class Module1
 	internal static unsafe int AddNewTempDlg_OnInitDialog(CAddNewTempDlg* a)
 	{
 		Dialog_OnInitDialog((CDialog*)a);
-		Wnd_SetWindowText((CWnd*)a, CString_GetString((ATL.gr*)((nint)a + 264)));
+		Wnd_SetWindowText((CWnd*)a, CString_GetString((ATL.CSimpleStringT*)((nint)a + 264)));
 		return 1;
 	}
 

@@ -144,14 +144,14 @@ internal partial class Module1
     /// The vector holds three raw pointers: begin at 0, end at 4 and capacity end at 8. All three
     /// zero means an empty vector that owns no storage.
     /// </summary>
-    internal static unsafe std.su* ControlVector_Init(std.su* self)
+    internal static unsafe std.vector* ControlVector_Init(std.vector* self)
     {
         *(int*)self = 0;
         *(int*)((nint)self + 4) = 0;
         *(int*)((nint)self + 8) = 0;
         return self;
     }
-    internal static unsafe void ControlVector_Destroy(std.su* self)
+    internal static unsafe void ControlVector_Destroy(std.vector* self)
     {
         // Storage is freed only when begin is non-null. The pointers are then zeroed in every
         // case, so destroying the same vector twice frees nothing twice.
@@ -164,23 +164,23 @@ internal partial class Module1
         *(int*)((nint)self + 4) = 0;
         *(int*)((nint)self + 8) = 0;
     }
-    internal static unsafe std.sv* ControlVector_Begin(std.su* self, std.sv* result)
+    internal static unsafe std.vector.iterator* ControlVector_Begin(std.vector* self, std.vector.iterator* result)
     {
         *(int*)result = *(int*)self;
         return result;
     }
-    internal static unsafe std.sv* ControlVector_End(std.su* self, std.sv* result)
+    internal static unsafe std.vector.iterator* ControlVector_End(std.vector* self, std.vector.iterator* result)
     {
         *(int*)result = *(int*)((nint)self + 4);
         return result;
     }
-    internal static unsafe uint ControlVector_Size(std.su* self)
+    internal static unsafe uint ControlVector_Size(std.vector* self)
     {
         // Elements are 4-byte pointers, so the byte distance is shifted right by 2. For example,
         // begin 0x1000 and end 0x100C give 3 elements.
         return (uint)(*(int*)((nint)self + 4) - *(int*)self >> 2);
     }
-    internal static unsafe void ControlVector_PushBack(std.su* self, tagCONTROL** _Val)
+    internal static unsafe void ControlVector_PushBack(std.vector* self, tagCONTROL** _Val)
     {
         uint num = (uint)(*(int*)((nint)self + 4));
         int num2;
@@ -207,7 +207,7 @@ internal partial class Module1
             }
             // The new element is written at the current end, and the end pointer advances by one
             // 4-byte slot.
-            ControlAllocator_ConstructCopy((std.sw*)((nint)self + 12), (tagCONTROL**)(*(int*)((nint)self + 4)), (tagCONTROL**)((int)(num3 * 4u) + *(int*)self));
+            ControlAllocator_ConstructCopy((std.vector.allocator_type*)((nint)self + 12), (tagCONTROL**)(*(int*)((nint)self + 4)), (tagCONTROL**)((int)(num3 * 4u) + *(int*)self));
             *(int*)((nint)self + 4) = *(int*)((nint)self + 4) + 4;
         }
         else
@@ -216,29 +216,29 @@ internal partial class Module1
             {
                 ControlVector_Reserve(self, 1u);
             }
-            ControlAllocator_ConstructMove((std.sw*)((nint)self + 12), (tagCONTROL**)(*(int*)((nint)self + 4)), _Val);
+            ControlAllocator_ConstructMove((std.vector.allocator_type*)((nint)self + 12), (tagCONTROL**)(*(int*)((nint)self + 4)), _Val);
             *(int*)((nint)self + 4) = *(int*)((nint)self + 4) + 4;
         }
     }
-    internal static unsafe std.sv* ControlIterator_Init(std.sv* self)
+    internal static unsafe std.vector.iterator* ControlIterator_Init(std.vector.iterator* self)
     {
         *(int*)self = 0;
         return self;
     }
-    internal static unsafe tagCONTROL** ControlIterator_Get(std.sv* self)
+    internal static unsafe tagCONTROL** ControlIterator_Get(std.vector.iterator* self)
     {
         return (tagCONTROL**)(*(int*)self);
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static unsafe bool ConstControlIterator_NotEquals(std.st* self, std.st* _Right)
+    internal static unsafe bool ConstControlIterator_NotEquals(std.vector.const_iterator* self, std.vector.const_iterator* _Right)
     {
         return (byte)((byte)(*(int*)self == *(int*)_Right ? 1 : 0) == 0 ? 1 : 0) != 0;
     }
-    internal static unsafe void ControlVector_OrphanRange(std.su* self, tagCONTROL** _First, tagCONTROL** _Last)
+    internal static unsafe void ControlVector_OrphanRange(std.vector* self, tagCONTROL** _First, tagCONTROL** _Last)
     {
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static unsafe bool ControlVector_Inside(std.su* self, tagCONTROL** _Ptr)
+    internal static unsafe bool ControlVector_Inside(std.vector* self, tagCONTROL** _Ptr)
     {
         int num;
         // The range is half-open: begin is inside and end is not. An empty vector with both
@@ -253,7 +253,7 @@ internal partial class Module1
         }
         return (byte)num != 0;
     }
-    internal static unsafe void ControlVector_Tidy(std.su* self)
+    internal static unsafe void ControlVector_Tidy(std.vector* self)
     {
         // This does the same as ControlVector_Destroy. It leaves all three pointers zero, so the
         // vector is reusable as empty.
@@ -266,63 +266,63 @@ internal partial class Module1
         *(int*)((nint)self + 4) = 0;
         *(int*)((nint)self + 8) = 0;
     }
-    internal static unsafe void ControlVector_DestroyRange(std.su* self, tagCONTROL** first, tagCONTROL** last)
+    internal static unsafe void ControlVector_DestroyRange(std.vector* self, tagCONTROL** first, tagCONTROL** last)
     {
     }
-    internal static unsafe std.sy* VectorValue_Init(std.sy* self, std.sw* _Al)
+    internal static unsafe std._Vector_val* VectorValue_Init(std._Vector_val* self, std.vector.allocator_type* _Al)
     {
         *(int*)self = 0;
         *(int*)((nint)self + 4) = 0;
         *(int*)((nint)self + 8) = 0;
         return self;
     }
-    internal static unsafe void VectorValue_Destroy(std.sy* self)
+    internal static unsafe void VectorValue_Destroy(std._Vector_val* self)
     {
     }
-    internal static unsafe std.sw* ControlAllocator_Init(std.sw* self)
+    internal static unsafe std.vector.allocator_type* ControlAllocator_Init(std.vector.allocator_type* self)
     {
         return self;
     }
     [System.Runtime.CompilerServices.SpecialName]
-    internal static unsafe std.sw* ControlAllocator_Init(std.sw* self, std.sw* other)
+    internal static unsafe std.vector.allocator_type* ControlAllocator_Init(std.vector.allocator_type* self, std.vector.allocator_type* other)
     {
         return self;
     }
-    internal static unsafe std.sv* ControlIterator_Init(std.sv* self, tagCONTROL** _Parg, std._Container_base0* _Pvector)
+    internal static unsafe std.vector.iterator* ControlIterator_Init(std.vector.iterator* self, tagCONTROL** _Parg, std._Container_base0* _Pvector)
     {
         *(tagCONTROL***)self = _Parg;
         return self;
     }
-    internal static unsafe std.sv* ControlIterator_Increment(std.sv* self)
+    internal static unsafe std.vector.iterator* ControlIterator_Increment(std.vector.iterator* self)
     {
         *(int*)self = *(int*)self + 4;
         return self;
     }
-    internal static unsafe std.st* ConstControlIterator_Init(std.st* self)
+    internal static unsafe std.vector.const_iterator* ConstControlIterator_Init(std.vector.const_iterator* self)
     {
         *(int*)self = 0;
         return self;
     }
-    internal static unsafe tagCONTROL** ConstControlIterator_Get(std.st* self)
+    internal static unsafe tagCONTROL** ConstControlIterator_Get(std.vector.const_iterator* self)
     {
         return (tagCONTROL**)(*(int*)self);
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static unsafe bool ConstControlIterator_Equals(std.st* self, std.st* _Right)
+    internal static unsafe bool ConstControlIterator_Equals(std.vector.const_iterator* self, std.vector.const_iterator* _Right)
     {
         return (byte)(*(int*)self == *(int*)_Right ? 1 : 0) != 0;
     }
-    internal static unsafe uint ControlVector_Capacity(std.su* self)
+    internal static unsafe uint ControlVector_Capacity(std.vector* self)
     {
         return (uint)(*(int*)((nint)self + 8) - *(int*)self >> 2);
     }
-    internal static unsafe uint ControlVector_MaxSize(std.su* self)
+    internal static unsafe uint ControlVector_MaxSize(std.vector* self)
     {
         // 1073741823 is 2^30 - 1. That many 4-byte pointers fill just under 4 GiB, the whole
         // 32-bit address space.
         return 1073741823u;
     }
-    internal static unsafe uint ControlVector_GrowTo(std.su* self, uint _Count)
+    internal static unsafe uint ControlVector_GrowTo(std.vector* self, uint _Count)
     {
         uint num;
         // Capacity grows by half again. A capacity of 10 gives 15, and a capacity of 0 gives 0, so
@@ -347,28 +347,28 @@ internal partial class Module1
         }
         return num4;
     }
-    internal static unsafe void ControlAllocator_Deallocate(std.sw* self, tagCONTROL** _Ptr, uint count)
+    internal static unsafe void ControlAllocator_Deallocate(std.vector.allocator_type* self, tagCONTROL** _Ptr, uint count)
     {
         delete((void*)_Ptr);
     }
-    internal static unsafe std.st* ConstControlIterator_Init(std.st* self, tagCONTROL** _Parg, std._Container_base0* _Pvector)
+    internal static unsafe std.vector.const_iterator* ConstControlIterator_Init(std.vector.const_iterator* self, tagCONTROL** _Parg, std._Container_base0* _Pvector)
     {
         *(tagCONTROL***)self = _Parg;
         return self;
     }
-    internal static unsafe std.st* ConstControlIterator_Increment(std.st* self)
+    internal static unsafe std.vector.const_iterator* ConstControlIterator_Increment(std.vector.const_iterator* self)
     {
         *(int*)self = *(int*)self + 4;
         return self;
     }
-    internal static unsafe void ConstControlIterator_Compat(std.st* self, std.st* right)
+    internal static unsafe void ConstControlIterator_Compat(std.vector.const_iterator* self, std.vector.const_iterator* right)
     {
     }
-    internal static unsafe tagCONTROL** ControlAllocator_Allocate(std.sw* self, uint _Count)
+    internal static unsafe tagCONTROL** ControlAllocator_Allocate(std.vector.allocator_type* self, uint _Count)
     {
         return ControlPointer_Allocate(_Count, 0);
     }
-    internal static unsafe uint ControlAllocator_MaxSize(std.sw* self)
+    internal static unsafe uint ControlAllocator_MaxSize(std.vector.allocator_type* self)
     {
         return 1073741823u;
     }
@@ -376,7 +376,7 @@ internal partial class Module1
     {
         return _Val;
     }
-    internal static unsafe void ControlAllocator_ConstructCopy(std.sw* _Alval, tagCONTROL** _Pdest, tagCONTROL** _Src)
+    internal static unsafe void ControlAllocator_ConstructCopy(std.vector.allocator_type* _Alval, tagCONTROL** _Pdest, tagCONTROL** _Src)
     {
         // The delete in finally runs only if the write throws. A null destination skips the write
         // and still counts as success.
@@ -398,7 +398,7 @@ internal partial class Module1
             }
         }
     }
-    internal static unsafe void ControlAllocator_ConstructMove(std.sw* _Alval, tagCONTROL** _Pdest, tagCONTROL** _Src)
+    internal static unsafe void ControlAllocator_ConstructMove(std.vector.allocator_type* _Alval, tagCONTROL** _Pdest, tagCONTROL** _Src)
     {
         tagCONTROL** num;
         void* item = (void*)_Pdest;
@@ -429,15 +429,15 @@ internal partial class Module1
         memmove((void*)_Dest, (void*)_First, num);
         return (tagCONTROL**)((int)num + (nint)_Dest);
     }
-    internal static unsafe void ControlPointer_DestroyRange(tagCONTROL** _First, tagCONTROL** _Last, std.sw* _Al)
+    internal static unsafe void ControlPointer_DestroyRange(tagCONTROL** _First, tagCONTROL** _Last, std.vector.allocator_type* _Al)
     {
     }
-    internal static unsafe tagCONTROL** ControlVector_UMove(std.su* self, tagCONTROL** _First, tagCONTROL** _Last, tagCONTROL** _Ptr)
+    internal static unsafe tagCONTROL** ControlVector_UMove(std.vector* self, tagCONTROL** _First, tagCONTROL** _Last, tagCONTROL** _Ptr)
     {
         uint num = (uint)(int)(((nint)_Last - (nint)_First >> 2) * 4);
         return (tagCONTROL**)((nint)memmove((void*)_Ptr, (void*)_First, num) + (int)num);
     }
-    internal static unsafe void ControlAllocator_ConstructForwarded(std.sw* self, tagCONTROL** _Ptr, tagCONTROL** _Val)
+    internal static unsafe void ControlAllocator_ConstructForwarded(std.vector.allocator_type* self, tagCONTROL** _Ptr, tagCONTROL** _Val)
     {
         tagCONTROL** num;
         void* item = (void*)_Ptr;
@@ -463,7 +463,7 @@ internal partial class Module1
     {
         return _Arg;
     }
-    internal static unsafe void ControlAllocator_ConstructValue(std.sw* self, tagCONTROL** _Ptr, tagCONTROL** _Val)
+    internal static unsafe void ControlAllocator_ConstructValue(std.vector.allocator_type* self, tagCONTROL** _Ptr, tagCONTROL** _Val)
     {
         tagCONTROL** num = _Ptr;
         bool flag = false;
@@ -499,10 +499,10 @@ internal partial class Module1
         memmove((void*)_Dest, (void*)_First, num);
         return (tagCONTROL**)((int)num + (nint)_Dest);
     }
-    internal static unsafe void ControlPointer_DestroyRange(tagCONTROL** _First, tagCONTROL** _Last, std.sw* _Al, std._Scalar_ptr_iterator_tag tag)
+    internal static unsafe void ControlPointer_DestroyRange(tagCONTROL** _First, tagCONTROL** _Last, std.vector.allocator_type* _Al, std._Scalar_ptr_iterator_tag tag)
     {
     }
-    internal static unsafe tagCONTROL** ControlPointer_UninitializedMove(tagCONTROL** _First, tagCONTROL** _Last, tagCONTROL** _Dest, std.sw* _Al)
+    internal static unsafe tagCONTROL** ControlPointer_UninitializedMove(tagCONTROL** _First, tagCONTROL** _Last, tagCONTROL** _Dest, std.vector.allocator_type* _Al)
     {
         uint num = (uint)(int)(((nint)_Last - (nint)_First >> 2) * 4);
         return (tagCONTROL**)((nint)memmove((void*)_Dest, (void*)_First, num) + (int)num);
@@ -533,7 +533,7 @@ internal partial class Module1
     {
         return null;
     }
-    internal static unsafe tagCONTROL** ControlPointer_UninitializedCopy(tagCONTROL** _First, tagCONTROL** _Last, tagCONTROL** _Dest, std.sw* allocator, tagCONTROL** valueType, std._Scalar_ptr_iterator_tag tag)
+    internal static unsafe tagCONTROL** ControlPointer_UninitializedCopy(tagCONTROL** _First, tagCONTROL** _Last, tagCONTROL** _Dest, std.vector.allocator_type* allocator, tagCONTROL** valueType, std._Scalar_ptr_iterator_tag tag)
     {
         uint num = (uint)(int)(((nint)_Last - (nint)_First >> 2) * 4);
         return (tagCONTROL**)((nint)memmove((void*)_Dest, (void*)_First, num) + (int)num);
@@ -789,9 +789,9 @@ internal partial class Module1
     {
         Wnd_Default((CWnd*)self);
     }
-    internal static unsafe void StringStream_SetString(std.bu* self, std.bs* _Newstr)
+    internal static unsafe void StringStream_SetString(std.wstringstream* self, std.wstring* _Newstr)
     {
-        std.bz* ptr = (std.bz*)((nint)self + 4);
+        std.wstringbuf* ptr = (std.wstringbuf*)((nint)self + 4);
         StringBuf_Tidy(ptr);
         char* pszSrc;
         // For the string argument, the length is read from offset 16 and the capacity from offset
@@ -810,7 +810,7 @@ internal partial class Module1
         // The value at offset 64 of the buffer is passed through to StringBuf_InitBuffer unchanged.
         StringBuf_InitBuffer(ptr, pszSrc, cchSrc, *(int*)((nint)ptr + 64));
     }
-    internal static unsafe void StringBuf_SetString(std.bz* self, std.bs* _Newstr)
+    internal static unsafe void StringBuf_SetString(std.wstringbuf* self, std.wstring* _Newstr)
     {
         StringBuf_Tidy(self);
         char* pszSrc;

@@ -80,13 +80,13 @@ internal partial class Module1
 		StdException_Destroy((std.exception*)self);
 	}
 
-	internal static unsafe std.ck* CharAllocator_Init(std.ck* self)
+	internal static unsafe std.@string.allocator_type* CharAllocator_Init(std.@string.allocator_type* self)
 	{
 		return self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool String_Inside(std.bt* self, sbyte* _Ptr)
+	internal static unsafe bool String_Inside(std.@string* self, sbyte* _Ptr)
 	{
 		// True only when _Ptr falls inside the current contents [data, data + size), so a null
 		// pointer or a pointer into spare capacity returns false.
@@ -129,7 +129,7 @@ internal partial class Module1
 		return (uint)((int)(ptr - _First));
 	}
 
-	internal static unsafe std.bt* String_Assign(std.bt* self, sbyte* _Ptr)
+	internal static unsafe std.@string* String_Assign(std.@string* self, sbyte* _Ptr)
 	{
 		sbyte* ptr = _Ptr;
 		while (*ptr != 0)
@@ -144,7 +144,7 @@ internal partial class Module1
 	/// Sets up an empty narrow string first (capacity 15, size 0, a zero first byte), so the assign
 	/// that follows never frees storage this object does not own.
 	/// </summary>
-	internal static unsafe std.bt* String_Init(std.bt* self, sbyte* _Ptr)
+	internal static unsafe std.@string* String_Init(std.@string* self, sbyte* _Ptr)
 	{
 		*(int*)((byte*)self + 20) = 15;
 		*(int*)((byte*)self + 16) = 0;
@@ -167,7 +167,7 @@ internal partial class Module1
 	/// <summary>
 	/// Builds an end iterator: data start plus the size at offset 16, counted in chars.
 	/// </summary>
-	internal static unsafe std.bn* WString_End(std.bs* self, std.bn* iterator)
+	internal static unsafe std.wstring.iterator* WString_End(std.wstring* self, std.wstring.iterator* iterator)
 	{
 		uint capacity = (uint)(*(int*)((byte*)self + 20));
 		// Wide strings switch to heap storage at capacity 8, not 16, because the same inline space
@@ -182,19 +182,19 @@ internal partial class Module1
 	{
 	}
 
-	internal static unsafe std.bg* ConstWStringIterator_Init(std.bg* self, char* _Parg, std._Container_base0* _Pstring)
+	internal static unsafe std.wstring.const_iterator* ConstWStringIterator_Init(std.wstring.const_iterator* self, char* _Parg, std._Container_base0* _Pstring)
 	{
 		*(int*)self = (int)_Parg;
 		return self;
 	}
 
-	internal static unsafe std.bn* WStringIterator_Init(std.bn* self, char* _Parg, std._Container_base0* _Pstring)
+	internal static unsafe std.wstring.iterator* WStringIterator_Init(std.wstring.iterator* self, char* _Parg, std._Container_base0* _Pstring)
 	{
 		*(int*)self = (int)_Parg;
 		return self;
 	}
 
-	internal static unsafe std.bn* WString_Begin(std.bs* self, std.bn* iterator)
+	internal static unsafe std.wstring.iterator* WString_Begin(std.wstring* self, std.wstring.iterator* iterator)
 	{
 		if (8u <= (uint)(*(int*)((byte*)self + 20)))
 		{
@@ -207,12 +207,12 @@ internal partial class Module1
 		return iterator;
 	}
 
-	internal static unsafe std.bs* dep(std.bs* self, std.bs* _Right)
+	internal static unsafe std.wstring* dep(std.wstring* self, std.wstring* _Right)
 	{
 		return WString_Assign(self, _Right, 0u, uint.MaxValue);
 	}
 
-	internal static unsafe std.bs* ddi(std.bs* self, std.bs* _Right)
+	internal static unsafe std.wstring* ddi(std.wstring* self, std.wstring* _Right)
 	{
 		return WString_Assign(self, _Right, 0u, uint.MaxValue);
 	}
@@ -221,7 +221,7 @@ internal partial class Module1
 	/// Resets a wide string to the empty inline state (capacity 7, size 0) without freeing
 	/// anything, so it is only right on uninitialised memory.
 	/// </summary>
-	internal static unsafe std.bs* WString_Init(std.bs* self)
+	internal static unsafe std.wstring* WString_Init(std.wstring* self)
 	{
 		*(int*)((byte*)self + 20) = 7;
 		*(int*)((byte*)self + 16) = 0;
@@ -235,7 +235,7 @@ internal partial class Module1
 	}
 
 	[SpecialName]
-	internal static unsafe std.bs* WString_Init(std.bs* self, std.bs* _Right)
+	internal static unsafe std.wstring* WString_Init(std.wstring* self, std.wstring* _Right)
 	{
 		*(int*)((byte*)self + 20) = 7;
 		*(int*)((byte*)self + 16) = 0;
@@ -244,13 +244,13 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe std.cd* WCharAllocator_Init(std.cd* self)
+	internal static unsafe std.wstring.allocator_type* WCharAllocator_Init(std.wstring.allocator_type* self)
 	{
 		return self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool WString_Inside(std.bs* self, char* _Ptr)
+	internal static unsafe bool WString_Inside(std.wstring* self, char* _Ptr)
 	{
 		if (_Ptr != null)
 		{
@@ -278,7 +278,7 @@ internal partial class Module1
 		return (uint)((int)(ptr - _First));
 	}
 
-	internal static unsafe std.bs* WString_Assign(std.bs* self, char* _Ptr)
+	internal static unsafe std.wstring* WString_Assign(std.wstring* self, char* _Ptr)
 	{
 		char* ptr = _Ptr;
 		while (*(short*)ptr != 0)
@@ -289,7 +289,7 @@ internal partial class Module1
 		return WString_Assign(self, _Ptr, length);
 	}
 
-	internal static unsafe std.bs* WString_Init(std.bs* self, char* _Ptr)
+	internal static unsafe std.wstring* WString_Init(std.wstring* self, char* _Ptr)
 	{
 		*(int*)((byte*)self + 20) = 7;
 		*(int*)((byte*)self + 16) = 0;
@@ -304,50 +304,50 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe std.bs* WString_OperatorAssignMove(std.bs* self, std.bs* _Right)
+	internal static unsafe std.wstring* WString_OperatorAssignMove(std.wstring* self, std.wstring* _Right)
 	{
 		return WString_AssignMove(self, _Right);
 	}
 
-	internal static unsafe std.fq* StringValue_Init(std.fq* self, std.ck* _Al)
+	internal static unsafe std._String_val<sbyte>* StringValue_Init(std._String_val<sbyte>* self, std.@string.allocator_type* _Al)
 	{
 		return self;
 	}
 
-	internal static unsafe std.ck* CharAllocator_Forward(std.ck* _Arg)
+	internal static unsafe std.@string.allocator_type* CharAllocator_Forward(std.@string.allocator_type* _Arg)
 	{
 		return _Arg;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool CharAllocator_Equals(std.ck* self, std.ck* other)
+	internal static unsafe bool CharAllocator_Equals(std.@string.allocator_type* self, std.@string.allocator_type* other)
 	{
 		return true;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool CharAllocator_NotEquals(std.ck* _Left, std.ck* _Right)
+	internal static unsafe bool CharAllocator_NotEquals(std.@string.allocator_type* _Left, std.@string.allocator_type* _Right)
 	{
 		return false;
 	}
 
 	[SpecialName]
-	internal static unsafe std.ck* CharAllocator_Init(std.ck* self, std.ck* other)
+	internal static unsafe std.@string.allocator_type* CharAllocator_Init(std.@string.allocator_type* self, std.@string.allocator_type* other)
 	{
 		return self;
 	}
 
-	internal static unsafe std.ck* String_GetAllocator(std.bt* self, std.ck* allocator)
+	internal static unsafe std.@string.allocator_type* String_GetAllocator(std.@string* self, std.@string.allocator_type* allocator)
 	{
 		return allocator;
 	}
 
-	internal static unsafe uint String_Size(std.bt* self)
+	internal static unsafe uint String_Size(std.@string* self)
 	{
 		return *(uint*)((byte*)self + 16);
 	}
 
-	internal static unsafe uint CharAllocator_MaxSize(std.ck* self)
+	internal static unsafe uint CharAllocator_MaxSize(std.@string.allocator_type* self)
 	{
 		return uint.MaxValue;
 	}
@@ -356,17 +356,17 @@ internal partial class Module1
 	/// One less than the largest uint, presumably so a length plus its terminator still fits in 32
 	/// bits.
 	/// </summary>
-	internal static unsafe uint String_MaxSize(std.bt* self)
+	internal static unsafe uint String_MaxSize(std.@string* self)
 	{
 		return 4294967294u;
 	}
 
-	internal static unsafe std.bt* String_Assign(std.bt* self, std.bt* _Right)
+	internal static unsafe std.@string* String_Assign(std.@string* self, std.@string* _Right)
 	{
 		return String_Assign(self, _Right, 0u, uint.MaxValue);
 	}
 
-	internal static unsafe std.bt* String_OperatorAssign(std.bt* self, std.bt* _Right)
+	internal static unsafe std.@string* String_OperatorAssign(std.@string* self, std.@string* _Right)
 	{
 		return String_Assign(self, _Right, 0u, uint.MaxValue);
 	}
@@ -380,7 +380,7 @@ internal partial class Module1
 	/// Move-assignment. Self-assignment is skipped, because freeing self would also free _Right's
 	/// buffer.
 	/// </summary>
-	internal static unsafe std.bt* String_AssignMove(std.bt* self, std.bt* _Right)
+	internal static unsafe std.@string* String_AssignMove(std.@string* self, std.@string* _Right)
 	{
 		if (self != _Right)
 		{
@@ -412,12 +412,12 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe std.bt* String_Move(std.bt* _Arg)
+	internal static unsafe std.@string* String_Move(std.@string* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static unsafe std.bt* String_InitMove(std.bt* self, std.bt* _Right)
+	internal static unsafe std.@string* String_InitMove(std.@string* self, std.@string* _Right)
 	{
 		*(int*)((byte*)self + 20) = 15;
 		*(int*)((byte*)self + 16) = 0;
@@ -426,11 +426,11 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe void StringValue_Destroy(std.fq* self)
+	internal static unsafe void StringValue_Destroy(std._String_val<sbyte>* self)
 	{
 	}
 
-	internal static unsafe void CharAllocator_Deallocate(std.ck* self, sbyte* _Ptr, uint __unnamed001)
+	internal static unsafe void CharAllocator_Deallocate(std.@string.allocator_type* self, sbyte* _Ptr, uint __unnamed001)
 	{
 		delete(_Ptr);
 	}
@@ -444,7 +444,7 @@ internal partial class Module1
 	/// Frees the heap buffer only in heap mode, then resets to empty. The object stays usable after
 	/// this call.
 	/// </summary>
-	internal static unsafe void String_Tidy(std.bt* self)
+	internal static unsafe void String_Tidy(std.@string* self)
 	{
 		if (16u <= (uint)(*(int*)((byte*)self + 20)))
 		{
@@ -455,66 +455,66 @@ internal partial class Module1
 		*(sbyte*)self = 0;
 	}
 
-	internal static unsafe std.fr* WStringValue_Init(std.fr* self, std.cd* _Al)
+	internal static unsafe std._String_val<char>* WStringValue_Init(std._String_val<char>* self, std.wstring.allocator_type* _Al)
 	{
 		return self;
 	}
 
-	internal static unsafe std.cd* WCharAllocator_Forward(std.cd* _Arg)
+	internal static unsafe std.wstring.allocator_type* WCharAllocator_Forward(std.wstring.allocator_type* _Arg)
 	{
 		return _Arg;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool WCharAllocator_Equals(std.cd* self, std.cd* other)
+	internal static unsafe bool WCharAllocator_Equals(std.wstring.allocator_type* self, std.wstring.allocator_type* other)
 	{
 		return true;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool WCharAllocator_NotEquals(std.cd* _Left, std.cd* _Right)
+	internal static unsafe bool WCharAllocator_NotEquals(std.wstring.allocator_type* _Left, std.wstring.allocator_type* _Right)
 	{
 		return false;
 	}
 
 	[SpecialName]
-	internal static unsafe std.cd* WCharAllocator_Init(std.cd* self, std.cd* other)
+	internal static unsafe std.wstring.allocator_type* WCharAllocator_Init(std.wstring.allocator_type* self, std.wstring.allocator_type* other)
 	{
 		return self;
 	}
 
-	internal static unsafe std.cd* WString_GetAllocator(std.bs* self, std.cd* allocator)
+	internal static unsafe std.wstring.allocator_type* WString_GetAllocator(std.wstring* self, std.wstring.allocator_type* allocator)
 	{
 		return allocator;
 	}
 
-	internal static unsafe uint WString_Size(std.bs* self)
+	internal static unsafe uint WString_Size(std.wstring* self)
 	{
 		return *(uint*)((byte*)self + 16);
 	}
 
-	internal static unsafe uint WCharAllocator_MaxSize(std.cd* self)
+	internal static unsafe uint WCharAllocator_MaxSize(std.wstring.allocator_type* self)
 	{
 		// Largest count of two-byte chars whose byte size still fits in 32 bits.
 		return 2147483647u;
 	}
 
-	internal static unsafe uint WString_MaxSize(std.bs* self)
+	internal static unsafe uint WString_MaxSize(std.wstring* self)
 	{
 		return 2147483646u;
 	}
 
-	internal static unsafe char* WCharAllocator_Allocate(std.cd* self, uint _Count)
+	internal static unsafe char* WCharAllocator_Allocate(std.wstring.allocator_type* self, uint _Count)
 	{
 		return WChar_Allocate(_Count, 0);
 	}
 
-	internal static unsafe std.bs* WString_Assign(std.bs* self, std.bs* _Right)
+	internal static unsafe std.wstring* WString_Assign(std.wstring* self, std.wstring* _Right)
 	{
 		return WString_Assign(self, _Right, 0u, uint.MaxValue);
 	}
 
-	internal static unsafe std.bs* WString_OperatorAssign(std.bs* self, std.bs* _Right)
+	internal static unsafe std.wstring* WString_OperatorAssign(std.wstring* self, std.wstring* _Right)
 	{
 		return WString_Assign(self, _Right, 0u, uint.MaxValue);
 	}
@@ -530,7 +530,7 @@ internal partial class Module1
 		return (char*)memmove((void*)_First1, (void*)_First2, _Count << 1);
 	}
 
-	internal static unsafe std.bs* WString_AssignMove(std.bs* self, std.bs* _Right)
+	internal static unsafe std.wstring* WString_AssignMove(std.wstring* self, std.wstring* _Right)
 	{
 		if (self != _Right)
 		{
@@ -561,12 +561,12 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe std.bs* WString_Move(std.bs* _Arg)
+	internal static unsafe std.wstring* WString_Move(std.wstring* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static unsafe std.bs* WString_InitMove(std.bs* self, std.bs* _Right)
+	internal static unsafe std.wstring* WString_InitMove(std.wstring* self, std.wstring* _Right)
 	{
 		*(int*)((byte*)self + 20) = 7;
 		*(int*)((byte*)self + 16) = 0;
@@ -575,11 +575,11 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe void WStringValue_Destroy(std.fr* self)
+	internal static unsafe void WStringValue_Destroy(std._String_val<char>* self)
 	{
 	}
 
-	internal static unsafe void WCharAllocator_Deallocate(std.cd* self, char* _Ptr, uint __unnamed001)
+	internal static unsafe void WCharAllocator_Deallocate(std.wstring.allocator_type* self, char* _Ptr, uint __unnamed001)
 	{
 		delete(_Ptr);
 	}
@@ -593,14 +593,14 @@ internal partial class Module1
 	/// Sets the size without reallocating and writes a terminator at the new end. _Newsize must not
 	/// exceed the capacity.
 	/// </summary>
-	internal static unsafe void WString_Eos(std.bs* self, uint _Newsize)
+	internal static unsafe void WString_Eos(std.wstring* self, uint _Newsize)
 	{
 		*(int*)((byte*)self + 16) = (int)_Newsize;
 		char* value = (8u <= (uint)(*(int*)((byte*)self + 20))) ? (char*)(*(int*)self) : (char*)self;
 		*(short*)(value + _Newsize) = 0;
 	}
 
-	internal static unsafe void WString_Tidy(std.bs* self)
+	internal static unsafe void WString_Tidy(std.wstring* self)
 	{
 		if (8u <= (uint)(*(int*)((byte*)self + 20)))
 		{
@@ -625,14 +625,14 @@ internal partial class Module1
 		Logger_Shutdown();
 	}
 
-	internal static unsafe std.fv* AutoPtr_Init(std.fv* self, log4cplus.Layout* _Ptr)
+	internal static unsafe std.auto_ptr* AutoPtr_Init(std.auto_ptr* self, log4cplus.Layout* _Ptr)
 	{
 		*(int*)self = (int)_Ptr;
 		return self;
 	}
 
 	[SpecialName]
-	internal static unsafe std.fv* AutoPtr_Init(std.fv* self, std.fv* _Right)
+	internal static unsafe std.auto_ptr* AutoPtr_Init(std.auto_ptr* self, std.auto_ptr* _Right)
 	{
 		// Transfers ownership of the layout pointer: the source is cleared, so only one holder
 		// deletes it.
@@ -642,12 +642,12 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe log4cplus.FileAppender* SharedObjectPtr_Get(log4cplus.helpers.gb* self)
+	internal static unsafe log4cplus.FileAppender* SharedObjectPtr_Get(log4cplus.helpers.SharedObjectPtr* self)
 	{
 		return (log4cplus.FileAppender*)(*(int*)self);
 	}
 
-	internal static unsafe log4cplus.FileAppender* SharedObjectPtr_OperatorArrow(log4cplus.helpers.gb* self)
+	internal static unsafe log4cplus.FileAppender* SharedObjectPtr_OperatorArrow(log4cplus.helpers.SharedObjectPtr* self)
 	{
 		return (log4cplus.FileAppender*)(*(int*)self);
 	}
@@ -655,7 +655,7 @@ internal partial class Module1
 	/// <summary>
 	/// Hands the pointer to the caller and clears the holder, so the holder no longer frees it.
 	/// </summary>
-	internal static unsafe log4cplus.Layout* AutoPtr_Release(std.fv* self)
+	internal static unsafe log4cplus.Layout* AutoPtr_Release(std.auto_ptr* self)
 	{
 		int layout = *(int*)self;
 		*(int*)self = 0;
@@ -688,7 +688,7 @@ internal partial class Module1
 	}
 
 	[SpecialName]
-	internal static unsafe std.bt* String_Init(std.bt* self, std.bt* _Right)
+	internal static unsafe std.@string* String_Init(std.@string* self, std.@string* _Right)
 	{
 		*(int*)((byte*)self + 20) = 15;
 		*(int*)((byte*)self + 16) = 0;
@@ -753,19 +753,19 @@ internal partial class Module1
 	/// number, or a value of 0, gives -1, so 0 cannot be told apart from "none". "42x" gives 42.
 	/// Long digit runs overflow int without being checked.
 	/// </summary>
-	internal static unsafe int GetInt(ATL.gq* sTemp, int iBegin)
+	internal static unsafe int GetInt(ATL.CStringT* sTemp, int iBegin)
 	{
 		int value = 0;
 		int i;
-		for (i = iBegin; i < CString_GetLength((ATL.gr*)sTemp); i++)
+		for (i = iBegin; i < CString_GetLength((ATL.CSimpleStringT*)sTemp); i++)
 		{
-			int isDigit = isdigit((int)CString_GetAt((ATL.gr*)sTemp, i));
+			int isDigit = isdigit((int)CString_GetAt((ATL.CSimpleStringT*)sTemp, i));
 			if (isDigit == 0)
 			{
 				break;
 			}
 			// 48 is the code of '0', so this turns the digit character into its value.
-			value = value * 10 + CString_GetAt((ATL.gr*)sTemp, i) - 48;
+			value = value * 10 + CString_GetAt((ATL.CSimpleStringT*)sTemp, i) - 48;
 		}
 		return (value > 0) ? value : (-1);
 	}
@@ -1170,16 +1170,16 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool CString_Equals(ATL.gq* str1, ATL.gq* str2)
+	internal static unsafe bool CString_Equals(ATL.CStringT* str1, ATL.CStringT* str2)
 	{
-		return CString_Compare(str1, CString_GetString((ATL.gr*)str2)) == 0;
+		return CString_Compare(str1, CString_GetString((ATL.CSimpleStringT*)str2)) == 0;
 	}
 
 	/// <summary>
 	/// Compares all of self against all of _Right. The data pointer is picked by capacity, as
 	/// elsewhere.
 	/// </summary>
-	internal static unsafe int WString_Compare(std.bs* self, std.bs* _Right)
+	internal static unsafe int WString_Compare(std.wstring* self, std.wstring* _Right)
 	{
 		uint count = (uint)(*(int*)((byte*)_Right + 16));
 		char* data = (8u <= (uint)(*(int*)((byte*)_Right + 20))) ? (char*)(*(int*)_Right) : (char*)_Right;

@@ -35,10 +35,6 @@ internal struct LogUtil { }
 namespace TextDesigner
 {
 	[StructLayout(LayoutKind.Sequential, Size = 36)] internal struct OutlineText { }
-
-	namespace m.__l8
-	{
-		[StructLayout(LayoutKind.Sequential, Size = 32)] internal struct stBezier { }
-		[StructLayout(LayoutKind.Sequential, Size = 8)] internal struct stStart { }
-	}
+	[StructLayout(LayoutKind.Sequential, Size = 32)] internal struct stBezier { }
+	[StructLayout(LayoutKind.Sequential, Size = 8)] internal struct stStart { }
 }

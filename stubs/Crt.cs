@@ -5,23 +5,28 @@ using System.Threading;
 
 namespace std
 {
-	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct bg { }
-	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct bn { }
-	[StructLayout(LayoutKind.Sequential, Size = 24)] internal struct bs { }
-	[StructLayout(LayoutKind.Sequential, Size = 24)] internal struct bt { }
-	[StructLayout(LayoutKind.Sequential, Size = 72)] internal struct bu { }
-	[StructLayout(LayoutKind.Sequential, Size = 68)] internal struct bz { }
-	internal struct cd { }
-	internal struct ck { }
-	internal struct fq { }
-	internal struct fr { }
-	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct fv { }
+	[StructLayout(LayoutKind.Sequential, Size = 24)] internal struct @string
+	{
+		internal struct allocator_type { }
+	}
+	[StructLayout(LayoutKind.Sequential, Size = 24)] internal struct wstring
+	{
+		[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct iterator { }
+		[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct const_iterator { }
+		internal struct allocator_type { }
+	}
+	internal struct _String_val<T> { }
+	[StructLayout(LayoutKind.Sequential, Size = 72)] internal struct wstringstream { }
+	[StructLayout(LayoutKind.Sequential, Size = 68)] internal struct wstringbuf { }
+	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct auto_ptr { }
 	[StructLayout(LayoutKind.Sequential, Size = 12)] internal struct ij { }
-	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct st { }
-	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct su { }
-	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct sv { }
-	internal struct sw { }
-	[StructLayout(LayoutKind.Sequential, Size = 12)] internal struct sy { }
+	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct vector
+	{
+		[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct iterator { }
+		[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct const_iterator { }
+		internal struct allocator_type { }
+	}
+	[StructLayout(LayoutKind.Sequential, Size = 12)] internal struct _Vector_val { }
 	[StructLayout(LayoutKind.Sequential, Size = 12)] internal struct exception { }
 	[StructLayout(LayoutKind.Sequential, Size = 12)] internal struct runtime_error { }
 	[StructLayout(LayoutKind.Sequential, Size = 20)] internal struct system_error { }
@@ -179,33 +184,33 @@ internal partial class Module1
 		return (*(uint*)((nint)s + 20) < 16u / unit ? (byte*)s : (byte*)(*(int*)s)) + off * unit;
 	}
 
-	internal static unsafe std.bt* String_Assign(std.bt* self, sbyte* _Ptr, uint _Count)
+	internal static unsafe std.@string* String_Assign(std.@string* self, sbyte* _Ptr, uint _Count)
 	{
 		StrAssign(self, (byte*)_Ptr, _Count, 1u);
 		return self;
 	}
 
-	internal static unsafe std.bt* String_Assign(std.bt* self, std.bt* _Right, uint _Roff, uint _Count)
+	internal static unsafe std.@string* String_Assign(std.@string* self, std.@string* _Right, uint _Roff, uint _Count)
 	{
 		byte* p = StrPart(_Right, _Roff, &_Count, 1u);
 		StrAssign(self, p, _Count, 1u);
 		return self;
 	}
 
-	internal static unsafe std.bs* WString_Assign(std.bs* self, char* _Ptr, uint _Count)
+	internal static unsafe std.wstring* WString_Assign(std.wstring* self, char* _Ptr, uint _Count)
 	{
 		StrAssign(self, (byte*)_Ptr, _Count, 2u);
 		return self;
 	}
 
-	internal static unsafe std.bs* WString_Assign(std.bs* self, std.bs* _Right, uint _Roff, uint _Count)
+	internal static unsafe std.wstring* WString_Assign(std.wstring* self, std.wstring* _Right, uint _Roff, uint _Count)
 	{
 		byte* p = StrPart(_Right, _Roff, &_Count, 2u);
 		StrAssign(self, p, _Count, 2u);
 		return self;
 	}
 
-	internal static unsafe int WString_Compare(std.bs* self, uint _Off, uint _N0, char* _Ptr, uint _Count)
+	internal static unsafe int WString_Compare(std.wstring* self, uint _Off, uint _N0, char* _Ptr, uint _Count)
 	{
 		char* p = (char*)StrPart(self, _Off, &_N0, 2u);
 		for (uint i = 0; i < _N0 && i < _Count; i++)
@@ -228,11 +233,11 @@ internal partial class Module1
 		return (tagCONTROL**)@new(_Count * 4);
 	}
 
-	internal static unsafe void ControlVector_Reserve(std.su* self, uint _Count)
+	internal static unsafe void ControlVector_Reserve(std.vector* self, uint _Count)
 	{
 		uint size = ControlVector_Size(self);
 		uint cap = ControlVector_GrowTo(self, size + _Count);
-		std.sw* al = (std.sw*)((nint)self + 12);
+		std.vector.allocator_type* al = (std.vector.allocator_type*)((nint)self + 12);
 		tagCONTROL** p = ControlAllocator_Allocate(al, cap);
 		ControlVector_UMove(self, (tagCONTROL**)(*(int*)self), (tagCONTROL**)(*(int*)((nint)self + 4)), p);
 		ControlAllocator_Deallocate(al, (tagCONTROL**)(*(int*)self), ControlVector_Capacity(self));
@@ -248,14 +253,14 @@ internal partial class Module1
 	// The string buffer (68 bytes) as used here: the get area's first +8, next +24 and count left +40; the put area's
 	// +12, +28, +44; the end of the copy +60; the mode +64 (1 allocated, 2 constant, 4 no read, 16 at end). The copy's
 	// start stays at +8 in every mode, so the tidy can free it.
-	static unsafe void BufArea(std.bz* self, int at, char* first, char* next, int count)
+	static unsafe void BufArea(std.wstringbuf* self, int at, char* first, char* next, int count)
 	{
 		*(int*)((nint)self + at) = (int)first;
 		*(int*)((nint)self + at + 16) = (int)next;
 		*(int*)((nint)self + at + 32) = count;
 	}
 
-	internal static unsafe void StringBuf_Tidy(std.bz* self)
+	internal static unsafe void StringBuf_Tidy(std.wstringbuf* self)
 	{
 		if ((*(int*)((nint)self + 64) & 1) != 0)
 		{
@@ -267,7 +272,7 @@ internal partial class Module1
 		*(int*)((nint)self + 64) &= ~1;
 	}
 
-	internal static unsafe void StringBuf_InitBuffer(std.bz* self, char* _Ptr, uint _Count, int _State)
+	internal static unsafe void StringBuf_InitBuffer(std.wstringbuf* self, char* _Ptr, uint _Count, int _State)
 	{
 		*(int*)((nint)self + 60) = 0;
 		*(int*)((nint)self + 64) = _State;

@@ -9,7 +9,7 @@ namespace log4cplus
 
 	namespace helpers
 	{
-		[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct gb { }
+		[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct SharedObjectPtr { }
 	}
 }
 

@@ -48,8 +48,8 @@ internal unsafe struct CRuntimeClass
 
 namespace ATL
 {
-	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct gr { }
-	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct gq { }
+	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct CSimpleStringT { }
+	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct CStringT { }
 	[StructLayout(LayoutKind.Sequential, Size = 8)] internal struct CTime { }
 	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct CHandle { }
 	[StructLayout(LayoutKind.Sequential, Size = 12)] internal struct CRegKey { }
@@ -819,26 +819,26 @@ internal partial class Module1
 	static readonly unsafe char* s_emptyString = (char*)@new(2);
 
 	// A string holds the address of its characters (0 when empty); its length is the int just before them.
-	internal static unsafe int CString_GetLength(ATL.gr* a)
+	internal static unsafe int CString_GetLength(ATL.CSimpleStringT* a)
 	{
 		int p = *(int*)a;
 		return (p == 0) ? 0 : *(int*)(p - 4);
 	}
 
-	internal static unsafe char CString_GetAt(ATL.gr* a, int iChar)
+	internal static unsafe char CString_GetAt(ATL.CSimpleStringT* a, int iChar)
 	{
 		return CString_GetString(a)[iChar];
 	}
 
-	internal static unsafe char* CString_GetString(ATL.gr* a)
+	internal static unsafe char* CString_GetString(ATL.CSimpleStringT* a)
 	{
 		int p = *(int*)a;
 		return (p == 0) ? s_emptyString : (char*)p;
 	}
 
-	internal static unsafe int CString_Compare(ATL.gq* a, char* psz)
+	internal static unsafe int CString_Compare(ATL.CStringT* a, char* psz)
 	{
-		char* p = CString_GetString((ATL.gr*)a);
+		char* p = CString_GetString((ATL.CSimpleStringT*)a);
 		while (*p != 0 && *p == *psz)
 		{
 			p++;
@@ -856,7 +856,7 @@ internal partial class Module1
 		*s = 0;
 	}
 
-	internal static unsafe ATL.gq* CString_Assign(ATL.gq* a, char* psz)
+	internal static unsafe ATL.CStringT* CString_Assign(ATL.CStringT* a, char* psz)
 	{
 		int n = 0;
 		while (psz[n] != 0)
@@ -871,9 +871,9 @@ internal partial class Module1
 		return a;
 	}
 
-	internal static unsafe ATL.gq* CString_Assign(ATL.gq* a, ATL.gq* stringSrc)
+	internal static unsafe ATL.CStringT* CString_Assign(ATL.CStringT* a, ATL.CStringT* stringSrc)
 	{
-		return CString_Assign(a, CString_GetString((ATL.gr*)stringSrc));
+		return CString_Assign(a, CString_GetString((ATL.CSimpleStringT*)stringSrc));
 	}
 
 	internal static unsafe int RuntimeClass_IsDerivedFrom(CRuntimeClass* a, CRuntimeClass* pBaseClass)
@@ -971,7 +971,7 @@ internal partial class Module1
 		{
 			StringArray_SetSize(a, nIndex + 1, -1);
 		}
-		CString_Assign((ATL.gq*)(*(int*)((nint)a + 4) + nIndex * 4), newElement);
+		CString_Assign((ATL.CStringT*)(*(int*)((nint)a + 4) + nIndex * 4), newElement);
 	}
 
 	internal static unsafe void DWordArray_SetSize(CDWordArray* a, int nNewSize, int nGrowBy)

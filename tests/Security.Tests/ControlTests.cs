@@ -71,7 +71,7 @@ public unsafe class ControlTests
 		Assert.Equal((32, 20), (rec.Width, rec.Height));
 		fixed (char* p = "mailto:someone")
 		{
-			CString_Assign((ATL.gq*)((nint)a + 144), p);
+			CString_Assign((ATL.CStringT*)((nint)a + 144), p);
 		}
 		foreach (uint m in new[] { 512u, 513u, 514u })
 		{
@@ -103,7 +103,7 @@ public unsafe class ControlTests
 		CHyperLink* b = (CHyperLink*)Bind(HyperLink_Class(), sizeof(CHyperLink), Dialog());
 		fixed (char* p = "no-such-place")
 		{
-			CString_Assign((ATL.gq*)((nint)b + 144), p);
+			CString_Assign((ATL.CStringT*)((nint)b + 144), p);
 		}
 		LastBeep = 0;
 		SendMessageW(H(b), 514u, 0u, 0);

@@ -27,14 +27,14 @@ public unsafe class CrtTests
 	static int Size(void* s) => *(int*)((nint)s + 16);
 	static int Cap(void* s) => *(int*)((nint)s + 20);
 
-	static string N(std.bt* s)
+	static string N(std.@string* s)
 	{
 		sbyte* p = Cap(s) < 16 ? (sbyte*)s : (sbyte*)(*(int*)s);
 		Assert.Equal(0, p[Size(s)]);
 		return new string(p, 0, Size(s));
 	}
 
-	static string Wd(std.bs* s)
+	static string Wd(std.wstring* s)
 	{
 		char* p = Cap(s) < 8 ? (char*)s : (char*)(*(int*)s);
 		Assert.Equal('\0', p[Size(s)]);
@@ -44,7 +44,7 @@ public unsafe class CrtTests
 	[Fact]
 	public void NarrowStringsAssignCopyMoveAndFind()
 	{
-		std.bt* s = (std.bt*)@new(24), l = (std.bt*)@new(24), t = (std.bt*)@new(24);
+		std.@string* s = (std.@string*)@new(24), l = (std.@string*)@new(24), t = (std.@string*)@new(24);
 		String_Init(s, A("hello"));
 		Assert.Equal("hello", N(s));
 		Assert.Equal(15, Cap(s));
@@ -84,7 +84,7 @@ public unsafe class CrtTests
 	[Fact]
 	public void WideStringsAssignCompareAndMove()
 	{
-		std.bs* w = (std.bs*)@new(24), x = (std.bs*)@new(24), y = (std.bs*)@new(24);
+		std.wstring* w = (std.wstring*)@new(24), x = (std.wstring*)@new(24), y = (std.wstring*)@new(24);
 		WString_Init(w, W("abc"));
 		Assert.Equal("abc", Wd(w));
 		Assert.Equal(7, Cap(w));
@@ -120,8 +120,8 @@ public unsafe class CrtTests
 	[Fact]
 	public void StringBufferTakesACopy()
 	{
-		std.bz* b = (std.bz*)@new(68);
-		std.bs* s = (std.bs*)@new(24);
+		std.wstringbuf* b = (std.wstringbuf*)@new(68);
+		std.wstring* s = (std.wstring*)@new(24);
 		WString_Init(s, W("abcdefghij"));
 		StringBuf_SetString(b, s);
 		char* p = (char*)(*(int*)((nint)b + 8));
@@ -144,7 +144,7 @@ public unsafe class CrtTests
 	[Fact]
 	public void StringsThrowPastTheSizeAndTheLimit()
 	{
-		std.bt* s = (std.bt*)@new(24), t = (std.bt*)@new(24);
+		std.@string* s = (std.@string*)@new(24), t = (std.@string*)@new(24);
 		String_Init(s, A("abc"));
 		String_Init(t, A("xy"));
 		String_Assign(t, s, 3u, 1u);
@@ -152,7 +152,7 @@ public unsafe class CrtTests
 		Assert.Throws<std.out_of_range>(() => String_Assign(t, s, 4u, 0u));
 		Assert.Throws<std.length_error>(() => String_Assign(s, A("z"), uint.MaxValue));
 		Assert.Equal("abc", N(s));
-		std.bs* w = (std.bs*)@new(24), v = (std.bs*)@new(24);
+		std.wstring* w = (std.wstring*)@new(24), v = (std.wstring*)@new(24);
 		WString_Init(w, W("abc"));
 		WString_Init(v);
 		Assert.Throws<std.out_of_range>(() => WString_Assign(v, w, 4u, 0u));
@@ -164,7 +164,7 @@ public unsafe class CrtTests
 	[Fact]
 	public void ControlVectorGrowsByHalfAndPushesItsOwnElement()
 	{
-		std.su* v = ControlVector_Init((std.su*)@new(16));
+		std.vector* v = ControlVector_Init((std.vector*)@new(16));
 		tagCONTROL** e = (tagCONTROL**)@new(4);
 		for (int i = 0; i < 5; i++)
 		{

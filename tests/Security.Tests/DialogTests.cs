@@ -231,7 +231,7 @@ public unsafe class DialogTests
 			*(int*)d = (int)c;
 			fixed (char* s = "Layer 2")
 			{
-				CString_Assign((ATL.gq*)((nint)d + 264), s);
+				CString_Assign((ATL.CStringT*)((nint)d + 264), s);
 			}
 			Dialog_Create((CDialog*)d, 0u, null);
 			Assert.Equal("Layer 2", R(d).Text);

@@ -38,8 +38,8 @@ public unsafe class GdiplusTests
 	public void Logging_ShutsDownAndHandsLayoutOn()
 	{
 		ShutdownLog4cplus();
-		std.fv* a = (std.fv*)@new(4);
-		std.fv* b = (std.fv*)@new(4);
+		std.auto_ptr* a = (std.auto_ptr*)@new(4);
+		std.auto_ptr* b = (std.auto_ptr*)@new(4);
 		AutoPtr_Init(a, (log4cplus.Layout*)0x1234);
 		AutoPtr_Init(b, a);
 		Assert.Equal(0, *(int*)a);

@@ -4,9 +4,9 @@ using static Module1;
 
 public unsafe class MfcDataTests
 {
-	static ATL.gq* Str(string s)
+	static ATL.CStringT* Str(string s)
 	{
-		ATL.gq* a = (ATL.gq*)@new(4);
+		ATL.CStringT* a = (ATL.CStringT*)@new(4);
 		fixed (char* p = s)
 		{
 			CString_Assign(a, p);
@@ -14,7 +14,7 @@ public unsafe class MfcDataTests
 		return a;
 	}
 
-	static string Text(void* a) => new string(CString_GetString((ATL.gr*)a));
+	static string Text(void* a) => new string(CString_GetString((ATL.CSimpleStringT*)a));
 
 	static int At(void* p, int offset) => *(int*)((nint)p + offset);
 
@@ -24,7 +24,7 @@ public unsafe class MfcDataTests
 		CBaseDlgUI* dlg = (CBaseDlgUI*)@new((uint)sizeof(CBaseDlgUI));
 		DuiLib.CPaintManagerUI* pm = (DuiLib.CPaintManagerUI*)@new((uint)sizeof(DuiLib.CPaintManagerUI));
 		BaseDlgUI_SetPaintManager(dlg, pm);
-		int h = (int)WindowWnd_Create((DuiLib.CWindowWnd*)dlg, null, CString_GetString((ATL.gr*)Str("base")));
+		int h = (int)WindowWnd_Create((DuiLib.CWindowWnd*)dlg, null, CString_GetString((ATL.CSimpleStringT*)Str("base")));
 		WindowRecord w = FindWindowRecord(h);
 		w.Width = 400;
 		w.Height = 300;
@@ -44,11 +44,11 @@ public unsafe class MfcDataTests
 		Assert.Null(FindWindowRecord(h));
 
 		CMainDlgUI* ui = (CMainDlgUI*)@new((uint)sizeof(CMainDlgUI));
-		int owner = (int)WindowWnd_Create((DuiLib.CWindowWnd*)@new(16), null, CString_GetString((ATL.gr*)Str("owner")));
+		int owner = (int)WindowWnd_Create((DuiLib.CWindowWnd*)@new(16), null, CString_GetString((ATL.CSimpleStringT*)Str("owner")));
 		FindWindowRecord(owner).X = 100;
 		FindWindowRecord(owner).Width = 600;
 		FindWindowRecord(owner).Height = 400;
-		int main = (int)WindowWnd_Create((DuiLib.CWindowWnd*)ui, (HWND__*)owner, CString_GetString((ATL.gr*)Str("main")));
+		int main = (int)WindowWnd_Create((DuiLib.CWindowWnd*)ui, (HWND__*)owner, CString_GetString((ATL.CSimpleStringT*)Str("main")));
 		FindWindowRecord(main).Width = 200;
 		FindWindowRecord(main).Height = 100;
 		MainDlgUI_SetDPI(ui, 144);
@@ -161,7 +161,7 @@ public unsafe class MfcDataTests
 	[Fact]
 	public void StringHelpers()
 	{
-		ATL.gq* empty = (ATL.gq*)@new(4);
+		ATL.CStringT* empty = (ATL.CStringT*)@new(4);
 		Assert.Equal(123, GetInt(Str("x123abc"), 1));
 		Assert.Equal(42, GetInt(Str("42x"), 0));
 		Assert.Equal(-1, GetInt(Str("x"), 0));
@@ -181,12 +181,12 @@ public unsafe class MfcDataTests
 		Assert.True(Str_IsSpace((sbyte)' ') && Str_IsSpace((sbyte)'\t'));
 		Assert.False(Str_IsSpace((sbyte)'x') || Str_IsSpace(-96));
 
-		char* hay = CString_GetString((ATL.gr*)Str("hello"));
-		Assert.True(wcsstr(hay, CString_GetString((ATL.gr*)Str("lo"))) == hay + 3);
-		Assert.True(wcsstr(hay, CString_GetString((ATL.gr*)Str("ol"))) == null);
+		char* hay = CString_GetString((ATL.CSimpleStringT*)Str("hello"));
+		Assert.True(wcsstr(hay, CString_GetString((ATL.CSimpleStringT*)Str("lo"))) == hay + 3);
+		Assert.True(wcsstr(hay, CString_GetString((ATL.CSimpleStringT*)Str("ol"))) == null);
 
 		CFolderDlg* dlg = (CFolderDlg*)@new((uint)sizeof(CFolderDlg));
-		ATL.gq* title = Str("Pick");
+		ATL.CStringT* title = Str("Pick");
 		SetTitle(dlg, title);
 		SetTitle(dlg, title);
 		Assert.Equal("Pick", Text((byte*)dlg + 12));
