@@ -104,7 +104,7 @@ internal partial class Module1
 	internal static unsafe AFX_CLASSINFO* EditWithButton_Class()
 	{
 		// The edit's DoDataExchange takes no exchange object, so the record's member passes only the edit on.
-		static void DoDataExchangeEntry(CEditWithButton* a, CDataExchange* pDX) => DoDataExchange(a);
+		static void DoDataExchangeEntry(CEditWithButton* self, CDataExchange* pDX) => DoDataExchange(self);
 		if (s_EditWithButton == null)
 		{
 			s_EditWithButton = AfxClass((nint)(delegate*<CEditWithButton*, AFX_MSGMAP*>)&GetMessageMap, (nint)(delegate*<CEditWithButton*, CDataExchange*, void>)&DoDataExchangeEntry, 0, (nint)(delegate*<CEditWithButton*, tagMSG*, int>)&PreTranslateMessage, 0);
@@ -115,10 +115,10 @@ internal partial class Module1
 	internal static unsafe AFX_CLASSINFO* HyperLink_Class()
 	{
 		// Subclassing makes the link's tooltip at +168 (its window at +200), with the link as its one tool.
-		static void DoDataExchangeEntry(CHyperLink* a, CDataExchange* pDX)
+		static void DoDataExchangeEntry(CHyperLink* self, CDataExchange* pDX)
 		{
-			*(int*)((nint)a + 200) = CreateWindowExW(0u, null, null, 0u, 0, 0, 0, 0, *(int*)((nint)a + 32), 0, null, null);
-			ToolTipCtrl_AddTool((int)((nint)a + 168), (CWnd*)a, 0u);
+			*(int*)((nint)self + 200) = CreateWindowExW(0u, null, null, 0u, 0, 0, 0, 0, *(int*)((nint)self + 32), 0, null, null);
+			ToolTipCtrl_AddTool((int)((nint)self + 168), (CWnd*)self, 0u);
 		}
 		if (s_HyperLink == null)
 		{
@@ -176,33 +176,33 @@ internal partial class Module1
 		return ARRegistry_GetClassRecord();
 	}
 
-	internal static unsafe CARRegistry* ARRegistry_Init(CARRegistry* a)
+	internal static unsafe CARRegistry* ARRegistry_Init(CARRegistry* self)
 	{
-		new Span<byte>(a, 40).Clear();
-		return a;
+		new Span<byte>(self, 40).Clear();
+		return self;
 	}
 
-	internal static unsafe void HoverButton_InitToolTip(CHoverButton* a)
+	internal static unsafe void HoverButton_InitToolTip(CHoverButton* self)
 	{
 		// The tooltip at +176 keeps its window at +208; the button itself is its one tool.
-		if (*(int*)((nint)a + 208) == 0)
+		if (*(int*)((nint)self + 208) == 0)
 		{
-			*(int*)((nint)a + 208) = CreateWindowExW(0u, null, null, 0u, 0, 0, 0, 0, *(int*)((nint)a + 32), 0, null, null);
-			ToolTipCtrl_AddTool((int)((nint)a + 176), (CWnd*)a, 0u);
+			*(int*)((nint)self + 208) = CreateWindowExW(0u, null, null, 0u, 0, 0, 0, 0, *(int*)((nint)self + 32), 0, null, null);
+			ToolTipCtrl_AddTool((int)((nint)self + 176), (CWnd*)self, 0u);
 		}
 	}
 
-	internal static unsafe void EditWithButton_CalcButtonRect(CEditWithButton* a)
+	internal static unsafe void EditWithButton_CalcButtonRect(CEditWithButton* self)
 	{
 		// The button at +164 is the right-hand square of the client rectangle: left = right - (bottom - top).
-		Wnd_GetClientRect((CWnd*)a, (tagRECT*)((nint)a + 164));
-		*(int*)((nint)a + 164) = *(int*)((nint)a + 172) - (*(int*)((nint)a + 176) - *(int*)((nint)a + 168));
+		Wnd_GetClientRect((CWnd*)self, (tagRECT*)((nint)self + 164));
+		*(int*)((nint)self + 164) = *(int*)((nint)self + 172) - (*(int*)((nint)self + 176) - *(int*)((nint)self + 168));
 	}
 
-	internal static unsafe void HyperLink_SizeToText(CHyperLink* a)
+	internal static unsafe void HyperLink_SizeToText(CHyperLink* self)
 	{
 		// The window is fitted to its text by its font's average character width and height (+20 and +0 of the metrics).
-		int h = *(int*)((nint)a + 32);
+		int h = *(int*)((nint)self + 32);
 		HDC__* dc = GetDC(h);
 		void* old = SelectObject(dc, (void*)SendMessageW(h, 49u, 0u, 0));
 		tagTEXTMETRICW tm;
@@ -210,59 +210,59 @@ internal partial class Module1
 		SelectObject(dc, old);
 		ReleaseDC(h, (int)dc);
 		// SWP_NOMOVE | SWP_NOZORDER
-		SetWindowPos(h, 0, 0, 0, Wnd_GetWindowTextLength((CWnd*)a) * *((int*)&tm + 5), *(int*)&tm, 6u);
+		SetWindowPos(h, 0, 0, 0, Wnd_GetWindowTextLength((CWnd*)self) * *((int*)&tm + 5), *(int*)&tm, 6u);
 	}
 
 	// The hover ends once the cursor has left the link's window: the normal font (+156) comes back in the
 	// hover-underline mode, and the timer stops.
-	internal static unsafe void HyperLink_OnTimer(CHyperLink* a, uint nIDEvent)
+	internal static unsafe void HyperLink_OnTimer(CHyperLink* self, uint nIDEvent)
 	{
 		tagPOINT pt;
 		tagRECT rc;
 		GetCursorPos(&pt);
-		Wnd_GetWindowRect((CWnd*)a, &rc);
+		Wnd_GetWindowRect((CWnd*)self, &rc);
 		if (PtInRect(&rc, pt) == 0)
 		{
-			*(int*)((nint)a + 128) = 0;
-			if (*(int*)((nint)a + 136) == -1)
+			*(int*)((nint)self + 128) = 0;
+			if (*(int*)((nint)self + 136) == -1)
 			{
-				SendMessageW(*(int*)((nint)a + 32), 48u, (void*)(*(int*)((nint)a + 160)), 1);
+				SendMessageW(*(int*)((nint)self + 32), 48u, (void*)(*(int*)((nint)self + 160)), 1);
 			}
-			InvalidateRect(*(int*)((nint)a + 32), null, 1);
-			KillTimer(*(int*)((nint)a + 32), (uint)(*(int*)((nint)a + 312)));
+			InvalidateRect(*(int*)((nint)self + 32), null, 1);
+			KillTimer(*(int*)((nint)self + 32), (uint)(*(int*)((nint)self + 312)));
 		}
-		Wnd_OnTimer((CWnd*)a, nIDEvent);
+		Wnd_OnTimer((CWnd*)self, nIDEvent);
 	}
 
-	internal static unsafe void HyperLink_SetDefaultCursor(CHyperLink* a)
+	internal static unsafe void HyperLink_SetDefaultCursor(CHyperLink* self)
 	{
 		// IDC_HAND
-		*(int*)((nint)a + 164) = (int)LoadCursorW(null, (char*)32649);
+		*(int*)((nint)self + 164) = (int)LoadCursorW(null, (char*)32649);
 	}
 
-	internal static unsafe int HyperLink_GotoURL(CHyperLink* a, char* url, int showCmd)
+	internal static unsafe int HyperLink_GotoURL(CHyperLink* self, char* url, int showCmd)
 	{
 		return ShellExecuteW(0, null, url, null, null, showCmd);
 	}
 
-	internal static unsafe void HyperLink_ReportError(CHyperLink* a, int nError)
+	internal static unsafe void HyperLink_ReportError(CHyperLink* self, int nError)
 	{
 		fixed (char* text = "Unable to open hyperlink: error " + nError)
 		{
 			// MB_ICONEXCLAMATION
-			Wnd_MessageBoxImpl((CWnd*)a, text, null, 48u);
+			Wnd_MessageBoxImpl((CWnd*)self, text, null, 48u);
 		}
 	}
 
-	internal static unsafe void CoolButtonBar_SetButtonData(CCoolButtonBar* a, _COOLBUTTONBAR_DATA* pData)
+	internal static unsafe void CoolButtonBar_SetButtonData(CCoolButtonBar* self, _COOLBUTTONBAR_DATA* pData)
 	{
 		// The table at +124 takes the count at +120 of 28-byte entries: the selected flag byte, then the id at +4.
-		memmove((void*)((nint)a + 124), pData, (uint)(*(int*)((nint)a + 120) * 28));
+		memmove((void*)((nint)self + 124), pData, (uint)(*(int*)((nint)self + 120) * 28));
 	}
 
-	internal static unsafe void CoolButtonBar_SizeToBitmap(CCoolButtonBar* a)
+	internal static unsafe void CoolButtonBar_SizeToBitmap(CCoolButtonBar* self)
 	{
 		// SWP_NOMOVE | SWP_NOZORDER
-		SetWindowPos(*(int*)((nint)a + 32), 0, 0, 0, *(int*)((nint)a + 2960), *(int*)((nint)a + 2964), 6u);
+		SetWindowPos(*(int*)((nint)self + 32), 0, 0, 0, *(int*)((nint)self + 2960), *(int*)((nint)self + 2964), 6u);
 	}
 }

@@ -51,7 +51,7 @@ internal partial class Module1
 	}
 
 	// No dialog template ships, so the template ids passed to Dialog_Create are 0.
-	internal static unsafe int App_InitInstance(CStarPDFWatermarkApp* a)
+	internal static unsafe int App_InitInstance(CStarPDFWatermarkApp* self)
 	{
 		CStarPdfWatermarkDlg* dlg = (CStarPdfWatermarkDlg*)@new((uint)sizeof(CStarPdfWatermarkDlg));
 		*(int*)dlg = (int)MainDlg_Class();
@@ -87,36 +87,36 @@ internal partial class Module1
 	}
 
 	// The icon at +6224 (128, the app's main icon) is what the drag-icon handler answers.
-	internal static unsafe int MainDlg_OnInitDialog(CStarPdfWatermarkDlg* a)
+	internal static unsafe int MainDlg_OnInitDialog(CStarPdfWatermarkDlg* self)
 	{
-		Dialog_OnInitDialog((CDialog*)a);
-		*(int*)((nint)a + 6224) = (int)WinApp_LoadIcon(AfxGetApp(), 128u);
+		Dialog_OnInitDialog((CDialog*)self);
+		*(int*)((nint)self + 6224) = (int)WinApp_LoadIcon(AfxGetApp(), 128u);
 		g_pMainDlgUI = (CMainDlgUI*)@new((uint)sizeof(CMainDlgUI));
-		WindowWnd_Create((DuiLib.CWindowWnd*)g_pMainDlgUI, (HWND__*)(*(int*)((nint)a + 32)), null);
+		WindowWnd_Create((DuiLib.CWindowWnd*)g_pMainDlgUI, (HWND__*)(*(int*)((nint)self + 32)), null);
 		MainDlgUI_SetDPI(g_pMainDlgUI, DPI_GetMainMonitorDPI());
 		MainDlgUI_CenterWindow(g_pMainDlgUI);
 		return 1;
 	}
 
 	// The main UI's three controls: enabled flags at +1892, +1893, +1894; the last run's result at +1896.
-	internal static unsafe void MainDlgUI_EnableFirstControl(CMainDlgUI* a, bool bEnable)
+	internal static unsafe void MainDlgUI_EnableFirstControl(CMainDlgUI* self, bool bEnable)
 	{
-		*(bool*)((nint)a + 1892) = bEnable;
+		*(bool*)((nint)self + 1892) = bEnable;
 	}
 
-	internal static unsafe void MainDlgUI_EnableSecondControl(CMainDlgUI* a, bool bEnable)
+	internal static unsafe void MainDlgUI_EnableSecondControl(CMainDlgUI* self, bool bEnable)
 	{
-		*(bool*)((nint)a + 1893) = bEnable;
+		*(bool*)((nint)self + 1893) = bEnable;
 	}
 
-	internal static unsafe void MainDlgUI_EnableThirdControl(CMainDlgUI* a, bool bEnable)
+	internal static unsafe void MainDlgUI_EnableThirdControl(CMainDlgUI* self, bool bEnable)
 	{
-		*(bool*)((nint)a + 1894) = bEnable;
+		*(bool*)((nint)self + 1894) = bEnable;
 	}
 
-	internal static unsafe void MainDlgUI_SetWatermarkResult(CMainDlgUI* a, int wm_res)
+	internal static unsafe void MainDlgUI_SetWatermarkResult(CMainDlgUI* self, int wm_res)
 	{
-		*(int*)((nint)a + 1896) = wm_res;
+		*(int*)((nint)self + 1896) = wm_res;
 	}
 
 	// The engine is not in the files: with nothing to work on, a run does nothing and answers 0.
@@ -151,33 +151,33 @@ internal partial class Module1
 		return s_EditTemplateDlgMessageMap;
 	}
 
-	internal static unsafe int EditTemplateDlg_OnInitDialog(CEditTemplateDlg* a)
+	internal static unsafe int EditTemplateDlg_OnInitDialog(CEditTemplateDlg* self)
 	{
-		Dialog_OnInitDialog((CDialog*)a);
+		Dialog_OnInitDialog((CDialog*)self);
 		g_CpTextEditTempDlg = (CEditTempTextDlg*)@new((uint)sizeof(CEditTempTextDlg));
 		*(int*)g_CpTextEditTempDlg = (int)EditTempTextDlg_Class();
-		Dialog_Create((CDialog*)g_CpTextEditTempDlg, 0u, (CWnd*)a);
+		Dialog_Create((CDialog*)g_CpTextEditTempDlg, 0u, (CWnd*)self);
 		g_CpImgEditTempDlg = (CEditTempImgDlg*)@new((uint)sizeof(CEditTempImgDlg));
 		*(int*)g_CpImgEditTempDlg = (int)EditTempImgDlg_Class();
-		Dialog_Create((CDialog*)g_CpImgEditTempDlg, 0u, (CWnd*)a);
+		Dialog_Create((CDialog*)g_CpImgEditTempDlg, 0u, (CWnd*)self);
 		// The tab labels are resources that aren't in the files: the tabs get empty ones.
 		char* label = (char*)@new(2u);
-		TabCtrl_InsertItem((CTabCtrl*)((nint)a + 264), 0, label, -1);
-		TabCtrl_InsertItem((CTabCtrl*)((nint)a + 264), 1, label, -1);
-		EditTemplateDlg_SelectTextPage(a);
+		TabCtrl_InsertItem((CTabCtrl*)((nint)self + 264), 0, label, -1);
+		TabCtrl_InsertItem((CTabCtrl*)((nint)self + 264), 1, label, -1);
+		EditTemplateDlg_SelectTextPage(self);
 		Wnd_ShowWindow((CWnd*)g_CpTextEditTempDlg, 5);
 		return 1;
 	}
 
 	// +380: the editor's current page.
-	internal static unsafe void EditTemplateDlg_SelectTextPage(CEditTemplateDlg* a)
+	internal static unsafe void EditTemplateDlg_SelectTextPage(CEditTemplateDlg* self)
 	{
-		*(int*)((nint)a + 380) = (int)g_CpTextEditTempDlg;
+		*(int*)((nint)self + 380) = (int)g_CpTextEditTempDlg;
 	}
 
-	internal static unsafe void EditTemplateDlg_SelectImagePage(CEditTemplateDlg* a)
+	internal static unsafe void EditTemplateDlg_SelectImagePage(CEditTemplateDlg* self)
 	{
-		*(int*)((nint)a + 380) = (int)g_CpImgEditTempDlg;
+		*(int*)((nint)self + 380) = (int)g_CpImgEditTempDlg;
 	}
 
 	internal static unsafe AFX_CLASSINFO* EditTempTextDlg_Class()
@@ -189,7 +189,7 @@ internal partial class Module1
 		return s_textPage;
 	}
 
-	internal static unsafe AFX_MSGMAP* EditTempTextDlg_GetMessageMap(CEditTempTextDlg* a)
+	internal static unsafe AFX_MSGMAP* EditTempTextDlg_GetMessageMap(CEditTempTextDlg* self)
 	{
 		if (s_textMap == null)
 		{
@@ -199,14 +199,14 @@ internal partial class Module1
 		return s_textMap;
 	}
 
-	internal static unsafe void EditTempTextDlg_OnCommand(CEditTempTextDlg* a, uint nID)
+	internal static unsafe void EditTempTextDlg_OnCommand(CEditTempTextDlg* self, uint nID)
 	{
-		*(int*)((nint)a + 152) = (int)nID;
+		*(int*)((nint)self + 152) = (int)nID;
 	}
 
-	internal static unsafe void EditTempTextDlg_SetComboSelection(CEditTempTextDlg* a, int nVal)
+	internal static unsafe void EditTempTextDlg_SetComboSelection(CEditTempTextDlg* self, int nVal)
 	{
-		*(int*)((nint)a + 148) = nVal;
+		*(int*)((nint)self + 148) = nVal;
 	}
 
 	internal static unsafe AFX_CLASSINFO* EditTempImgDlg_Class()
@@ -234,9 +234,9 @@ internal partial class Module1
 	}
 
 	// The preview is control 1125 at +148 (its window at +180), the control the template editor binds under the same id.
-	internal static unsafe void EditTempImgDlg_UpdatePreview(CEditTempImgDlg* a)
+	internal static unsafe void EditTempImgDlg_UpdatePreview(CEditTempImgDlg* self)
 	{
-		InvalidateRect(*(int*)((nint)a + 180), null, 1);
+		InvalidateRect(*(int*)((nint)self + 180), null, 1);
 	}
 
 	internal static unsafe AFX_CLASSINFO* AddNewLayerDlg_Class()
@@ -390,19 +390,19 @@ internal partial class Module1
 	}
 
 	// The general page is embedded at +268; it is made current and shown, as tab 0 shows it.
-	internal static unsafe int PreferenceDlg_OnInitDialog(CPreferenceDlg* a)
+	internal static unsafe int PreferenceDlg_OnInitDialog(CPreferenceDlg* self)
 	{
-		Dialog_OnInitDialog((CDialog*)a);
-		*(int*)((nint)a + 268) = (int)GeneralConfDlg_Class();
-		Dialog_Create((CDialog*)((nint)a + 268), 0u, (CWnd*)a);
-		PreferenceDlg_SelectGeneralPage(a);
-		Wnd_ShowWindow((CWnd*)((nint)a + 268), 5);
+		Dialog_OnInitDialog((CDialog*)self);
+		*(int*)((nint)self + 268) = (int)GeneralConfDlg_Class();
+		Dialog_Create((CDialog*)((nint)self + 268), 0u, (CWnd*)self);
+		PreferenceDlg_SelectGeneralPage(self);
+		Wnd_ShowWindow((CWnd*)((nint)self + 268), 5);
 		return 1;
 	}
 
 	// +268: the general page; +1112: the current page.
-	internal static unsafe void PreferenceDlg_SelectGeneralPage(CPreferenceDlg* a)
+	internal static unsafe void PreferenceDlg_SelectGeneralPage(CPreferenceDlg* self)
 	{
-		*(int*)((nint)a + 1112) = (int)((nint)a + 268);
+		*(int*)((nint)self + 1112) = (int)((nint)self + 268);
 	}
 }

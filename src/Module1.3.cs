@@ -5,31 +5,31 @@ internal partial class Module1
 	/// still hovering skip the font swap and do not restart the timer. The timer fires every 100 ms
 	/// under the id stored at +312.
 	/// </summary>
-	internal static unsafe void HyperLink_OnMouseMove(CHyperLink* a, uint nFlags, CPoint point)
+	internal static unsafe void HyperLink_OnMouseMove(CHyperLink* self, uint nFlags, CPoint point)
 	{
-		if (*(int*)((nint)a + 128) == 0)
+		if (*(int*)((nint)self + 128) == 0)
 		{
-			*(int*)((nint)a + 128) = 1;
+			*(int*)((nint)self + 128) = 1;
 			// An underline mode of -1 means the link is underlined only while hovered, so the font
 			// at +148 is applied here with WM_SETFONT and redraw on.
-			if (*(int*)((nint)a + 136) == -1)
+			if (*(int*)((nint)self + 136) == -1)
 			{
 				void* b;
-				CFont* pFont = (CFont*)((nint)a + 148);
+				CFont* pFont = (CFont*)((nint)self + 148);
 				b = ((pFont == null) ? ((void*)0) : ((void*)(*(int*)((nint)pFont + 4))));
-				SendMessageW(*(int*)((nint)a + 32), 48u, b, 1);
+				SendMessageW(*(int*)((nint)self + 32), 48u, b, 1);
 			}
-			InvalidateRect(*(int*)((nint)a + 32), null, 1);
-			SetTimer(*(int*)((nint)a + 32), (uint)(*(int*)((nint)a + 312)), 100u, null);
+			InvalidateRect(*(int*)((nint)self + 32), null, 1);
+			SetTimer(*(int*)((nint)self + 32), (uint)(*(int*)((nint)self + 312)), 100u, null);
 		}
-		Wnd_Default((CWnd*)a);
+		Wnd_Default((CWnd*)self);
 	}
 
-	internal static unsafe int HyperLink_OnSetCursor(CHyperLink* a, CWnd* pWnd, uint nHitTest, uint message)
+	internal static unsafe int HyperLink_OnSetCursor(CHyperLink* self, CWnd* pWnd, uint nHitTest, uint message)
 	{
 		// Returns 1 only when a cursor handle is stored at +164. Returning 0 leaves the default
 		// cursor handling in place.
-		uint num = (uint)(*(int*)((nint)a + 164));
+		uint num = (uint)(*(int*)((nint)self + 164));
 		if (num != 0)
 		{
 			SetCursor(num);
@@ -38,78 +38,78 @@ internal partial class Module1
 		return 0;
 	}
 
-	internal static unsafe void HyperLink_SetColours(CHyperLink* a, uint crLinkColour, uint crVisitedColour, uint crHoverColour)
+	internal static unsafe void HyperLink_SetColours(CHyperLink* self, uint crLinkColour, uint crVisitedColour, uint crHoverColour)
 	{
-		*(int*)((nint)a + 116) = (int)crLinkColour;
-		*(int*)((nint)a + 120) = (int)crVisitedColour;
+		*(int*)((nint)self + 116) = (int)crLinkColour;
+		*(int*)((nint)self + 120) = (int)crVisitedColour;
 		// uint.MaxValue as the hover colour means "use system colour 13" instead of a fixed value.
 		if (crHoverColour == uint.MaxValue)
 		{
-			*(int*)((nint)a + 124) = (int)GetSysColor(13);
+			*(int*)((nint)self + 124) = (int)GetSysColor(13);
 		}
 		else
 		{
-			*(int*)((nint)a + 124) = (int)crHoverColour;
+			*(int*)((nint)self + 124) = (int)crHoverColour;
 		}
 		// Colours may be set before the window exists. The repaint is skipped then, and the stored
 		// colours are used once it is created.
-		if (IsWindow(*(int*)((nint)a + 32)) != 0)
+		if (IsWindow(*(int*)((nint)self + 32)) != 0)
 		{
-			InvalidateRect(*(int*)((nint)a + 32), null, 1);
+			InvalidateRect(*(int*)((nint)self + 32), null, 1);
 		}
 	}
 
-	internal static unsafe uint HyperLink_GetLinkColour(CHyperLink* a)
+	internal static unsafe uint HyperLink_GetLinkColour(CHyperLink* self)
 	{
-		return (uint)(*(int*)((nint)a + 116));
+		return (uint)(*(int*)((nint)self + 116));
 	}
 
-	internal static unsafe uint HyperLink_GetVisitedColour(CHyperLink* a)
+	internal static unsafe uint HyperLink_GetVisitedColour(CHyperLink* self)
 	{
-		return (uint)(*(int*)((nint)a + 120));
+		return (uint)(*(int*)((nint)self + 120));
 	}
 
-	internal static unsafe uint HyperLink_GetHoverColour(CHyperLink* a)
+	internal static unsafe uint HyperLink_GetHoverColour(CHyperLink* self)
 	{
-		return (uint)(*(int*)((nint)a + 124));
+		return (uint)(*(int*)((nint)self + 124));
 	}
 
-	internal static unsafe void HyperLink_SetVisited(CHyperLink* a, int bVisited)
+	internal static unsafe void HyperLink_SetVisited(CHyperLink* self, int bVisited)
 	{
-		*(int*)((nint)a + 132) = bVisited;
-		if (IsWindow(*(int*)((nint)a + 32)) != 0)
+		*(int*)((nint)self + 132) = bVisited;
+		if (IsWindow(*(int*)((nint)self + 32)) != 0)
 		{
-			InvalidateRect(*(int*)((nint)a + 32), null, 1);
+			InvalidateRect(*(int*)((nint)self + 32), null, 1);
 		}
 	}
 
-	internal static unsafe int HyperLink_GetVisited(CHyperLink* a)
+	internal static unsafe int HyperLink_GetVisited(CHyperLink* self)
 	{
-		return *(int*)((nint)a + 132);
+		return *(int*)((nint)self + 132);
 	}
 
-	internal static unsafe void HyperLink_SetLinkCursor(CHyperLink* a, HICON__* hCursor)
+	internal static unsafe void HyperLink_SetLinkCursor(CHyperLink* self, HICON__* hCursor)
 	{
-		*(int*)((nint)a + 164) = (int)hCursor;
+		*(int*)((nint)self + 164) = (int)hCursor;
 		// Clearing the cursor to null also calls HyperLink_SetDefaultCursor.
 		if (hCursor == null)
 		{
-			HyperLink_SetDefaultCursor(a);
+			HyperLink_SetDefaultCursor(self);
 		}
 	}
 
-	internal static unsafe HICON__* HyperLink_GetLinkCursor(CHyperLink* a)
+	internal static unsafe HICON__* HyperLink_GetLinkCursor(CHyperLink* self)
 	{
-		return (HICON__*)(*(int*)((nint)a + 164));
+		return (HICON__*)(*(int*)((nint)self + 164));
 	}
 
-	internal static unsafe void HyperLink_SetUnderline(CHyperLink* a, int nUnderline)
+	internal static unsafe void HyperLink_SetUnderline(CHyperLink* self, int nUnderline)
 	{
 		// Nothing happens when the mode is unchanged. Without a window, the new mode is only
 		// stored and no font is sent.
-		if (*(int*)((nint)a + 136) != nUnderline)
+		if (*(int*)((nint)self + 136) != nUnderline)
 		{
-			if (IsWindow(*(int*)((nint)a + 32)) != 0)
+			if (IsWindow(*(int*)((nint)self + 32)) != 0)
 			{
 				void* b;
 				void* b2;
@@ -117,39 +117,39 @@ internal partial class Module1
 				// uses the font at +156.
 				if (nUnderline == 1)
 				{
-					CFont* pFont2 = (CFont*)((nint)a + 148);
+					CFont* pFont2 = (CFont*)((nint)self + 148);
 					b = ((pFont2 == null) ? ((void*)0) : ((void*)(*(int*)((nint)pFont2 + 4))));
-					SendMessageW(*(int*)((nint)a + 32), 48u, b, 1);
+					SendMessageW(*(int*)((nint)self + 32), 48u, b, 1);
 				}
 				else
 				{
-					CFont* pFont = (CFont*)((nint)a + 156);
+					CFont* pFont = (CFont*)((nint)self + 156);
 					b2 = ((pFont == null) ? ((void*)0) : ((void*)(*(int*)((nint)pFont + 4))));
-					SendMessageW(*(int*)((nint)a + 32), 48u, b2, 1);
+					SendMessageW(*(int*)((nint)self + 32), 48u, b2, 1);
 				}
-				InvalidateRect(*(int*)((nint)a + 32), null, 1);
+				InvalidateRect(*(int*)((nint)self + 32), null, 1);
 			}
-			*(int*)((nint)a + 136) = nUnderline;
+			*(int*)((nint)self + 136) = nUnderline;
 		}
 	}
 
-	internal static unsafe int HyperLink_GetUnderline(CHyperLink* a)
+	internal static unsafe int HyperLink_GetUnderline(CHyperLink* self)
 	{
-		return *(int*)((nint)a + 136);
+		return *(int*)((nint)self + 136);
 	}
 
-	internal static unsafe void HyperLink_SetAutoSize(CHyperLink* a, int bAutoSize)
+	internal static unsafe void HyperLink_SetAutoSize(CHyperLink* self, int bAutoSize)
 	{
-		*(int*)((nint)a + 140) = bAutoSize;
-		if (IsWindow(*(int*)((nint)a + 32)) != 0)
+		*(int*)((nint)self + 140) = bAutoSize;
+		if (IsWindow(*(int*)((nint)self + 32)) != 0)
 		{
-			HyperLink_SizeToText(a);
+			HyperLink_SizeToText(self);
 		}
 	}
 
-	internal static unsafe int HyperLink_GetAutoSize(CHyperLink* a)
+	internal static unsafe int HyperLink_GetAutoSize(CHyperLink* self)
 	{
-		return *(int*)((nint)a + 140);
+		return *(int*)((nint)self + 140);
 	}
 
 	internal static unsafe char* wcsstr(char* _Str, char* _SubStr)
@@ -157,44 +157,44 @@ internal partial class Module1
 		return crt_wcsstr(_Str, _SubStr);
 	}
 
-	internal static unsafe void Rect_DeflateRect(CRect* a, int x, int y)
+	internal static unsafe void Rect_DeflateRect(CRect* self, int x, int y)
 	{
-		InflateRect((tagRECT*)a, -x, -y);
+		InflateRect((tagRECT*)self, -x, -y);
 	}
 
-	internal static unsafe void Wnd_GetWindowRect(CWnd* a, tagRECT* lpRect)
+	internal static unsafe void Wnd_GetWindowRect(CWnd* self, tagRECT* lpRect)
 	{
-		GetWindowRect(*(int*)((nint)a + 32), lpRect);
+		GetWindowRect(*(int*)((nint)self + 32), lpRect);
 	}
 
-	internal static unsafe void Wnd_OnTimer(CWnd* a, uint nIDEvent)
+	internal static unsafe void Wnd_OnTimer(CWnd* self, uint nIDEvent)
 	{
-		Wnd_Default(a);
+		Wnd_Default(self);
 	}
 
 	/// <summary>
 	/// Splits a packed point into signed 16-bit halves. The short casts sign-extend, so 0x0005FFFE
 	/// gives x = -2 and y = 5 rather than 65534.
 	/// </summary>
-	internal static unsafe CPoint* InitPoint(CPoint* a, int dwPoint)
+	internal static unsafe CPoint* InitPoint(CPoint* self, int dwPoint)
 	{
-		*(int*)a = (short)dwPoint;
-		*(int*)((nint)a + 4) = (short)((uint)dwPoint >> 16);
-		return a;
+		*(int*)self = (short)dwPoint;
+		*(int*)((nint)self + 4) = (short)((uint)dwPoint >> 16);
+		return self;
 	}
 
-	internal static unsafe void Wnd_SetFont(CWnd* a, CFont* pFont, int bRedraw)
+	internal static unsafe void Wnd_SetFont(CWnd* self, CFont* pFont, int bRedraw)
 	{
 		void* b;
 		b = ((pFont == null) ? ((void*)0) : ((void*)(*(int*)((nint)pFont + 4))));
-		SendMessageW(*(int*)((nint)a + 32), 48u, b, bRedraw);
+		SendMessageW(*(int*)((nint)self + 32), 48u, b, bRedraw);
 	}
 
-	internal static unsafe int Font_GetLogFont(CFont* a, tagLOGFONTW* pLogFont)
+	internal static unsafe int Font_GetLogFont(CFont* self, tagLOGFONTW* pLogFont)
 	{
 		// 92 bytes is the size of a LOGFONTW: 28 bytes of fixed fields plus 32 wide characters for
 		// the face name.
-		return GetObjectW(*(int*)((nint)a + 4), 92, pLogFont);
+		return GetObjectW(*(int*)((nint)self + 4), 92, pLogFont);
 	}
 
 	internal static unsafe CFont* Font_FromHandle(HFONT__* hFont)
@@ -202,14 +202,14 @@ internal partial class Module1
 		return (CFont*)GdiObject_FromHandle(hFont);
 	}
 
-	internal static unsafe CFont* Wnd_GetFont(CWnd* a)
+	internal static unsafe CFont* Wnd_GetFont(CWnd* self)
 	{
-		return (CFont*)GdiObject_FromHandle(SendMessageW(*(int*)((nint)a + 32), 49u, 0u, 0));
+		return (CFont*)GdiObject_FromHandle(SendMessageW(*(int*)((nint)self + 32), 49u, 0u, 0));
 	}
 
-	internal static unsafe int Wnd_KillTimer(CWnd* a, uint nIDEvent)
+	internal static unsafe int Wnd_KillTimer(CWnd* self, uint nIDEvent)
 	{
-		return KillTimer(*(int*)((nint)a + 32), nIDEvent);
+		return KillTimer(*(int*)((nint)self + 32), nIDEvent);
 	}
 
 	internal static unsafe CObject* ARRegistry_CreateObject()
@@ -246,14 +246,14 @@ internal partial class Module1
 		return ARRegistry_GetClassRecord();
 	}
 
-	internal static unsafe int ARRegistry_VerifyValue(CARRegistry* a, char* pszValue)
+	internal static unsafe int ARRegistry_VerifyValue(CARRegistry* self, char* pszValue)
 	{
 		// Passing null for every output only tests whether the value exists. The error code is
 		// kept at +4, and the type and size fields are cleared because no data was read.
-		int num = RegQueryValueExW(*(int*)((nint)a + 16), pszValue, null, null, null, null);
-		*(int*)((nint)a + 4) = num;
-		*(int*)((nint)a + 12) = 0;
-		*(int*)((nint)a + 8) = 0;
+		int num = RegQueryValueExW(*(int*)((nint)self + 16), pszValue, null, null, null, null);
+		*(int*)((nint)self + 4) = num;
+		*(int*)((nint)self + 12) = 0;
+		*(int*)((nint)self + 8) = 0;
 		if (num != 0)
 		{
 			return 0;
@@ -261,11 +261,11 @@ internal partial class Module1
 		return 1;
 	}
 
-	internal static unsafe int ARRegistry_Write(CARRegistry* a, char* pszKey, char* pszVal)
+	internal static unsafe int ARRegistry_Write(CARRegistry* self, char* pszKey, char* pszVal)
 	{
 		// While the flag at +28 is nonzero, nothing is written and the last-result fields keep
 		// their previous values.
-		if (*(int*)((nint)a + 28) != 0)
+		if (*(int*)((nint)self + 28) != 0)
 		{
 			return 0;
 		}
@@ -283,8 +283,8 @@ internal partial class Module1
 		// REG_SZ data must include the terminating null, so "abc" is stored as (3 * 2 + 2) = 8
 		// bytes.
 		uint cbData = (uint)(num * 2 + 2);
-		int num2 = RegSetValueExW(*(int*)((nint)a + 16), pszKey, 0u, 1u, (byte*)pszVal, cbData);
-		*(int*)((nint)a + 4) = num2;
+		int num2 = RegSetValueExW(*(int*)((nint)self + 16), pszKey, 0u, 1u, (byte*)pszVal, cbData);
+		*(int*)((nint)self + 4) = num2;
 		char* ptr2 = pszVal;
 		if (*(short*)pszVal != 0)
 		{
@@ -295,30 +295,30 @@ internal partial class Module1
 			while (*(short*)ptr2 != 0);
 		}
 		int num4 = (int)((nint)ptr2 - (nint)pszVal) >> 1;
-		*(int*)((nint)a + 12) = num4 + 1;
-		*(int*)((nint)a + 8) = 1;
+		*(int*)((nint)self + 12) = num4 + 1;
+		*(int*)((nint)self + 8) = 1;
 		return (num2 == 0) ? 1 : 0;
 	}
 
-	internal static unsafe int ARRegistry_Write(CARRegistry* a, char* pszKey, byte* pData, uint nBytes)
+	internal static unsafe int ARRegistry_Write(CARRegistry* self, char* pszKey, byte* pData, uint nBytes)
 	{
-		if (*(int*)((nint)a + 28) != 0)
+		if (*(int*)((nint)self + 28) != 0)
 		{
 			return 0;
 		}
-		int num = RegSetValueExW(*(int*)((nint)a + 16), pszKey, 0u, 3u, pData, nBytes);
-		*(int*)((nint)a + 4) = num;
-		*(int*)((nint)a + 12) = (int)nBytes;
-		*(int*)((nint)a + 8) = 3;
+		int num = RegSetValueExW(*(int*)((nint)self + 16), pszKey, 0u, 3u, pData, nBytes);
+		*(int*)((nint)self + 4) = num;
+		*(int*)((nint)self + 12) = (int)nBytes;
+		*(int*)((nint)self + 8) = 3;
 		return (num == 0) ? 1 : 0;
 	}
 
-	internal static unsafe int ARRegistry_DeleteValue(CARRegistry* a, char* pszValue)
+	internal static unsafe int ARRegistry_DeleteValue(CARRegistry* self, char* pszValue)
 	{
-		int num = RegDeleteValueW(*(int*)((nint)a + 16), pszValue);
-		*(int*)((nint)a + 4) = num;
-		*(int*)((nint)a + 8) = 0;
-		*(int*)((nint)a + 12) = 0;
+		int num = RegDeleteValueW(*(int*)((nint)self + 16), pszValue);
+		*(int*)((nint)self + 4) = num;
+		*(int*)((nint)self + 8) = 0;
+		*(int*)((nint)self + 12) = 0;
 		return (num == 0) ? 1 : 0;
 	}
 
@@ -334,11 +334,11 @@ internal partial class Module1
 		return 1;
 	}
 
-	internal static unsafe int StringArray_Add(CStringArray* a, char* newElement)
+	internal static unsafe int StringArray_Add(CStringArray* self, char* newElement)
 	{
 		// The new element goes at the old size, and that index is returned.
-		int num = *(int*)((nint)a + 8);
-		StringArray_SetAtGrow(a, num, newElement);
+		int num = *(int*)((nint)self + 8);
+		StringArray_SetAtGrow(self, num, newElement);
 		return num;
 	}
 
@@ -348,15 +348,15 @@ internal partial class Module1
 		return ar;
 	}
 
-	internal static unsafe int ObList_IsEmpty(CObList* a)
+	internal static unsafe int ObList_IsEmpty(CObList* self)
 	{
-		return (*(int*)((nint)a + 12) == 0) ? 1 : 0;
+		return (*(int*)((nint)self + 12) == 0) ? 1 : 0;
 	}
 
-	internal static unsafe void Archive_EnsureRead(CArchive* a, void* lpBuf, uint nCount)
+	internal static unsafe void Archive_EnsureRead(CArchive* self, void* lpBuf, uint nCount)
 	{
 		// A short read raises an archive exception, so callers never see partial data.
-		if (Archive_Read(a, lpBuf, nCount) != nCount)
+		if (Archive_Read(self, lpBuf, nCount) != nCount)
 		{
 			AfxThrowArchiveException(3, 0);
 		}
@@ -373,31 +373,31 @@ internal partial class Module1
 		return ar;
 	}
 
-	internal static unsafe void StringArray_RemoveAll(CStringArray* a)
+	internal static unsafe void StringArray_RemoveAll(CStringArray* self)
 	{
-		StringArray_SetSize(a, 0, -1);
+		StringArray_SetSize(self, 0, -1);
 	}
 
-	internal static unsafe int Archive_IsLoading(CArchive* a)
+	internal static unsafe int Archive_IsLoading(CArchive* self)
 	{
 		// Bit 0 of the mode field at +24. Archive_IsStoring returns its complement, so exactly one of the two is
 		// 1.
-		return *(int*)((nint)a + 24) & 1;
+		return *(int*)((nint)self + 24) & 1;
 	}
 
-	internal static unsafe CArchive* Archive_ExtractInt(CArchive* a, int* i)
+	internal static unsafe CArchive* Archive_ExtractInt(CArchive* self, int* i)
 	{
-		return Archive_ExtractLong(a, i);
+		return Archive_ExtractLong(self, i);
 	}
 
-	internal static unsafe void DWordArray_RemoveAll(CDWordArray* a)
+	internal static unsafe void DWordArray_RemoveAll(CDWordArray* self)
 	{
-		DWordArray_SetSize(a, 0, -1);
+		DWordArray_SetSize(self, 0, -1);
 	}
 
-	internal static unsafe void ByteArray_RemoveAll(CByteArray* a)
+	internal static unsafe void ByteArray_RemoveAll(CByteArray* self)
 	{
-		ByteArray_SetSize(a, 0, -1);
+		ByteArray_SetSize(self, 0, -1);
 	}
 
 	internal static unsafe CArchive* Archive_Insert(CArchive* ar, tagRECT* rect)
@@ -406,36 +406,36 @@ internal partial class Module1
 		return ar;
 	}
 
-	internal static unsafe ushort* WordArray_ElementAt(CWordArray* a, int nIndex)
+	internal static unsafe ushort* WordArray_ElementAt(CWordArray* self, int nIndex)
 	{
 		// Indexes outside 0..count-1 throw. Elements are 2 bytes wide here and 4 bytes (one string
 		// pointer) in StringArray_GetAt.
-		if (nIndex >= 0 && nIndex < *(int*)((nint)a + 8))
+		if (nIndex >= 0 && nIndex < *(int*)((nint)self + 8))
 		{
-			return (ushort*)(nIndex * 2 + *(int*)((nint)a + 4));
+			return (ushort*)(nIndex * 2 + *(int*)((nint)self + 4));
 		}
 		AfxThrowInvalidArgException();
 		return null;
 	}
 
-	internal static unsafe ushort* WordArray_GetAt(CWordArray* a, int nIndex)
+	internal static unsafe ushort* WordArray_GetAt(CWordArray* self, int nIndex)
 	{
-		if (nIndex >= 0 && nIndex < *(int*)((nint)a + 8))
+		if (nIndex >= 0 && nIndex < *(int*)((nint)self + 8))
 		{
-			return (ushort*)(nIndex * 2 + *(int*)((nint)a + 4));
+			return (ushort*)(nIndex * 2 + *(int*)((nint)self + 4));
 		}
 		AfxThrowInvalidArgException();
 		return null;
 	}
 
-	internal static unsafe int WordArray_GetSize(CWordArray* a)
+	internal static unsafe int WordArray_GetSize(CWordArray* self)
 	{
-		return *(int*)((nint)a + 8);
+		return *(int*)((nint)self + 8);
 	}
 
-	internal static unsafe int Archive_IsStoring(CArchive* a)
+	internal static unsafe int Archive_IsStoring(CArchive* self)
 	{
-		return ~*(int*)((nint)a + 24) & 1;
+		return ~*(int*)((nint)self + 24) & 1;
 	}
 
 	internal static unsafe CArchive* Archive_Insert(CArchive* ar, CObject* pOb)
@@ -444,103 +444,103 @@ internal partial class Module1
 		return ar;
 	}
 
-	internal static unsafe AFX_MSGMAP* CoolButtonBar_GetMessageMap(CCoolButtonBar* a)
+	internal static unsafe AFX_MSGMAP* CoolButtonBar_GetMessageMap(CCoolButtonBar* self)
 	{
 		return CoolButtonBar_GetThisMessageMap();
 	}
 
-	internal static unsafe void CoolButtonBar_Setup(CCoolButtonBar* a, int nMaxButtons, _COOLBUTTONBAR_DATA* pData, int* nBitmapID, sbyte* resDllFile)
+	internal static unsafe void CoolButtonBar_Setup(CCoolButtonBar* self, int nMaxButtons, _COOLBUTTONBAR_DATA* pData, int* nBitmapID, sbyte* resDllFile)
 	{
 		// The four bitmap ids are loaded here and also saved at +3016..+3028, so CoolButtonBar_OnSysColorChange can reload
 		// the same resources later.
-		LoadBitmap((CBitmap*)((nint)a + 2932), (uint)(*nBitmapID));
-		LoadBitmap((CBitmap*)((nint)a + 2924), (uint)(*(int*)((nint)nBitmapID + 4)));
-		LoadBitmap((CBitmap*)((nint)a + 2940), (uint)(*(int*)((nint)nBitmapID + 8)));
-		LoadBitmap((CBitmap*)((nint)a + 2948), (uint)(*(int*)((nint)nBitmapID + 12)));
-		*(int*)((nint)a + 3016) = *nBitmapID;
-		*(int*)((nint)a + 3020) = *(int*)((nint)nBitmapID + 4);
-		*(int*)((nint)a + 3024) = *(int*)((nint)nBitmapID + 8);
-		*(int*)((nint)a + 3028) = *(int*)((nint)nBitmapID + 12);
-		*(int*)((nint)a + 3032) = 1;
+		LoadBitmap((CBitmap*)((nint)self + 2932), (uint)(*nBitmapID));
+		LoadBitmap((CBitmap*)((nint)self + 2924), (uint)(*(int*)((nint)nBitmapID + 4)));
+		LoadBitmap((CBitmap*)((nint)self + 2940), (uint)(*(int*)((nint)nBitmapID + 8)));
+		LoadBitmap((CBitmap*)((nint)self + 2948), (uint)(*(int*)((nint)nBitmapID + 12)));
+		*(int*)((nint)self + 3016) = *nBitmapID;
+		*(int*)((nint)self + 3020) = *(int*)((nint)nBitmapID + 4);
+		*(int*)((nint)self + 3024) = *(int*)((nint)nBitmapID + 8);
+		*(int*)((nint)self + 3028) = *(int*)((nint)nBitmapID + 12);
+		*(int*)((nint)self + 3032) = 1;
 		// Reads the 24-byte BITMAP of the first bitmap's handle into +2956. CoolButtonBar_GetBitmapSize returns its width
 		// and height from +2960 and +2964.
-		GetObjectW(*(int*)((nint)a + 2936), 24, (void*)((nint)a + 2956));
-		*(int*)((nint)a + 2980) = -1;
-		*(int*)((nint)a + 2984) = -1;
-		*(int*)((nint)a + 120) = nMaxButtons;
-		CoolButtonBar_SetButtonData(a, pData);
+		GetObjectW(*(int*)((nint)self + 2936), 24, (void*)((nint)self + 2956));
+		*(int*)((nint)self + 2980) = -1;
+		*(int*)((nint)self + 2984) = -1;
+		*(int*)((nint)self + 120) = nMaxButtons;
+		CoolButtonBar_SetButtonData(self, pData);
 	}
 
-	internal static unsafe void CoolButtonBar_SetNotifyWindow(CCoolButtonBar* a, HWND__* hNotifyWnd, uint nMsg)
+	internal static unsafe void CoolButtonBar_SetNotifyWindow(CCoolButtonBar* self, HWND__* hNotifyWnd, uint nMsg)
 	{
-		*(int*)((nint)a + 2988) = (int)hNotifyWnd;
-		*(int*)((nint)a + 2992) = (int)nMsg;
+		*(int*)((nint)self + 2988) = (int)hNotifyWnd;
+		*(int*)((nint)self + 2992) = (int)nMsg;
 	}
 
 	/// <summary>
 	/// Button entries are 28 bytes apart, with the id at +128 and a one-byte flag at +124 in each.
 	/// An id that is not found returns without any redraw.
 	/// </summary>
-	internal static unsafe void CoolButtonBar_DeselectButton(CCoolButtonBar* a, int buttonID, int bRedraw)
+	internal static unsafe void CoolButtonBar_DeselectButton(CCoolButtonBar* self, int buttonID, int bRedraw)
 	{
 		int num = 0;
-		if (0 < *(int*)((nint)a + 120))
+		if (0 < *(int*)((nint)self + 120))
 		{
-			CCoolButtonBar* ptr = (CCoolButtonBar*)((nint)a + 128);
+			CCoolButtonBar* ptr = (CCoolButtonBar*)((nint)self + 128);
 			while (*(int*)ptr != buttonID)
 			{
 				num++;
 				ptr = (CCoolButtonBar*)((nint)ptr + 28);
-				if (num >= *(int*)((nint)a + 120))
+				if (num >= *(int*)((nint)self + 120))
 				{
 					return;
 				}
 			}
-			*(sbyte*)((nint)a + num * 28 + 124) = 0;
+			*(sbyte*)((nint)self + num * 28 + 124) = 0;
 			int num2 = bRedraw;
 			if (num2 != 0)
 			{
 				// The erase argument is false, so only the flagged buttons repaint and the
 				// background is not cleared.
-				InvalidateRect(*(int*)((nint)a + 32), null, 0);
+				InvalidateRect(*(int*)((nint)self + 32), null, 0);
 			}
 		}
 	}
 
-	internal static unsafe void CoolButtonBar_SelectButton(CCoolButtonBar* a, int buttonID, int bRedraw)
+	internal static unsafe void CoolButtonBar_SelectButton(CCoolButtonBar* self, int buttonID, int bRedraw)
 	{
 		int num = 0;
-		if (0 < *(int*)((nint)a + 120))
+		if (0 < *(int*)((nint)self + 120))
 		{
-			CCoolButtonBar* ptr = (CCoolButtonBar*)((nint)a + 128);
+			CCoolButtonBar* ptr = (CCoolButtonBar*)((nint)self + 128);
 			while (*(int*)ptr != buttonID)
 			{
 				num++;
 				ptr = (CCoolButtonBar*)((nint)ptr + 28);
-				if (num >= *(int*)((nint)a + 120))
+				if (num >= *(int*)((nint)self + 120))
 				{
 					return;
 				}
 			}
-			*(sbyte*)((nint)a + num * 28 + 124) = 1;
+			*(sbyte*)((nint)self + num * 28 + 124) = 1;
 			int num2 = bRedraw;
 			if (num2 != 0)
 			{
-				InvalidateRect(*(int*)((nint)a + 32), null, 0);
+				InvalidateRect(*(int*)((nint)self + 32), null, 0);
 			}
 		}
 	}
 
-	internal static unsafe void CoolButtonBar_DeselectAll(CCoolButtonBar* a, int bRedraw)
+	internal static unsafe void CoolButtonBar_DeselectAll(CCoolButtonBar* self, int bRedraw)
 	{
 		int num = 0;
-		if (0 < *(int*)((nint)a + 120))
+		if (0 < *(int*)((nint)self + 120))
 		{
-			for (CCoolButtonBar* ptr = (CCoolButtonBar*)((nint)a + 124); true; ptr = (CCoolButtonBar*)((nint)ptr + 28))
+			for (CCoolButtonBar* ptr = (CCoolButtonBar*)((nint)self + 124); true; ptr = (CCoolButtonBar*)((nint)ptr + 28))
 			{
 				*(sbyte*)ptr = 0;
 				num++;
-				if (num >= *(int*)((nint)a + 120))
+				if (num >= *(int*)((nint)self + 120))
 				{
 					break;
 				}
@@ -549,20 +549,20 @@ internal partial class Module1
 		int num2 = bRedraw;
 		if (num2 != 0)
 		{
-			InvalidateRect(*(int*)((nint)a + 32), null, 0);
+			InvalidateRect(*(int*)((nint)self + 32), null, 0);
 		}
 	}
 
-	internal static unsafe void CoolButtonBar_SelectAll(CCoolButtonBar* a, int bRedraw)
+	internal static unsafe void CoolButtonBar_SelectAll(CCoolButtonBar* self, int bRedraw)
 	{
 		int num = 0;
-		if (0 < *(int*)((nint)a + 120))
+		if (0 < *(int*)((nint)self + 120))
 		{
-			for (CCoolButtonBar* ptr = (CCoolButtonBar*)((nint)a + 124); true; ptr = (CCoolButtonBar*)((nint)ptr + 28))
+			for (CCoolButtonBar* ptr = (CCoolButtonBar*)((nint)self + 124); true; ptr = (CCoolButtonBar*)((nint)ptr + 28))
 			{
 				*(sbyte*)ptr = 1;
 				num++;
-				if (num >= *(int*)((nint)a + 120))
+				if (num >= *(int*)((nint)self + 120))
 				{
 					break;
 				}
@@ -571,96 +571,96 @@ internal partial class Module1
 		int num2 = bRedraw;
 		if (num2 != 0)
 		{
-			InvalidateRect(*(int*)((nint)a + 32), null, 0);
+			InvalidateRect(*(int*)((nint)self + 32), null, 0);
 		}
 	}
 
-	internal static unsafe CSize* CoolButtonBar_GetBitmapSize(CCoolButtonBar* a, CSize* b)
+	internal static unsafe CSize* CoolButtonBar_GetBitmapSize(CCoolButtonBar* self, CSize* b)
 	{
-		*(int*)b = *(int*)((nint)a + 2960);
-		*(int*)((nint)b + 4) = *(int*)((nint)a + 2964);
+		*(int*)b = *(int*)((nint)self + 2960);
+		*(int*)((nint)b + 4) = *(int*)((nint)self + 2964);
 		return b;
 	}
 
-	internal static unsafe int CoolButtonBar_OnEraseBkgnd(CCoolButtonBar* a, CDC* pDC)
+	internal static unsafe int CoolButtonBar_OnEraseBkgnd(CCoolButtonBar* self, CDC* pDC)
 	{
 		return 1;
 	}
 
-	internal static unsafe void CoolButtonBar_OnDestroy(CCoolButtonBar* a)
+	internal static unsafe void CoolButtonBar_OnDestroy(CCoolButtonBar* self)
 	{
-		Wnd_OnDestroy((CWnd*)a);
+		Wnd_OnDestroy((CWnd*)self);
 	}
 
-	internal static unsafe int CoolButtonBar_OnSysColorChange(CCoolButtonBar* a, uint wp, int lp)
+	internal static unsafe int CoolButtonBar_OnSysColorChange(CCoolButtonBar* self, uint wp, int lp)
 	{
 		// Each bitmap is released before it is reloaded from its saved id, so each CBitmap object
 		// can take a new handle. The size cache at +2956 is then refreshed, because a reloaded
 		// bitmap may differ in size.
-		Bitmap_DeleteObject((CGdiObject*)((nint)a + 2932));
-		CCoolButtonBar* a2 = (CCoolButtonBar*)((nint)a + 2924);
+		Bitmap_DeleteObject((CGdiObject*)((nint)self + 2932));
+		CCoolButtonBar* a2 = (CCoolButtonBar*)((nint)self + 2924);
 		Bitmap_DeleteObject((CGdiObject*)a2);
-		CCoolButtonBar* a3 = (CCoolButtonBar*)((nint)a + 2940);
+		CCoolButtonBar* a3 = (CCoolButtonBar*)((nint)self + 2940);
 		Bitmap_DeleteObject((CGdiObject*)a3);
-		CCoolButtonBar* a4 = (CCoolButtonBar*)((nint)a + 2948);
+		CCoolButtonBar* a4 = (CCoolButtonBar*)((nint)self + 2948);
 		Bitmap_DeleteObject((CGdiObject*)a4);
-		LoadBitmap((CBitmap*)((nint)a + 2932), (uint)(*(int*)((nint)a + 3016)));
-		LoadBitmap((CBitmap*)a2, (uint)(*(int*)((nint)a + 3020)));
-		LoadBitmap((CBitmap*)a3, (uint)(*(int*)((nint)a + 3024)));
-		LoadBitmap((CBitmap*)a4, (uint)(*(int*)((nint)a + 3028)));
-		*(int*)((nint)a + 3032) = 1;
-		GetObjectW(*(int*)((nint)a + 2936), 24, (void*)((nint)a + 2956));
-		if (*(int*)((nint)a + 3000) != 0)
+		LoadBitmap((CBitmap*)((nint)self + 2932), (uint)(*(int*)((nint)self + 3016)));
+		LoadBitmap((CBitmap*)a2, (uint)(*(int*)((nint)self + 3020)));
+		LoadBitmap((CBitmap*)a3, (uint)(*(int*)((nint)self + 3024)));
+		LoadBitmap((CBitmap*)a4, (uint)(*(int*)((nint)self + 3028)));
+		*(int*)((nint)self + 3032) = 1;
+		GetObjectW(*(int*)((nint)self + 2936), 24, (void*)((nint)self + 2956));
+		if (*(int*)((nint)self + 3000) != 0)
 		{
 			int num = 0;
-			if (0 < *(int*)((nint)a + 120))
+			if (0 < *(int*)((nint)self + 120))
 			{
-				for (CCoolButtonBar* ptr = (CCoolButtonBar*)((nint)a + 128); true; ptr = (CCoolButtonBar*)((nint)ptr + 28))
+				for (CCoolButtonBar* ptr = (CCoolButtonBar*)((nint)self + 128); true; ptr = (CCoolButtonBar*)((nint)ptr + 28))
 				{
 					// Each button gets an entry under its id plus 100. With no object at +3000,
 					// this step is skipped entirely.
-					ToolTipCtrl_AddTool(*(int*)((nint)a + 3000), (CWnd*)a, (uint)(*(int*)ptr + 100));
+					ToolTipCtrl_AddTool(*(int*)((nint)self + 3000), (CWnd*)self, (uint)(*(int*)ptr + 100));
 					num++;
-					if (num >= *(int*)((nint)a + 120))
+					if (num >= *(int*)((nint)self + 120))
 					{
 						break;
 					}
 				}
 			}
 		}
-		CoolButtonBar_SizeToBitmap(a);
-		InvalidateRect(*(int*)((nint)a + 32), null, 1);
+		CoolButtonBar_SizeToBitmap(self);
+		InvalidateRect(*(int*)((nint)self + 32), null, 1);
 		return 0;
 	}
 
-	internal static unsafe CWnd* Wnd_SetCapture(CWnd* a)
+	internal static unsafe CWnd* Wnd_SetCapture(CWnd* self)
 	{
-		return Wnd_FromHandle(SetCapture(*(int*)((nint)a + 32)));
+		return Wnd_FromHandle(SetCapture(*(int*)((nint)self + 32)));
 	}
 
-	internal static unsafe CMenu* Menu_GetSubMenu(CMenu* a, int nPos)
+	internal static unsafe CMenu* Menu_GetSubMenu(CMenu* self, int nPos)
 	{
-		return Menu_FromHandle(GetSubMenu(*(int*)((nint)a + 4), nPos));
+		return Menu_FromHandle(GetSubMenu(*(int*)((nint)self + 4), nPos));
 	}
 
-	internal static unsafe uint Menu_CheckMenuItem(CMenu* a, uint nIDCheckItem, uint nCheck)
+	internal static unsafe uint Menu_CheckMenuItem(CMenu* self, uint nIDCheckItem, uint nCheck)
 	{
-		return CheckMenuItem(*(int*)((nint)a + 4), nIDCheckItem, nCheck);
+		return CheckMenuItem(*(int*)((nint)self + 4), nIDCheckItem, nCheck);
 	}
 
-	internal static unsafe int Menu_ModifyMenu(CMenu* a, uint nPosition, uint nFlags, uint nIDNewItem, char* lpszNewItem)
+	internal static unsafe int Menu_ModifyMenu(CMenu* self, uint nPosition, uint nFlags, uint nIDNewItem, char* lpszNewItem)
 	{
-		return ModifyMenuW(*(int*)((nint)a + 4), nPosition, nFlags, nIDNewItem, lpszNewItem);
+		return ModifyMenuW(*(int*)((nint)self + 4), nPosition, nFlags, nIDNewItem, lpszNewItem);
 	}
 
-	internal static unsafe uint Menu_GetMenuItemID(CMenu* a, int nPos)
+	internal static unsafe uint Menu_GetMenuItemID(CMenu* self, int nPos)
 	{
-		return GetMenuItemID(*(int*)((nint)a + 4), nPos);
+		return GetMenuItemID(*(int*)((nint)self + 4), nPos);
 	}
 
-	internal static unsafe int Menu_GetMenuItemCount(CMenu* a)
+	internal static unsafe int Menu_GetMenuItemCount(CMenu* self)
 	{
-		return GetMenuItemCount(*(int*)((nint)a + 4));
+		return GetMenuItemCount(*(int*)((nint)self + 4));
 	}
 
 	internal static unsafe uint GetPrivateProfileString(char* lpAppName, char* lpKeyName, char* lpDefault, char* lpReturnedString, uint nSize, char* lpFileName)
@@ -668,12 +668,12 @@ internal partial class Module1
 		return GetPrivateProfileStringW(lpAppName, lpKeyName, lpDefault, lpReturnedString, nSize, lpFileName);
 	}
 
-	internal static unsafe CARRegistrySP* ARRegistrySP_Init(CARRegistrySP* a, int bAbsolutePath, uint dwUserData)
+	internal static unsafe CARRegistrySP* ARRegistrySP_Init(CARRegistrySP* self, int bAbsolutePath, uint dwUserData)
 	{
-		*(int*)a = 0;
-		*(int*)((nint)a + 4) = (int)dwUserData;
-		*(int*)((nint)a + 8) = bAbsolutePath;
-		return a;
+		*(int*)self = 0;
+		*(int*)((nint)self + 4) = (int)dwUserData;
+		*(int*)((nint)self + 8) = bAbsolutePath;
+		return self;
 	}
 
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -684,84 +684,84 @@ internal partial class Module1
 		return CString_GetLength((ATL.CSimpleStringT*)str1) != 1 || CString_GetAt((ATL.CSimpleStringT*)str1, 0) != ch2;
 	}
 
-	internal static unsafe void AddNewLayerDlg_DoDataExchange(CAddNewLayerDlg* a, CDataExchange* pDX)
+	internal static unsafe void AddNewLayerDlg_DoDataExchange(CAddNewLayerDlg* self, CDataExchange* pDX)
 	{
-		DDX_Control(pDX, 1, (CWnd*)((nint)a + 148));
+		DDX_Control(pDX, 1, (CWnd*)((nint)self + 148));
 	}
 
-	internal static unsafe AFX_MSGMAP* AddNewLayerDlg_GetMessageMap(CAddNewLayerDlg* a)
+	internal static unsafe AFX_MSGMAP* AddNewLayerDlg_GetMessageMap(CAddNewLayerDlg* self)
 	{
 		return AddNewLayerDlg_GetThisMessageMap();
 	}
 
-	internal static unsafe int AddNewLayerDlg_OnInitDialog(CAddNewLayerDlg* a)
+	internal static unsafe int AddNewLayerDlg_OnInitDialog(CAddNewLayerDlg* self)
 	{
-		Dialog_OnInitDialog((CDialog*)a);
-		Wnd_SetWindowText((CWnd*)a, CString_GetString((ATL.CSimpleStringT*)((nint)a + 264)));
+		Dialog_OnInitDialog((CDialog*)self);
+		Wnd_SetWindowText((CWnd*)self, CString_GetString((ATL.CSimpleStringT*)((nint)self + 264)));
 		return 1;
 	}
 
-	internal static unsafe HBRUSH__* AddNewLayerDlg_OnCtlColor(CAddNewLayerDlg* a, CDC* pDC, CWnd* pWnd, uint nCtlColor)
+	internal static unsafe HBRUSH__* AddNewLayerDlg_OnCtlColor(CAddNewLayerDlg* self, CDC* pDC, CWnd* pWnd, uint nCtlColor)
 	{
-		HBRUSH__* result = Wnd_OnCtlColor((CWnd*)a, pDC, pWnd, nCtlColor);
+		HBRUSH__* result = Wnd_OnCtlColor((CWnd*)self, pDC, pWnd, nCtlColor);
 		Wnd_GetDlgCtrlID(pWnd);
 		return result;
 	}
 
-	internal static unsafe void AddNewLayerDlg_OnDrawItem(CAddNewLayerDlg* a, int nIDCtl, tagDRAWITEMSTRUCT* lpDrawItemStruct)
+	internal static unsafe void AddNewLayerDlg_OnDrawItem(CAddNewLayerDlg* self, int nIDCtl, tagDRAWITEMSTRUCT* lpDrawItemStruct)
 	{
 	}
 
-	internal static unsafe int Dialog_Create(CDialog* a, uint nIDTemplate, CWnd* pParentWnd)
+	internal static unsafe int Dialog_Create(CDialog* self, uint nIDTemplate, CWnd* pParentWnd)
 	{
-		return Dialog_Create(a, (ushort)nIDTemplate, pParentWnd);
+		return Dialog_Create(self, (ushort)nIDTemplate, pParentWnd);
 	}
 
-	internal static unsafe ATL.CStringT* StringArray_GetAt(CStringArray* a, int nIndex)
+	internal static unsafe ATL.CStringT* StringArray_GetAt(CStringArray* self, int nIndex)
 	{
-		if (nIndex >= 0 && nIndex < *(int*)((nint)a + 8))
+		if (nIndex >= 0 && nIndex < *(int*)((nint)self + 8))
 		{
-			return (ATL.CStringT*)(nIndex * 4 + *(int*)((nint)a + 4));
+			return (ATL.CStringT*)(nIndex * 4 + *(int*)((nint)self + 4));
 		}
 		AfxThrowInvalidArgException();
 		return null;
 	}
 
-	internal static unsafe int StringArray_GetSize(CStringArray* a)
+	internal static unsafe int StringArray_GetSize(CStringArray* self)
 	{
-		return *(int*)((nint)a + 8);
+		return *(int*)((nint)self + 8);
 	}
 
-	internal static unsafe int Wnd_MessageBox(CWnd* a, char* lpszText, char* lpszCaption, uint nType)
+	internal static unsafe int Wnd_MessageBox(CWnd* self, char* lpszText, char* lpszCaption, uint nType)
 	{
-		return Wnd_MessageBoxImpl(a, lpszText, lpszCaption, nType);
+		return Wnd_MessageBoxImpl(self, lpszText, lpszCaption, nType);
 	}
 
-	internal static unsafe void AddNewTempDlg_DoDataExchange(CAddNewTempDlg* a, CDataExchange* pDX)
+	internal static unsafe void AddNewTempDlg_DoDataExchange(CAddNewTempDlg* self, CDataExchange* pDX)
 	{
-		DDX_Control(pDX, 1, (CWnd*)((nint)a + 148));
+		DDX_Control(pDX, 1, (CWnd*)((nint)self + 148));
 	}
 
-	internal static unsafe AFX_MSGMAP* AddNewTempDlg_GetMessageMap(CAddNewTempDlg* a)
+	internal static unsafe AFX_MSGMAP* AddNewTempDlg_GetMessageMap(CAddNewTempDlg* self)
 	{
 		return AddNewTempDlg_GetThisMessageMap();
 	}
 
-	internal static unsafe int AddNewTempDlg_OnInitDialog(CAddNewTempDlg* a)
+	internal static unsafe int AddNewTempDlg_OnInitDialog(CAddNewTempDlg* self)
 	{
-		Dialog_OnInitDialog((CDialog*)a);
-		Wnd_SetWindowText((CWnd*)a, CString_GetString((ATL.CSimpleStringT*)((nint)a + 264)));
+		Dialog_OnInitDialog((CDialog*)self);
+		Wnd_SetWindowText((CWnd*)self, CString_GetString((ATL.CSimpleStringT*)((nint)self + 264)));
 		return 1;
 	}
 
-	internal static unsafe HBRUSH__* AddNewTempDlg_OnCtlColor(CAddNewTempDlg* a, CDC* pDC, CWnd* pWnd, uint nCtlColor)
+	internal static unsafe HBRUSH__* AddNewTempDlg_OnCtlColor(CAddNewTempDlg* self, CDC* pDC, CWnd* pWnd, uint nCtlColor)
 	{
-		HBRUSH__* result = Wnd_OnCtlColor((CWnd*)a, pDC, pWnd, nCtlColor);
+		HBRUSH__* result = Wnd_OnCtlColor((CWnd*)self, pDC, pWnd, nCtlColor);
 		Wnd_GetDlgCtrlID(pWnd);
 		return result;
 	}
 
-	internal static unsafe void AddNewTempDlg_OnDrawItem(CAddNewTempDlg* a, int nIDCtl, tagDRAWITEMSTRUCT* lpDrawItemStruct)
+	internal static unsafe void AddNewTempDlg_OnDrawItem(CAddNewTempDlg* self, int nIDCtl, tagDRAWITEMSTRUCT* lpDrawItemStruct)
 	{
 	}
 
@@ -777,79 +777,79 @@ internal partial class Module1
 		return false;
 	}
 
-	internal static unsafe CFileStatus* FileStatus_Init(CFileStatus* a)
+	internal static unsafe CFileStatus* FileStatus_Init(CFileStatus* self)
 	{
-		*(long*)((nint)a + 16) = 0L;
-		*(long*)((nint)a + 8) = 0L;
-		*(long*)a = 0L;
-		return a;
+		*(long*)((nint)self + 16) = 0L;
+		*(long*)((nint)self + 8) = 0L;
+		*(long*)self = 0L;
+		return self;
 	}
 
-	internal static unsafe ATL.CTime* Time_InitZero(ATL.CTime* a)
+	internal static unsafe ATL.CTime* Time_InitZero(ATL.CTime* self)
 	{
-		*(long*)a = 0L;
-		return a;
+		*(long*)self = 0L;
+		return self;
 	}
 
-	internal static unsafe void Exception_Destroy(CException* a)
+	internal static unsafe void Exception_Destroy(CException* self)
 	{
 	}
 
-	internal static unsafe void AfxExceptionLink_Destroy(AFX_EXCEPTION_LINK* a)
+	internal static unsafe void AfxExceptionLink_Destroy(AFX_EXCEPTION_LINK* self)
 	{
 		AfxTryCleanup();
 	}
 
-	internal static unsafe void CustomMsgBoxDlg_DoDataExchange(CCustomMsgBoxDlg* a, CDataExchange* pDX)
+	internal static unsafe void CustomMsgBoxDlg_DoDataExchange(CCustomMsgBoxDlg* self, CDataExchange* pDX)
 	{
-		DDX_Control(pDX, 1152, (CWnd*)((nint)a + 148));
-		DDX_Control(pDX, 1151, (CWnd*)((nint)a + 264));
-		DDX_Control(pDX, 1, (CWnd*)((nint)a + 380));
-		DDX_Control(pDX, 1150, (CWnd*)((nint)a + 496));
+		DDX_Control(pDX, 1152, (CWnd*)((nint)self + 148));
+		DDX_Control(pDX, 1151, (CWnd*)((nint)self + 264));
+		DDX_Control(pDX, 1, (CWnd*)((nint)self + 380));
+		DDX_Control(pDX, 1150, (CWnd*)((nint)self + 496));
 	}
 
-	internal static unsafe AFX_MSGMAP* CustomMsgBoxDlg_GetMessageMap(CCustomMsgBoxDlg* a)
+	internal static unsafe AFX_MSGMAP* CustomMsgBoxDlg_GetMessageMap(CCustomMsgBoxDlg* self)
 	{
 		return CustomMsgBoxDlg_GetThisMessageMap();
 	}
 
-	internal static unsafe HBRUSH__* CustomMsgBoxDlg_OnCtlColor(CCustomMsgBoxDlg* a, CDC* pDC, CWnd* pWnd, uint nCtlColor)
+	internal static unsafe HBRUSH__* CustomMsgBoxDlg_OnCtlColor(CCustomMsgBoxDlg* self, CDC* pDC, CWnd* pWnd, uint nCtlColor)
 	{
-		HBRUSH__* result = Wnd_OnCtlColor((CWnd*)a, pDC, pWnd, nCtlColor);
+		HBRUSH__* result = Wnd_OnCtlColor((CWnd*)self, pDC, pWnd, nCtlColor);
 		Wnd_GetDlgCtrlID(pWnd);
 		return result;
 	}
 
-	internal static unsafe void CustomMsgBoxDlg_OnDrawItem(CCustomMsgBoxDlg* a, int nIDCtl, tagDRAWITEMSTRUCT* lpDrawItemStruct)
+	internal static unsafe void CustomMsgBoxDlg_OnDrawItem(CCustomMsgBoxDlg* self, int nIDCtl, tagDRAWITEMSTRUCT* lpDrawItemStruct)
 	{
 	}
 
-	internal static unsafe void CustomMsgBoxDlg_OnDestroy(CCustomMsgBoxDlg* a)
+	internal static unsafe void CustomMsgBoxDlg_OnDestroy(CCustomMsgBoxDlg* self)
 	{
-		Dialog_OnDestroy((CWnd*)a);
-		GdiObject_DeleteObject((CGdiObject*)((nint)a + 612));
+		Dialog_OnDestroy((CWnd*)self);
+		GdiObject_DeleteObject((CGdiObject*)((nint)self + 612));
 	}
 
-	internal static unsafe void EditTempImgDlg_DoDataExchange(CEditTempImgDlg* a, CDataExchange* pDX)
+	internal static unsafe void EditTempImgDlg_DoDataExchange(CEditTempImgDlg* self, CDataExchange* pDX)
 	{
-		DDX_Control(pDX, 1125, (CWnd*)((nint)a + 148));
-		DDX_Control(pDX, 1157, (CWnd*)((nint)a + 264));
-		DDX_Control(pDX, 1094, (CWnd*)((nint)a + 380));
-		DDX_Control(pDX, 1055, (CWnd*)((nint)a + 496));
-		DDX_Control(pDX, 1090, (CWnd*)((nint)a + 612));
-		DDX_Control(pDX, 1089, (CWnd*)((nint)a + 728));
-		DDX_Control(pDX, 1084, (CWnd*)((nint)a + 844));
-		DDX_Control(pDX, 1088, (CWnd*)((nint)a + 1032));
-		DDX_Control(pDX, 1086, (CWnd*)((nint)a + 1148));
-		DDX_Control(pDX, 1111, (CWnd*)((nint)a + 1264));
+		DDX_Control(pDX, 1125, (CWnd*)((nint)self + 148));
+		DDX_Control(pDX, 1157, (CWnd*)((nint)self + 264));
+		DDX_Control(pDX, 1094, (CWnd*)((nint)self + 380));
+		DDX_Control(pDX, 1055, (CWnd*)((nint)self + 496));
+		DDX_Control(pDX, 1090, (CWnd*)((nint)self + 612));
+		DDX_Control(pDX, 1089, (CWnd*)((nint)self + 728));
+		DDX_Control(pDX, 1084, (CWnd*)((nint)self + 844));
+		DDX_Control(pDX, 1088, (CWnd*)((nint)self + 1032));
+		DDX_Control(pDX, 1086, (CWnd*)((nint)self + 1148));
+		DDX_Control(pDX, 1111, (CWnd*)((nint)self + 1264));
 	}
 
-	internal static unsafe AFX_MSGMAP* EditTempImgDlg_GetMessageMap(CEditTempImgDlg* a)
+	internal static unsafe AFX_MSGMAP* EditTempImgDlg_GetMessageMap(CEditTempImgDlg* self)
 	{
 		return EditTempImgDlg_GetThisMessageMap();
 	}
 
-	internal static unsafe int EditTempImgDlg_PreTranslateMessage(CEditTempImgDlg* a, tagMSG* pMsg)
+	internal static unsafe int EditTempImgDlg_PreTranslateMessage(CEditTempImgDlg* self, tagMSG* pMsg)
 	{
 		// Only the low 16 bits of wParam are kept, which is enough to compare against the Escape
 		// (27) and Enter key codes.
@@ -863,86 +863,86 @@ internal partial class Module1
 				return 1;
 			}
 		}
-		return Dialog_PreTranslateMessage((CDialog*)a, pMsg);
+		return Dialog_PreTranslateMessage((CDialog*)self, pMsg);
 	}
 
-	internal static unsafe void EditTempImgDlg_ForwardCommand32774(CEditTempImgDlg* a)
+	internal static unsafe void EditTempImgDlg_ForwardCommand32774(CEditTempImgDlg* self)
 	{
 		// Forwards a WM_COMMAND with this id to the global text template dialog, which acts on it.
 		SendMessageW(*(int*)((nint)g_CpTextEditTempDlg + 32), 273u, 32774u, 0);
 	}
 
-	internal static unsafe void EditTempImgDlg_ForwardCommand32775(CEditTempImgDlg* a)
+	internal static unsafe void EditTempImgDlg_ForwardCommand32775(CEditTempImgDlg* self)
 	{
 		SendMessageW(*(int*)((nint)g_CpTextEditTempDlg + 32), 273u, 32775u, 0);
 	}
 
-	internal static unsafe void EditTempImgDlg_ForwardCommand32776(CEditTempImgDlg* a)
+	internal static unsafe void EditTempImgDlg_ForwardCommand32776(CEditTempImgDlg* self)
 	{
 		SendMessageW(*(int*)((nint)g_CpTextEditTempDlg + 32), 273u, 32776u, 0);
 	}
 
-	internal static unsafe void EditTempImgDlg_OnCombo1086Changed(CEditTempImgDlg* a)
+	internal static unsafe void EditTempImgDlg_OnCombo1086Changed(CEditTempImgDlg* self)
 	{
 		// The handle sits 32 bytes into the combo box at +1148, so this reads the selection of
 		// control 1086. With no selection the value is -1, and it is passed on unchanged.
-		int nVal = SendMessageW(*(int*)((nint)a + 1180), 327u, 0u, 0);
+		int nVal = SendMessageW(*(int*)((nint)self + 1180), 327u, 0u, 0);
 		EditTempTextDlg_SetComboSelection(g_CpTextEditTempDlg, nVal);
 	}
 
-	internal static unsafe void EditTempImgDlg_OnImageLocationChanged(CEditTempImgDlg* a)
+	internal static unsafe void EditTempImgDlg_OnImageLocationChanged(CEditTempImgDlg* self)
 	{
 		// This reads the selection of the combo box at +1032 (control 1088). The global is set
 		// before EditTempImgDlg_UpdatePreview runs, so EditTempImgDlg_UpdatePreview sees the new value.
-		int num = SendMessageW(*(int*)((nint)a + 1064), 327u, 0u, 0);
+		int num = SendMessageW(*(int*)((nint)self + 1064), 327u, 0u, 0);
 		g_nImageLocationVal = num;
-		EditTempImgDlg_UpdatePreview(a);
+		EditTempImgDlg_UpdatePreview(self);
 	}
 
-	internal static unsafe void EditTempImgDlg_OnTransparencyChanged(CEditTempImgDlg* a, tagNMHDR* pNMHDR, int* pResult)
+	internal static unsafe void EditTempImgDlg_OnTransparencyChanged(CEditTempImgDlg* self, tagNMHDR* pNMHDR, int* pResult)
 	{
 		// This reads the slider position of the control at +380 (control 1094). The global is
 		// updated before EditTempImgDlg_UpdatePreview runs.
-		int num = SendMessageW(*(int*)((nint)a + 412), 1024u, 0u, 0);
+		int num = SendMessageW(*(int*)((nint)self + 412), 1024u, 0u, 0);
 		g_nImageTransparencyVal = num;
-		EditTempImgDlg_UpdatePreview(a);
+		EditTempImgDlg_UpdatePreview(self);
 		*pResult = 0;
 	}
 
-	internal static unsafe int SliderCtrl_GetPos(CSliderCtrl* a)
+	internal static unsafe int SliderCtrl_GetPos(CSliderCtrl* self)
 	{
-		return SendMessageW(*(int*)((nint)a + 32), 1024u, 0u, 0);
+		return SendMessageW(*(int*)((nint)self + 32), 1024u, 0u, 0);
 	}
 
-	internal static unsafe int ComboBox_GetCurSel(CComboBox* a)
+	internal static unsafe int ComboBox_GetCurSel(CComboBox* self)
 	{
-		return SendMessageW(*(int*)((nint)a + 32), 327u, 0u, 0);
+		return SendMessageW(*(int*)((nint)self + 32), 327u, 0u, 0);
 	}
 
-	internal static unsafe int Menu_LoadMenu(CMenu* a, uint nIDResource)
+	internal static unsafe int Menu_LoadMenu(CMenu* self, uint nIDResource)
 	{
 		// The resource id is truncated to 16 bits for both the resource lookup and the menu load.
 		ushort num = (ushort)nIDResource;
-		return Menu_Attach(a, LoadMenuW(AfxFindResourceHandle(num, 4), num));
+		return Menu_Attach(self, LoadMenuW(AfxFindResourceHandle(num, 4), num));
 	}
 
-	internal static unsafe void SliderCtrl_SetPos(CSliderCtrl* a, int nPos)
+	internal static unsafe void SliderCtrl_SetPos(CSliderCtrl* self, int nPos)
 	{
 		// A wParam of 1 moves the thumb and redraws in the same call.
-		SendMessageW(*(int*)((nint)a + 32), 1029u, 1u, nPos);
+		SendMessageW(*(int*)((nint)self + 32), 1029u, 1u, nPos);
 	}
 
-	internal static unsafe int ComboBox_SetCurSel(CComboBox* a, int nSelect)
+	internal static unsafe int ComboBox_SetCurSel(CComboBox* self, int nSelect)
 	{
-		return SendMessageW(*(int*)((nint)a + 32), 334u, (uint)nSelect, 0);
+		return SendMessageW(*(int*)((nint)self + 32), 334u, (uint)nSelect, 0);
 	}
 
-	internal static unsafe void ComboBox_ResetContent(CComboBox* a)
+	internal static unsafe void ComboBox_ResetContent(CComboBox* self)
 	{
-		SendMessageW(*(int*)((nint)a + 32), 331u, 0u, 0);
+		SendMessageW(*(int*)((nint)self + 32), 331u, 0u, 0);
 	}
 
-	internal static unsafe void Wnd_SetOwner(CWnd* a, CWnd* pOwnerWnd)
+	internal static unsafe void Wnd_SetOwner(CWnd* self, CWnd* pOwnerWnd)
 	{
 		int num;
 		// A null owner stores a zero handle.
@@ -954,70 +954,70 @@ internal partial class Module1
 		{
 			num = 0;
 		}
-		*(int*)((nint)a + 84) = num;
+		*(int*)((nint)self + 84) = num;
 	}
 
-	internal static unsafe void SpinButtonCtrl_SetRange32(CSpinButtonCtrl* a, int nLower, int nUpper)
+	internal static unsafe void SpinButtonCtrl_SetRange32(CSpinButtonCtrl* self, int nLower, int nUpper)
 	{
 		// The lower bound goes in wParam and the upper bound in lParam, both as full 32-bit
 		// values.
-		SendMessageW(*(int*)((nint)a + 32), 1135u, (uint)nLower, nUpper);
+		SendMessageW(*(int*)((nint)self + 32), 1135u, (uint)nLower, nUpper);
 	}
 
-	internal static unsafe void SliderCtrl_SetTicFreq(CSliderCtrl* a, int nFreq)
+	internal static unsafe void SliderCtrl_SetTicFreq(CSliderCtrl* self, int nFreq)
 	{
-		SendMessageW(*(int*)((nint)a + 32), 1044u, (uint)nFreq, 0);
+		SendMessageW(*(int*)((nint)self + 32), 1044u, (uint)nFreq, 0);
 	}
 
-	internal static unsafe int ComboBox_AddString(CComboBox* a, char* lpszString)
+	internal static unsafe int ComboBox_AddString(CComboBox* self, char* lpszString)
 	{
-		return SendMessageW(*(int*)((nint)a + 32), 323u, 0u, lpszString);
+		return SendMessageW(*(int*)((nint)self + 32), 323u, 0u, lpszString);
 	}
 
-	internal static unsafe int ComboBox_DeleteString(CComboBox* a, uint nIndex)
+	internal static unsafe int ComboBox_DeleteString(CComboBox* self, uint nIndex)
 	{
-		return SendMessageW(*(int*)((nint)a + 32), 324u, nIndex, 0);
+		return SendMessageW(*(int*)((nint)self + 32), 324u, nIndex, 0);
 	}
 
-	internal static unsafe int ComboBox_GetCount(CComboBox* a)
+	internal static unsafe int ComboBox_GetCount(CComboBox* self)
 	{
-		return SendMessageW(*(int*)((nint)a + 32), 326u, 0u, 0);
+		return SendMessageW(*(int*)((nint)self + 32), 326u, 0u, 0);
 	}
 
-	internal static unsafe void EditTemplateDlg_DoDataExchange(CEditTemplateDlg* a, CDataExchange* pDX)
+	internal static unsafe void EditTemplateDlg_DoDataExchange(CEditTemplateDlg* self, CDataExchange* pDX)
 	{
-		DDX_Control(pDX, 1125, (CWnd*)((nint)a + 148));
-		DDX_Control(pDX, 1027, (CWnd*)((nint)a + 264));
+		DDX_Control(pDX, 1125, (CWnd*)((nint)self + 148));
+		DDX_Control(pDX, 1027, (CWnd*)((nint)self + 264));
 	}
 
-	internal static unsafe AFX_MSGMAP* EditTemplateDlg_GetMessageMap(CEditTemplateDlg* a)
+	internal static unsafe AFX_MSGMAP* EditTemplateDlg_GetMessageMap(CEditTemplateDlg* self)
 	{
 		return EditTemplateDlg_GetThisMessageMap();
 	}
 
-	internal static unsafe HBRUSH__* EditTemplateDlg_OnCtlColor(CEditTemplateDlg* a, CDC* pDC, CWnd* pWnd, uint nCtlColor)
+	internal static unsafe HBRUSH__* EditTemplateDlg_OnCtlColor(CEditTemplateDlg* self, CDC* pDC, CWnd* pWnd, uint nCtlColor)
 	{
-		HBRUSH__* result = Wnd_OnCtlColor((CWnd*)a, pDC, pWnd, nCtlColor);
+		HBRUSH__* result = Wnd_OnCtlColor((CWnd*)self, pDC, pWnd, nCtlColor);
 		DoWatermark(null, null, null, 0, 1);
 		return result;
 	}
 
-	internal static unsafe void EditTemplateDlg_OnTabSelChange(CEditTemplateDlg* a, tagNMHDR* pNMHDR, int* pResult)
+	internal static unsafe void EditTemplateDlg_OnTabSelChange(CEditTemplateDlg* self, tagNMHDR* pNMHDR, int* pResult)
 	{
 		// The tab selection decides which template dialog is visible: 0 shows the text dialog and
 		// hides the image one, and 1 does the reverse. Any other value, including -1 when no tab
 		// is selected, changes nothing.
-		int num = SendMessageW(*(int*)((nint)a + 296), 4875u, 0u, 0);
+		int num = SendMessageW(*(int*)((nint)self + 296), 4875u, 0u, 0);
 		switch (num)
 		{
 		case 0:
-			EditTemplateDlg_SelectTextPage(a);
+			EditTemplateDlg_SelectTextPage(self);
 			// A show command of 5 displays the window and 0 hides it.
 			Wnd_ShowWindow((CWnd*)g_CpTextEditTempDlg, 5);
 			Wnd_ShowWindow((CWnd*)g_CpImgEditTempDlg, 0);
 			break;
 		case 1:
-			EditTemplateDlg_SelectImagePage(a);
+			EditTemplateDlg_SelectImagePage(self);
 			Wnd_ShowWindow((CWnd*)g_CpTextEditTempDlg, 0);
 			Wnd_ShowWindow((CWnd*)g_CpImgEditTempDlg, 5);
 			break;
@@ -1025,32 +1025,32 @@ internal partial class Module1
 		*pResult = 0;
 	}
 
-	internal static unsafe int TabCtrl_GetCurSel(CTabCtrl* a)
+	internal static unsafe int TabCtrl_GetCurSel(CTabCtrl* self)
 	{
-		return SendMessageW(*(int*)((nint)a + 32), 4875u, 0u, 0);
+		return SendMessageW(*(int*)((nint)self + 32), 4875u, 0u, 0);
 	}
 
-	internal static unsafe int TabCtrl_InsertItem(CTabCtrl* a, int nItem, char* lpszItem, int nImage)
+	internal static unsafe int TabCtrl_InsertItem(CTabCtrl* self, int nItem, char* lpszItem, int nImage)
 	{
-		return TabCtrl_InsertItem(a, 3u, nItem, lpszItem, nImage, 0);
+		return TabCtrl_InsertItem(self, 3u, nItem, lpszItem, nImage, 0);
 	}
 
-	internal static unsafe void GeneralConfDlg_DoDataExchange(CGeneralConfDlg* a, CDataExchange* pDX)
+	internal static unsafe void GeneralConfDlg_DoDataExchange(CGeneralConfDlg* self, CDataExchange* pDX)
 	{
-		DDX_Control(pDX, 1022, (CWnd*)((nint)a + 148));
-		DDX_Control(pDX, 1018, (CWnd*)((nint)a + 264));
-		DDX_Control(pDX, 1020, (CWnd*)((nint)a + 380));
-		DDX_Control(pDX, 1025, (CWnd*)((nint)a + 496));
-		DDX_Control(pDX, 1026, (CWnd*)((nint)a + 612));
-		DDX_Control(pDX, 1021, (CWnd*)((nint)a + 728));
+		DDX_Control(pDX, 1022, (CWnd*)((nint)self + 148));
+		DDX_Control(pDX, 1018, (CWnd*)((nint)self + 264));
+		DDX_Control(pDX, 1020, (CWnd*)((nint)self + 380));
+		DDX_Control(pDX, 1025, (CWnd*)((nint)self + 496));
+		DDX_Control(pDX, 1026, (CWnd*)((nint)self + 612));
+		DDX_Control(pDX, 1021, (CWnd*)((nint)self + 728));
 	}
 
-	internal static unsafe AFX_MSGMAP* GeneralConfDlg_GetMessageMap(CGeneralConfDlg* a)
+	internal static unsafe AFX_MSGMAP* GeneralConfDlg_GetMessageMap(CGeneralConfDlg* self)
 	{
 		return GeneralConfDlg_GetThisMessageMap();
 	}
 
-	internal static unsafe int GeneralConfDlg_PreTranslateMessage(CGeneralConfDlg* a, tagMSG* pMsg)
+	internal static unsafe int GeneralConfDlg_PreTranslateMessage(CGeneralConfDlg* self, tagMSG* pMsg)
 	{
 		char c = (char)(*(int*)((nint)pMsg + 8));
 		if (*(int*)((nint)pMsg + 4) == 256)
@@ -1060,16 +1060,16 @@ internal partial class Module1
 				return 1;
 			}
 		}
-		return Dialog_PreTranslateMessage((CDialog*)a, pMsg);
+		return Dialog_PreTranslateMessage((CDialog*)self, pMsg);
 	}
 
-	internal static unsafe void GeneralConfDlg_DisableControl1021(CGeneralConfDlg* a)
+	internal static unsafe void GeneralConfDlg_DisableControl1021(CGeneralConfDlg* self)
 	{
-		Wnd_EnableWindow((CWnd*)((nint)a + 728), 0);
+		Wnd_EnableWindow((CWnd*)((nint)self + 728), 0);
 	}
 
-	internal static unsafe void GeneralConfDlg_EnableControl1021(CGeneralConfDlg* a)
+	internal static unsafe void GeneralConfDlg_EnableControl1021(CGeneralConfDlg* self)
 	{
-		Wnd_EnableWindow((CWnd*)((nint)a + 728), 1);
+		Wnd_EnableWindow((CWnd*)((nint)self + 728), 1);
 	}
 }

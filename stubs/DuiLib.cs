@@ -18,19 +18,19 @@ internal partial class Module1
 		return (HWND__*)hWnd;
 	}
 
-	internal static unsafe int WindowWnd_OperatorHWND(DuiLib.CWindowWnd* a)
+	internal static unsafe int WindowWnd_OperatorHWND(DuiLib.CWindowWnd* self)
 	{
-		return *(int*)((nint)a + 4);
+		return *(int*)((nint)self + 4);
 	}
 
-	internal static unsafe int WindowWnd_GetHWND(DuiLib.CWindowWnd* a)
+	internal static unsafe int WindowWnd_GetHWND(DuiLib.CWindowWnd* self)
 	{
-		return *(int*)((nint)a + 4);
+		return *(int*)((nint)self + 4);
 	}
 
-	internal static unsafe void WindowWnd_CenterWindow(DuiLib.CWindowWnd* a)
+	internal static unsafe void WindowWnd_CenterWindow(DuiLib.CWindowWnd* self)
 	{
-		WindowRecord wnd = FindWindowRecord(WindowWnd_OperatorHWND(a));
+		WindowRecord wnd = FindWindowRecord(WindowWnd_OperatorHWND(self));
 		WindowRecord parent = FindWindowRecord(wnd.Parent);
 		int x = 0, y = 0, cx = 1920, cy = 1080;
 		if (parent != null)
@@ -44,10 +44,10 @@ internal partial class Module1
 		wnd.Y = y + (cy - wnd.Height) / 2;
 	}
 
-	internal static unsafe uint WindowWnd_ShowModal(DuiLib.CWindowWnd* a)
+	internal static unsafe uint WindowWnd_ShowModal(DuiLib.CWindowWnd* self)
 	{
-		FindWindowRecord(WindowWnd_OperatorHWND(a)).Visible = true;
-		return (uint)RunModalLoop(Wnd_FromHandle((uint)WindowWnd_OperatorHWND(a)), 0u);
+		FindWindowRecord(WindowWnd_OperatorHWND(self)).Visible = true;
+		return (uint)RunModalLoop(Wnd_FromHandle((uint)WindowWnd_OperatorHWND(self)), 0u);
 	}
 
 	internal static int DPI_GetMainMonitorDPI()
@@ -55,8 +55,8 @@ internal partial class Module1
 		return 96;
 	}
 
-	internal static unsafe void PaintManagerUI_SetDPI(DuiLib.CPaintManagerUI* a, int iDPI)
+	internal static unsafe void PaintManagerUI_SetDPI(DuiLib.CPaintManagerUI* self, int iDPI)
 	{
-		*(int*)((nint)a + 20) = iDPI;
+		*(int*)((nint)self + 20) = iDPI;
 	}
 }

@@ -319,14 +319,14 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe int Wnd_Default(CWnd* a)
+	internal static unsafe int Wnd_Default(CWnd* self)
 	{
 		if (Afx.Current == null || Afx.Current.Count == 0)
 		{
 			return 0;
 		}
 		var m = Afx.Current.Peek();
-		return (int)DefWindowProcW(*(int*)((nint)a + 32), m.msg, m.wParam, m.lParam);
+		return (int)DefWindowProcW(*(int*)((nint)self + 32), m.msg, m.wParam, m.lParam);
 	}
 
 	internal static unsafe CWnd* Wnd_FromHandle(int hWnd)
@@ -375,31 +375,31 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe int Dialog_Create(CDialog* a, ushort lpszTemplateName, CWnd* pParentWnd)
+	internal static unsafe int Dialog_Create(CDialog* self, ushort lpszTemplateName, CWnd* pParentWnd)
 	{
 		int hParent = (pParentWnd == null) ? 0 : *(int*)((nint)pParentWnd + 32);
 		// WS_CHILD under a parent, else WS_POPUP.
 		int h = CreateWindowExW(0u, null, null, (hParent != 0) ? 0x40000000u : 0x80000000u, 0, 0, 0, 0, hParent, 0, null, null);
-		Attach((CWnd*)a, h);
+		Attach((CWnd*)self, h);
 		lock (Afx.Lock)
 		{
 			Afx.Dialogs.Add(h);
 		}
-		AFX_CLASSINFO* c = ClassOf(a);
+		AFX_CLASSINFO* c = ClassOf(self);
 		if (c != null && c->DoDataExchange != 0)
 		{
 			CDataExchange* pDX = (CDataExchange*)@new((uint)sizeof(CDataExchange));
-			*(int*)((nint)pDX + 4) = (int)a;
-			((delegate*<void*, CDataExchange*, void>)c->DoDataExchange)(a, pDX);
+			*(int*)((nint)pDX + 4) = (int)self;
+			((delegate*<void*, CDataExchange*, void>)c->DoDataExchange)(self, pDX);
 			delete(pDX);
 		}
 		if (c != null && c->OnInitDialog != 0)
 		{
-			((delegate*<void*, int>)c->OnInitDialog)(a);
+			((delegate*<void*, int>)c->OnInitDialog)(self);
 		}
 		else
 		{
-			Dialog_OnInitDialog(a);
+			Dialog_OnInitDialog(self);
 		}
 		return 1;
 	}
@@ -475,21 +475,21 @@ internal partial class Module1
 		return 0;
 	}
 
-	internal static unsafe int Wnd_EnableWindow(CWnd* a, int bEnable)
+	internal static unsafe int Wnd_EnableWindow(CWnd* self, int bEnable)
 	{
-		return EnableWindow((HWND__*)(*(int*)((nint)a + 32)), bEnable);
+		return EnableWindow((HWND__*)(*(int*)((nint)self + 32)), bEnable);
 	}
 
 	// IsWindowEnabled.
-	internal static unsafe int Wnd_IsWindowEnabled(CWnd* a)
+	internal static unsafe int Wnd_IsWindowEnabled(CWnd* self)
 	{
-		WindowRecord rec = FindWindowRecord(*(int*)((nint)a + 32));
+		WindowRecord rec = FindWindowRecord(*(int*)((nint)self + 32));
 		return (rec != null && rec.Enabled) ? 1 : 0;
 	}
 
-	internal static unsafe int Wnd_ShowWindow(CWnd* a, int nCmdShow)
+	internal static unsafe int Wnd_ShowWindow(CWnd* self, int nCmdShow)
 	{
-		WindowRecord rec = FindWindowRecord(*(int*)((nint)a + 32));
+		WindowRecord rec = FindWindowRecord(*(int*)((nint)self + 32));
 		if (rec == null)
 		{
 			return 0;
@@ -499,43 +499,43 @@ internal partial class Module1
 		return was ? 1 : 0;
 	}
 
-	internal static unsafe void Wnd_SetWindowText(CWnd* a, char* lpszString)
+	internal static unsafe void Wnd_SetWindowText(CWnd* self, char* lpszString)
 	{
-		WindowRecord rec = FindWindowRecord(*(int*)((nint)a + 32));
+		WindowRecord rec = FindWindowRecord(*(int*)((nint)self + 32));
 		if (rec != null)
 		{
 			rec.Text = new string(lpszString);
 		}
 	}
 
-	internal static unsafe int Wnd_GetWindowTextLength(CWnd* a)
+	internal static unsafe int Wnd_GetWindowTextLength(CWnd* self)
 	{
-		WindowRecord rec = FindWindowRecord(*(int*)((nint)a + 32));
+		WindowRecord rec = FindWindowRecord(*(int*)((nint)self + 32));
 		return (rec == null) ? 0 : rec.Text.Length;
 	}
 
-	internal static unsafe int Wnd_DestroyWindow(CWnd* a)
+	internal static unsafe int Wnd_DestroyWindow(CWnd* self)
 	{
-		return DestroyWindow(*(int*)((nint)a + 32));
+		return DestroyWindow(*(int*)((nint)self + 32));
 	}
 
-	internal static unsafe int Wnd_PreTranslateMessage(CWnd* a, tagMSG* pMsg)
+	internal static unsafe int Wnd_PreTranslateMessage(CWnd* self, tagMSG* pMsg)
 	{
 		return 0;
 	}
 
-	internal static unsafe int Dialog_PreTranslateMessage(CDialog* a, tagMSG* pMsg)
+	internal static unsafe int Dialog_PreTranslateMessage(CDialog* self, tagMSG* pMsg)
 	{
 		int key = *(int*)((nint)pMsg + 8);
 		if (*(int*)((nint)pMsg + 4) == 256 && (key == 27 || key == 13))
 		{
-			SendMessageW(*(int*)((nint)a + 32), 273u, (key == 27) ? 2u : 1u, 0);
+			SendMessageW(*(int*)((nint)self + 32), 273u, (key == 27) ? 2u : 1u, 0);
 			return 1;
 		}
 		return 0;
 	}
 
-	internal static unsafe HBRUSH__* Wnd_OnCtlColor(CWnd* a, CDC* pDC, CWnd* pWnd, uint nCtlColor)
+	internal static unsafe HBRUSH__* Wnd_OnCtlColor(CWnd* self, CDC* pDC, CWnd* pWnd, uint nCtlColor)
 	{
 		return (HBRUSH__*)GetStockObject(0);
 	}
@@ -547,42 +547,42 @@ internal partial class Module1
 		return (rec == null) ? 0 : rec.Id;
 	}
 
-	internal static unsafe int Dialog_OnInitDialog(CDialog* a)
+	internal static unsafe int Dialog_OnInitDialog(CDialog* self)
 	{
 		return 1;
 	}
 
-	internal static unsafe void Dialog_OnDestroy(CWnd* a)
+	internal static unsafe void Dialog_OnDestroy(CWnd* self)
 	{
-		Wnd_Default(a);
+		Wnd_Default(self);
 	}
 
-	internal static unsafe void Wnd_OnDestroy(CWnd* a)
+	internal static unsafe void Wnd_OnDestroy(CWnd* self)
 	{
-		Wnd_Default(a);
+		Wnd_Default(self);
 	}
 
-	internal static unsafe void Wnd_OnDrawItem(CWnd* a, int nIDCtl, tagDRAWITEMSTRUCT* lpDrawItemStruct)
+	internal static unsafe void Wnd_OnDrawItem(CWnd* self, int nIDCtl, tagDRAWITEMSTRUCT* lpDrawItemStruct)
 	{
-		Wnd_Default(a);
+		Wnd_Default(self);
 	}
 
-	internal static unsafe int Wnd_GetScrollInfo(CWnd* a, int nBar, tagSCROLLINFO* lpScrollInfo, uint nMask)
+	internal static unsafe int Wnd_GetScrollInfo(CWnd* self, int nBar, tagSCROLLINFO* lpScrollInfo, uint nMask)
 	{
 		*(uint*)((nint)lpScrollInfo + 4) = nMask;
-		return ScrollInfo(a, (int*)lpScrollInfo, true);
+		return ScrollInfo(self, (int*)lpScrollInfo, true);
 	}
 
-	internal static unsafe int Wnd_SetScrollInfo(CWnd* a, int nBar, tagSCROLLINFO* lpScrollInfo, int bRedraw)
+	internal static unsafe int Wnd_SetScrollInfo(CWnd* self, int nBar, tagSCROLLINFO* lpScrollInfo, int bRedraw)
 	{
-		return ScrollInfo(a, (int*)lpScrollInfo, false);
+		return ScrollInfo(self, (int*)lpScrollInfo, false);
 	}
 
 	// SCROLLINFO: cbSize +0, fMask +4 (SIF_RANGE 1, SIF_PAGE 2, SIF_POS 4), nMin +8, nMax +12, nPage +16, nPos +20.
 	// The position is the record's (SetScrollPos's), the range and page are kept here by window.
-	static unsafe int ScrollInfo(CWnd* a, int* si, bool get)
+	static unsafe int ScrollInfo(CWnd* self, int* si, bool get)
 	{
-		int h = *(int*)((nint)a + 32);
+		int h = *(int*)((nint)self + 32);
 		WindowRecord rec = FindWindowRecord(h);
 		if (rec == null)
 		{
@@ -616,31 +616,31 @@ internal partial class Module1
 		return 1;
 	}
 
-	internal static unsafe int Wnd_MessageBoxImpl(CWnd* a, char* lpszText, char* lpszCaption, uint nType)
+	internal static unsafe int Wnd_MessageBoxImpl(CWnd* self, char* lpszText, char* lpszCaption, uint nType)
 	{
 		fixed (char* title = "Message")
 		{
-			return MessageBoxW(*(int*)((nint)a + 32), lpszText, (lpszCaption == null) ? title : lpszCaption, nType);
+			return MessageBoxW(*(int*)((nint)self + 32), lpszText, (lpszCaption == null) ? title : lpszCaption, nType);
 		}
 	}
 
-	internal static unsafe int GdiObject_Attach(CGdiObject* a, void* hObject)
+	internal static unsafe int GdiObject_Attach(CGdiObject* self, void* hObject)
 	{
 		if (hObject == null)
 		{
 			return 0;
 		}
-		*(int*)((nint)a + 4) = (int)hObject;
+		*(int*)((nint)self + 4) = (int)hObject;
 		lock (Afx.Lock)
 		{
-			Afx.Gdi[(int)hObject] = (nint)a;
+			Afx.Gdi[(int)hObject] = (nint)self;
 		}
 		return 1;
 	}
 
-	internal static unsafe int GdiObject_DeleteObject(CGdiObject* a)
+	internal static unsafe int GdiObject_DeleteObject(CGdiObject* self)
 	{
-		int h = *(int*)((nint)a + 4);
+		int h = *(int*)((nint)self + 4);
 		if (h == 0)
 		{
 			return 0;
@@ -649,13 +649,13 @@ internal partial class Module1
 		{
 			Afx.Gdi.Remove(h);
 		}
-		*(int*)((nint)a + 4) = 0;
+		*(int*)((nint)self + 4) = 0;
 		return DeleteObject((void*)h);
 	}
 
-	internal static unsafe int Bitmap_DeleteObject(CGdiObject* a)
+	internal static unsafe int Bitmap_DeleteObject(CGdiObject* self)
 	{
-		return GdiObject_DeleteObject(a);
+		return GdiObject_DeleteObject(self);
 	}
 
 	internal static unsafe CGdiObject* DC_SelectGdiObject(HDC__* hDC, void* hObject)
@@ -663,17 +663,17 @@ internal partial class Module1
 		return GdiObject_FromHandle((int)SelectObject(hDC, hObject));
 	}
 
-	internal static unsafe int DC_Attach(CDC* a, HDC__* hDC)
+	internal static unsafe int DC_Attach(CDC* self, HDC__* hDC)
 	{
 		if (hDC == null)
 		{
 			return 0;
 		}
-		*(int*)((nint)a + 4) = (int)hDC;
-		*(int*)((nint)a + 8) = (int)hDC;
+		*(int*)((nint)self + 4) = (int)hDC;
+		*(int*)((nint)self + 8) = (int)hDC;
 		lock (Afx.Lock)
 		{
-			Afx.Dc[(int)hDC] = (nint)a;
+			Afx.Dc[(int)hDC] = (nint)self;
 		}
 		return 1;
 	}
@@ -721,29 +721,29 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe int Menu_Attach(CMenu* a, uint hMenu)
+	internal static unsafe int Menu_Attach(CMenu* self, uint hMenu)
 	{
 		if (hMenu == 0)
 		{
 			return 0;
 		}
-		*(uint*)((nint)a + 4) = hMenu;
+		*(uint*)((nint)self + 4) = hMenu;
 		lock (Afx.Lock)
 		{
-			Afx.Menu[(int)hMenu] = (nint)a;
+			Afx.Menu[(int)hMenu] = (nint)self;
 		}
 		return 1;
 	}
 
 	// TCITEMW: mask +0, pszText +12, iImage +20, lParam +24; sent as TCM_INSERTITEMW.
-	internal static unsafe int TabCtrl_InsertItem(CTabCtrl* a, uint nMask, int nItem, char* lpszItem, int nImage, int lParam)
+	internal static unsafe int TabCtrl_InsertItem(CTabCtrl* self, uint nMask, int nItem, char* lpszItem, int nImage, int lParam)
 	{
 		int* item = (int*)@new(28);
 		item[0] = (int)nMask;
 		item[3] = (int)lpszItem;
 		item[5] = nImage;
 		item[6] = lParam;
-		int r = SendMessageW(*(int*)((nint)a + 32), 4926u, (uint)nItem, (int)item);
+		int r = SendMessageW(*(int*)((nint)self + 32), 4926u, (uint)nItem, (int)item);
 		delete(item);
 		return r;
 	}
@@ -770,7 +770,7 @@ internal partial class Module1
 	}
 
 	// CWinApp's base member that the app hands on to: nothing to do here.
-	internal static unsafe void WinApp_Destroy(CWinApp* a)
+	internal static unsafe void WinApp_Destroy(CWinApp* self)
 	{
 	}
 
@@ -819,26 +819,26 @@ internal partial class Module1
 	static readonly unsafe char* s_emptyString = (char*)@new(2);
 
 	// A string holds the address of its characters (0 when empty); its length is the int just before them.
-	internal static unsafe int CString_GetLength(ATL.CSimpleStringT* a)
+	internal static unsafe int CString_GetLength(ATL.CSimpleStringT* self)
 	{
-		int p = *(int*)a;
+		int p = *(int*)self;
 		return (p == 0) ? 0 : *(int*)(p - 4);
 	}
 
-	internal static unsafe char CString_GetAt(ATL.CSimpleStringT* a, int iChar)
+	internal static unsafe char CString_GetAt(ATL.CSimpleStringT* self, int iChar)
 	{
-		return CString_GetString(a)[iChar];
+		return CString_GetString(self)[iChar];
 	}
 
-	internal static unsafe char* CString_GetString(ATL.CSimpleStringT* a)
+	internal static unsafe char* CString_GetString(ATL.CSimpleStringT* self)
 	{
-		int p = *(int*)a;
+		int p = *(int*)self;
 		return (p == 0) ? s_emptyString : (char*)p;
 	}
 
-	internal static unsafe int CString_Compare(ATL.CStringT* a, char* psz)
+	internal static unsafe int CString_Compare(ATL.CStringT* self, char* psz)
 	{
-		char* p = CString_GetString((ATL.CSimpleStringT*)a);
+		char* p = CString_GetString((ATL.CSimpleStringT*)self);
 		while (*p != 0 && *p == *psz)
 		{
 			p++;
@@ -856,7 +856,7 @@ internal partial class Module1
 		*s = 0;
 	}
 
-	internal static unsafe ATL.CStringT* CString_Assign(ATL.CStringT* a, char* psz)
+	internal static unsafe ATL.CStringT* CString_Assign(ATL.CStringT* self, char* psz)
 	{
 		int n = 0;
 		while (psz[n] != 0)
@@ -866,21 +866,21 @@ internal partial class Module1
 		byte* block = (byte*)@new((uint)(n * 2 + 6));
 		*(int*)block = n;
 		Buffer.MemoryCopy(psz, block + 4, n * 2, n * 2);
-		StrFree((int*)a);
-		*(int*)a = (int)(block + 4);
-		return a;
+		StrFree((int*)self);
+		*(int*)self = (int)(block + 4);
+		return self;
 	}
 
-	internal static unsafe ATL.CStringT* CString_Assign(ATL.CStringT* a, ATL.CStringT* stringSrc)
+	internal static unsafe ATL.CStringT* CString_Assign(ATL.CStringT* self, ATL.CStringT* stringSrc)
 	{
-		return CString_Assign(a, CString_GetString((ATL.CSimpleStringT*)stringSrc));
+		return CString_Assign(self, CString_GetString((ATL.CSimpleStringT*)stringSrc));
 	}
 
-	internal static unsafe int RuntimeClass_IsDerivedFrom(CRuntimeClass* a, CRuntimeClass* pBaseClass)
+	internal static unsafe int RuntimeClass_IsDerivedFrom(CRuntimeClass* self, CRuntimeClass* pBaseClass)
 	{
-		for (; a != null; a = a->m_pBaseClass)
+		for (; self != null; self = self->m_pBaseClass)
 		{
-			if (a == pBaseClass)
+			if (self == pBaseClass)
 			{
 				return 1;
 			}
@@ -890,98 +890,98 @@ internal partial class Module1
 
 	// An in-memory archive: +24 the mode (bit 0 set: loading), +28 the current position, +32 the end of the data
 	// (32-bit arena pointers). Writing moves +28 on; reading stops at +32.
-	internal static unsafe uint Archive_Read(CArchive* a, void* lpBuf, uint nMax)
+	internal static unsafe uint Archive_Read(CArchive* self, void* lpBuf, uint nMax)
 	{
-		int cur = *(int*)((nint)a + 28);
-		uint n = Math.Min(nMax, (uint)(*(int*)((nint)a + 32) - cur));
+		int cur = *(int*)((nint)self + 28);
+		uint n = Math.Min(nMax, (uint)(*(int*)((nint)self + 32) - cur));
 		Buffer.MemoryCopy((void*)cur, lpBuf, n, n);
-		*(int*)((nint)a + 28) = cur + (int)n;
+		*(int*)((nint)self + 28) = cur + (int)n;
 		return n;
 	}
 
-	internal static unsafe void Archive_Write(CArchive* a, void* lpBuf, uint nMax)
+	internal static unsafe void Archive_Write(CArchive* self, void* lpBuf, uint nMax)
 	{
-		int cur = *(int*)((nint)a + 28);
+		int cur = *(int*)((nint)self + 28);
 		Buffer.MemoryCopy(lpBuf, (void*)cur, nMax, nMax);
-		*(int*)((nint)a + 28) = cur + (int)nMax;
+		*(int*)((nint)self + 28) = cur + (int)nMax;
 	}
 
-	internal static unsafe CArchive* Archive_ExtractLong(CArchive* a, int* i)
+	internal static unsafe CArchive* Archive_ExtractLong(CArchive* self, int* i)
 	{
-		Archive_EnsureRead(a, i, 4u);
-		return a;
+		Archive_EnsureRead(self, i, 4u);
+		return self;
 	}
 
 	// An object goes into the archive as its address (4 bytes, 0 for none) and comes back as the same address.
-	internal static unsafe void Archive_WriteObject(CArchive* a, CObject* pOb)
+	internal static unsafe void Archive_WriteObject(CArchive* self, CObject* pOb)
 	{
 		int p = (int)pOb;
-		Archive_Write(a, &p, 4u);
+		Archive_Write(self, &p, 4u);
 	}
 
-	internal static unsafe int Archive_ReadObject(CArchive* a, CRuntimeClass* pClassRefRequested)
+	internal static unsafe int Archive_ReadObject(CArchive* self, CRuntimeClass* pClassRefRequested)
 	{
 		int p;
-		Archive_ExtractLong(a, &p);
+		Archive_ExtractLong(self, &p);
 		return p;
 	}
 
 	// The arrays: +4 the data (32-bit arena pointer), +8 the size, +12 the room allocated, +16 the grow-by.
-	static unsafe void ArraySetSize(void* a, int nNewSize, int nGrowBy, int nElement)
+	static unsafe void ArraySetSize(void* self, int nNewSize, int nGrowBy, int nElement)
 	{
-		byte* data = (byte*)*(int*)((nint)a + 4);
-		int size = *(int*)((nint)a + 8);
+		byte* data = (byte*)*(int*)((nint)self + 4);
+		int size = *(int*)((nint)self + 8);
 		if (nGrowBy >= 0)
 		{
-			*(int*)((nint)a + 16) = nGrowBy;
+			*(int*)((nint)self + 16) = nGrowBy;
 		}
 		if (nNewSize == 0)
 		{
 			delete(data);
-			*(int*)((nint)a + 4) = 0;
-			*(int*)((nint)a + 12) = 0;
+			*(int*)((nint)self + 4) = 0;
+			*(int*)((nint)self + 12) = 0;
 		}
-		else if (nNewSize > *(int*)((nint)a + 12))
+		else if (nNewSize > *(int*)((nint)self + 12))
 		{
 			byte* grown = (byte*)@new((uint)(nNewSize * nElement));
 			Buffer.MemoryCopy(data, grown, size * nElement, size * nElement);
 			delete(data);
-			*(int*)((nint)a + 4) = (int)grown;
-			*(int*)((nint)a + 12) = nNewSize;
+			*(int*)((nint)self + 4) = (int)grown;
+			*(int*)((nint)self + 12) = nNewSize;
 		}
 		else if (nNewSize < size)
 		{
 			new Span<byte>(data + nNewSize * nElement, (size - nNewSize) * nElement).Clear();
 		}
-		*(int*)((nint)a + 8) = nNewSize;
+		*(int*)((nint)self + 8) = nNewSize;
 	}
 
-	internal static unsafe void StringArray_SetSize(CStringArray* a, int nNewSize, int nGrowBy)
+	internal static unsafe void StringArray_SetSize(CStringArray* self, int nNewSize, int nGrowBy)
 	{
-		for (int i = nNewSize; i < *(int*)((nint)a + 8); i++)
+		for (int i = nNewSize; i < *(int*)((nint)self + 8); i++)
 		{
-			StrFree((int*)(*(int*)((nint)a + 4) + i * 4));
+			StrFree((int*)(*(int*)((nint)self + 4) + i * 4));
 		}
-		ArraySetSize(a, nNewSize, nGrowBy, 4);
+		ArraySetSize(self, nNewSize, nGrowBy, 4);
 	}
 
-	internal static unsafe void StringArray_SetAtGrow(CStringArray* a, int nIndex, char* newElement)
+	internal static unsafe void StringArray_SetAtGrow(CStringArray* self, int nIndex, char* newElement)
 	{
-		if (nIndex >= *(int*)((nint)a + 8))
+		if (nIndex >= *(int*)((nint)self + 8))
 		{
-			StringArray_SetSize(a, nIndex + 1, -1);
+			StringArray_SetSize(self, nIndex + 1, -1);
 		}
-		CString_Assign((ATL.CStringT*)(*(int*)((nint)a + 4) + nIndex * 4), newElement);
+		CString_Assign((ATL.CStringT*)(*(int*)((nint)self + 4) + nIndex * 4), newElement);
 	}
 
-	internal static unsafe void DWordArray_SetSize(CDWordArray* a, int nNewSize, int nGrowBy)
+	internal static unsafe void DWordArray_SetSize(CDWordArray* self, int nNewSize, int nGrowBy)
 	{
-		ArraySetSize(a, nNewSize, nGrowBy, 4);
+		ArraySetSize(self, nNewSize, nGrowBy, 4);
 	}
 
-	internal static unsafe void ByteArray_SetSize(CByteArray* a, int nNewSize, int nGrowBy)
+	internal static unsafe void ByteArray_SetSize(CByteArray* self, int nNewSize, int nGrowBy)
 	{
-		ArraySetSize(a, nNewSize, nGrowBy, 1);
+		ArraySetSize(self, nNewSize, nGrowBy, 1);
 	}
 
 	internal static void AfxThrowArchiveException(int cause, int lpszArchiveName)
