@@ -11,7 +11,7 @@ internal partial class Module1
 	internal static int g_nImageTransparencyVal;
 	internal static int g_nImageLocationVal;
 	internal static bool g_bNT;
-	internal static int amg;
+	internal static int g_nStoredValue;
 
 	static unsafe AFX_MSGMAP* s_AddNewLayerDlgMessageMap, s_AddNewTempDlgMessageMap, s_CustomMsgBoxDlgMessageMap, s_EditTempImgDlgMessageMap, s_EditTemplateDlgMessageMap, s_GeneralConfDlgMessageMap, s_ImgResizingSettingDlgMessageMap, s_OutputPreviewDlgMessageMap, s_PreferenceDlgMessageMap, s_StarPDFWatermarkAppMessageMap, s_MainDlgMessageMap, s_textMap;
 	static unsafe AFX_CLASSINFO* s_addLayer, s_addTemp, s_msgBox, s_imgPage, s_textPage, s_editor, s_general, s_resizing, s_preview, s_pref, s_mainDlg, s_app;

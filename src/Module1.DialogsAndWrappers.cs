@@ -82,9 +82,9 @@ internal partial class Module1
         // only the native handle goes, and the returned pointer stays usable as storage.
         if ((flags & 1u) != 0u)
         {
-            GdipFree((void*)self);
+            GdipFree(self);
         }
-        return (void*)self;
+        return self;
     }
     internal static unsafe void OutputPreviewDlg_DoDataExchange(COutputPreviewDlg* self, CDataExchange* pDX)
     {
@@ -182,37 +182,37 @@ internal partial class Module1
     }
     internal static unsafe void ControlVector_PushBack(std.vector* self, tagCONTROL** _Val)
     {
-        uint num = (uint)(*(int*)((nint)self + 4));
-        int num2;
+        uint end = (uint)(*(int*)((nint)self + 4));
+        int inside;
         // This checks whether _Val points into this vector's own storage, in the half-open range
         // from begin to end. Such a source would be left dangling if the storage moved.
-        if (!((nuint)(nint)_Val >= num) && !((uint)(*(int*)self) > (nuint)(nint)_Val))
+        if (!((nuint)_Val >= end) && !((uint)(*(int*)self) > (nuint)_Val))
         {
-            num2 = 1;
+            inside = 1;
         }
         else
         {
-            num2 = 0;
+            inside = 0;
         }
-        if ((byte)num2 != 0)
+        if ((byte)inside != 0)
         {
             // The index is taken before ControlVector_Reserve runs. The source is then found again from the begin
             // pointer re-read afterwards, not from its old address.
-            uint num3 = (uint)(int)((nint)_Val - *(int*)self >> 2);
+            uint index = (uint)((nint)_Val - *(int*)self >> 2);
             // A full vector has end equal to capacity end, so ControlVector_Reserve is called to make room for one
             // more element.
-            if ((int)num == *(int*)((nint)self + 8))
+            if ((int)end == *(int*)((nint)self + 8))
             {
                 ControlVector_Reserve(self, 1u);
             }
             // The new element is written at the current end, and the end pointer advances by one
             // 4-byte slot.
-            ControlAllocator_ConstructCopy((std.vector.allocator_type*)((nint)self + 12), (tagCONTROL**)(*(int*)((nint)self + 4)), (tagCONTROL**)((int)(num3 * 4u) + *(int*)self));
+            ControlAllocator_ConstructCopy((std.vector.allocator_type*)((nint)self + 12), (tagCONTROL**)(*(int*)((nint)self + 4)), (tagCONTROL**)((int)(index * 4u) + *(int*)self));
             *(int*)((nint)self + 4) = *(int*)((nint)self + 4) + 4;
         }
         else
         {
-            if ((int)num == *(int*)((nint)self + 8))
+            if ((int)end == *(int*)((nint)self + 8))
             {
                 ControlVector_Reserve(self, 1u);
             }
@@ -240,18 +240,18 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool ControlVector_Inside(std.vector* self, tagCONTROL** _Ptr)
     {
-        int num;
+        int inside;
         // The range is half-open: begin is inside and end is not. An empty vector with both
         // pointers at 0 reports nothing as inside.
-        if (!((nuint)(nint)_Ptr >= (uint)(*(int*)((nint)self + 4))) && !((uint)(*(int*)self) > (nuint)(nint)_Ptr))
+        if (!((nuint)_Ptr >= (uint)(*(int*)((nint)self + 4))) && !((uint)(*(int*)self) > (nuint)_Ptr))
         {
-            num = 1;
+            inside = 1;
         }
         else
         {
-            num = 0;
+            inside = 0;
         }
-        return (byte)num != 0;
+        return (byte)inside != 0;
     }
     internal static unsafe void ControlVector_Tidy(std.vector* self)
     {
@@ -324,32 +324,32 @@ internal partial class Module1
     }
     internal static unsafe uint ControlVector_GrowTo(std.vector* self, uint _Count)
     {
-        uint num;
+        uint grown;
         // Capacity grows by half again. A capacity of 10 gives 15, and a capacity of 0 gives 0, so
         // a request for 1 gets exactly 1.
-        uint num2 = (uint)(*(int*)((nint)self + 8) - *(int*)self >> 2);
-        uint num3 = num2 >> 1;
+        uint capacity = (uint)(*(int*)((nint)self + 8) - *(int*)self >> 2);
+        uint half = capacity >> 1;
         // If adding half would pass the maximum size, the grown value becomes 0. The caller's
         // _Count is then used as it stands.
-        if (1073741823u - num3 < num2)
+        if (1073741823u - half < capacity)
         {
-            num = 0u;
+            grown = 0u;
         }
         else
         {
-            num = num3 + num2;
+            grown = half + capacity;
         }
-        uint num4 = num;
+        uint result = grown;
         // The result is never below _Count. Capacity 10 with a request for 20 gives 20, not 15.
-        if (num < _Count)
+        if (grown < _Count)
         {
-            num4 = _Count;
+            result = _Count;
         }
-        return num4;
+        return result;
     }
     internal static unsafe void ControlAllocator_Deallocate(std.vector.allocator_type* self, tagCONTROL** _Ptr, uint count)
     {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
     internal static unsafe std.vector.const_iterator* ConstControlIterator_Init(std.vector.const_iterator* self, tagCONTROL** _Parg, std._Container_base0* _Pvector)
     {
@@ -380,7 +380,7 @@ internal partial class Module1
     {
         // The delete in finally runs only if the write throws. A null destination skips the write
         // and still counts as success.
-        tagCONTROL** num = _Pdest;
+        tagCONTROL** memory = _Pdest;
         bool flag = false;
         try
         {
@@ -394,15 +394,15 @@ internal partial class Module1
         {
             if (!flag)
             {
-                delete((void*)num, (void*)_Pdest);
+                delete(memory, _Pdest);
             }
         }
     }
     internal static unsafe void ControlAllocator_ConstructMove(std.vector.allocator_type* _Alval, tagCONTROL** _Pdest, tagCONTROL** _Src)
     {
-        tagCONTROL** num;
-        void* item = (void*)_Pdest;
-        num = _Pdest;
+        tagCONTROL** memory;
+        void* place = _Pdest;
+        memory = _Pdest;
         bool flag = false;
         try
         {
@@ -416,32 +416,32 @@ internal partial class Module1
         {
             if (!flag)
             {
-                delete((void*)num, item);
+                delete(memory, place);
             }
         }
     }
     internal static unsafe tagCONTROL** ControlPointer_UncheckedCopy(tagCONTROL** _First, tagCONTROL** _Last, tagCONTROL** _Dest)
     {
         // The byte count is the element count times 4. Three pointers give 12 bytes.
-        uint num = (uint)(int)(((nint)_Last - (nint)_First >> 2) * 4);
+        uint byteCount = (uint)(((nint)_Last - (nint)_First >> 2) * 4);
         // memmove is used, so the source and destination ranges may overlap. The returned pointer
         // is one past the last slot written.
-        memmove((void*)_Dest, (void*)_First, num);
-        return (tagCONTROL**)((int)num + (nint)_Dest);
+        memmove(_Dest, _First, byteCount);
+        return (tagCONTROL**)((int)byteCount + (nint)_Dest);
     }
     internal static unsafe void ControlPointer_DestroyRange(tagCONTROL** _First, tagCONTROL** _Last, std.vector.allocator_type* _Al)
     {
     }
     internal static unsafe tagCONTROL** ControlVector_UMove(std.vector* self, tagCONTROL** _First, tagCONTROL** _Last, tagCONTROL** _Ptr)
     {
-        uint num = (uint)(int)(((nint)_Last - (nint)_First >> 2) * 4);
-        return (tagCONTROL**)((nint)memmove((void*)_Ptr, (void*)_First, num) + (int)num);
+        uint byteCount = (uint)(((nint)_Last - (nint)_First >> 2) * 4);
+        return (tagCONTROL**)((nint)memmove(_Ptr, _First, byteCount) + (int)byteCount);
     }
     internal static unsafe void ControlAllocator_ConstructForwarded(std.vector.allocator_type* self, tagCONTROL** _Ptr, tagCONTROL** _Val)
     {
-        tagCONTROL** num;
-        void* item = (void*)_Ptr;
-        num = _Ptr;
+        tagCONTROL** memory;
+        void* place = _Ptr;
+        memory = _Ptr;
         bool flag = false;
         try
         {
@@ -455,7 +455,7 @@ internal partial class Module1
         {
             if (!flag)
             {
-                delete((void*)num, item);
+                delete(memory, place);
             }
         }
     }
@@ -465,7 +465,7 @@ internal partial class Module1
     }
     internal static unsafe void ControlAllocator_ConstructValue(std.vector.allocator_type* self, tagCONTROL** _Ptr, tagCONTROL** _Val)
     {
-        tagCONTROL** num = _Ptr;
+        tagCONTROL** memory = _Ptr;
         bool flag = false;
         try
         {
@@ -479,7 +479,7 @@ internal partial class Module1
         {
             if (!flag)
             {
-                delete((void*)num, (void*)_Ptr);
+                delete(memory, _Ptr);
             }
         }
     }
@@ -490,28 +490,27 @@ internal partial class Module1
     internal static unsafe std._Scalar_ptr_iterator_tag ControlPointer_IteratorCategory(tagCONTROL** first, tagCONTROL** last)
     {
         // The tag carries no data. It only selects the overload that copies pointers with memmove.
-        std._Scalar_ptr_iterator_tag result = default(std._Scalar_ptr_iterator_tag);
-        return result;
+        return default(std._Scalar_ptr_iterator_tag);
     }
     internal static unsafe tagCONTROL** ControlPointer_UncheckedCopy(tagCONTROL** _First, tagCONTROL** _Last, tagCONTROL** _Dest, std._Scalar_ptr_iterator_tag tag)
     {
-        uint num = (uint)(int)(((nint)_Last - (nint)_First >> 2) * 4);
-        memmove((void*)_Dest, (void*)_First, num);
-        return (tagCONTROL**)((int)num + (nint)_Dest);
+        uint byteCount = (uint)(((nint)_Last - (nint)_First >> 2) * 4);
+        memmove(_Dest, _First, byteCount);
+        return (tagCONTROL**)((int)byteCount + (nint)_Dest);
     }
     internal static unsafe void ControlPointer_DestroyRange(tagCONTROL** _First, tagCONTROL** _Last, std.vector.allocator_type* _Al, std._Scalar_ptr_iterator_tag tag)
     {
     }
     internal static unsafe tagCONTROL** ControlPointer_UninitializedMove(tagCONTROL** _First, tagCONTROL** _Last, tagCONTROL** _Dest, std.vector.allocator_type* _Al)
     {
-        uint num = (uint)(int)(((nint)_Last - (nint)_First >> 2) * 4);
-        return (tagCONTROL**)((nint)memmove((void*)_Dest, (void*)_First, num) + (int)num);
+        uint byteCount = (uint)(((nint)_Last - (nint)_First >> 2) * 4);
+        return (tagCONTROL**)((nint)memmove(_Dest, _First, byteCount) + (int)byteCount);
     }
     internal static unsafe void ControlPointer_Construct(tagCONTROL** _Ptr, tagCONTROL** _Val)
     {
-        tagCONTROL** num;
-        void* item = (void*)_Ptr;
-        num = _Ptr;
+        tagCONTROL** memory;
+        void* place = _Ptr;
+        memory = _Ptr;
         bool flag = false;
         try
         {
@@ -525,7 +524,7 @@ internal partial class Module1
         {
             if (!flag)
             {
-                delete((void*)num, item);
+                delete(memory, place);
             }
         }
     }
@@ -535,8 +534,8 @@ internal partial class Module1
     }
     internal static unsafe tagCONTROL** ControlPointer_UninitializedCopy(tagCONTROL** _First, tagCONTROL** _Last, tagCONTROL** _Dest, std.vector.allocator_type* allocator, tagCONTROL** valueType, std._Scalar_ptr_iterator_tag tag)
     {
-        uint num = (uint)(int)(((nint)_Last - (nint)_First >> 2) * 4);
-        return (tagCONTROL**)((nint)memmove((void*)_Dest, (void*)_First, num) + (int)num);
+        uint byteCount = (uint)(((nint)_Last - (nint)_First >> 2) * 4);
+        return (tagCONTROL**)((nint)memmove(_Dest, _First, byteCount) + (int)byteCount);
     }
     internal static unsafe int Wnd_OnEraseBkgnd(CWnd* self, CDC* pDC)
     {
@@ -581,37 +580,37 @@ internal partial class Module1
         }
         else
         {
-            gpImage = (Gdiplus.GpImage*)0;
+            gpImage = null;
         }
         Gdiplus.Status result;
         Gdiplus.Status status = GdipDrawImageI(*(int*)self, gpImage, x, y);
         // Only a failure is written to the last-status field at offset 4. A later success never
         // clears an earlier error, and every GDI+ wrapper below keeps this rule.
-        if ((int)status != 0)
+        if (status != Gdiplus.Status.Ok)
         {
             *(int*)((nint)self + 4) = (int)status;
             result = status;
         }
         else
         {
-            result = (Gdiplus.Status)0;
+            result = Gdiplus.Status.Ok;
         }
         return result;
     }
     internal static unsafe void DC_FillRect(CDC* self, tagRECT* lpRect, CBrush* pBrush)
     {
-        void* value;
+        void* brush;
         if (pBrush == null)
         {
-            value = null;
+            brush = null;
         }
         else
         {
             // A null brush becomes a null HBRUSH. Otherwise the handle comes from offset 4 of the
             // brush object.
-            value = (void*)(*(int*)((nint)pBrush + 4));
+            brush = (void*)(*(int*)((nint)pBrush + 4));
         }
-        FillRect(*(int*)((nint)self + 4), lpRect, (HBRUSH__*)value);
+        FillRect(*(int*)((nint)self + 4), lpRect, (HBRUSH__*)brush);
     }
     internal static unsafe int Brush_CreateSolidBrush(CBrush* self, uint crColor)
     {
@@ -621,10 +620,10 @@ internal partial class Module1
     internal static unsafe HICON__* WinApp_LoadCursor(CWinApp* self, uint nIDResource)
     {
         // The ID is cut to 16 bits to form the resource name. An ID of 70000 would become 4464.
-        ushort num = (ushort)nIDResource;
+        ushort resourceId = (ushort)nIDResource;
         // 12 is RT_GROUP_CURSOR. The module searched is the one that holds the cursor group, not
         // always the executable.
-        return LoadCursorW(AfxFindResourceHandle(num, 12), num);
+        return LoadCursorW(AfxFindResourceHandle(resourceId, 12), resourceId);
     }
     internal static unsafe void PreferenceDlg_DoDataExchange(CPreferenceDlg* self, CDataExchange* pDX)
     {
@@ -648,10 +647,10 @@ internal partial class Module1
     internal static unsafe int PreferenceDlg_PreTranslateMessage(CPreferenceDlg* self, tagMSG* pMsg)
     {
         // wParam at offset 8 of MSG is read as a key code. The message ID is read from offset 4.
-        char value = (char)(*(int*)((nint)pMsg + 8));
+        char keyCode = (char)(*(int*)((nint)pMsg + 8));
         // 256 is WM_KEYDOWN. Escape and Enter are swallowed here, and returning 1 keeps them from
         // reaching the dialog's default OK and Cancel handling.
-        if (*(int*)((nint)pMsg + 4) == 256 && (value == '\u001b' || value == '\r'))
+        if (*(int*)((nint)pMsg + 4) == 256 && (keyCode == '\u001b' || keyCode == '\r'))
         {
             return 1;
         }
@@ -684,7 +683,7 @@ internal partial class Module1
     }
     internal static unsafe void* WinApp_GetRecoveryParameter(CWinApp* self)
     {
-        return (void*)0;
+        return null;
     }
     internal static unsafe uint WinApp_GetRestartFlags(CWinApp* self)
     {
@@ -722,7 +721,7 @@ internal partial class Module1
     }
     internal static int GetStoredValue()
     {
-        return amg;
+        return g_nStoredValue;
     }
     internal static unsafe void MainDlg_DoDataExchange(CStarPdfWatermarkDlg* self, CDataExchange* pDX)
     {
@@ -791,8 +790,8 @@ internal partial class Module1
     }
     internal static unsafe void StringStream_SetString(std.wstringstream* self, std.wstring* _Newstr)
     {
-        std.wstringbuf* ptr = (std.wstringbuf*)((nint)self + 4);
-        StringBuf_Tidy(ptr);
+        std.wstringbuf* buffer = (std.wstringbuf*)((nint)self + 4);
+        StringBuf_Tidy(buffer);
         char* pszSrc;
         // For the string argument, the length is read from offset 16 and the capacity from offset
         // 20.
@@ -808,7 +807,7 @@ internal partial class Module1
             pszSrc = (char*)_Newstr;
         }
         // The value at offset 64 of the buffer is passed through to StringBuf_InitBuffer unchanged.
-        StringBuf_InitBuffer(ptr, pszSrc, cchSrc, *(int*)((nint)ptr + 64));
+        StringBuf_InitBuffer(buffer, pszSrc, cchSrc, *(int*)((nint)buffer + 64));
     }
     internal static unsafe void StringBuf_SetString(std.wstringbuf* self, std.wstring* _Newstr)
     {
@@ -857,9 +856,9 @@ internal partial class Module1
     }
     internal static unsafe HICON__* WinApp_LoadIcon(CWinApp* self, uint nIDResource)
     {
-        ushort num = (ushort)nIDResource;
+        ushort resourceId = (ushort)nIDResource;
         // 14 is RT_GROUP_ICON. The ID is cut to 16 bits as in the cursor loader.
-        return LoadIconW(AfxFindResourceHandle(num, 14), num);
+        return LoadIconW(AfxFindResourceHandle(resourceId, 14), resourceId);
     }
     internal static unsafe int CriticalSection_Term(ATL.CComCriticalSection* self)
     {
@@ -868,7 +867,7 @@ internal partial class Module1
     }
     internal static unsafe ATL.CTime* Time_Init(ATL.CTime* self)
     {
-        *(long*)self = _time64((long*)0);
+        *(long*)self = _time64(null);
         return self;
     }
     internal static unsafe ATL.CTime* Time_Init(ATL.CTime* self, long time)
@@ -881,9 +880,9 @@ internal partial class Module1
     {
         // The handle is read before the source is cleared. Moving an object onto itself therefore
         // keeps the handle instead of zeroing it.
-        void* num = (void*)(*(int*)h);
+        void* handle = (void*)(*(int*)h);
         *(int*)h = 0;
-        *(int*)self = (int)num;
+        *(int*)self = (int)handle;
         return self;
     }
     internal static unsafe void Handle_Attach(ATL.CHandle* self, void* h)
@@ -904,18 +903,18 @@ internal partial class Module1
     internal static unsafe void RegisterAtExit()
     {
         // DestroyTheApp is registered to run when the process exits.
-        _atexit_m((delegate*<void>)(&DestroyTheApp));
+        _atexit_m(&DestroyTheApp);
     }
     [System.Runtime.CompilerServices.SpecialName]
     internal static unsafe ATL.CRegKey* RegKey_InitMove(ATL.CRegKey* self, ATL.CRegKey* key)
     {
         // The key handle moves to self. The source's three fields are all zeroed so only one
         // object owns the key.
-        HKEY__* num = (HKEY__*)(*(int*)key);
+        HKEY__* hKey = (HKEY__*)(*(int*)key);
         *(int*)key = 0;
         *(int*)((nint)key + 4) = 0;
         *(int*)((nint)key + 8) = 0;
-        *(int*)self = (int)num;
+        *(int*)self = (int)hKey;
         *(int*)((nint)self + 4) = 0;
         *(int*)((nint)self + 8) = 0;
         return self;
@@ -1005,26 +1004,26 @@ internal partial class Module1
     {
         Gdiplus.Status result;
         // The 1 enables the color matrix. No grayscale matrix is passed.
-        Gdiplus.Status status = GdipSetImageAttributesColorMatrix(*(int*)self, type, 1, colorMatrix, (Gdiplus.ColorMatrix*)0, mode);
-        if ((int)status != 0)
+        Gdiplus.Status status = GdipSetImageAttributesColorMatrix(*(int*)self, type, 1, colorMatrix, null, mode);
+        if (status != Gdiplus.Status.Ok)
         {
             *(int*)((nint)self + 4) = (int)status;
             result = status;
         }
         else
         {
-            result = (Gdiplus.Status)0;
+            result = Gdiplus.Status.Ok;
         }
         return result;
     }
     internal static unsafe Gdiplus.Status ImageAttributes_SetStatus(Gdiplus.ImageAttributes* self, Gdiplus.Status status)
     {
-        if ((int)status != 0)
+        if (status != Gdiplus.Status.Ok)
         {
             *(int*)((nint)self + 4) = (int)status;
             return status;
         }
-        return (Gdiplus.Status)0;
+        return Gdiplus.Status.Ok;
     }
     [System.Runtime.CompilerServices.SpecialName]
     internal static unsafe Gdiplus.StringFormat* StringFormat_InitCopy(Gdiplus.StringFormat* self, Gdiplus.StringFormat* source)
@@ -1037,14 +1036,14 @@ internal partial class Module1
     {
         Gdiplus.Status result;
         Gdiplus.Status status = GdipResetPath(*(int*)self);
-        if ((int)status != 0)
+        if (status != Gdiplus.Status.Ok)
         {
             *(int*)((nint)self + 4) = (int)status;
             result = status;
         }
         else
         {
-            result = (Gdiplus.Status)0;
+            result = Gdiplus.Status.Ok;
         }
         return result;
     }
@@ -1056,14 +1055,14 @@ internal partial class Module1
     {
         Gdiplus.Status result;
         Gdiplus.Status status = GdipResetWorldTransform(*(int*)self);
-        if ((int)status != 0)
+        if (status != Gdiplus.Status.Ok)
         {
             *(int*)((nint)self + 4) = (int)status;
             result = status;
         }
         else
         {
-            result = (Gdiplus.Status)0;
+            result = Gdiplus.Status.Ok;
         }
         return result;
     }
@@ -1071,14 +1070,14 @@ internal partial class Module1
     {
         Gdiplus.Status result;
         Gdiplus.Status status = GdipTranslateWorldTransform(*(int*)self, dx, dy, order);
-        if ((int)status != 0)
+        if (status != Gdiplus.Status.Ok)
         {
             *(int*)((nint)self + 4) = (int)status;
             result = status;
         }
         else
         {
-            result = (Gdiplus.Status)0;
+            result = Gdiplus.Status.Ok;
         }
         return result;
     }

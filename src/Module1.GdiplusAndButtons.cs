@@ -37,7 +37,7 @@ internal partial class Module1
 					if (figureStart != null)
 					{
 						status = GdipClosePathFigure(*(int*)pPath);
-						if (status != 0)
+						if (status != Gdiplus.Status.Ok)
 						{
 							*((int*)pPath + 1) = (int)status;
 						}
@@ -69,7 +69,7 @@ internal partial class Module1
 					if (figureStart != null)
 					{
 						status = GdipClosePathFigure(*(int*)pPath);
-						if (status != 0)
+						if (status != Gdiplus.Status.Ok)
 						{
 							*((int*)pPath + 1) = (int)status;
 						}
@@ -83,7 +83,7 @@ internal partial class Module1
 					if (figureStart != null && index > 0)
 					{
 						status = GdipClosePathFigure(*(int*)pPath);
-						if (status != 0)
+						if (status != Gdiplus.Status.Ok)
 						{
 							*((int*)pPath + 1) = (int)status;
 						}
@@ -107,7 +107,7 @@ internal partial class Module1
 				int lastY = *((int*)previous + 1);
 				int lastX = *(int*)previous;
 				status = GdipAddPathLineI(*(int*)pPath, lastX, lastY, startX, startY);
-				if (status != 0)
+				if (status != Gdiplus.Status.Ok)
 				{
 					*((int*)pPath + 1) = (int)status;
 				}
@@ -137,9 +137,9 @@ internal partial class Module1
 
 	internal unsafe static Gdiplus.Status DrawBezier(Gdiplus.Graphics* _this, Gdiplus.Pen* pen, float x1, float y1, float x2, float y2, float x3, float y3, float x4, float y4)
 	{
-		Gdiplus.Status result = default(Gdiplus.Status);
+		Gdiplus.Status result;
 		Gdiplus.Status status = GdipDrawBezier(*(int*)_this, *(int*)pen, x1, y1, x2, y2, x3, y3, x4, y4);
-		if (status != 0)
+		if (status != Gdiplus.Status.Ok)
 		{
 			*((int*)_this + 1) = (int)status;
 			// Each wrapper writes a failure into the object's status field but never clears it on
@@ -156,7 +156,7 @@ internal partial class Module1
 
 	internal unsafe static Gdiplus.Status DrawBezier(Gdiplus.Graphics* _this, Gdiplus.Pen* pen, Gdiplus.PointF* pt1, Gdiplus.PointF* pt2, Gdiplus.PointF* pt3, Gdiplus.PointF* pt4)
 	{
-		Gdiplus.Status result = default(Gdiplus.Status);
+		Gdiplus.Status result;
 		float* p1 = (float*)pt1;
 		float y1 = p1[1];
 		float* p2 = (float*)pt2;
@@ -166,7 +166,7 @@ internal partial class Module1
 		float* p4 = (float*)pt4;
 		float y4 = p4[1];
 		Gdiplus.Status status = GdipDrawBezier(*(int*)_this, *(int*)pen, *p1, y1, *p2, y2, *p3, y3, *p4, y4);
-		if (status != 0)
+		if (status != Gdiplus.Status.Ok)
 		{
 			*((int*)_this + 1) = (int)status;
 			result = status;
@@ -180,9 +180,9 @@ internal partial class Module1
 
 	internal unsafe static Gdiplus.Status DrawLine(Gdiplus.Graphics* _this, Gdiplus.Pen* pen, float x1, float y1, float x2, float y2)
 	{
-		Gdiplus.Status result = default(Gdiplus.Status);
+		Gdiplus.Status result;
 		Gdiplus.Status status = GdipDrawLine(*(int*)_this, *(int*)pen, x1, y1, x2, y2);
-		if (status != 0)
+		if (status != Gdiplus.Status.Ok)
 		{
 			*((int*)_this + 1) = (int)status;
 			result = status;
@@ -196,13 +196,13 @@ internal partial class Module1
 
 	internal unsafe static Gdiplus.Status DrawLine(Gdiplus.Graphics* _this, Gdiplus.Pen* pen, Gdiplus.PointF* pt1, Gdiplus.PointF* pt2)
 	{
-		Gdiplus.Status result = default(Gdiplus.Status);
+		Gdiplus.Status result;
 		float* p1 = (float*)pt1;
 		float y1 = p1[1];
 		float* p2 = (float*)pt2;
 		float y2 = p2[1];
 		Gdiplus.Status status = GdipDrawLine(*(int*)_this, *(int*)pen, *p1, y1, *p2, y2);
-		if (status != 0)
+		if (status != Gdiplus.Status.Ok)
 		{
 			*((int*)_this + 1) = (int)status;
 			result = status;
@@ -247,9 +247,9 @@ internal partial class Module1
 
 	internal unsafe static Gdiplus.Status AddPathBezier(Gdiplus.GraphicsPath* _this, int x1, int y1, int x2, int y2, int x3, int y3, int x4, int y4)
 	{
-		Gdiplus.Status result = default(Gdiplus.Status);
+		Gdiplus.Status result;
 		Gdiplus.Status status = GdipAddPathBezierI(*(int*)_this, x1, y1, x2, y2, x3, y3, x4, y4);
-		if (status != 0)
+		if (status != Gdiplus.Status.Ok)
 		{
 			*((int*)_this + 1) = (int)status;
 			result = status;
@@ -263,9 +263,9 @@ internal partial class Module1
 
 	internal unsafe static Gdiplus.Status AddPathLine(Gdiplus.GraphicsPath* _this, int x1, int y1, int x2, int y2)
 	{
-		Gdiplus.Status result = default(Gdiplus.Status);
+		Gdiplus.Status result;
 		Gdiplus.Status status = GdipAddPathLineI(*(int*)_this, x1, y1, x2, y2);
-		if (status != 0)
+		if (status != Gdiplus.Status.Ok)
 		{
 			*((int*)_this + 1) = (int)status;
 			result = status;
@@ -279,9 +279,9 @@ internal partial class Module1
 
 	internal unsafe static Gdiplus.Status CloseFigure(Gdiplus.GraphicsPath* _this)
 	{
-		Gdiplus.Status result = default(Gdiplus.Status);
+		Gdiplus.Status result;
 		Gdiplus.Status status = GdipClosePathFigure(*(int*)_this);
-		if (status != 0)
+		if (status != Gdiplus.Status.Ok)
 		{
 			*((int*)_this + 1) = (int)status;
 			result = status;
@@ -296,7 +296,7 @@ internal partial class Module1
 	internal unsafe static void ReleaseHDC(Gdiplus.Graphics* _this, HDC__* hdc)
 	{
 		Gdiplus.Status status = GdipReleaseDC(*(int*)_this, hdc);
-		if (status != 0)
+		if (status != Gdiplus.Status.Ok)
 		{
 			*((int*)_this + 1) = (int)status;
 		}
@@ -362,12 +362,12 @@ internal partial class Module1
 		{
 			return source;
 		}
-		byte b = (byte)(~nAlpha & 0xFF);
+		byte inverseAlpha = (byte)(~nAlpha & 0xFF);
 		// Each channel is (dest * (255 - a) + source * a) >> 8. For example, dest 200, source 100
 		// and a 128 give (25400 + 12800) >> 8 = 149. Dividing by 256 rather than 255 darkens
 		// slightly: 255 over 255 at a 128 gives 254. After the two shifts, the OR with 0xFFFFFF00
 		// becomes alpha 0xFF, so a blended result is always opaque.
-		return (((((uint)(byte)(((byte)(dest >> 16) * b + (byte)(source >> 16) * nAlpha) >> 8) | 0xFFFFFF00u) << 8) | (uint)(byte)(((byte)(dest >> 8) * b + (byte)(source >> 8) * nAlpha) >> 8)) << 8) | (uint)(byte)(((byte)dest * b + (byte)source * nAlpha) >> 8);
+		return (((((byte)(((byte)(dest >> 16) * inverseAlpha + (byte)(source >> 16) * nAlpha) >> 8) | 0xFFFFFF00u) << 8) | (byte)(((byte)(dest >> 8) * inverseAlpha + (byte)(source >> 8) * nAlpha) >> 8)) << 8) | (byte)(((byte)dest * inverseAlpha + (byte)source * nAlpha) >> 8);
 	}
 
 	internal unsafe static Gdiplus.Status DrawImage(Gdiplus.Graphics* _this, Gdiplus.Image* image, int x, int y, int width, int height)
@@ -381,9 +381,9 @@ internal partial class Module1
 		{
 			nativeImage = null;
 		}
-		Gdiplus.Status result = default(Gdiplus.Status);
+		Gdiplus.Status result;
 		Gdiplus.Status status = GdipDrawImageRectI(*(int*)_this, nativeImage, x, y, width, height);
-		if (status != 0)
+		if (status != Gdiplus.Status.Ok)
 		{
 			*((int*)_this + 1) = (int)status;
 			result = status;
@@ -397,11 +397,11 @@ internal partial class Module1
 
 	internal unsafe static Gdiplus.Status UnlockBits(Gdiplus.Bitmap* _this, Gdiplus.BitmapData* lockedBitmapData)
 	{
-		Gdiplus.Status result = default(Gdiplus.Status);
+		Gdiplus.Status result;
 		// For Bitmap and Image the native handle is the second int and the status is the third.
 		// For Graphics and GraphicsPath they are the first and second.
 		Gdiplus.Status status = GdipBitmapUnlockBits(*((int*)_this + 1), lockedBitmapData);
-		if (status != 0)
+		if (status != Gdiplus.Status.Ok)
 		{
 			*((int*)_this + 2) = (int)status;
 			result = status;
@@ -446,10 +446,10 @@ internal partial class Module1
 
 	internal unsafe static Gdiplus.Status LockBits(Gdiplus.Bitmap* _this, Gdiplus.Rect* rect, uint flags, int format, Gdiplus.BitmapData* lockedBitmapData)
 	{
-		Gdiplus.Status result = default(Gdiplus.Status);
+		Gdiplus.Status result;
 		// A successful lock must be paired with UnlockBits on the same BitmapData.
 		Gdiplus.Status status = GdipBitmapLockBits(*((int*)_this + 1), rect, flags, format, lockedBitmapData);
-		if (status != 0)
+		if (status != Gdiplus.Status.Ok)
 		{
 			*((int*)_this + 2) = (int)status;
 			result = status;
@@ -463,9 +463,9 @@ internal partial class Module1
 
 	internal unsafe static Gdiplus.Status SetPageScale(Gdiplus.Graphics* _this, float scale)
 	{
-		Gdiplus.Status result = default(Gdiplus.Status);
+		Gdiplus.Status result;
 		Gdiplus.Status status = GdipSetPageScale(*(int*)_this, scale);
-		if (status != 0)
+		if (status != Gdiplus.Status.Ok)
 		{
 			*((int*)_this + 1) = (int)status;
 			result = status;
@@ -479,9 +479,9 @@ internal partial class Module1
 
 	internal unsafe static Gdiplus.Status SetPageUnit(Gdiplus.Graphics* _this, Gdiplus.Unit unit)
 	{
-		Gdiplus.Status result = default(Gdiplus.Status);
+		Gdiplus.Status result;
 		Gdiplus.Status status = GdipSetPageUnit(*(int*)_this, unit);
-		if (status != 0)
+		if (status != Gdiplus.Status.Ok)
 		{
 			*((int*)_this + 1) = (int)status;
 			result = status;
@@ -495,9 +495,9 @@ internal partial class Module1
 
 	internal unsafe static Gdiplus.Status SetTextRenderingHint(Gdiplus.Graphics* _this, Gdiplus.TextRenderingHint newMode)
 	{
-		Gdiplus.Status result = default(Gdiplus.Status);
+		Gdiplus.Status result;
 		Gdiplus.Status status = GdipSetTextRenderingHint(*(int*)_this, newMode);
-		if (status != 0)
+		if (status != Gdiplus.Status.Ok)
 		{
 			*((int*)_this + 1) = (int)status;
 			result = status;
@@ -511,9 +511,9 @@ internal partial class Module1
 
 	internal unsafe static Gdiplus.Status SetSmoothingMode(Gdiplus.Graphics* _this, Gdiplus.SmoothingMode smoothingMode)
 	{
-		Gdiplus.Status result = default(Gdiplus.Status);
+		Gdiplus.Status result;
 		Gdiplus.Status status = GdipSetSmoothingMode(*(int*)_this, smoothingMode);
-		if (status != 0)
+		if (status != Gdiplus.Status.Ok)
 		{
 			*((int*)_this + 1) = (int)status;
 			result = status;
@@ -527,9 +527,9 @@ internal partial class Module1
 
 	internal unsafe static Gdiplus.Status SetInterpolationMode(Gdiplus.Graphics* _this, Gdiplus.InterpolationMode interpolationMode)
 	{
-		Gdiplus.Status result = default(Gdiplus.Status);
+		Gdiplus.Status result;
 		Gdiplus.Status status = GdipSetInterpolationMode(*(int*)_this, interpolationMode);
-		if (status != 0)
+		if (status != Gdiplus.Status.Ok)
 		{
 			*((int*)_this + 1) = (int)status;
 			result = status;
@@ -543,9 +543,9 @@ internal partial class Module1
 
 	internal unsafe static Gdiplus.Status SetCompositingQuality(Gdiplus.Graphics* _this, Gdiplus.CompositingQuality compositingQuality)
 	{
-		Gdiplus.Status result = default(Gdiplus.Status);
+		Gdiplus.Status result;
 		Gdiplus.Status status = GdipSetCompositingQuality(*(int*)_this, compositingQuality);
-		if (status != 0)
+		if (status != Gdiplus.Status.Ok)
 		{
 			*((int*)_this + 1) = (int)status;
 			result = status;
@@ -559,9 +559,9 @@ internal partial class Module1
 
 	internal unsafe static Gdiplus.Status SetCompositingMode(Gdiplus.Graphics* _this, Gdiplus.CompositingMode compositingMode)
 	{
-		Gdiplus.Status result = default(Gdiplus.Status);
+		Gdiplus.Status result;
 		Gdiplus.Status status = GdipSetCompositingMode(*(int*)_this, compositingMode);
-		if (status != 0)
+		if (status != Gdiplus.Status.Ok)
 		{
 			*((int*)_this + 1) = (int)status;
 			result = status;
@@ -575,9 +575,9 @@ internal partial class Module1
 
 	internal unsafe static Gdiplus.Status FillRectangle(Gdiplus.Graphics* _this, Gdiplus.Brush* brush, int x, int y, int width, int height)
 	{
-		Gdiplus.Status result = default(Gdiplus.Status);
+		Gdiplus.Status result;
 		Gdiplus.Status status = GdipFillRectangleI(*(int*)_this, *((int*)brush + 1), x, y, width, height);
-		if (status != 0)
+		if (status != Gdiplus.Status.Ok)
 		{
 			*((int*)_this + 1) = (int)status;
 			result = status;
@@ -601,7 +601,7 @@ internal partial class Module1
 
 	internal unsafe static Gdiplus.Status SetStatus(Gdiplus.Image* _this, Gdiplus.Status status)
 	{
-		if (status != 0)
+		if (status != Gdiplus.Status.Ok)
 		{
 			*((int*)_this + 2) = (int)status;
 			return status;
@@ -681,7 +681,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static uint GetCurrentDirectory(uint nBufferLength, char* lpBuffer)
 	{
-		return (uint)GetCurrentDirectoryW(nBufferLength, lpBuffer);
+		return GetCurrentDirectoryW(nBufferLength, lpBuffer);
 	}
 
 	internal unsafe static AFX_MSGMAP* GetMessageMap(CBmpButton* _this)
@@ -959,11 +959,11 @@ internal partial class Module1
 	internal unsafe static CWnd* GetOwner(CWnd* _this)
 	{
 		// An explicitly set owner handle wins, and zero falls back to the parent window.
-		uint m_hWndOwner = (uint)(*((int*)_this + 21));
+		uint hWndOwner = (uint)(*((int*)_this + 21));
 		CWnd* result;
-		if (m_hWndOwner != 0)
+		if (hWndOwner != 0)
 		{
-			result = Wnd_FromHandle(m_hWndOwner);
+			result = Wnd_FromHandle(hWndOwner);
 		}
 		else
 		{

@@ -14,10 +14,8 @@ internal partial class Module1
 			// at +148 is applied here with WM_SETFONT and redraw on.
 			if (*(int*)((nint)self + 136) == -1)
 			{
-				void* b;
 				CFont* pFont = (CFont*)((nint)self + 148);
-				b = ((pFont == null) ? ((void*)0) : ((void*)(*(int*)((nint)pFont + 4))));
-				SendMessageW(*(int*)((nint)self + 32), 48u, b, 1);
+				SendMessageW(*(int*)((nint)self + 32), 48u, (pFont == null) ? ((void*)0) : ((void*)(*(int*)((nint)pFont + 4))), 1);
 			}
 			InvalidateRect(*(int*)((nint)self + 32), null, 1);
 			SetTimer(*(int*)((nint)self + 32), (uint)(*(int*)((nint)self + 312)), 100u, null);
@@ -29,10 +27,10 @@ internal partial class Module1
 	{
 		// Returns 1 only when a cursor handle is stored at +164. Returning 0 leaves the default
 		// cursor handling in place.
-		uint num = (uint)(*(int*)((nint)self + 164));
-		if (num != 0)
+		uint hCursor = (uint)(*(int*)((nint)self + 164));
+		if (hCursor != 0)
 		{
-			SetCursor(num);
+			SetCursor(hCursor);
 			return 1;
 		}
 		return 0;
@@ -111,21 +109,17 @@ internal partial class Module1
 		{
 			if (IsWindow(*(int*)((nint)self + 32)) != 0)
 			{
-				void* b;
-				void* b2;
 				// Mode 1 uses the font at +148. Every other value, including the hover mode -1,
 				// uses the font at +156.
 				if (nUnderline == 1)
 				{
-					CFont* pFont2 = (CFont*)((nint)self + 148);
-					b = ((pFont2 == null) ? ((void*)0) : ((void*)(*(int*)((nint)pFont2 + 4))));
-					SendMessageW(*(int*)((nint)self + 32), 48u, b, 1);
+					CFont* pUnderlineFont = (CFont*)((nint)self + 148);
+					SendMessageW(*(int*)((nint)self + 32), 48u, (pUnderlineFont == null) ? ((void*)0) : ((void*)(*(int*)((nint)pUnderlineFont + 4))), 1);
 				}
 				else
 				{
-					CFont* pFont = (CFont*)((nint)self + 156);
-					b2 = ((pFont == null) ? ((void*)0) : ((void*)(*(int*)((nint)pFont + 4))));
-					SendMessageW(*(int*)((nint)self + 32), 48u, b2, 1);
+					CFont* pStdFont = (CFont*)((nint)self + 156);
+					SendMessageW(*(int*)((nint)self + 32), 48u, (pStdFont == null) ? ((void*)0) : ((void*)(*(int*)((nint)pStdFont + 4))), 1);
 				}
 				InvalidateRect(*(int*)((nint)self + 32), null, 1);
 			}
@@ -185,9 +179,7 @@ internal partial class Module1
 
 	internal static unsafe void Wnd_SetFont(CWnd* self, CFont* pFont, int bRedraw)
 	{
-		void* b;
-		b = ((pFont == null) ? ((void*)0) : ((void*)(*(int*)((nint)pFont + 4))));
-		SendMessageW(*(int*)((nint)self + 32), 48u, b, bRedraw);
+		SendMessageW(*(int*)((nint)self + 32), 48u, (pFont == null) ? ((void*)0) : ((void*)(*(int*)((nint)pFont + 4))), bRedraw);
 	}
 
 	internal static unsafe int Font_GetLogFont(CFont* self, tagLOGFONTW* pLogFont)
@@ -250,11 +242,11 @@ internal partial class Module1
 	{
 		// Passing null for every output only tests whether the value exists. The error code is
 		// kept at +4, and the type and size fields are cleared because no data was read.
-		int num = RegQueryValueExW(*(int*)((nint)self + 16), pszValue, null, null, null, null);
-		*(int*)((nint)self + 4) = num;
+		int status = RegQueryValueExW(*(int*)((nint)self + 16), pszValue, null, null, null, null);
+		*(int*)((nint)self + 4) = status;
 		*(int*)((nint)self + 12) = 0;
 		*(int*)((nint)self + 8) = 0;
-		if (num != 0)
+		if (status != 0)
 		{
 			return 0;
 		}
@@ -269,35 +261,35 @@ internal partial class Module1
 		{
 			return 0;
 		}
-		char* ptr = pszVal;
+		char* end = pszVal;
 		if (*(short*)pszVal != 0)
 		{
 			do
 			{
-				ptr++;
+				end++;
 			}
-			while (*(short*)ptr != 0);
+			while (*(short*)end != 0);
 		}
 		// The byte distance divided by two is the character count without the terminator.
-		int num = (int)((nint)ptr - (nint)pszVal) >> 1;
+		int length = (int)((nint)end - (nint)pszVal) >> 1;
 		// REG_SZ data must include the terminating null, so "abc" is stored as (3 * 2 + 2) = 8
 		// bytes.
-		uint cbData = (uint)(num * 2 + 2);
-		int num2 = RegSetValueExW(*(int*)((nint)self + 16), pszKey, 0u, 1u, (byte*)pszVal, cbData);
-		*(int*)((nint)self + 4) = num2;
-		char* ptr2 = pszVal;
+		uint cbData = (uint)(length * 2 + 2);
+		int status = RegSetValueExW(*(int*)((nint)self + 16), pszKey, 0u, 1u, (byte*)pszVal, cbData);
+		*(int*)((nint)self + 4) = status;
+		char* storedEnd = pszVal;
 		if (*(short*)pszVal != 0)
 		{
 			do
 			{
-				ptr2++;
+				storedEnd++;
 			}
-			while (*(short*)ptr2 != 0);
+			while (*(short*)storedEnd != 0);
 		}
-		int num4 = (int)((nint)ptr2 - (nint)pszVal) >> 1;
-		*(int*)((nint)self + 12) = num4 + 1;
+		int storedLength = (int)((nint)storedEnd - (nint)pszVal) >> 1;
+		*(int*)((nint)self + 12) = storedLength + 1;
 		*(int*)((nint)self + 8) = 1;
-		return (num2 == 0) ? 1 : 0;
+		return (status == 0) ? 1 : 0;
 	}
 
 	internal static unsafe int ARRegistry_Write(CARRegistry* self, char* pszKey, byte* pData, uint nBytes)
@@ -306,20 +298,20 @@ internal partial class Module1
 		{
 			return 0;
 		}
-		int num = RegSetValueExW(*(int*)((nint)self + 16), pszKey, 0u, 3u, pData, nBytes);
-		*(int*)((nint)self + 4) = num;
+		int status = RegSetValueExW(*(int*)((nint)self + 16), pszKey, 0u, 3u, pData, nBytes);
+		*(int*)((nint)self + 4) = status;
 		*(int*)((nint)self + 12) = (int)nBytes;
 		*(int*)((nint)self + 8) = 3;
-		return (num == 0) ? 1 : 0;
+		return (status == 0) ? 1 : 0;
 	}
 
 	internal static unsafe int ARRegistry_DeleteValue(CARRegistry* self, char* pszValue)
 	{
-		int num = RegDeleteValueW(*(int*)((nint)self + 16), pszValue);
-		*(int*)((nint)self + 4) = num;
+		int status = RegDeleteValueW(*(int*)((nint)self + 16), pszValue);
+		*(int*)((nint)self + 4) = status;
 		*(int*)((nint)self + 8) = 0;
 		*(int*)((nint)self + 12) = 0;
-		return (num == 0) ? 1 : 0;
+		return (status == 0) ? 1 : 0;
 	}
 
 	internal static unsafe int ARRegistrySP_SetRuntimeClass(CRuntimeClass* pRTI)
@@ -337,9 +329,9 @@ internal partial class Module1
 	internal static unsafe int StringArray_Add(CStringArray* self, char* newElement)
 	{
 		// The new element goes at the old size, and that index is returned.
-		int num = *(int*)((nint)self + 8);
-		StringArray_SetAtGrow(self, num, newElement);
-		return num;
+		int index = *(int*)((nint)self + 8);
+		StringArray_SetAtGrow(self, index, newElement);
+		return index;
 	}
 
 	internal static unsafe CArchive* Archive_Extract(CArchive* ar, CObject** pOb)
@@ -483,22 +475,21 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void CoolButtonBar_DeselectButton(CCoolButtonBar* self, int buttonID, int bRedraw)
 	{
-		int num = 0;
+		int index = 0;
 		if (0 < *(int*)((nint)self + 120))
 		{
-			CCoolButtonBar* ptr = (CCoolButtonBar*)((nint)self + 128);
-			while (*(int*)ptr != buttonID)
+			CCoolButtonBar* pId = (CCoolButtonBar*)((nint)self + 128);
+			while (*(int*)pId != buttonID)
 			{
-				num++;
-				ptr = (CCoolButtonBar*)((nint)ptr + 28);
-				if (num >= *(int*)((nint)self + 120))
+				index++;
+				pId = (CCoolButtonBar*)((nint)pId + 28);
+				if (index >= *(int*)((nint)self + 120))
 				{
 					return;
 				}
 			}
-			*(sbyte*)((nint)self + num * 28 + 124) = 0;
-			int num2 = bRedraw;
-			if (num2 != 0)
+			*(sbyte*)((nint)self + index * 28 + 124) = 0;
+			if (bRedraw != 0)
 			{
 				// The erase argument is false, so only the flagged buttons repaint and the
 				// background is not cleared.
@@ -509,22 +500,21 @@ internal partial class Module1
 
 	internal static unsafe void CoolButtonBar_SelectButton(CCoolButtonBar* self, int buttonID, int bRedraw)
 	{
-		int num = 0;
+		int index = 0;
 		if (0 < *(int*)((nint)self + 120))
 		{
-			CCoolButtonBar* ptr = (CCoolButtonBar*)((nint)self + 128);
-			while (*(int*)ptr != buttonID)
+			CCoolButtonBar* pId = (CCoolButtonBar*)((nint)self + 128);
+			while (*(int*)pId != buttonID)
 			{
-				num++;
-				ptr = (CCoolButtonBar*)((nint)ptr + 28);
-				if (num >= *(int*)((nint)self + 120))
+				index++;
+				pId = (CCoolButtonBar*)((nint)pId + 28);
+				if (index >= *(int*)((nint)self + 120))
 				{
 					return;
 				}
 			}
-			*(sbyte*)((nint)self + num * 28 + 124) = 1;
-			int num2 = bRedraw;
-			if (num2 != 0)
+			*(sbyte*)((nint)self + index * 28 + 124) = 1;
+			if (bRedraw != 0)
 			{
 				InvalidateRect(*(int*)((nint)self + 32), null, 0);
 			}
@@ -533,21 +523,20 @@ internal partial class Module1
 
 	internal static unsafe void CoolButtonBar_DeselectAll(CCoolButtonBar* self, int bRedraw)
 	{
-		int num = 0;
+		int index = 0;
 		if (0 < *(int*)((nint)self + 120))
 		{
-			for (CCoolButtonBar* ptr = (CCoolButtonBar*)((nint)self + 124); true; ptr = (CCoolButtonBar*)((nint)ptr + 28))
+			for (CCoolButtonBar* pFlag = (CCoolButtonBar*)((nint)self + 124); true; pFlag = (CCoolButtonBar*)((nint)pFlag + 28))
 			{
-				*(sbyte*)ptr = 0;
-				num++;
-				if (num >= *(int*)((nint)self + 120))
+				*(sbyte*)pFlag = 0;
+				index++;
+				if (index >= *(int*)((nint)self + 120))
 				{
 					break;
 				}
 			}
 		}
-		int num2 = bRedraw;
-		if (num2 != 0)
+		if (bRedraw != 0)
 		{
 			InvalidateRect(*(int*)((nint)self + 32), null, 0);
 		}
@@ -555,31 +544,30 @@ internal partial class Module1
 
 	internal static unsafe void CoolButtonBar_SelectAll(CCoolButtonBar* self, int bRedraw)
 	{
-		int num = 0;
+		int index = 0;
 		if (0 < *(int*)((nint)self + 120))
 		{
-			for (CCoolButtonBar* ptr = (CCoolButtonBar*)((nint)self + 124); true; ptr = (CCoolButtonBar*)((nint)ptr + 28))
+			for (CCoolButtonBar* pFlag = (CCoolButtonBar*)((nint)self + 124); true; pFlag = (CCoolButtonBar*)((nint)pFlag + 28))
 			{
-				*(sbyte*)ptr = 1;
-				num++;
-				if (num >= *(int*)((nint)self + 120))
+				*(sbyte*)pFlag = 1;
+				index++;
+				if (index >= *(int*)((nint)self + 120))
 				{
 					break;
 				}
 			}
 		}
-		int num2 = bRedraw;
-		if (num2 != 0)
+		if (bRedraw != 0)
 		{
 			InvalidateRect(*(int*)((nint)self + 32), null, 0);
 		}
 	}
 
-	internal static unsafe CSize* CoolButtonBar_GetBitmapSize(CCoolButtonBar* self, CSize* b)
+	internal static unsafe CSize* CoolButtonBar_GetBitmapSize(CCoolButtonBar* self, CSize* result)
 	{
-		*(int*)b = *(int*)((nint)self + 2960);
-		*(int*)((nint)b + 4) = *(int*)((nint)self + 2964);
-		return b;
+		*(int*)result = *(int*)((nint)self + 2960);
+		*(int*)((nint)result + 4) = *(int*)((nint)self + 2964);
+		return result;
 	}
 
 	internal static unsafe int CoolButtonBar_OnEraseBkgnd(CCoolButtonBar* self, CDC* pDC)
@@ -598,30 +586,30 @@ internal partial class Module1
 		// can take a new handle. The size cache at +2956 is then refreshed, because a reloaded
 		// bitmap may differ in size.
 		Bitmap_DeleteObject((CGdiObject*)((nint)self + 2932));
-		CCoolButtonBar* a2 = (CCoolButtonBar*)((nint)self + 2924);
-		Bitmap_DeleteObject((CGdiObject*)a2);
-		CCoolButtonBar* a3 = (CCoolButtonBar*)((nint)self + 2940);
-		Bitmap_DeleteObject((CGdiObject*)a3);
-		CCoolButtonBar* a4 = (CCoolButtonBar*)((nint)self + 2948);
-		Bitmap_DeleteObject((CGdiObject*)a4);
+		CCoolButtonBar* pSecondBitmap = (CCoolButtonBar*)((nint)self + 2924);
+		Bitmap_DeleteObject((CGdiObject*)pSecondBitmap);
+		CCoolButtonBar* pThirdBitmap = (CCoolButtonBar*)((nint)self + 2940);
+		Bitmap_DeleteObject((CGdiObject*)pThirdBitmap);
+		CCoolButtonBar* pFourthBitmap = (CCoolButtonBar*)((nint)self + 2948);
+		Bitmap_DeleteObject((CGdiObject*)pFourthBitmap);
 		LoadBitmap((CBitmap*)((nint)self + 2932), (uint)(*(int*)((nint)self + 3016)));
-		LoadBitmap((CBitmap*)a2, (uint)(*(int*)((nint)self + 3020)));
-		LoadBitmap((CBitmap*)a3, (uint)(*(int*)((nint)self + 3024)));
-		LoadBitmap((CBitmap*)a4, (uint)(*(int*)((nint)self + 3028)));
+		LoadBitmap((CBitmap*)pSecondBitmap, (uint)(*(int*)((nint)self + 3020)));
+		LoadBitmap((CBitmap*)pThirdBitmap, (uint)(*(int*)((nint)self + 3024)));
+		LoadBitmap((CBitmap*)pFourthBitmap, (uint)(*(int*)((nint)self + 3028)));
 		*(int*)((nint)self + 3032) = 1;
 		GetObjectW(*(int*)((nint)self + 2936), 24, (void*)((nint)self + 2956));
 		if (*(int*)((nint)self + 3000) != 0)
 		{
-			int num = 0;
+			int index = 0;
 			if (0 < *(int*)((nint)self + 120))
 			{
-				for (CCoolButtonBar* ptr = (CCoolButtonBar*)((nint)self + 128); true; ptr = (CCoolButtonBar*)((nint)ptr + 28))
+				for (CCoolButtonBar* pId = (CCoolButtonBar*)((nint)self + 128); true; pId = (CCoolButtonBar*)((nint)pId + 28))
 				{
 					// Each button gets an entry under its id plus 100. With no object at +3000,
 					// this step is skipped entirely.
-					ToolTipCtrl_AddTool(*(int*)((nint)self + 3000), (CWnd*)self, (uint)(*(int*)ptr + 100));
-					num++;
-					if (num >= *(int*)((nint)self + 120))
+					ToolTipCtrl_AddTool(*(int*)((nint)self + 3000), (CWnd*)self, (uint)(*(int*)pId + 100));
+					index++;
+					if (index >= *(int*)((nint)self + 120))
 					{
 						break;
 					}
@@ -894,8 +882,7 @@ internal partial class Module1
 	{
 		// This reads the selection of the combo box at +1032 (control 1088). The global is set
 		// before EditTempImgDlg_UpdatePreview runs, so EditTempImgDlg_UpdatePreview sees the new value.
-		int num = SendMessageW(*(int*)((nint)self + 1064), 327u, 0u, 0);
-		g_nImageLocationVal = num;
+		g_nImageLocationVal = SendMessageW(*(int*)((nint)self + 1064), 327u, 0u, 0);
 		EditTempImgDlg_UpdatePreview(self);
 	}
 
@@ -903,8 +890,7 @@ internal partial class Module1
 	{
 		// This reads the slider position of the control at +380 (control 1094). The global is
 		// updated before EditTempImgDlg_UpdatePreview runs.
-		int num = SendMessageW(*(int*)((nint)self + 412), 1024u, 0u, 0);
-		g_nImageTransparencyVal = num;
+		g_nImageTransparencyVal = SendMessageW(*(int*)((nint)self + 412), 1024u, 0u, 0);
 		EditTempImgDlg_UpdatePreview(self);
 		*pResult = 0;
 	}
@@ -922,8 +908,8 @@ internal partial class Module1
 	internal static unsafe int Menu_LoadMenu(CMenu* self, uint nIDResource)
 	{
 		// The resource id is truncated to 16 bits for both the resource lookup and the menu load.
-		ushort num = (ushort)nIDResource;
-		return Menu_Attach(self, LoadMenuW(AfxFindResourceHandle(num, 4), num));
+		ushort resourceId = (ushort)nIDResource;
+		return Menu_Attach(self, LoadMenuW(AfxFindResourceHandle(resourceId, 4), resourceId));
 	}
 
 	internal static unsafe void SliderCtrl_SetPos(CSliderCtrl* self, int nPos)
@@ -944,17 +930,17 @@ internal partial class Module1
 
 	internal static unsafe void Wnd_SetOwner(CWnd* self, CWnd* pOwnerWnd)
 	{
-		int num;
+		int hOwner;
 		// A null owner stores a zero handle.
 		if (pOwnerWnd != null)
 		{
-			num = *(int*)((nint)pOwnerWnd + 32);
+			hOwner = *(int*)((nint)pOwnerWnd + 32);
 		}
 		else
 		{
-			num = 0;
+			hOwner = 0;
 		}
-		*(int*)((nint)self + 84) = num;
+		*(int*)((nint)self + 84) = hOwner;
 	}
 
 	internal static unsafe void SpinButtonCtrl_SetRange32(CSpinButtonCtrl* self, int nLower, int nUpper)
@@ -1007,8 +993,7 @@ internal partial class Module1
 		// The tab selection decides which template dialog is visible: 0 shows the text dialog and
 		// hides the image one, and 1 does the reverse. Any other value, including -1 when no tab
 		// is selected, changes nothing.
-		int num = SendMessageW(*(int*)((nint)self + 296), 4875u, 0u, 0);
-		switch (num)
+		switch (SendMessageW(*(int*)((nint)self + 296), 4875u, 0u, 0))
 		{
 		case 0:
 			EditTemplateDlg_SelectTextPage(self);

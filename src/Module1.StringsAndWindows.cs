@@ -10,15 +10,15 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int CharTraits_Compare(sbyte* _First1, sbyte* _First2, uint _Count)
 	{
-		sbyte* ptr = _First2;
+		sbyte* current = _First2;
 		int result = 0;
 		if (_Count != 0)
 		{
-			int left = (int)(*(byte*)_First1);
+			int left = *(byte*)_First1;
 			// The distance between the two buffers lets a single advancing pointer address both of
 			// them.
 			int offset = (int)(_First1 - _First2);
-			int right = (int)(*(byte*)ptr);
+			int right = *(byte*)current;
 			if (left < right)
 			{
 				result = -1;
@@ -35,9 +35,9 @@ internal partial class Module1
 						return 0;
 					}
 					_Count = remaining;
-					ptr += 1;
-					left = (int)(*(byte*)(ptr + offset));
-					right = (int)(*(byte*)ptr);
+					current += 1;
+					left = *(byte*)(current + offset);
+					right = *(byte*)current;
 				}
 				result = (left < right) ? -1 : 1;
 			}
@@ -47,7 +47,7 @@ internal partial class Module1
 
 	internal static unsafe sbyte* CharTraits_Find(sbyte* _First, uint _Count, sbyte* _Ch)
 	{
-		return (sbyte*)memchr((void*)_First, *_Ch, _Count);
+		return (sbyte*)memchr(_First, *_Ch, _Count);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -59,9 +59,9 @@ internal partial class Module1
 	[SpecialName]
 	internal static unsafe std.locale* Locale_Init(std.locale* self, std.locale* _Right)
 	{
-		int value = *(int*)_Right;
-		*(int*)self = value;
-		Facet_Incref(value);
+		int facet = *(int*)_Right;
+		*(int*)self = facet;
+		Facet_Incref(facet);
 		return self;
 	}
 
@@ -95,18 +95,18 @@ internal partial class Module1
 			uint capacity = (uint)(*(int*)((byte*)self + 20));
 			// Capacity at offset 20 selects the storage: 16 or more means the data sits on the
 			// heap behind the first word, otherwise inside the object's own inline buffer.
-			sbyte* ptr = (16u <= capacity) ? (sbyte*)(*(int*)self) : (sbyte*)self;
-			if ((nuint)_Ptr >= (nuint)ptr)
+			sbyte* data = (16u <= capacity) ? (sbyte*)(*(int*)self) : (sbyte*)self;
+			if ((nuint)_Ptr >= (nuint)data)
 			{
 				if (16u <= capacity)
 				{
-					ptr = (sbyte*)(*(int*)self);
+					data = (sbyte*)(*(int*)self);
 				}
 				else
 				{
-					ptr = (sbyte*)self;
+					data = (sbyte*)self;
 				}
-				if ((nuint)(ptr + *(int*)((byte*)self + 16)) > (nuint)_Ptr)
+				if ((nuint)(data + *(int*)((byte*)self + 16)) > (nuint)_Ptr)
 				{
 					return true;
 				}
@@ -121,23 +121,22 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe uint CharTraits_Length(sbyte* _First)
 	{
-		sbyte* ptr = _First;
-		while (*ptr != 0)
+		sbyte* end = _First;
+		while (*end != 0)
 		{
-			ptr += 1;
+			end += 1;
 		}
-		return (uint)((int)(ptr - _First));
+		return (uint)(end - _First);
 	}
 
 	internal static unsafe std.@string* String_Assign(std.@string* self, sbyte* _Ptr)
 	{
-		sbyte* ptr = _Ptr;
-		while (*ptr != 0)
+		sbyte* end = _Ptr;
+		while (*end != 0)
 		{
-			ptr += 1;
+			end += 1;
 		}
-		int length = (int)(ptr - _Ptr);
-		return String_Assign(self, _Ptr, (uint)length);
+		return String_Assign(self, _Ptr, (uint)(end - _Ptr));
 	}
 
 	/// <summary>
@@ -149,8 +148,7 @@ internal partial class Module1
 		*(int*)((byte*)self + 20) = 15;
 		*(int*)((byte*)self + 16) = 0;
 		*(sbyte*)self = 0;
-		int length = (int)CharTraits_Length(_Ptr);
-		String_Assign(self, _Ptr, (uint)length);
+		String_Assign(self, _Ptr, CharTraits_Length(_Ptr));
 		return self;
 	}
 
@@ -172,9 +170,9 @@ internal partial class Module1
 		uint capacity = (uint)(*(int*)((byte*)self + 20));
 		// Wide strings switch to heap storage at capacity 8, not 16, because the same inline space
 		// holds 8 two-byte chars.
-		char* ptr = (8u <= capacity) ? (char*)(*(int*)self) : (char*)self;
-		ptr += *(int*)((byte*)self + 16);
-		*(int*)iterator = (int)ptr;
+		char* end = (8u <= capacity) ? (char*)(*(int*)self) : (char*)self;
+		end += *(int*)((byte*)self + 16);
+		*(int*)iterator = (int)end;
 		return iterator;
 	}
 
@@ -258,8 +256,8 @@ internal partial class Module1
 			// Same range test as the narrow version, with the threshold at 8 for two-byte chars.
 			if ((nuint)_Ptr >= (nuint)((8u <= capacity) ? (char*)(*(int*)self) : (char*)self))
 			{
-				char* ptr = (8u <= capacity) ? (char*)(*(int*)self) : (char*)self;
-				if ((nuint)(ptr + *(int*)((byte*)self + 16)) > (nuint)_Ptr)
+				char* data = (8u <= capacity) ? (char*)(*(int*)self) : (char*)self;
+				if ((nuint)(data + *(int*)((byte*)self + 16)) > (nuint)_Ptr)
 				{
 					return true;
 				}
@@ -270,23 +268,22 @@ internal partial class Module1
 
 	internal static unsafe uint WCharTraits_Length(char* _First)
 	{
-		char* ptr = _First;
-		while (*(short*)ptr != 0)
+		char* end = _First;
+		while (*(short*)end != 0)
 		{
-			ptr += 1;
+			end += 1;
 		}
-		return (uint)((int)(ptr - _First));
+		return (uint)(end - _First);
 	}
 
 	internal static unsafe std.wstring* WString_Assign(std.wstring* self, char* _Ptr)
 	{
-		char* ptr = _Ptr;
-		while (*(short*)ptr != 0)
+		char* end = _Ptr;
+		while (*(short*)end != 0)
 		{
-			ptr += 1;
+			end += 1;
 		}
-		uint length = (uint)((int)(ptr - _Ptr));
-		return WString_Assign(self, _Ptr, length);
+		return WString_Assign(self, _Ptr, (uint)(end - _Ptr));
 	}
 
 	internal static unsafe std.wstring* WString_Init(std.wstring* self, char* _Ptr)
@@ -294,13 +291,12 @@ internal partial class Module1
 		*(int*)((byte*)self + 20) = 7;
 		*(int*)((byte*)self + 16) = 0;
 		*(short*)self = 0;
-		char* ptr = _Ptr;
-		while (*(short*)ptr != 0)
+		char* end = _Ptr;
+		while (*(short*)end != 0)
 		{
-			ptr += 1;
+			end += 1;
 		}
-		uint length = (uint)((int)(ptr - _Ptr));
-		WString_Assign(self, _Ptr, length);
+		WString_Assign(self, _Ptr, (uint)(end - _Ptr));
 		return self;
 	}
 
@@ -373,7 +369,7 @@ internal partial class Module1
 
 	internal static unsafe sbyte* CharTraits_Move(sbyte* _First1, sbyte* _First2, uint _Count)
 	{
-		return (sbyte*)memmove((void*)_First1, (void*)_First2, _Count);
+		return (sbyte*)memmove(_First1, _First2, _Count);
 	}
 
 	/// <summary>
@@ -396,7 +392,7 @@ internal partial class Module1
 			// a single owner.
 			if ((uint)(*(int*)((byte*)_Right + 20)) < 16u)
 			{
-				memmove((void*)self, (void*)_Right, (uint)(*(int*)((byte*)_Right + 16) + 1));
+				memmove(self, _Right, (uint)(*(int*)((byte*)_Right + 16) + 1));
 			}
 			else
 			{
@@ -527,7 +523,7 @@ internal partial class Module1
 
 	internal static unsafe char* WCharTraits_Move(char* _First1, char* _First2, uint _Count)
 	{
-		return (char*)memmove((void*)_First1, (void*)_First2, _Count << 1);
+		return (char*)memmove(_First1, _First2, _Count << 1);
 	}
 
 	internal static unsafe std.wstring* WString_AssignMove(std.wstring* self, std.wstring* _Right)
@@ -545,7 +541,7 @@ internal partial class Module1
 			{
 				// Copies (size * 2 + 2) bytes, the chars plus the wide terminator. A size of 3
 				// moves 8 bytes.
-				memmove((void*)self, (void*)_Right, ((uint)((*(int*)((byte*)_Right + 16) << 1) + 2)));
+				memmove(self, _Right, (uint)((*(int*)((byte*)_Right + 16) << 1) + 2));
 			}
 			else
 			{
@@ -596,8 +592,8 @@ internal partial class Module1
 	internal static unsafe void WString_Eos(std.wstring* self, uint _Newsize)
 	{
 		*(int*)((byte*)self + 16) = (int)_Newsize;
-		char* value = (8u <= (uint)(*(int*)((byte*)self + 20))) ? (char*)(*(int*)self) : (char*)self;
-		*(short*)(value + _Newsize) = 0;
+		char* data = (8u <= (uint)(*(int*)((byte*)self + 20))) ? (char*)(*(int*)self) : (char*)self;
+		*(short*)(data + _Newsize) = 0;
 	}
 
 	internal static unsafe void WString_Tidy(std.wstring* self)
@@ -721,7 +717,7 @@ internal partial class Module1
 		{
 			*bHandled = 0;
 		}
-		return (int)((wParam == 0) ? 1 : 0);
+		return (wParam == 0) ? 1 : 0;
 	}
 
 	internal static unsafe uint BaseDlgUI_DoModal(CBaseDlgUI* self)
@@ -759,8 +755,7 @@ internal partial class Module1
 		int i;
 		for (i = iBegin; i < CString_GetLength((ATL.CSimpleStringT*)sTemp); i++)
 		{
-			int isDigit = isdigit((int)CString_GetAt((ATL.CSimpleStringT*)sTemp, i));
-			if (isDigit == 0)
+			if (isdigit(CString_GetAt((ATL.CSimpleStringT*)sTemp, i)) == 0)
 			{
 				break;
 			}
@@ -780,8 +775,8 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void Redirector_Close(CRedirector* self)
 	{
-		CRedirector* ptr = (CRedirector*)((byte*)self + 4);
-		if (*(int*)(ptr) != 0)
+		CRedirector* slot = (CRedirector*)((byte*)self + 4);
+		if (*(int*)slot != 0)
 		{
 			// The wait is skipped when called from the reader thread itself, which would otherwise
 			// wait on its own handle.
@@ -790,12 +785,12 @@ internal partial class Module1
 				SetEvent((void*)(*(int*)((byte*)self + 8)));
 				// 258 is WAIT_TIMEOUT. A thread still running after 5 seconds is forcibly
 				// terminated so shutdown cannot hang.
-				if (WaitForSingleObject((void*)(*(int*)ptr), 5000u) == 258u)
+				if (WaitForSingleObject((void*)(*(int*)slot), 5000u) == 258u)
 				{
-					TerminateThread((void*)(*(int*)ptr), 4294967294u);
+					TerminateThread((void*)(*(int*)slot), 4294967294u);
 				}
 			}
-			Redirector_DestroyHandle(self, (void**)(ptr));
+			Redirector_DestroyHandle(self, (void**)slot);
 		}
 		Redirector_DestroyHandle(self, (void**)((byte*)self + 8));
 		uint process = (uint)(*(int*)((byte*)self + 32));
@@ -809,15 +804,15 @@ internal partial class Module1
 		{
 			Redirector_DestroyHandle(self, (void**)((byte*)self + 32));
 		}
-		ptr = (CRedirector*)((byte*)self + 24);
-		if (*(int*)ptr != 0)
+		slot = (CRedirector*)((byte*)self + 24);
+		if (*(int*)slot != 0)
 		{
-			Redirector_DestroyHandle(self, (void**)ptr);
+			Redirector_DestroyHandle(self, (void**)slot);
 		}
-		ptr = (CRedirector*)((byte*)self + 28);
-		if (*(int*)ptr != 0)
+		slot = (CRedirector*)((byte*)self + 28);
+		if (*(int*)slot != 0)
 		{
-			Redirector_DestroyHandle(self, (void**)ptr);
+			Redirector_DestroyHandle(self, (void**)slot);
 		}
 		*(int*)((byte*)self + 12) = 0;
 	}
@@ -835,9 +830,9 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe int Redirector_WaitForThread(CRedirector* self, uint dwTimwout)
+	internal static unsafe int Redirector_WaitForThread(CRedirector* self, uint dwTimeout)
 	{
-		return (int)WaitForSingleObject((void*)(*(int*)((byte*)self + 4)), dwTimwout);
+		return (int)WaitForSingleObject((void*)(*(int*)((byte*)self + 4)), dwTimeout);
 	}
 
 	internal static uint dok()
@@ -861,7 +856,7 @@ internal partial class Module1
 		// which lets the tooltip track hovering.
 		HoverButton_InitToolTip(self);
 		SendMessageW((HWND__*)(*(int*)((byte*)self + 208)), 1031u, 0u, (int)pMsg);
-		return (int)Wnd_PreTranslateMessage((CWnd*)self, pMsg);
+		return Wnd_PreTranslateMessage((CWnd*)self, pMsg);
 	}
 
 	internal static unsafe void HoverButton_ActivateTooltip(CHoverButton* self, int bActivate)
@@ -944,8 +939,8 @@ internal partial class Module1
 	{
 		// A null source DC becomes a null HDC, which is valid for raster operations that do not
 		// read a source.
-		HDC__* value = (pSrcDC == null) ? null : (HDC__*)(*(int*)((byte*)pSrcDC + 4));
-		return BitBlt((HDC__*)(*(int*)((byte*)self + 4)), x, y, nWidth, nHeight, value, xSrc, ySrc, dwRop);
+		HDC__* sourceHdc = (pSrcDC == null) ? null : (HDC__*)(*(int*)((byte*)pSrcDC + 4));
+		return BitBlt((HDC__*)(*(int*)((byte*)self + 4)), x, y, nWidth, nHeight, sourceHdc, xSrc, ySrc, dwRop);
 	}
 
 	internal static unsafe CPoint* InitPoint(CPoint* self, int initX, int initY)

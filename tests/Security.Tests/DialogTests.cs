@@ -267,8 +267,8 @@ public unsafe class DialogTests
 		g_bNT = false;
 		DetectWindowsNT();
 		Assert.True(g_bNT);
-		amg = 7;
+		g_nStoredValue = 7;
 		Assert.Equal(7, GetStoredValue());
-		amg = 0;
+		g_nStoredValue = 0;
 	}
 }
