@@ -827,7 +827,7 @@ internal partial class Module1
 		return _this;
 	}
 
-	internal unsafe static CRuntimeClass* GetRuntimeClass()
+	internal unsafe static CRuntimeClass* EditWithButton_GetRuntimeClass()
 	{
 		return EditWithButton_GetClassRecord();
 	}
